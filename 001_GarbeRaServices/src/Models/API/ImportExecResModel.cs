@@ -1,0 +1,11 @@
+using System.Text.Json.Serialization;
+
+namespace GarbeRa.Services.Models.API
+{
+    /// <summary>
+    /// Import result with no fields beyond BaseExecScript.
+    /// </summary>
+    public class ImportExecResModel : BaseExecScript
+    {
+    }
+}

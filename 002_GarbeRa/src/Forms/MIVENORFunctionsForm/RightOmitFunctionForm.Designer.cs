@@ -1,0 +1,187 @@
+using GarbeRa.UI.TalraRen.CustomControl;
+
+namespace Forms.MIVENORFunctionsForm
+{
+    partial class RightOmitFunctionForm
+    {
+        /// <summary>
+        /// 必要なデザイナー変数です。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 使用中のリソースをすべてクリーンアップします。
+        /// </summary>
+        /// <param name="disposing">マネージド リソースを破棄する場合は true を指定し、その他の場合は false を指定します。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows フォーム デザイナーで生成されたコード
+
+        /// <summary>
+        /// デザイナー サポートに必要なメソッドです。
+        /// このメソッドの内容をコード エディターで変更しないでください。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RightOmitFunctionForm));
+            this.groupBoxOption = new System.Windows.Forms.GroupBox();
+            this.cbx2 = new System.Windows.Forms.ComboBox();
+            this.cbx3 = new System.Windows.Forms.ComboBox();
+            this.cbx1 = new System.Windows.Forms.ComboBox();
+            this.txt1 = new System.Windows.Forms.TextBox();
+            this.lblExplain3 = new MIVENORLabel();
+            this.lblExplain2 = new MIVENORLabel();
+            this.lblExplain1 = new MIVENORLabel();
+            this.lbl3 = new MIVENORLabel();
+            this.lbl2 = new MIVENORLabel();
+            this.lbl1 = new MIVENORLabel();
+            this.btnCancel = new System.Windows.Forms.Button();
+            this.btnConfirm = new System.Windows.Forms.Button();
+            this.lblOther = new MIVENORLabel();
+            this.groupBoxOption.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // groupBoxOption
+            // 
+            resources.ApplyResources(this.groupBoxOption, "groupBoxOption");
+            this.groupBoxOption.Controls.Add(this.cbx2);
+            this.groupBoxOption.Controls.Add(this.cbx3);
+            this.groupBoxOption.Controls.Add(this.cbx1);
+            this.groupBoxOption.Controls.Add(this.txt1);
+            this.groupBoxOption.Controls.Add(this.lblExplain3);
+            this.groupBoxOption.Controls.Add(this.lblExplain2);
+            this.groupBoxOption.Controls.Add(this.lblExplain1);
+            this.groupBoxOption.Controls.Add(this.lbl3);
+            this.groupBoxOption.Controls.Add(this.lbl2);
+            this.groupBoxOption.Controls.Add(this.lbl1);
+            this.groupBoxOption.Name = "groupBoxOption";
+            this.groupBoxOption.TabStop = false;
+            // 
+            // cbx2
+            // 
+            this.cbx2.FormattingEnabled = true;
+            resources.ApplyResources(this.cbx2, "cbx2");
+            this.cbx2.Name = "cbx2";
+            // 
+            // cbx3
+            // 
+            this.cbx3.FormattingEnabled = true;
+            this.cbx3.Items.AddRange(new object[] {
+            resources.GetString("cbx3.Items"),
+            resources.GetString("cbx3.Items1")});
+            resources.ApplyResources(this.cbx3, "cbx3");
+            this.cbx3.Name = "cbx3";
+            // 
+            // cbx1
+            // 
+            this.cbx1.FormattingEnabled = true;
+            resources.ApplyResources(this.cbx1, "cbx1");
+            this.cbx1.Name = "cbx1";
+            // 
+            // txt1
+            // 
+            resources.ApplyResources(this.txt1, "txt1");
+            this.txt1.Name = "txt1";
+            // 
+            // lblExplain3
+            // 
+            resources.ApplyResources(this.lblExplain3, "lblExplain3");
+            this.lblExplain3.ColorBoder = System.Drawing.Color.Empty;
+            this.lblExplain3.Name = "lblExplain3";
+            // 
+            // lblExplain2
+            // 
+            resources.ApplyResources(this.lblExplain2, "lblExplain2");
+            this.lblExplain2.ColorBoder = System.Drawing.Color.Empty;
+            this.lblExplain2.Name = "lblExplain2";
+            // 
+            // lblExplain1
+            // 
+            resources.ApplyResources(this.lblExplain1, "lblExplain1");
+            this.lblExplain1.ColorBoder = System.Drawing.Color.Empty;
+            this.lblExplain1.Name = "lblExplain1";
+            // 
+            // lbl3
+            // 
+            resources.ApplyResources(this.lbl3, "lbl3");
+            this.lbl3.ColorBoder = System.Drawing.Color.Empty;
+            this.lbl3.Name = "lbl3";
+            // 
+            // lbl2
+            // 
+            resources.ApplyResources(this.lbl2, "lbl2");
+            this.lbl2.ColorBoder = System.Drawing.Color.Empty;
+            this.lbl2.Name = "lbl2";
+            // 
+            // lbl1
+            // 
+            resources.ApplyResources(this.lbl1, "lbl1");
+            this.lbl1.ColorBoder = System.Drawing.Color.Empty;
+            this.lbl1.Name = "lbl1";
+            // 
+            // btnCancel
+            // 
+            resources.ApplyResources(this.btnCancel, "btnCancel");
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
+            // 
+            // btnConfirm
+            // 
+            resources.ApplyResources(this.btnConfirm, "btnConfirm");
+            this.btnConfirm.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(76)))), ((int)(((byte)(92)))), ((int)(((byte)(129)))));
+            this.btnConfirm.ForeColor = System.Drawing.Color.White;
+            this.btnConfirm.Name = "btnConfirm";
+            this.btnConfirm.UseVisualStyleBackColor = false;
+            this.btnConfirm.Click += new System.EventHandler(this.btnConfirm_Click);
+            // 
+            // lblOther
+            // 
+            resources.ApplyResources(this.lblOther, "lblOther");
+            this.lblOther.ColorBoder = System.Drawing.Color.Empty;
+            this.lblOther.Name = "lblOther";
+            // 
+            // RightOmitFunctionForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.lblOther);
+            this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.btnConfirm);
+            this.Controls.Add(this.groupBoxOption);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.Name = "RightOmitFunctionForm";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FindFunctionForm_FormClosing);
+            this.Load += new System.EventHandler(this.RightFunctionForm_Load);
+            this.SizeChanged += new System.EventHandler(this.FindFunctionForm_SizeChanged);
+            this.groupBoxOption.ResumeLayout(false);
+            this.groupBoxOption.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+        private System.Windows.Forms.GroupBox groupBoxOption;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnConfirm;
+        private System.Windows.Forms.TextBox txt1;
+        private MIVENORLabel lblOther;
+        private MIVENORLabel lblExplain3;
+        private MIVENORLabel lblExplain2;
+        private MIVENORLabel lblExplain1;
+        private MIVENORLabel lbl3;
+        private MIVENORLabel lbl2;
+        private MIVENORLabel lbl1;
+        private System.Windows.Forms.ComboBox cbx1;
+        private System.Windows.Forms.ComboBox cbx3;
+        private System.Windows.Forms.ComboBox cbx2;
+    }
+}

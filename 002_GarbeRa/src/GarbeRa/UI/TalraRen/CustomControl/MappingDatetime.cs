@@ -1,0 +1,18 @@
+using System;
+using GarbeRa.Services.Core;
+using GarbeRa.Services.Database.Models;
+using GarbeRa.UI;
+using GarbeRa.UI.Utils;
+using DataSource;
+
+namespace GarbeRa.UI.TalraRen.CustomControl
+{
+    /// <summary>
+    /// Pairs a name with a DateTime value.
+    /// </summary>
+    public class MappingDatetime
+    {
+        public string Name { get; set; }
+        public DateTime Value { get; set; }
+    }
+}
