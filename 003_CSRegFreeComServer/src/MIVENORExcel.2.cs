@@ -7,7 +7,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Presentation;
 using DocumentFormat.OpenXml.Spreadsheet;
-using DocumentServices.Modules.Readers.MsgReader.Mime;
+using MsgReader.Mime;
 using ExcelDataReader;
 using ExcelNumberFormat;
 using Newtonsoft.Json;
@@ -85,5 +85,27 @@ namespace CSRegFreeComServer
         string GetListSheetName();
         void SetHeader();
         string GetHeaders();
+    }
+
+    /// <summary>
+    /// Same vtable rule as ITGDExcel; implemented by MIVENOREmail.
+    /// </summary>
+    [ComVisible(true)]
+    [Guid("65F6E9C1-63EC-4003-B89F-8F425A3C2FBA")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ITGDEmail
+    {
+        string GetDataEmail(string pathFileEmail, int start, int limit, string fieldEmail, bool isPreview = false);
+    }
+
+    /// <summary>
+    /// Same vtable rule as ITGDExcel; implemented by MIVENORExcelDetector.
+    /// </summary>
+    [ComVisible(true)]
+    [Guid("65F6E9C1-63EC-4003-B89F-8F425A3C2FCA")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface ITGDExcelDetector
+    {
+        string StringToSerialNumber(string value, string format, int fmtId);
     }
 }
