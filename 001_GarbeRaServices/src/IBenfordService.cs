@@ -1,7 +1,5 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command;
-using GarbeRa.Services.Core.Command.Analytics;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models.API;
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Models.API;
-using Table = GarbeRa.Services.Core.Command.Table;
 
 namespace GarbeRa.Services
 {

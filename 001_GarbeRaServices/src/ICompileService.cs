@@ -1,10 +1,8 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command;
-using GarbeRa.Services.Core.Command.Analytics;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using Log = GarbeRa.Services.Core.Tools.Log;
 
 namespace GarbeRa.Services
 {

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command;
-using GarbeRa.Services.Core.Command.DataExtraction.Check;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services

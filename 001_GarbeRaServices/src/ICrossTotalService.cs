@@ -1,9 +1,8 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command.TableCreation;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using InputTable = GarbeRa.Services.Models.API.InputTable;
 
 namespace GarbeRa.Services
 {

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command.ExportData;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services

@@ -1,8 +1,7 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Core.Command.ExportData;
-using GarbeRa.Services.Core.Command.Table.ExportData;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services

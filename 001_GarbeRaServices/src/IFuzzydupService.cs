@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services

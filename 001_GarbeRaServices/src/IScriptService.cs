@@ -1,5 +1,6 @@
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services

@@ -19,17 +19,14 @@ using Google.Apis.Services;
 using System.IO;
 using System.Text.Json;
 using System.Web;
-using GarbeRa.Services.Database.Models.EnumModel;
 using Microsoft.EntityFrameworkCore;
 using GarbeRa.Services.Database;
 using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;
 using log4net;
-using GarbeRa.Services.Database.CustomDbFunctions;
 using GarbeRa.Services.Database.Models;
 using System.Data.Common;
-using static GarbeRa.Services.Constants.Enums;
 using System.Security.Cryptography;
 using CsvHelper;
 using System.IdentityModel.Tokens.Jwt;
@@ -40,8 +37,6 @@ using System.Collections.Concurrent;
 using System.Windows.Forms;
 using IOFile = System.IO.File;
 using WinFormsApp = System.Windows.Forms.Application;
-using GarbeRa.Services.Database.Models.JoinResult;
-using GarbeRa.Services.Database.Models.PreviewExtractExcelInfo;
 
 namespace GarbeRa.Services
 {
@@ -297,6 +292,7 @@ namespace GarbeRa.Services.Constants
         VALIDATION_IMPORT_DRIVE,
         GET_LIST_SHEET_NAME,
         EXTRACT_SAMPLE,
+        OPEN_TABLE_NO_LOG,
     }
     /// <summary>
     /// CHART_TYPE is positional as well, so STACKED_COLUMN, at 0, is what an unset chart type falls

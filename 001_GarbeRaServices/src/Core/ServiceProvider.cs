@@ -78,6 +78,7 @@ namespace GarbeRa.Services.Core
             _services.Add(typeof(IBoxDriveService).FullName!, BoxDriveService.Instance);
             _services.Add(typeof(ITGDDriveService).FullName!, MIVENORDriveService.Instance);
             _services.Add(typeof(IScriptNovaService).FullName!, ScriptNovaService.Instance);
+            _services.Add(typeof(IHardwareService).FullName!, HardwareService.Instance);
 
             // Injection starts only after every service is added. This lets services refer to each
             // other in any order, including in cycles, without a missing key.

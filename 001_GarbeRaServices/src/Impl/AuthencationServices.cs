@@ -54,7 +54,7 @@ namespace GarbeRa.Services.Impl
                 AppSettingUtils.AppEndTime = string.Empty;
                 handleLogService?.WriteUserLogFile(LogActionType.LOGIN.ToString(), new LogCommandModel(), loginPostModel.GroupName);
 
-                var loginRes = await APIUtils.Call<LoginResModel>(APIUrl.AUTHENCATION_URL, loginPostModel);
+                var loginRes = await APIUtils.Call<LoginResModel>(APIUrl.AUTHENCATION_URL, loginPostModel, Utils.HttpMethod.POST);
                 // loginRes is dereferenced here with no null check. If the call returns null this
                 // throws, even though later lines use ?. on it.
                 AppSettingUtils.ClientID = MIVENOREncryption.EncryptToString(loginRes.ClientID.ToString());
@@ -165,7 +165,7 @@ namespace GarbeRa.Services.Impl
                 AppSettingUtils.AppEndTime = string.Empty;
                 handleLogService?.WriteUserLogFile(LogActionType.LOGIN.ToString(), new LogCommandModel(), loginPostModel.GroupName);
 
-                var loginRes = await APIUtils.Call<LoginResModel>(APIUrl.AUTHENCATION_URL, loginPostModel);
+                var loginRes = await APIUtils.Call<LoginResModel>(APIUrl.AUTHENCATION_URL, loginPostModel, Utils.HttpMethod.POST);
 
 
                 AppSettingUtils.ClientID = MIVENOREncryption.EncryptToString(loginRes.ClientID.ToString());

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using GarbeRa.Services.Core;
-using GarbeRa.Services.Core.DependencyInjection;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
@@ -12,7 +11,6 @@ using System.Collections.Generic;
 using GarbeRa.Services.Database;
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Models.ProcessData;
 
 namespace GarbeRa.Services.Impl
 {

@@ -2,6 +2,7 @@ using System.Dynamic;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using System.Text.Json;

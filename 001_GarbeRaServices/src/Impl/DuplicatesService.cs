@@ -2,6 +2,7 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using System.Text.RegularExpressions;

@@ -159,7 +159,7 @@ public class ExportService : IExportService, IBaseService
 
             var quoter = ConvertQualifierToQuery(model.OptionExportQuotationMark);
             commands.Add(quoter);
-            var typeBreakLine = model.TypeBreakLine == TypeBreakLine.WINDOW ? "CRLF" : "LF";
+            var typeBreakLine = model.TypeBreakLine == OptionTypeBreakLine.CRLF ? "CRLF" : "LF";
             commands.Add("BREAKLINE " + "\"" + typeBreakLine + "\"");
         }
 

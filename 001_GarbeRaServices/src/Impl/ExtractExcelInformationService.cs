@@ -1,5 +1,6 @@
 using System.Text.Json;
 using GarbeRa.Services.Core;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 

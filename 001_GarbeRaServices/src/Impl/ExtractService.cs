@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Helpers;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;

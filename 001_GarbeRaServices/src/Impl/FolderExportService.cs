@@ -167,7 +167,7 @@ public class FolderExportService : IFolderExportService, IBaseService
         
             var quoter = ConvertQualifierToQuery(model.OptionFolderExportQuotationMark);
             commands.Add(quoter);
-            var typeBreakLine = model.TypeBreakLine == TypeBreakLine.WINDOW ? "CRLF" : "LF";
+            var typeBreakLine = model.TypeBreakLine == OptionTypeBreakLine.CRLF ? "CRLF" : "LF";
             commands.Add("BREAKLINE " + "\"" + typeBreakLine + "\"");
         }
 

@@ -191,7 +191,7 @@ internal class GoogleDriveService : IGoogleDriveService
 
             Directory.CreateDirectory(parentFolderPath);
 
-            await using FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None, 81920, true);
+            using FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None, 81920, true);
 
             // Sizes the file up front; a null Size gives 0.
             fs.SetLength(filesInfo.Size.GetValueOrDefault());

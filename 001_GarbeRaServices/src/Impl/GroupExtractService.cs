@@ -4,6 +4,7 @@ using GarbeRa.Services.Database;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using System.Text.RegularExpressions;

@@ -153,6 +153,6 @@ public class HardwareService : IHardwareService, IBaseService
             VersionApp = AppSettingUtils.AppVersion ?? "",
         };
 
-        return await APIUtils.Call<SendLogModel>(APIUrl.SEND_USER_LOG_VERSION_V2, paramObj, HttpMethod.POST);
+        return await APIUtils.Call<SendLogModel>(APIUrl.SEND_USER_LOG_VERSION_V2, paramObj, Utils.HttpMethod.POST);
     }
 }

@@ -31,7 +31,7 @@ public class ImportEmailService : IImportEmailService, IBaseService
     public async Task<ImportEmailResModel> GetDataPreview(ImportEmailReqModel param)
     {
         param.Language = AppSettingUtils.Language;
-        string apiName = COMMAND_TYPE_CPP.EMAIL_PREVIEW;
+        COMMAND_TYPE_CPP apiName = COMMAND_TYPE_CPP.EMAIL_PREVIEW;
         var resEmailData = await APIUtils.ExecuteApi<ImportEmailResModel>(param, apiName);
         // A result of exactly one row is rejected; MaxRows must parse as a long.
         if (long.Parse(resEmailData.MaxRows) == 1)

@@ -36,7 +36,7 @@ public class ImportExcelService : IImportExcelService, IBaseService
     public async Task<PreviewSheetResModel> GetDataBySheetName(ImportExcelReqModel param)
     {
         param.Language = AppSettingUtils.Language;
-        string apiName = COMMAND_TYPE_CPP.EXCEL_PREVIEW;
+        COMMAND_TYPE_CPP apiName = COMMAND_TYPE_CPP.EXCEL_PREVIEW;
         var resSheetData = await APIUtils.ExecuteApi<PreviewSheetResModel>(param, apiName);
         // An empty preview and an empty sheet list both raise the same error code.
         if (resSheetData.Data.Count == 0)

@@ -1,6 +1,5 @@
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
-using GarbeRa.Services.Database.Models.DbValues;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
@@ -14,9 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Text.Json;
-using GarbeRa.Services.Utils.Logger;
 using System.Text;
-using GarbeRa.Services.Models.Entities;
 using int64=System.Int64;
 using GarbeRa.Services.Models;
 

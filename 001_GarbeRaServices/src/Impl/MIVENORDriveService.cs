@@ -29,6 +29,7 @@ using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using File = System.IO.File;
+using ServiceException = GarbeRa.Services.Exceptions.ServiceException;
 
 namespace GarbeRa.Services.Impl;
 
@@ -868,7 +869,7 @@ public class MIVENORDriveService : ITGDDriveService, IBaseService
 
     public static string GenerateOAuthState()
     {
-        return $"MIVENOR{global::Utils.AppRunningInfo.GetCurrentPID()}MIVENOR{Guid.NewGuid()}MIVENOR{AppSettingUtils.Language}";
+        return $"MIVENOR{(global::Utils.AppRunningInfo.GetCurrentPID())}MIVENOR{Guid.NewGuid()}MIVENOR{AppSettingUtils.Language}";
     }
 
     public static async Task<T> RequestOauthSessionAsync<T>(DriveServiceEnum serviceType, CancellationToken cancellationToken = default)

@@ -614,7 +614,7 @@ public sealed class NovaService : INovaService, IBaseService
         var matches = _MivenorFenceRegex.Matches(message.Content);
         if (matches.Count == 0)
             return (ScriptError.NoScriptFound, string.Empty, string.Empty);
-        var script = matches.First().Groups[1].Value.Trim();
+        var script = matches[0].Groups[1].Value.Trim();
         if (string.IsNullOrWhiteSpace(script))
             return (ScriptError.EmptyScript, string.Empty, string.Empty);
         var firstResult = await NovaExecuteScriptAsync(script, roomId, messageId, true);
@@ -770,7 +770,7 @@ public sealed class NovaService : INovaService, IBaseService
         // name shows the original file name instead.
         foreach (var (hashedName, originalPath) in tableOriginalPathMapping)
         {
-            detail = detail.Replace(hashedName, originalPath, StringComparison.OrdinalIgnoreCase);
+            detail = Regex.Replace(detail, Regex.Escape(hashedName), originalPath.Replace("$", "$$"), RegexOptions.IgnoreCase);
         }
 
         return detail;
@@ -790,7 +790,7 @@ public sealed class NovaService : INovaService, IBaseService
             string response;
             if (virtualExecute)
             {
-                response = await _scriptNovaService.ExecuteScript(requestModel, logging: true, virtualExecute: true);
+                response = await _scriptNovaService.ExecuteScript(requestModel);
             }
             else
             {
@@ -802,7 +802,7 @@ public sealed class NovaService : INovaService, IBaseService
 
                 requestModel.ExecuteType = executeType;
                 requestModel.ClientTimestamp = clientTimestamp;
-                response = await _scriptService.ExecuteScript(requestModel, logging: true, virtualExecute: true);
+                response = await _scriptService.ExecuteScript(requestModel);
             }
 
             if (string.IsNullOrWhiteSpace(response))

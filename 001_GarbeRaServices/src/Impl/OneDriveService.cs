@@ -70,7 +70,7 @@ namespace GarbeRa.Services.Impl
             // sign-in with account selection.
             if(account == null) 
             {
-                authResult = await _msAuthClient.AcquireTokenInteractive(_scopes).WithPrompt(Prompt.SelectAccount).WithCustomWebUi(new OneDriveAuthCustomWebUi()).ExecuteAsync(cancellationToken);
+                authResult = await _msAuthClient.AcquireTokenInteractive(_scopes).WithPrompt(Microsoft.Identity.Client.Prompt.SelectAccount).WithCustomWebUi(new OneDriveAuthCustomWebUi()).ExecuteAsync(cancellationToken);
             } else
             {
                 try
@@ -125,29 +125,38 @@ namespace GarbeRa.Services.Impl
 
         private OneDriveService()
         {
-            // The client id constant is stored encrypted and decrypted here before building the
-            // public client.
-            _msAuthClient = PublicClientApplicationBuilder.Create(MIVENOREncryption.DecryptString(_clientId))
-                    .WithAuthority("https://login.microsoftonline.com/common", true)
-                    .WithRedirectUri(MIVENORDriveService.LMS_OAUTH_CALLBACK)
-                    .Build();
+            try
+            {
+                // The client id constant is stored encrypted and decrypted here before building the
+                // public client.
+                _msAuthClient = PublicClientApplicationBuilder.Create(MIVENOREncryption.DecryptString(_clientId))
+                        .WithAuthority("https://login.microsoftonline.com/common", true)
+                        .WithRedirectUri(MIVENORDriveService.LMS_OAUTH_CALLBACK)
+                        .Build();
 
-            // The token cache is loaded from the DPAPI-encrypted app setting before every cache
-            // access and written back only when MSAL reports a change, so the cache never sits on
-            // disk in plain form.
-            _msAuthClient.UserTokenCache.SetBeforeAccess(notificationArgs =>
-            {
-                var cache = Encoding.UTF8.GetBytes(MIVENOREncryption.DPApiDecryptString(AppSettingUtils.AzureAuthDB));
-                notificationArgs.TokenCache.DeserializeMsalV3(cache);
-            });
-            _msAuthClient.UserTokenCache.SetAfterAccess(notificationArgs =>
-            {
-                if (notificationArgs.HasStateChanged)
+                // The token cache is loaded from the DPAPI-encrypted app setting before every cache
+                // access and written back only when MSAL reports a change, so the cache never sits on
+                // disk in plain form.
+                _msAuthClient.UserTokenCache.SetBeforeAccess(notificationArgs =>
                 {
-                    var cache = notificationArgs.TokenCache.SerializeMsalV3();
-                    AppSettingUtils.AzureAuthDB = MIVENOREncryption.DPApiEncryptString(Encoding.UTF8.GetString(cache));
-                }
-            });
+                    var cache = Encoding.UTF8.GetBytes(MIVENOREncryption.DPApiDecryptString(AppSettingUtils.AzureAuthDB));
+                    notificationArgs.TokenCache.DeserializeMsalV3(cache);
+                });
+                _msAuthClient.UserTokenCache.SetAfterAccess(notificationArgs =>
+                {
+                    if (notificationArgs.HasStateChanged)
+                    {
+                        var cache = notificationArgs.TokenCache.SerializeMsalV3();
+                        AppSettingUtils.AzureAuthDB = MIVENOREncryption.DPApiEncryptString(Encoding.UTF8.GetString(cache));
+                    }
+                });
+            }
+            catch (Exception e) when (e is FormatException || e is System.Security.Cryptography.CryptographicException)
+            {
+                // The client id constant does not decrypt on this machine (no client id is
+                // configured): the service starts without an MSAL client, and a OneDrive sign-in
+                // then fails when it is asked for.
+            }
         }
 
         private async Task<IAccount> GetUserAuth(string email)
@@ -247,7 +256,7 @@ namespace GarbeRa.Services.Impl
                 }
 
                 var requestInformation = _graphServiceClient.Drives[downloadFile.DriveId].Items[downloadFile.Id].Content.ToGetRequestInformation();
-                await using var contentStream = await _graphServiceClient.RequestAdapter.SendPrimitiveAsync<Stream>(requestInformation, cancellationToken: cancellationToken);
+                using var contentStream = await _graphServiceClient.RequestAdapter.SendPrimitiveAsync<Stream>(requestInformation, cancellationToken: cancellationToken);
                 
                 if(contentStream == null) {
                     // A null stream is reported as a socket error, the same as a stalled read
@@ -257,7 +266,7 @@ namespace GarbeRa.Services.Impl
 
                 System.IO.Directory.CreateDirectory(folderPath);
 
-                await using FileStream fileStream = new FileStream(
+                using FileStream fileStream = new FileStream(
                     filePath,
                     System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write, System.IO.FileShare.None,
                     BLOCK_SIZE, useAsync: true);
@@ -275,7 +284,7 @@ namespace GarbeRa.Services.Impl
                     (bytesRead = await contentStream.ReadAsync(buffer, downloadStreamReadCancelTokenSrc.Token)
                                 .ConfigureAwait(false)) != 0)
                 {
-                    downloadStreamReadCancelTokenSrc.TryReset();
+                    downloadStreamReadCancelTokenSrc.CancelAfter(Timeout.Infinite);
                     await fileStream.WriteAsync(buffer.AsMemory(0, bytesRead), downloadStreamReadCancelTokenSrc.Token)
                                     .ConfigureAwait(false);
                     downloadedSize += bytesRead;

@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
-using GarbeRa.Services.Database.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;

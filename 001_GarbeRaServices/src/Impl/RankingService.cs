@@ -3,9 +3,7 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Services.Core;
 using GarbeRa.Services.Utils;
-using ThumgymFramework.Services;
 
 
 namespace GarbeRa.Services.Impl
@@ -51,7 +49,7 @@ namespace GarbeRa.Services.Impl
                     TrimOptions = CsvHelper.Configuration.TrimOptions.Trim,
                 }, false);
                 
-                csvReader.Context.RegisterClassMap<CsvMapper.RankingRecordMap>();
+                csvReader.Context.RegisterClassMap<Utils.CsvMapper.RankingRecordMap>();
                 // All records are read into memory before filtering, because GetRecords yields
                 // lazily from the open reader.
                 var records = new List<RankingModel>(csvReader.GetRecords<RankingModel>());

@@ -55,7 +55,7 @@ public class SampleEvaluationService : ISampleEvaluationService, IBaseService
         };
 
         string jsonResult = await _scriptService.ExecuteScript(
-            modelExecScript, callbackDelegate, isSampleEvaluation: true);
+            modelExecScript, callbackDelegate);
 
         var model = JsonSerializer.Deserialize<ParsedExecScriptSampleEvaluation>(jsonResult);
 
@@ -194,6 +194,44 @@ public class SampleEvaluationService : ISampleEvaluationService, IBaseService
         }
 
         return true;
+    }
+
+    /// <summary>
+    /// Deletes the table file the parsed EVALUATE command left behind, retrying while the file is
+    /// still locked.
+    /// </summary>
+    public void RemoveFileTemporary(ParsedScriptSampleEvaluation model)
+    {
+        if (model == null || model.TableObject == null) return;
+
+        if (Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5"
+                , SearchOption.AllDirectories).Any() || File.Exists(model.TableObject.FileFullPath))
+        {
+            while (true)
+            {
+                try
+                {
+                    if (File.Exists(model.TableObject.FileFullPath))
+                    {
+                        File.Delete(model.TableObject.FileFullPath);
+                    }
+
+                    break;
+                }
+                catch
+                {
+                    // Skip
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Hands the evaluation result to the open tab through the script success event.
+    /// </summary>
+    public void HandleSampleEvaluationOpenTab(ParsedExecScriptSampleEvaluation model)
+    {
+        _scriptService?.CallHandleScriptSuccess(model);
     }
 
     private static string GenerateScript(SampleEvaluationModel model)

@@ -8,7 +8,6 @@ using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Logger;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 

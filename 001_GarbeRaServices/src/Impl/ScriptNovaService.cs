@@ -7,6 +7,7 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using Microsoft.EntityFrameworkCore;
@@ -16,35 +17,35 @@ namespace GarbeRa.Services.Impl
     public class ScriptNovaService : IScriptNovaService, IBaseService
     {
         private static ScriptNovaService? _instance = null;
-        private readonly ITableService _tableService = new TableService();
-        private readonly IImportService _importServices = new ImportService();
-        private readonly IOpenService _openService = new OpenService();
-        private readonly ISummaryService _summaryService = new SummaryService();
-        private readonly IComplementService _complementService = new ComplementService();
-        private readonly IKeywordExtractService _keywordExtractService = new KeywordExtractService();
-        private readonly IDuplicatesService _duplicatesService = new DuplicatesService();
-        private readonly ICrossTotalService _crosstabService = new CrossTotalService();
-        private readonly IStatisticDataService _ageService = new StatisticDataService();
-        private readonly ISortService _sortService = new SortService();
-        private readonly IAppendService _appendService = new AppendService();
-        private readonly IEventBusService _eventBusService = new EventBusService();
-        private readonly IExtractService _extractService = new ExtractService();
-        private readonly IJoinService _joinService = new JoinService();
-        private readonly ISampleService _sampleService = new SampleService();
-        private readonly IGroupSumService _groupSumService = new GroupSumService();
-        private readonly ICompileService _compileService = new CompileService();
-        private readonly IGapsService _gapsService = new GapsService();
-        private readonly IBenfordService _benfordService = new BenfordService();
-        private readonly ISequenceService _sequenceService = new SequenceService();
-        private readonly IVerifyService _verifyService = new VerifyService();
-        private readonly IFuzzydupService _fuzzydupService = new FuzzydupService();
-        private readonly IGroupExtractService _groupExtractService = new GroupExtractService();
-        private readonly ITemplateImportService _templateImportService = new TemplateImportService();
-        private readonly IDeviationService _deviationService = new DeviationService();
-        private readonly IHistogramService _histogramService = new HistogramService();
-        private readonly IStratifyService _stratifyService = new StratifyService();
-        private readonly ITextSplitService _textSplitService = new TextSplitService();
-        private readonly IVStackService _vStackService = new VStackService();
+        private readonly ITableService _tableService = TableService.Instance;
+        private readonly IImportService _importServices = ImportService.Instance;
+        private readonly IOpenService _openService = OpenService.Instance;
+        private readonly ISummaryService _summaryService = SummaryService.Instance;
+        private readonly IComplementService _complementService = ComplementService.Instance;
+        private readonly IKeywordExtractService _keywordExtractService = KeywordExtractService.Instance;
+        private readonly IDuplicatesService _duplicatesService = DuplicatesService.Instance;
+        private readonly ICrossTotalService _crosstabService = CrossTotalService.Instance;
+        private readonly IStatisticDataService _ageService = StatisticDataService.Instance;
+        private readonly ISortService _sortService = SortService.Instance;
+        private readonly IAppendService _appendService = AppendService.Instance;
+        private readonly IEventBusService _eventBusService = EventBusService.Instance;
+        private readonly IExtractService _extractService = ExtractService.Instance;
+        private readonly IJoinService _joinService = JoinService.Instance;
+        private readonly ISampleService _sampleService = SampleService.Instance;
+        private readonly IGroupSumService _groupSumService = GroupSumService.Instance;
+        private readonly ICompileService _compileService = CompileService.Instance;
+        private readonly IGapsService _gapsService = GapsService.Instance;
+        private readonly IBenfordService _benfordService = BenfordService.Instance;
+        private readonly ISequenceService _sequenceService = SequenceService.Instance;
+        private readonly IVerifyService _verifyService = VerifyService.Instance;
+        private readonly IFuzzydupService _fuzzydupService = FuzzydupService.Instance;
+        private readonly IGroupExtractService _groupExtractService = GroupExtractService.Instance;
+        private readonly ITemplateImportService _templateImportService = TemplateImportService.Instance;
+        private readonly IDeviationService _deviationService = DeviationService.Instance;
+        private readonly IHistogramService _histogramService = HistogramService.Instance;
+        private readonly IStratifyService _stratifyService = StratifyService.Instance;
+        private readonly ITextSplitService _textSplitService = TextSplitService.Instance;
+        private readonly IVStackService _vStackService = VStackService.Instance;
 
         private const int MAX_NUMBER_RECORD = 1;
         private static readonly string[] OPERATION_KEYWORD = { "DO", "APPEND", "CROSSTAB", "DEFINE", "EXPORT", "FOLDEREXPORT", "EXTRACT", "IMPORT", "JOIN", "SORT", "SUMMARIZE", "OPEN", "SET", "DELETE FIELD", "RENAME FIELD", "DEFINE TYPE FIELD", "CREATE SCRIPT", "CREATE LOG", "CREATE SOURCE", "CREATE TABLE", "CREATE EXPORT", "RENAME SCRIPT", "RENAME LOG", "RENAME SOURCE", "RENAME TABLE", "RENAME EXPORT", "RENAME CHART", "COPY SCRIPT", "COPY LOG", "COPY SOURCE", "COPY TABLE", "COPY EXPORT", "COPY CHART", "PASTE SCRIPT", "PASTE LOG", "PASTE SOURCE", "PASTE TABLE", "PASTE EXPORT", "PASTE CHART", "MOVE SCRIPT", "MOVE LOG", "MOVE SOURCE", "MOVE TABLE", "MOVE EXPORT", "MOVE CHART", "DELETE SCRIPT", "DELETE LOG", "DELETE SOURCE", "DELETE TABLE", "DELETE EXPORT", "DELETE CHART", "IMPORT FOLDER", "AGE", "SIZE", "SAMPLE", "EVALUATE", "GROUPSUM", "COMPLEMENT", "DUPLICATES", "COMPILE", "GAPS", "SEQUENCE", "BENFORD", "VERIFY", "DOCUMENT", "FUZZYDUP", "FUZZYJOIN", "GROUPEXTRACT", "TEMPLATE IMPORT", "DEVIATION", "KEYWORDEXTRACT", "HISTOGRAM", "STRATIFY", "TEXTSPLIT", "VSTACK", "CREATE CHART", "CREATE DATA CHART", "DEFINE RELATION CHART", "REFRESH DATA CHART" };
@@ -424,7 +425,7 @@ namespace GarbeRa.Services.Impl
         /// Runs before the engine executes a command. It validates names and files, and fills
         /// tableObjs for APPEND and the table objects for OPEN.
         /// </summary>
-        private async Task HandleCommandBeforExecuteScript(string parseScript, ExecuteScriptReqModel model, List<Table> tableObjs, string tabPageName = "", bool isScript = false)
+        internal async Task HandleCommandBeforExecuteScript(string parseScript, ExecuteScriptReqModel model, List<Table> tableObjs, string tabPageName = "", bool isScript = false)
         {
             var dataParsed = JsonSerializer.Deserialize<BaseParsedScript>(parseScript);
             if (dataParsed.TableObject != null)

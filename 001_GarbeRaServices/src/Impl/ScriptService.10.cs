@@ -1,17 +1,11 @@
 using System.Text.Json;
 using GarbeRa.Services.Constants;
-using GarbeRa.Services.Constants.Script;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Database.Models.EmailModels;
-using GarbeRa.Services.Database.Repositories.BaseRepository;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.API.AccountModels;
-using GarbeRa.Services.Models.API.EmailModels;
-using GarbeRa.Services.Models.API.TabSaveModels;
 using GarbeRa.Services.Utils;
 using static GarbeRa.Services.Constants.Command;
 using Path = System.IO.Path;

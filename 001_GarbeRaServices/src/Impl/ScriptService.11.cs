@@ -11,7 +11,6 @@ using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using static GarbeRa.Services.Constants.Constants;
 
 namespace GarbeRa.Services.Impl
 {
@@ -88,7 +87,7 @@ namespace GarbeRa.Services.Impl
                 // An unknown command type is rejected before any engine call. Its catch branch
                 // rethrows immediately, skipping the error callback and the user log file.
                 COMMAND_TYPE_CPP commandType = GetCommandType(firstParsedCmd.Cmd);
-                if (commandType == COMMAND_TYPE_CPP.UNKNOWN)
+                if (commandType == COMMAND_TYPE_CPP.NONE_CMD)
                 {
                     throw new ServiceException(new MIVENORResError
                     {
@@ -165,7 +164,7 @@ namespace GarbeRa.Services.Impl
                         CmdProgressBar = "",
                         CmdScript = "",
                         Percentage = 0
-                    }, model.IpcChannelId, commandType);
+                    }, model.IpcChannelId, commandType, isScript);
                 }
 
                 resParsed = await APIUtils.ExecuteCommand<string>(model, commandType);

@@ -6,29 +6,14 @@ using System.Windows.Forms;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Data;
-using GarbeRa.Services.Data.Utils;
-using GarbeRa.Services.Data.Utils.DataFrame;
-using GarbeRa.Services.Data.Utils.DataUtils.Spss;
 using static GarbeRa.Services.Utils.MIVENOREncryption;
+using static GarbeRa.Services.Constants.Command;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Mapper;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.API.AI.Gen;
-using GarbeRa.Services.Models.API.AI.Search;
-using GarbeRa.Services.Models.API.ApiOther.OpenAI;
-using GarbeRa.Services.Models.API.ApiOther.OpenAI.ChatCompletions.Response;
-using GarbeRa.Services.Models.API.ChartMetadataModel;
-using GarbeRa.Services.Models.API.ChartViewsModel;
-using GarbeRa.Services.Models.API.CommandOptions;
-using GarbeRa.Services.Models.Duckdb;
-using GarbeRa.Services.Models.Enums;
 using GarbeRa.Services.Utils;
-using GarbeRa.Services.Utils.Retry;
-using GarbeRa.Services.Constants.Duckdb;
 using System;
 using File = System.IO.File;
-using GarbeRa.Services.Models.Files.Bigquery;
 
 namespace GarbeRa.Services.Impl
 {
@@ -43,14 +28,15 @@ namespace GarbeRa.Services.Impl
         /// where the loop continues.
         /// </summary>
         public async Task<string> ExecuteScript(
-            string tabPageName,
-            CallbackExecute? callbackExecute,
-            bool isIgnoreCommand,
-            ExecuteScriptModel model,
-            bool isScript = false,
+            ExecuteScriptReqModel model,
+            CallbackDelegate? callbackExecute = null,
+            int startLine = 0,
+            bool isScript = true,
+            int? endLine = null,
+            bool isIgnoreCommand = false,
             bool isStepCommand = false,
-            int? startLine = null,
-            int? endLine = null
+            string tabPageName = "",
+            bool isSaveLogDoFirstCommand = true
             )
         {
             // Log bodies of the commands that finished. They are passed with logExecuted to the
@@ -1236,13 +1222,13 @@ namespace GarbeRa.Services.Impl
                         // WRITE ERROR TO USER LOG FILE
                         if (COMMAND_REQUIRED_SAVE_LOG.Contains(log.Command))
                         {
-                            var logCommand = new LogCommandModel
+                            var logCommandSaveLog = new LogCommandModel
                             {
                                 CommandName = log.Command,
                                 Status = ERROR_EXECUTE_SCRIPT,
                                 ContentError = log.StatusDetail,
                             };
-                            this._handleLogService?.WriteUserLogFile(log.Command, logCommand);
+                            this._handleLogService?.WriteUserLogFile(log.Command, logCommandSaveLog);
                         }
 
                         this._eventBusService.PostEvent(null, "HandleRefreshLog");

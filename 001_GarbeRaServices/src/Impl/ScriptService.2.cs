@@ -2,10 +2,8 @@ using System.Text.Json;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Database.Rdb;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Settings;
 using TypeOfFileImport = GarbeRa.Services.Constants.TypeOfFileImport;
 
 namespace GarbeRa.Services.Impl;

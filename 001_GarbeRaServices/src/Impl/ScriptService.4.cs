@@ -6,14 +6,11 @@ using log4net.Config;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Graph.Models.ExternalConnectors;
 using Microsoft.IdentityModel.Tokens;
-using GarbeRa.Docker.Utils;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Helper;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Command;
-using GarbeRa.Services.Models.Msg;
 using GarbeRa.Services.Utils;
 
 namespace GarbeRa.Services.Impl

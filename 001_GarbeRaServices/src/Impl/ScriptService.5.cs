@@ -6,14 +6,13 @@ namespace GarbeRa.Services.Impl
     using Microsoft.EntityFrameworkCore.Update.Internal;
     using System.Text.Json;
     using System.Data;
+    using GarbeRa.Services.Models;
     using GarbeRa.Services.Models.API;
     using System.Text.Json.Serialization;
     using System.Security.Cryptography;
     using System.IO;
 
-    using GarbeRa.Commons;
     using GarbeRa.Services.Core;
-    using GarbeRa.Services.Models.Core;
     using GarbeRa.Services.Database.Models;
     using GarbeRa.Services.Utils;
     using Microsoft.EntityFrameworkCore;

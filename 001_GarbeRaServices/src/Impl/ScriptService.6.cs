@@ -1,7 +1,6 @@
-using GarbeRa.Common.Utitlities;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Extensions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using Microsoft.Graph.Models;
 using System;
@@ -10,8 +9,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Security.Policy;
 using Microsoft.Graph;
-using GarbeRa.Services.Interfaces.Repositories;
-using GarbeRa.Services.Models.Admin;
 
 namespace GarbeRa.Services.Impl
 {

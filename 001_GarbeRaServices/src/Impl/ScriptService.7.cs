@@ -11,7 +11,6 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.ChartMaster;
 using GarbeRa.Services.Utils;
 
 using System.Text;
@@ -268,6 +267,7 @@ namespace GarbeRa.Services.Impl
         private string _lastExecutedScriptName = string.Empty;
 
 
+#if false // duplicate of ScriptService.ExecuteScript in ScriptService.12.cs (the fuller one, run by the engine)
         /// <summary>
         /// Runs every command from the given script files in order. It writes one log record,
         /// reports progress after each command, and stops early when step mode reaches the next
@@ -551,6 +551,7 @@ namespace GarbeRa.Services.Impl
 
             return log.StatusDetail ?? string.Empty;
         }
+#endif
 
 
         #region PRIVATE METHODS
@@ -608,7 +609,7 @@ namespace GarbeRa.Services.Impl
                 {
                     // Each script is wrapped in a synthetic "DO name.scp" so it goes through the
                     // same lookup and loop checks as a real call.
-                    var commands = ParseScriptToCommands(@"DO " + Path.GetFileNameWithoutExtension(listScript[i]) + ".scp", 0);
+                    var commands = ParseScriptToCommands(@"DO " + Path.GetFileNameWithoutExtension(listScript[i]) + ".scp", 0, null, null);
                     var allCommandInScript = GetCommandsinScript(commands, "", 0, null).ToArray();
                     totalSubScript += allCommandInScript.Count(obj => !(obj.Cmd.Trim().StartsWith(@"DO") && obj.FirstToken == "DO"));
                     _allCommandsListTemp.Clear();
@@ -764,6 +765,14 @@ namespace GarbeRa.Services.Impl
             }
         }
         /// <summary>
+        /// Checks the parsed command before the engine runs it and fills tableObjs for APPEND; the
+        /// checks are the ones ScriptNovaService runs.
+        /// </summary>
+        private Task HandleCommandBeforExecuteScript(string parseScript, ExecuteScriptReqModel model, List<Table> tableObjs, string tabPageName = "", Log log = null, bool isScript = false)
+            => ScriptNovaService.Instance.HandleCommandBeforExecuteScript(parseScript, model, tableObjs, tabPageName, isScript);
+
+#if false // another form of HandleCommandBeforExecuteScript, written for a CommandUtils / multi-connection runtime this project does not hold; its callers pass the engine's parse result, which the built one above checks
+        /// <summary>
         /// Classifies the command and passes it to the log service's multi-connection Excel
         /// handling before the command runs.
         /// </summary>
@@ -789,6 +798,7 @@ namespace GarbeRa.Services.Impl
             };
             await _logService.HandleMultipleConnectionExcelCommand(commandBeforeExecuteDto);
         }
+#endif
 
         /// <summary>
         /// Resolves the chart's tables into _listTablesObj. Reference tables are checked against

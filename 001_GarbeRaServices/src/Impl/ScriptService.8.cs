@@ -1,20 +1,15 @@
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Net.Http.Headers;
-using GarbeRa.Database;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Mappings;
 using GarbeRa.Services.Utils;
 using log4net;
 using GarbeRa.Services.Core;
 using System.Windows.Forms;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 using System.Web;
-using GarbeRa.Services.QueryBuilder;
 using Microsoft.Identity.Client;
-using static GarbeRa.Services.Constants.ScriptConstants;
-using static GarbeRa.Services.Constants.DataConstants;
 using System.Runtime.CompilerServices;
 
 namespace GarbeRa.Services.Impl

@@ -4,14 +4,13 @@ using System.Resources;
 using System.Data.Common;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using GarbeRa.Services.API.Cmn;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using GarbeRa.Services.Logger;
 using log4net;
 
 namespace GarbeRa.Services.Impl

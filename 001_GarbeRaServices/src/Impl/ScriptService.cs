@@ -11,10 +11,7 @@ using GarbeRa.Services.Constants;
 using System.Collections.Concurrent;
 using Google.Apis.Drive.v3;
 using System.IO;
-using GarbeRa.Services.Database.Models.Command;
 using GarbeRa.Services.Models;
-using GarbeRa.Services.Models.API.CommonRequest;
-using GarbeRa.Services.Models.API.ResponseResult;
 using System.Data;
 
 namespace GarbeRa.Services.Impl
@@ -74,10 +71,20 @@ namespace GarbeRa.Services.Impl
         private const string OUTPUT_COMMAND_SCREEN = "Screen";
         private const string OUTPUT_COMMAND_TABLE = "Table";
         private const string OUTPUT_COMMAND_GRAPH = "Graph";
+#if false // duplicate of ScriptService.TABLE_FORDER_IN_PROJECT in ScriptService.10.cs
         private const string TABLE_FORDER_IN_PROJECT = "04_table";
+#endif
         private const string CHART_FORDER_IN_PROJECT = "06_chart";
         private const string OUTPUT_COMMAND_CHART = "Chart";
 
+        /// <summary>
+        /// Chart commands (CREATE CHART, CREATE DATA CHART, DEFINE RELATION CHART, REFRESH DATA
+        /// CHART) run through the engine in ExecuteMultipleScripts (ScriptService.11.cs).
+        /// </summary>
+        public Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute = null)
+            => ExecuteMultipleScripts(model, callbackExecute);
+
+#if false // another form of ExecuteChartUIScript, written for a call-center runtime (OPT, SaferModeUtil, AssemblyUtils) this project does not hold; the built one runs ExecuteMultipleScripts in ScriptService.11.cs
         public async Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute)
         {
             // The callback flag must be set before the IsCallCenter check below, because that
@@ -229,6 +236,7 @@ namespace GarbeRa.Services.Impl
                 this._projectDirectoryService.Open(AppSettingUtils.LastProjectPath);
             }
         }
+#endif
 
         /// <summary>
         /// Kiểm tra nếu đang Mở màn hình xẹp đồ thị của file đang script
@@ -612,7 +620,7 @@ namespace GarbeRa.Services.Impl
                 // The file type is taken from the source path. Any type other than XLS, XML, EMAIL
                 // or ADB is logged with the CSV parameter layout.
                 var typeOfFileImport = this._importServices.GetTypeOfFileImport(parsedScriptImport?.ImportFileSource);
-                if (typeOfFileImport == TypeOfFileImport.XLS)
+                if (typeOfFileImport == TypeOfFileImport.EXCEL)
                 {
                     command.ParameterCommand = new ImportExcelParameterCommand()
                     {

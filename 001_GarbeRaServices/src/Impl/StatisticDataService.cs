@@ -1,7 +1,6 @@
 using System.Data;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using LanguageServiceProvider;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;

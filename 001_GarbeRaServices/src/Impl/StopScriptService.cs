@@ -1,4 +1,5 @@
 using GarbeRa.Services.Core;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using System.Text.Json;
 using System.Text.Json.Serialization;

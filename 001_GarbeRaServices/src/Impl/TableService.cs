@@ -560,7 +560,7 @@ namespace GarbeRa.Services.Impl
                 var expression = (await appContext.Tables.AsNoTracking().ToListAsync()).FirstOrDefault(t => t.Name.Equals(fileName));
                 if (expression == null)
                 {
-                    var tablePath = Path.Combine(AppSettingUtils.LastProjectPath, "04_table", path);
+                    var tablePath = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath)!, "04_table", path);
                     // When no row exists, the table folder is rescanned and the lookup retried,
                     // this time with schemas ordered by Index.
                     ScanFilesAndUpdateTable(tablePath);
@@ -614,6 +614,91 @@ namespace GarbeRa.Services.Impl
         #endregion
 
         #region Delete and Rename Schemas
+        /// <summary>
+        /// Brings the table rows in line with a table file or table folder that a RENAME, MOVE,
+        /// COPY or DELETE command changed (or that a paste moved aside, CREATE): OldPath and
+        /// CurrentPath are the item's full paths before and after. Rows keep their schemas; a copy
+        /// gets new rows with copies of the schemas.
+        /// </summary>
+        public async Task HandlePathTable(BaseDirectoryExecResModel data)
+        {
+            if (data == null || string.IsNullOrEmpty(data.OldPath)) return;
+
+            var tableFolder = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath)!, "04_table").Replace('/', '\\');
+            string ToRelative(string fullPath)
+            {
+                var normalized = fullPath.Replace('/', '\\').TrimEnd('\\');
+                return normalized.StartsWith(tableFolder + "\\", StringComparison.OrdinalIgnoreCase)
+                    ? normalized.Substring(tableFolder.Length + 1)
+                    : normalized;
+            }
+            var oldRelative = ToRelative(data.OldPath);
+            var newRelative = string.IsNullOrEmpty(data.CurrentPath) ? null : ToRelative(data.CurrentPath);
+            bool IsAffected(Table table)
+            {
+                var tablePath = (table.FileFullPath ?? string.Empty).Replace('/', '\\');
+                return data.IsDir
+                    ? tablePath.StartsWith(oldRelative + "\\", StringComparison.OrdinalIgnoreCase)
+                    : string.Equals(tablePath, oldRelative, StringComparison.OrdinalIgnoreCase)
+                      || string.Equals(table.Name, Path.GetFileNameWithoutExtension(oldRelative), StringComparison.Ordinal);
+            }
+            string NewPathOf(Table table)
+            {
+                var tablePath = (table.FileFullPath ?? string.Empty).Replace('/', '\\');
+                return data.IsDir ? newRelative + tablePath.Substring(oldRelative.Length) : newRelative;
+            }
+
+            using (var appContext = await AppDbContext.GetDBContext(AppSettingUtils.LastProjectPath))
+            {
+                if (data.CommandType == Constants.CommandType.COPY)
+                {
+                    if (newRelative == null) return;
+                    var sources = (await appContext.Tables.AsNoTracking().Include(t => t.Schemas).ThenInclude(s => s.Computeds)
+                        .ToListAsync()).Where(IsAffected).ToList();
+                    foreach (var table in sources)
+                    {
+                        table.Id = 0;
+                        table.FileFullPath = NewPathOf(table);
+                        table.Name = Path.GetFileNameWithoutExtension(table.FileFullPath);
+                        foreach (var schema in table.Schemas ?? new List<Schema>())
+                        {
+                            schema.Id = 0;
+                            schema.TableId = 0;
+                            foreach (var computed in schema.Computeds ?? new List<Computed>())
+                            {
+                                computed.Id = 0;
+                                computed.SchemaId = 0;
+                            }
+                        }
+                        await appContext.Tables.AddAsync(table);
+                    }
+                    await appContext.SaveChangesAsync();
+                    return;
+                }
+
+                var tables = (await appContext.Tables.Include(t => t.Schemas).ThenInclude(s => s.Computeds)
+                    .ToListAsync()).Where(IsAffected).ToList();
+                if (data.CommandType == Constants.CommandType.DELETE)
+                {
+                    foreach (var table in tables)
+                    {
+                        appContext.RemoveRange(table.Schemas ?? new List<Schema>());
+                    }
+                    appContext.RemoveRange(tables);
+                }
+                else if (newRelative != null)
+                {
+                    foreach (var table in tables)
+                    {
+                        table.FileFullPath = NewPathOf(table);
+                        table.Name = Path.GetFileNameWithoutExtension(table.FileFullPath);
+                    }
+                }
+                await appContext.SaveChangesAsync();
+            }
+        }
+
+#if false // another form of HandlePathTable, written for a directory-event model (State, File, Folder, 01_user_data) this project does not hold; the one above works from BaseDirectoryExecResModel as its callers fill it
         public async Task HandlePathTable(BaseDirectoryExecResModel data)
         {
             // Only move/rename events are handled; creates and deletes need no path rewrite.
@@ -716,6 +801,7 @@ namespace GarbeRa.Services.Impl
                 }
             }
         }
+#endif
 
         public async Task HandleDeleteField(DefineExecResModel models)
         {
@@ -1246,7 +1332,7 @@ namespace GarbeRa.Services.Impl
                                 {
                                     TableObj = table,
                                     Field_Name = schema.SqlName
-                                });
+                                }, Utils.HttpMethod.POST);
                             }
                         }
                     }

@@ -10,6 +10,7 @@ using GarbeRa.Services.Core;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Utils;
+using Task = Microsoft.Win32.TaskScheduler.Task;
 
 namespace GarbeRa.Services.Impl;
 
@@ -123,7 +124,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         {
             // Triggers are cloned because a Trigger instance can belong to only one definition;
             // adding the caller's object directly would tie it to this task.
-            task.Triggers.Add(trigger.Clone());
+            task.Triggers.Add((Trigger)trigger.Clone());
         }
 
         // Data is written before registering so the stored JSON carries the BatchId and ResultTask
@@ -213,7 +214,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
             taskDefinition.Triggers.Clear();
             foreach (var trigger in listTrigger)
             {
-                taskDefinition.Triggers.Add(trigger.Clone());
+                taskDefinition.Triggers.Add((Trigger)trigger.Clone());
             }
         }
 
@@ -258,7 +259,16 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         SafeAccessTokenHandle safeTokenHandle;
         // Interactive logon type 2 checks the password for real; the handle is only needed to
         // prove success.
-        bool isValid = LogonUser(username, domain, password, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, out safeTokenHandle);
+        bool isValid;
+        try
+        {
+            isValid = LogonUser(username, domain, password, LOGON32_LOGON_INTERACTIVE, LOGON32_PROVIDER_DEFAULT, out safeTokenHandle);
+        }
+        catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+        {
+            // No advapi32 (Mono on Linux): the Windows account cannot be checked, so it does not pass.
+            return false;
+        }
         if (isValid)
         {
             safeTokenHandle.Dispose(); // Libère le handle si le mot de passe est bon
@@ -285,7 +295,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         // 🔥 Ajouter les triggers
         foreach (var trigger in triggers)
         {
-            tempTaskDef.Triggers.Add(trigger.Clone());
+            tempTaskDef.Triggers.Add((Trigger)trigger.Clone());
         }
         
         // 🔥 Ajouter une action bidon

@@ -9,7 +9,6 @@ using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Repositories;
 using GarbeRa.Services.Utils;
 
 namespace GarbeRa.Services.Impl;

@@ -1,6 +1,7 @@
 using System.Text.Json.Serialization;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services.Models;
 

@@ -1,4 +1,5 @@
 using System.Text.Json.Serialization;
+using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services.Models;
 

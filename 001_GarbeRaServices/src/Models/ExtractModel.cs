@@ -1,5 +1,6 @@
 using System.Text.Json.Serialization;
 using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Models.API;
 
 namespace GarbeRa.Services.Models;
 

@@ -19,7 +19,7 @@ namespace Utils
         /// copy; CurrentUserOnly keeps other accounts from connecting, and only one client may be
         /// connected at a time.
         /// </summary>
-        private static NamedPipeServerStream AppPipeLine = new NamedPipeServerStream($"{APP_SCHEME_NAME}-{GetCurrentPID()}", PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.CurrentUserOnly | PipeOptions.Asynchronous);
+        private static NamedPipeServerStream AppPipeLine = new NamedPipeServerStream($"{APP_SCHEME_NAME}-{GetCurrentPID()}", PipeDirection.In, 1, PipeTransmissionMode.Byte, (PipeOptions)0x20000000 | PipeOptions.Asynchronous); // 0x20000000 is PipeOptions.CurrentUserOnly, which the net48 reference API lacks (Mono honours it)
         /// <summary>
         /// Holds at most one pending waiter; the listener hands it the next message and clears it,
         /// so each waiter gets a single message.

@@ -1011,4 +1011,17 @@ public class AppSettingUtils
             Save();
         }
     }
+
+    public static string IsAdmin
+    {
+        get
+        {
+            return Properties.Settings.Default.IsAdmin;
+        }
+        set
+        {
+            Properties.Settings.Default.IsAdmin = value;
+            Save();
+        }
+    }
 }

@@ -74,5 +74,9 @@ namespace GarbeRa.Services.Database.Models
         [NotMapped]
         [JsonPropertyName("reference_project_name")]
         public string ReferenceProjectName { get; set; } = string.Empty;
+
+        [NotMapped]
+        [JsonPropertyName("is_backup")]
+        public bool IsBackup { get; set; }
     }
 }

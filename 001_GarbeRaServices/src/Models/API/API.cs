@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using ACLlogAnalyzer.Utility;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Enums;
-using GarbeRa.Services.Utils.Enumerator;
 using GarbeRa.Services.Utils.JsonConverter;
 
 namespace GarbeRa.Services.Models.API

@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using GarbeRa.Services.Converters;
 using GarbeRa.Services.Utils;
 
 namespace GarbeRa.Services.Models.API;

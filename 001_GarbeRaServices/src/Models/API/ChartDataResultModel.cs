@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using GarbeRa.Services.Models.Table;
 
 namespace GarbeRa.Services.Models.API;
 /// <summary>

@@ -1,4 +1,3 @@
-using GarbeRa.Services.ViewModels;
 
 namespace GarbeRa.Services.Models.API;
 

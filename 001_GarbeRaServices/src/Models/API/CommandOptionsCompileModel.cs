@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
-using static GarbeRa.Services.Utils.Helpers.Constant;
 
 namespace GarbeRa.Services.Models.API
 {

@@ -71,6 +71,11 @@ namespace GarbeRa.Services.Models.API
 
     public class DefineExecResModel : BaseExecScript
     {
+        [JsonPropertyName("old_field")]
+        public string? OldField { get; set; }
+
+        [JsonPropertyName("new_field")]
+        public string? NewField { get; set; }
     }
 
     public class CommandOptionsDefineModel : BaseParsedScript

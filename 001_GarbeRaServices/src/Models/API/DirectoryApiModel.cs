@@ -2,7 +2,6 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Utils;
 using System.Text.Json.Serialization;
-using static GarbeRa.Services.Constants.Constant;
 
 namespace GarbeRa.Services.Models.API;
 public class LogSearchResultModel

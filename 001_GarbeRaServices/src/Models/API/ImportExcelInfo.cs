@@ -4,8 +4,6 @@ using GarbeRa.Services.Impl;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Utils;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Database.Repositories;
-using GarbeRa.Services.Scripts.Executor;
 using System.Text.Json.Serialization;
 using System.Linq.Expressions;
 

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using GarbeRa.Services.Converters;
 using GarbeRa.Services.Database.Models;
 
 namespace GarbeRa.Services.Models.API;
@@ -109,6 +108,9 @@ public class LoginResModel
 
     [JsonPropertyName("isUseAI")]
     public bool IsUseAI { get; set; }
+
+    [JsonPropertyName("isAdmin")]
+    public bool IsAdmin { get; set; }
 }
 
 public class SendLogModel

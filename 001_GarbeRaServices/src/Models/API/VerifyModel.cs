@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Impl;
-using GarbeRa.Services.Scripts.Executor;
 using GarbeRa.Services.Utils;
-using GarbeRa.Services.Scripts.Common;
-using GarbeRa.Services.Database.Repositories;
 using System.Text.Json.Serialization;
 using System.Text.Json;
-using GarbeRa.Services.Error;
 
 namespace GarbeRa.Services.Models.API
 {

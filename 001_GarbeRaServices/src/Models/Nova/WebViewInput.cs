@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using GarbeRa.Services.Converters;
 
 namespace GarbeRa.Services.Models.Nova;
 
