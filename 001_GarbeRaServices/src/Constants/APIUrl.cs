@@ -100,9 +100,13 @@ namespace GarbeRa.Services.Constants
         {
             return "license-manage.vendor.example";
         }
+        /// <summary>
+        /// The setting NovaAiUrl (appSettings of the running program's .config) or the environment
+        /// variable GARBERA_NOVA_AI_URL points Nova at another server (e.g. stubs/NovaServer).
+        /// </summary>
         public static string GetUrlNova()
         {
-            return "https://prodtrain.ai-partner.example/v2";
+            return System.Configuration.ConfigurationManager.AppSettings["NovaAiUrl"] ?? Environment.GetEnvironmentVariable("GARBERA_NOVA_AI_URL") ?? "https://prodtrain.ai-partner.example/v2";
         }
         public static bool GetNovaAgentMode()
         {
