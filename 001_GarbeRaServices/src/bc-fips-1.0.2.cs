@@ -293,6 +293,9 @@ namespace GarbeRa.Services.Constants
         GET_LIST_SHEET_NAME,
         EXTRACT_SAMPLE,
         OPEN_TABLE_NO_LOG,
+        // Listed by MainForm among the quick commands.
+        CreateProject,
+        InstallRAnalytics,
     }
     /// <summary>
     /// CHART_TYPE is positional as well, so STACKED_COLUMN, at 0, is what an unset chart type falls
@@ -443,6 +446,8 @@ namespace GarbeRa.Services.Constants
         OPEN_PROJECT,
         CLOSE_APP,
         ERROR,
+        // Written when the application closes after saving every script (MIVENORTabControlV2).
+        CompletedWork,
     }
 }
 namespace GarbeRa.Services.Constants
@@ -513,7 +518,12 @@ namespace GarbeRa.Services.Constants
         RENAME,
         COPY,
         MOVE,
-        DELETE
+        DELETE,
+        // What the navigator did, as MIVENORTreeView and MainForm name it.
+        Open,
+        Update,
+        Paste,
+        DeleteData
     }
 }
 namespace GarbeRa.Services.Constants
@@ -552,6 +562,15 @@ namespace GarbeRa.Services.Constants
         STRATIFY,
         TEXTSPLIT,
         VSTACK,
+        // Node kinds MainForm tests for: no type, the project, a reference project, SQL and Python
+        // files.
+        None,
+        Project,
+        Reference,
+        Sql,
+        Python,
+        // The form a sample size was asked from, as MIVENORLogDetail names it (FormParent.FormStart).
+        Evaluation,
     }
 }
 namespace GarbeRa.Services.Constants

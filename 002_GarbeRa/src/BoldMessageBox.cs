@@ -20,7 +20,7 @@ internal class BoldMessageBox : IDisposable
     private const int IDNO = 7;
     private const int TimerInterval = 50;
 
-    private Timer timer;
+    private System.Windows.Forms.Timer timer;
     private int tries;
 
     private const int MaxTries = 10;
@@ -73,7 +73,7 @@ internal class BoldMessageBox : IDisposable
 
         // A Windows Forms timer ticks on the creating thread's message loop, which the modal
         // message box keeps pumping.
-        timer = new Timer
+        timer = new System.Windows.Forms.Timer
         {
             Interval = TimerInterval
         };

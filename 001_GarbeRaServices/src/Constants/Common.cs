@@ -26,6 +26,19 @@ namespace GarbeRa.Services.Constants
         /// </summary>
         public static System.Collections.Generic.List<string> ROOT_FOLDERS_NAMES = new System.Collections.Generic.List<string> { "01_script", "02_log", "03_source", "04_table", "05_export", "06_chart" };
         public static string DBCOLLATION_IGNORE_CASE = "SQL_Latin1_General_CP1_CI_AS";
+        // The table folder of a project (ROOT_FOLDERS_NAMES[3]).
+        public const string Table_folder_name = "04_table";
+        // Command names of the preview runs that the log detail starts (SUMMARIZE, CROSSTAB).
+        public const string SUMMARIZE = "SUMMARIZE";
+        public const string CROSSTAB = "CROSSTAB";
+        // A folder import reports each file as "<file>$$<status>[$$<detail>…]"; the status is OK or
+        // one of the codes below (the engine stand-in writes the same separator).
+        public const string SEPARATOR = "$$";
+        public const string NO_SHEET = "NO_SHEET";
+        public const string FILE_STATUS_ERROR = "FILE_STATUS_ERROR";
+        public const string START_LINE_EXCEEDED = "START_LINE_EXCEEDED";
+        public const string MIVENOR_EXCEPTION = "MIVENOR_EXCEPTION";
+        public const string _999_999_100097_CODE = "999-999-100097";
         /// <summary>
         /// Splits "project:table" into its parts. Example: "Sales: Orders" gives ("Sales",
         /// "Orders", mivenorPath of Sales). If the input has no colon, more than one colon, or a second

@@ -121,6 +121,8 @@ public sealed class NovaService : INovaService, IBaseService
         if (room is null) return false;
         if (room.ChatMessages != null && room.ChatMessages.Any())
             dbContext.NovaHistories.RemoveRange(room.ChatMessages);
+        // Reactions point at the room too (foreign key, restrict): a room with feedback is not deleted without them.
+        dbContext.NovaMessageReactionEvents.RemoveRange(dbContext.NovaMessageReactionEvents.Where(x => x.ChatRoomId == roomId));
         dbContext.NovaRooms.Remove(room);
         await dbContext.SaveChangesAsync();
         return true;

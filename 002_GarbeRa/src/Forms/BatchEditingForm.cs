@@ -136,7 +136,7 @@ public partial class BatchEditingForm : Form
                 _taskSchedulerService.DeleteTask(_listTaskHandle[i].BatchNameNew);
 
                 //The add button when the update button is pressed is internally handled by the add button
-                if (_listTaskHandle[i].HandleBatch == HandleBatchBtn.Update)
+                if (_listTaskHandle[i].HandleBatch == HandleBatchBtn.Edit)
                 {
                     // A rename removes the task under its old name. When old and new names match,
                     // this second delete targets a task already deleted just above.
@@ -264,7 +264,7 @@ public partial class BatchEditingForm : Form
             var curCommandOptions = _allCommandOptionsTask[_miveNorTriggerInfo.ListSelectedIndex[0]];
             var editCommandOptions = new CommandOptionsBatchSettingsModel()
             {
-                HandleBatch = HandleBatchBtn.Update,
+                HandleBatch = HandleBatchBtn.Edit,
                 ProjectPath = projectPath,
                 BatchNameOld = batchNameOld,
                 NotificationTargetTable = curCommandOptions.NotificationTargetTable,

@@ -1,8 +1,6 @@
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Database;
 using GarbeRa.UI.TalraRen.ChartDefaultSettings;
 using GarbeRa.UI.Utils;
-using static GarbeRa.UI.Utils.FontHelper;
 
 namespace Forms
 {

@@ -1,3 +1,4 @@
+using GarbeRa.Services.Models;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Exceptions;

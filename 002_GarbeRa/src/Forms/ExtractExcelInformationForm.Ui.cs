@@ -1,3 +1,4 @@
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;

@@ -202,7 +202,7 @@ namespace Forms
             this.mivenorTxtCondition.Name = "mivenorTxtCondition";
             this.mivenorTxtCondition.PlaceholderText = "";
             this.toolTip.SetToolTip(this.mivenorTxtCondition, resources.GetString("mivenorTxtCondition.ToolTip"));
-            this.mivenorTxtCondition.TypeOfTextbox = GarbeRa.UI.TalraRen.MIVENORTextbox.TextBoxType.None;
+            this.mivenorTxtCondition.TypeOfTextbox = GarbeRa.UI.Utils.AppConstant.TypeTextBox.String;
             this.mivenorTxtCondition.Value = "";
             // 
             // iconExpressionBuilder

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Enums;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;

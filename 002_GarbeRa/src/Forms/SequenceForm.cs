@@ -1,5 +1,6 @@
 #nullable disable
 using GarbeRa.Services;
+using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
@@ -11,8 +12,8 @@ using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.Utils;
-using GarbeRa.UI.Utils.Filter;
 using System.Text.RegularExpressions;
+using TalraRen;
 
 namespace Forms
 {
@@ -358,7 +359,7 @@ namespace Forms
                 {
                     // The output name is checked only when results go to a file; this call is
                     // expected to throw a ServiceException when the name is invalid.
-                    _ = ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string>() { Path.GetFileNameWithoutExtension(filePath) }, false);
+                    ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string>() { Path.GetFileNameWithoutExtension(filePath) }, false);
                 }
 
                 var allFields = IsAllFieldsCheck(_miveNorTableSorted.GetSelectedIndex(), _columnList.Count);

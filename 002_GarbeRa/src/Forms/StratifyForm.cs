@@ -3,17 +3,14 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Exceptions.Resource;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Validations;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.Utils;
-using GarbeRa.UI.Utils.Chart.Helpers;
 
 namespace Forms
 {

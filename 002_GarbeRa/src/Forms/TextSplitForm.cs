@@ -9,7 +9,6 @@ using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.Utils;
-using static GarbeRa.UI.TalraRen.MIVENORTableWithSearch;
 
 namespace Forms
 {

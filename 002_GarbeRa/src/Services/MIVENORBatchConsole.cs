@@ -105,7 +105,7 @@ namespace Services
                             IHandleLogService _handleLogService = ServiceProvider.GetService<IHandleLogService>();
 
                             await _handleLogService.CreateLogErrorFile(ex.Message, AppConstant.APPLICATION_VERSION);
-                            await _handleLogService.SendUserLog(LogFolder.LocalLogTask.ToString());
+                            await _handleLogService.SendUserLog(LogFolder.LogProject.ToString());
                         }
                     } else
                     {
@@ -126,7 +126,7 @@ namespace Services
                         IHandleLogService _handleLogService = ServiceProvider.GetService<IHandleLogService>();
 
                         await _handleLogService.CreateLogErrorFile(ex.Message, AppConstant.APPLICATION_VERSION);
-                        await _handleLogService.SendUserLog(LogFolder.LocalLogTask.ToString());
+                        await _handleLogService.SendUserLog(LogFolder.LogProject.ToString());
                     }
                 }
                 else
@@ -176,7 +176,7 @@ namespace Services
                 await _scriptService.ExecuteScript(executeScriptReqModel, CallbackExecute, 0, true);
             }
             // Records the end message on the task before the success e-mail is sent.
-            _taskSchedulerService.EditTask(null, _scheduleTaskId, Languages.Batch_will_end);
+            _taskSchedulerService.EditTask(null, _scheduleTaskId, Languages.Batch_will_end, null, null);
             await SendMail();
         }
 
@@ -414,7 +414,7 @@ namespace Services
         private async Task SendMail(ServiceException serviceException = null)
         {
             // The task's message is set to the error text, or to null on success.
-            _taskSchedulerService.EditTask(null, _scheduleTaskId, serviceException?.GetMessage());
+            _taskSchedulerService.EditTask(null, _scheduleTaskId, serviceException?.GetMessage(), null, null);
 
             if (!string.IsNullOrEmpty(_dataTaskSchedulerModel?.EmailAddress))
             {
@@ -465,7 +465,7 @@ namespace Services
         }
         private void SendMailStaging(ServiceException serviceException = null)
         {
-            _taskSchedulerService.EditTask(null, _scheduleTaskId, serviceException?.GetMessage());
+            _taskSchedulerService.EditTask(null, _scheduleTaskId, serviceException?.GetMessage(), null, null);
 
             if (!string.IsNullOrEmpty(_dataTaskSchedulerModel?.EmailAddress))
             {

@@ -125,7 +125,7 @@ public class MIVENORFilePreviewTable : UserControl
     public MIVENORFilePreviewTable()
     {
         InitializeComponent();
-        dataGridView.SetDoubleBuffer();
+        dataGridView.SetDoubleBuffer(true);
     }
 
     #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using GarbeRa.Services.Functions.External;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.UI.Forms;

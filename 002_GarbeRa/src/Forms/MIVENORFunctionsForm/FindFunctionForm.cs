@@ -4,7 +4,6 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Response;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.Utils;

@@ -2,7 +2,6 @@ using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Database.Services;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
@@ -276,7 +275,7 @@ public partial class FunctionsForm : Form
                     }
                     else
                     {
-                        groupBoxOption.Text = Languages.FunctionsForm_Day_groupBoxOption_Tex;
+                        groupBoxOption.Text = Languages.FunctionsForm_Day_groupBoxOption_Text;
                         lbl1.Text = Languages.FunctionsForm_Day_lbl1_Text;
                         lbl2.Visible = false;
                         lbl3.Visible = false;

@@ -14,6 +14,7 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
@@ -313,7 +314,7 @@ namespace TalraRen.Chart
                         case "showErrorString":
                             var inputMessage = action[1];
                             await _handleLogService.CreateLogErrorFile(action[1], AppConstant.APPLICATION_VERSION);
-                            await _handleLogService.SendUserLog(LogFolder.LOGFOLDER_USER.ToString());
+                            await _handleLogService.SendUserLog(LogFolder.LogProject.ToString());
                             MessageUtil.ShowErrorMessage(GarbeRa.UI.Properties.Languages._020020_230);
                             break;
                         case "closeForm":
@@ -404,7 +405,7 @@ namespace TalraRen.Chart
                         MessageUtil.ShowErrorMessage(ServiceProvider.GetService<ILanguageService>().GetMessage(err.ErrorCode, err.ErrorParam));
                         return;
                     }
-                    if (!saveFileDialog.FileName.ValidatePathLength(showError: false))
+                    if (!saveFileDialog.FileName.ValidatePathLength(isDirectory: false))
                         return;
                     ChartConfigPath = saveFileDialog.FileName;
                     AppSettingUtils.OpeningChartFilePath = ChartConfigPath;
@@ -468,7 +469,7 @@ namespace TalraRen.Chart
             if (!string.IsNullOrEmpty(configChartJsonPath))
             {
                 var fullFolder = Path.GetFullPath(folderChartConfigPath);
-                var candidatePath = Path.GetFullPath(configChartJsonPath, fullFolder);
+                var candidatePath = Path.GetFullPath(Path.Combine(fullFolder, configChartJsonPath));
                 if (IsJsonFileInsideFolder(fullFolder, candidatePath))
                 {
                     pathJson = candidatePath;
@@ -830,7 +831,7 @@ namespace TalraRen.Chart
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     string selectedFileName = saveFileDialog.FileName;
-                    if (!saveFileDialog.FileName.ValidatePathLength(showError: false))
+                    if (!saveFileDialog.FileName.ValidatePathLength(isDirectory: false))
                         return;
                     await ExecuteScriptSafeAsync("loading()");
                     var param = JsonSerializer.Deserialize<ParamChartModel>(chartParam);
@@ -932,7 +933,7 @@ namespace TalraRen.Chart
                 };
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (!saveFileDialog.FileName.ValidatePathLength(showError: false))
+                    if (!saveFileDialog.FileName.ValidatePathLength(isDirectory: false))
                         return;
                     FilePath = saveFileDialog.FileName;
 
@@ -953,7 +954,7 @@ namespace TalraRen.Chart
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     FilePath = saveFileDialog.FileName;
-                    if (!saveFileDialog.FileName.ValidatePathLength(showError: false))
+                    if (!saveFileDialog.FileName.ValidatePathLength(isDirectory: false))
                         return;
 
                     await HandleSaveSVGLog(typeFile, tabNamesToExport);
@@ -1104,7 +1105,7 @@ namespace TalraRen.Chart
                             ? 1
                             : (uint)(sheets.Elements<S.Sheet>()
                                         .Select(s => s.SheetId?.Value ?? 0)
-                                        .DefaultIfEmpty(0)
+                                        .DefaultIfEmpty(0u)
                                         .Max() + 1);
 
                         var sheet = new S.Sheet()

@@ -16,6 +16,7 @@ namespace TalraRen.CustomControl
     using GarbeRa.Services.Utils;
     using GarbeRa.Services.Constants;
     using GarbeRa.Services.Database.Models;
+    using GarbeRa.Services.Models;
     using GarbeRa.Services.Models.API;
 
     using GarbeRa.UI.Forms;
@@ -112,7 +113,7 @@ namespace TalraRen.CustomControl
                 foreach (RowStyle rowStyle in this.tableLayoutPanel2.RowStyles)
                 {
                     rowStyle.SizeType = SizeType.Absolute;
-                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, isDpiNeedConvert: true);
+                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, YAxis: true);
                     break;
                 }
             }
@@ -130,7 +131,7 @@ namespace TalraRen.CustomControl
                 foreach (RowStyle rowStyle in this.tableLayoutPanel2.RowStyles)
                 {
                     rowStyle.SizeType = SizeType.Absolute;
-                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, isDpiNeedConvert: true);
+                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, YAxis: true);
                     break;
                 }
             }
@@ -157,7 +158,7 @@ namespace TalraRen.CustomControl
                 foreach (RowStyle rowStyle in this.tableLayoutPanel2.RowStyles)
                 {
                     rowStyle.SizeType = SizeType.Absolute;
-                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, isDpiNeedConvert: true);
+                    rowStyle.Height = 300.GetPixel(this.tableLayoutPanel2, YAxis: true);
                     break;
                 }
             }
@@ -238,7 +239,7 @@ namespace TalraRen.CustomControl
                             // The second source is looked up relative to 04_table, e.g. "<project
                             // folder>\04_table\bbb.csv" becomes "bbb.csv". It must exist both in
                             // the table service and on disk.
-                            if (await this._tableService.GetTableInfoByPath(logs[1].SourceTable.Replace(tableForderPathProject + "\\", ""), includeAllTableData: true) == null || !File.Exists(logs[1].SourceTable))
+                            if (await this._tableService.GetTableInfoByPath(logs[1].SourceTable.Replace(tableForderPathProject + "\\", ""), includeSchemas: true) == null || !File.Exists(logs[1].SourceTable))
                             {
                                 MessageUtil.ShowErrorMessage(string.Format(Languages._020020_024, Path.GetFileNameWithoutExtension(logs[1].SourceTable)));
                                 return;

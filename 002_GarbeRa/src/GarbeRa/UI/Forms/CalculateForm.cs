@@ -8,14 +8,11 @@ using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Messaging.MessagingModel;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Product;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen.CustomControl;
-using GarbeRa.UI.TalraRen.GroupBoxProject;
 using GarbeRa.UI.Utils;
 
 namespace GarbeRa.UI.Forms

@@ -79,7 +79,7 @@ public partial class ComplementForm : Form
         {
             this.WindowState = FormWindowState.Maximized;
         }
-        this.lblTableName.Text = GetDisplayTableName(_tablePath, lblTableName);
+        this.lblTableName.Text = FunctionUtils.GetDisplayTableName(_tablePath, lblTableName);
         var folderpath = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath), "04_table");
         if (_tableData == null)
         {
@@ -282,7 +282,7 @@ public partial class ComplementForm : Form
             // already starts with that folder is kept as it is so the folder is not added twice.
             model.TablePath = model.TablePath.StartsWith(folderpath) ? model.TablePath : Path.Combine(folderpath, model.TablePath);
             // khởi tạo lại tham chiếu sau mỗi lần gọi command
-            ResetReferenceInfoByTableModel(_tableData);
+            FunctionUtils.ResetReferenceInfoByTableModel(_tableData);
 
             // The condition is checked before the job runs so that a bad formula raises a
             // ServiceException before any output is written.
@@ -395,10 +395,10 @@ public partial class ComplementForm : Form
                 // Each column gets half of the panel width minus half of a 35-unit margin, e.g. a
                 // 600 px panel with a 35 px margin gives 300 - 17 = 283 px, using integer
                 // division.
-                _miveNorTableGroup.ColumnFirstWidth = panelComplement.Width / 2 - GetPixel(35, this, true) / 2;
-                _miveNorTableGroup.ColumnSecondWidth = panelComplement.Width / 2 - GetPixel(35, this, true) / 2;
-                _miveNorTableSubtotalField.ColumnFirstWidth = panelComplement.Width / 2 - GetPixel(35, this, true) / 2;
-                _miveNorTableSubtotalField.ColumnSecondWidth = panelComplement.Width / 2 - GetPixel(35, this, true) / 2;
+                _miveNorTableGroup.ColumnFirstWidth = panelComplement.Width / 2 - FunctionUtils.GetPixel(35, this, true) / 2;
+                _miveNorTableGroup.ColumnSecondWidth = panelComplement.Width / 2 - FunctionUtils.GetPixel(35, this, true) / 2;
+                _miveNorTableSubtotalField.ColumnFirstWidth = panelComplement.Width / 2 - FunctionUtils.GetPixel(35, this, true) / 2;
+                _miveNorTableSubtotalField.ColumnSecondWidth = panelComplement.Width / 2 - FunctionUtils.GetPixel(35, this, true) / 2;
             }
         }
     }

@@ -333,7 +333,7 @@ namespace GarbeRa.UI.Forms
 
                 if (ItemUpdate.Computeds != null)
                 {
-                    mivenorTblConditions.SetConditionAndExpresstionValue(ItemUpdate.Computeds);
+                    mivenorTblConditions.SetConditionAndExpresstionValue(ItemUpdate.Computeds.ToList());
                 }
 
                 // The edited column is taken out of both schema lists so its own name does not

@@ -17,8 +17,6 @@ using GarbeRa.Services.Utils;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.Utils;
 using GarbeRa.Services.Constants;
-using static GarbeRa.Services.Constants.SupportedDataTypeEnum;
-using GarbeRa.Services.Database.Models.API;
 
 namespace GarbeRa.UI.Forms
 {

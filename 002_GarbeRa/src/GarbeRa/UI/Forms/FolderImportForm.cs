@@ -10,7 +10,6 @@ using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.ParseScript;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;

@@ -9,11 +9,9 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Result;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.Utils;
-using static GarbeRa.Services.Utils.LoggerUtils;
 
 namespace GarbeRa.UI.Forms
 {

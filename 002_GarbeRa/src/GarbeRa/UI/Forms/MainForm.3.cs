@@ -15,15 +15,12 @@ using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using GarbeRa.UI.Forms.MIVENOROpenFileForm;
 using GarbeRa.UI.Models;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.TalraRen.Treeview;
-using GarbeRa.UI.MIVENORView;
 using GarbeRa.UI.Utils;
-using Application = GarbeRa.UI.Utils.Application;
 using MIVENORResource = GarbeRa.UI.Properties.Resources;
 
 namespace GarbeRa.UI.Forms
@@ -66,7 +63,7 @@ namespace GarbeRa.UI.Forms
                 {
                     this.navigatorTreeView.IdsNodeExpanded = lastIdExpanded;
                 }
-                projectDirectoryService.RenameDuplicateFileDistinct(ObjectType.Script);
+                projectDirectoryService.RenameDuplicateFileDistinct(ObjectType.SCRIPT);
             }
             // This snapshot is filled only for a refresh started by the button. It must be taken
             // before the tree is cleared and rebuilt below, because the later comparison finds new
@@ -80,8 +77,8 @@ namespace GarbeRa.UI.Forms
                     {
                         GetAllPathNodes(pathNodesInProjectBeforeRefresh, node);
                     }
-                    projectDirectoryService.RenameDuplicateFileDistinct(ObjectType.Script);
-                    projectDirectoryService.RenameDuplicateFileInProject(ObjectType.Table);
+                    projectDirectoryService.RenameDuplicateFileDistinct(ObjectType.SCRIPT);
+                    projectDirectoryService.RenameDuplicateFileInProject(ObjectType.TABLE);
                     projectDirectoryService.RenameDuplicateFileInProject(ObjectType.Reference);
                 }
             }
@@ -272,7 +269,7 @@ namespace GarbeRa.UI.Forms
         {
             return navigatorTreeView?.Nodes?
                 .SelectMany(n => Flatten(n))
-                .FirstOrDefault(n => n.NodeType?.ObjectType == ObjectType.Script);
+                .FirstOrDefault(n => n.NodeType?.ObjectType == ObjectType.SCRIPT);
         }
 
         private IEnumerable<MIVENORTreeNode> Flatten(MIVENORTreeNode node)
@@ -297,7 +294,7 @@ namespace GarbeRa.UI.Forms
         {
             while (node != null)
             {
-                if (node.NodeType?.ObjectType == ObjectType.Script)
+                if (node.NodeType?.ObjectType == ObjectType.SCRIPT)
                     return true;
                 node = node.ParentNode;
             }
@@ -374,10 +371,10 @@ namespace GarbeRa.UI.Forms
                 folderBrowserDialog.ShowNewFolderButton = false;
                 // The project's source folder is only the fallback. A previously used import
                 // folder, if one is stored, overrides it.
-                folderBrowserDialog.InitialDirectory = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT);
+                folderBrowserDialog.SelectedPath = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT);
                 if (!string.IsNullOrEmpty(AppSettingUtils.LastImportFolderPath))
                 {
-                    folderBrowserDialog.InitialDirectory = AppSettingUtils.LastImportFolderPath;
+                    folderBrowserDialog.SelectedPath = AppSettingUtils.LastImportFolderPath;
                 }
 
                 if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
@@ -411,10 +408,10 @@ namespace GarbeRa.UI.Forms
             {
                 folderBrowserDialog.RootFolder = Environment.SpecialFolder.MyComputer;
                 folderBrowserDialog.ShowNewFolderButton = false;
-                folderBrowserDialog.InitialDirectory = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT);
+                folderBrowserDialog.SelectedPath = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT);
                 if (!string.IsNullOrEmpty(AppSettingUtils.LastImportFolderPath))
                 {
-                    folderBrowserDialog.InitialDirectory = AppSettingUtils.LastImportFolderPath;
+                    folderBrowserDialog.SelectedPath = AppSettingUtils.LastImportFolderPath;
                 }
 
                 if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
@@ -505,7 +502,7 @@ namespace GarbeRa.UI.Forms
                 _openingTablePath = Path.Combine(tableForderPathProject, _openingTablePath);
                 var table = await GetTableModelAndShowValidation();
                 if (table == null) return;
-                var form = new MaintainTableForm(_openingTablePath, isCalculate: true, table.Schemas.Count);
+                var form = new MaintainTableForm(_openingTablePath, isTriggerDefineField: true, table.Schemas.Count);
                 form.ShowDialog(this);
                 _openingTablePath = _openingTablePath.Replace(tableForderPathProject + "\\", string.Empty);
             }
@@ -598,7 +595,7 @@ namespace GarbeRa.UI.Forms
                         IfStatement = !string.IsNullOrEmpty(filterCondition) ? filterCondition.Trim() : string.Empty,
                         TablePath = _openingTablePath,
                         OutputTablePath = string.Empty,
-                        OutputType = OutputType.Basic,
+                        OutputType = OutputType.SCREEN,
                         IsRecords = false,
                         IsOutputAllRecords = false,
                         IsSubtotal = false,

@@ -3,48 +3,18 @@ using System.Diagnostics;
 using System.Windows.Forms.Design;
 using Models;
 using TalraRen.CustomControl.MIVENORNovaForm;
-using TalraRen.CustomControl.MIVENORTabControl;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using GarbeRa.UI.Forms.AGE;
-using GarbeRa.UI.Forms.Benford;
-using GarbeRa.UI.Forms.Calculate;
-using GarbeRa.UI.Forms.Compile;
-using GarbeRa.UI.Forms.Complement;
-using GarbeRa.UI.Forms.CSTable;
-using GarbeRa.UI.Forms.Database;
-using GarbeRa.UI.Forms.Devia;
-using GarbeRa.UI.Forms.Duplicates;
-using GarbeRa.UI.Forms.Export;
-using GarbeRa.UI.Forms.Extract;
-using GarbeRa.UI.Forms.Fuzzydup;
-using GarbeRa.UI.Forms.GapsCheck;
-using GarbeRa.UI.Forms.GroupExtract;
-using GarbeRa.UI.Forms.GroupSum;
-using GarbeRa.UI.Forms.Histogram;
-using GarbeRa.UI.Forms.Join;
-using GarbeRa.UI.Forms.Keyword;
-using GarbeRa.UI.Forms.Maintain;
-using GarbeRa.UI.Forms.Sample;
-using GarbeRa.UI.Forms.SampleEvaluation;
-using GarbeRa.UI.Forms.Sequence;
-using GarbeRa.UI.Forms.Sort;
-using GarbeRa.UI.Forms.Split;
-using GarbeRa.UI.Forms.Stratify;
-using GarbeRa.UI.Forms.Summary;
-using GarbeRa.UI.Forms.Verify;
-using GarbeRa.UI.Forms.Vstack;
 using GarbeRa.UI.Forms.Welcome;
 using GarbeRa.UI.Models;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.TalraRen.Treeview;
 using GarbeRa.UI.Utils;
-using GarbeRa.UI.WebKit;
 
 namespace GarbeRa.UI.Forms
 {
@@ -112,7 +82,7 @@ namespace GarbeRa.UI.Forms
             }
 
             // When the command is handled directly, the cross-count dialog is not shown.
-            if (await QuickExecuteCommand(GarbeRa.Services.Constants.COMMAND_TYPE_CPP.COMMAND_CROSS_COUNT, tableObj))
+            if (await QuickExecuteCommand(GarbeRa.Services.Constants.COMMAND_TYPE_CPP.CROSS_TAB, tableObj))
             {
                 return;
             }
@@ -250,7 +220,7 @@ namespace GarbeRa.UI.Forms
             // chart.
             if (!node.NodeType.IsDirectory)
             {
-                if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.Data)
+                if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.TABLE)
                 {
                     ITableService tableService = ServiceProvider.GetService<ITableService>();
                     AppSettingUtils.IsReferencePrimaryTable = node.NodeType.IsReference;
@@ -277,7 +247,7 @@ namespace GarbeRa.UI.Forms
 
                 // Chart nodes open in their own form. Every other leaf type goes to the tab
                 // control, along with any script error model.
-                if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.Chart)
+                if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.CHART)
                 {
                     // The loading editor is shown only when the open was triggered by code, such
                     // as a reload after creating a calculation, not by a user click.
@@ -362,15 +332,15 @@ namespace GarbeRa.UI.Forms
                 // Any other sender reloads without activating the sidebar.
                 if (sender is PictureBox)
                 {
-                    await LoadProjectDirectory(ProjectPath, true, isActiveSidebar: true);
+                    await LoadProjectDirectory(ProjectPath, true, isRefreshByButton: true);
                 }
                 else if (sender is ContextMenuTreeNodeModel)
                 {
-                    await LoadProjectDirectory(ProjectPath, true, isActiveSidebar: true, sender as ContextMenuTreeNodeModel);
+                    await LoadProjectDirectory(ProjectPath, true, isRefreshByButton: true, sender as ContextMenuTreeNodeModel);
                 }
                 else
                 {
-                    await LoadProjectDirectory(ProjectPath, true, isActiveSidebar: false);
+                    await LoadProjectDirectory(ProjectPath, true, isRefreshByButton: false);
                 }
 
                 SetProjectName();
@@ -525,7 +495,7 @@ namespace GarbeRa.UI.Forms
                     btnVStack.Enabled = false;
                 }
             }
-            else if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.Data && !node.NodeType.IsDirectory)
+            else if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.TABLE && !node.NodeType.IsDirectory)
             {
                 //  v1.0.15 add code: Add fix bug SC-225
                 //　project reference
@@ -644,7 +614,7 @@ namespace GarbeRa.UI.Forms
             // This runs after the reference block on purpose. A script leaf always ends with
             // Rename and Delete shown and every analysis tool disabled, even when an earlier block
             // set them otherwise.
-            if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.Script && !node.NodeType.IsDirectory)
+            if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.SCRIPT && !node.NodeType.IsDirectory)
             {
                 btnCalculateForm.Enabled = false;
                 btnSummaryForm.Enabled = false;
@@ -680,7 +650,7 @@ namespace GarbeRa.UI.Forms
 
             // A script folder does not take subfolders, even though the directory rule above
             // showed the button.
-            if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.Script && node.NodeType.IsDirectory)
+            if (node.NodeType.ObjectType == GarbeRa.Services.Constants.ObjectType.SCRIPT && node.NodeType.IsDirectory)
             {
                 btnCreateFolder.Hide();
             }

@@ -73,7 +73,7 @@ public partial class MainForm : Form
                                     Name = nameReference,
                                     Url = Path.GetDirectoryName(referenceProject.MivenorPath),
                                     IsDirectory = true,
-                                    ObjectType = ObjectType.Table,
+                                    ObjectType = ObjectType.TABLE,
                                     IsReference = true,
                                     IsRootDirectory = true
                                 };
@@ -410,7 +410,7 @@ public partial class MainForm : Form
                 var tableService = ServiceProvider.GetService<ITableService>();
                 // Returning here still runs the finally block, which hides the loading view and
                 // re-enables the menus.
-                if (!FunctionUtils.ValidatePathLength(saveFileDialog.FileName))
+                if (!FunctionUtils.ValidatePathLength(saveFileDialog.FileName, false))
                     return;
                     
                 // The file name (no extension) is checked with the same rules as field names; a
@@ -704,7 +704,7 @@ public partial class MainForm : Form
         }
 
         // When the quick command returns true the gap work is done and the dialog is not opened.
-        if(await QuickExecuteCommand(COMMAND_TYPE_CPP.CMD_GAP, tableObj) == true)  return;
+        if(await QuickExecuteCommand(COMMAND_TYPE_CPP.GAPS, tableObj) == true)  return;
             
         var child = new GapsForm() { TableObj = tableObj };
         child.DisableButtonEvent += DisableButton;

@@ -19,7 +19,7 @@ namespace GarbeRa.UI.Forms
 
             // QuickExecuteCommand returns true when it has already handled the command, and then
             // no dialog is opened.
-            var handled = await QuickExecuteCommand(COMMAND_TYPE_CPP.BENFORD_MATH, tableObj);
+            var handled = await QuickExecuteCommand(COMMAND_TYPE_CPP.BENFORD, tableObj);
             if (!handled)
             {
                 var currentTabOpenTable = _tabControlV2.CheckTabOpenTable(_openingTablePath);
@@ -47,7 +47,7 @@ namespace GarbeRa.UI.Forms
             if (tableObj == null) return;
 
             var handled = await QuickExecuteCommand(
-                COMMAND_TYPE_CPP.SEQUENCE_SELECT,
+                COMMAND_TYPE_CPP.SEQUENCE,
                 tableObj
             );
 
@@ -111,7 +111,7 @@ namespace GarbeRa.UI.Forms
             if (tableObj == null) return;
 
             var handled = await QuickExecuteCommand(
-                COMMAND_TYPE_CPP.VERIFY_MATH,
+                COMMAND_TYPE_CPP.VERIFY,
                 tableObj
             );
 
@@ -556,7 +556,7 @@ namespace GarbeRa.UI.Forms
             if (tableObj == null) return;
 
             var handled = await QuickExecuteCommand(
-                COMMAND_TYPE_CPP.HISTOGRAM_SELECT,
+                COMMAND_TYPE_CPP.HISTOGRAM,
                 tableObj
             );
 

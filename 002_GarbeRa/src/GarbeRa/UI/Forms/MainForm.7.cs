@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using GarbeRa.Services.Configs;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
@@ -70,7 +69,7 @@ namespace GarbeRa.UI.Forms
                 bool isFieldNumberHistogram = false;
                 switch (commandType)
                 {
-                    case COMMAND_TYPE_CPP.CROSSTOTAL:
+                    case COMMAND_TYPE_CPP.CROSS_TAB:
                         // With three or more columns the cross-total runs directly in the second
                         // switch without the dialog. With one or two columns the dialog collects
                         // the rest of the settings.
@@ -195,7 +194,7 @@ namespace GarbeRa.UI.Forms
                             OtherFields = new List<int>(),
                             TableObj = tableData,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutType = OutputType.Export
+                            OutType = OutputType.SCREEN
                         };
 
                         await ServiceProvider.GetService<IDuplicatesService>()
@@ -227,7 +226,7 @@ namespace GarbeRa.UI.Forms
                             ColumnCheckFields = sequenceFields,
                             ErrorLimit = 10,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutputType = OutputType.Export,
+                            OutputType = OutputType.SCREEN,
                             TablePath = _openingTablePath
                         };
 
@@ -241,7 +240,7 @@ namespace GarbeRa.UI.Forms
                             FieldName = fieldBenford,
                             Leading = 1,
                             Ifstmt = filter,
-                            OutType = Services.Constants.OutputType.Export,
+                            OutType = Services.Constants.OutputType.SCREEN,
                             Path = _openingTablePath
                         };
 
@@ -270,7 +269,7 @@ namespace GarbeRa.UI.Forms
                             ColumnCheckFields = verifyFields,
                             ErrorLimit = 10,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutputType = Services.Constants.OutputType.Export,
+                            OutputType = Services.Constants.OutputType.SCREEN,
                             TablePath = _openingTablePath
                         };
 
@@ -283,7 +282,7 @@ namespace GarbeRa.UI.Forms
                         {
                             FieldName = fieldGaps,
                             Ifstmt = filter,
-                            OutType = Services.Constants.OutputType.Export,
+                            OutType = Services.Constants.OutputType.SCREEN,
                             Path = _openingTablePath
                         };
 
@@ -299,7 +298,7 @@ namespace GarbeRa.UI.Forms
                             Interval = "10",
                             IsCustom = false,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutputType = Services.Constants.OutputType.Export,
+                            OutputType = Services.Constants.OutputType.SCREEN,
                             TablePath = _openingTablePath
                         };
 
@@ -314,7 +313,7 @@ namespace GarbeRa.UI.Forms
                             Interval = "10",
                             IsCustom = false,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutputType = Services.Constants.OutputType.Export,
+                            OutputType = Services.Constants.OutputType.SCREEN,
                             TablePath = _openingTablePath
                         };
 
@@ -322,7 +321,7 @@ namespace GarbeRa.UI.Forms
                             .ExecuteStratify(stratifyModel);
                         break;
 
-                    case COMMAND_TYPE_CPP.CROSSTOTAL:
+                    case COMMAND_TYPE_CPP.CROSS_TAB:
                         var vertifieldCrossTotal = new List<TableColumnInfo>();
                         var horizontalFields = "";
                         var columnIdxesToSchema = tableData.Schemas.ToDictionary(c => c.Index);
@@ -355,7 +354,7 @@ namespace GarbeRa.UI.Forms
                             HorizontalField = horizontalFields,
                             IsExportString = false,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",
-                            OutputType = Services.Constants.OutputType.Export,
+                            OutputType = Services.Constants.OutputType.SCREEN,
                             TablePath = _openingTablePath
                         };
                         await ServiceProvider.GetService<ICrossTotalService>()
@@ -493,7 +492,7 @@ namespace GarbeRa.UI.Forms
                     {
                         IsDir = false,
                         CommandType = CommandType.DELETE,
-                        ObjectType = Services.Constants.ObjectType.DUCK_DB,
+                        ObjectType = Services.Constants.ObjectType.TABLE,
                         ParsedModel = new ParsedModel { Command = "DELETE TABLE" },
                         FileNames = new List<string>() { fullPath }
                     };
@@ -580,18 +579,18 @@ namespace GarbeRa.UI.Forms
                 return;
 
             // Determine Object Type.
-            GarbeRa.Services.Constants.ObjectType objectType = GarbeRa.Services.Constants.ObjectType.DUCK_DB;
+            GarbeRa.Services.Constants.ObjectType objectType = GarbeRa.Services.Constants.ObjectType.TABLE;
             // The extension is lowercased so that ".SCP" and ".scp" map to the same type.
             var extension = Path.GetExtension(filePath).ToLowerInvariant();
             var directory = Path.GetDirectoryName(filePath);
 
             if (extension == ".scp")
             {
-                objectType = GarbeRa.Services.Constants.ObjectType.SCP_AND_SPW_SPEC;
+                objectType = GarbeRa.Services.Constants.ObjectType.SCRIPT;
             }
             else if (extension == ".hdf5")
             {
-                objectType = GarbeRa.Services.Constants.ObjectType.DUCK_DB;
+                objectType = GarbeRa.Services.Constants.ObjectType.TABLE;
             }
             else if (extension == ".duckdb")
             {
@@ -634,7 +633,7 @@ namespace GarbeRa.UI.Forms
             if (isSearchKeyWord || !string.IsNullOrWhiteSpace(searchResultItem.Keyword))
                 nodeData.Tag = ((int?)searchResultItem.LineNumber, searchResultItem.Keyword);
 
-            _tabControlV2.OpenTabByType(nodeData, false, false, targetLineNumber: searchResultItem.LineNumber);
+            _tabControlV2.OpenTabByType(nodeData, false, false, lineNumber: searchResultItem.LineNumber);
         }
 
         /// <summary>

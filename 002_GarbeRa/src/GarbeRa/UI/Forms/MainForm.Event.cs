@@ -20,13 +20,9 @@ using System.Resources;
 using log4net.Plugin;
 using Microsoft.Web.WebView2.Core;
 using System.Text.Json;
-using GarbeRa.Services.Api;
 using TalraRen;
 using GarbeRa.UI.Properties;
-using GarbeRa.Services.Api.Models;
-using GarbeRa.UI.TalraRen.ChartControlsV2;
 using System.Web;
-using static GarbeRa.UI.mivenor02.lib;
 using Utils;
 
 namespace GarbeRa.UI.Forms
@@ -46,7 +42,7 @@ namespace GarbeRa.UI.Forms
                 ITableService tableService = ServiceProvider.GetService<ITableService>();
 
                 // Only tables already on the new version are examined for MATCH formulas.
-                List<FormulaTableSummary> tables = await tableService.GetFormulaTableSummaries("MATCH", TableVersion.NewVersion);
+                List<FormulaTableSummary> tables = await tableService.GetFormulaTableSummaries("MATCH", TableVersion.Current);
 
                 // Tables with no schema entries are never sent for validation, so they always end
                 // up in the "no conversion" group below.
@@ -64,7 +60,7 @@ namespace GarbeRa.UI.Forms
                     {
                         TableId = t.TableId
                     })
-                    .ToList(), TableVersion.NewVersion);
+                    .ToList(), TableVersion.Current);
 
                 List<FormulaTableSummary> tableToConvert = tables
                     .Where(t => idsToConvert.Contains(t.TableId))
@@ -130,7 +126,7 @@ namespace GarbeRa.UI.Forms
 
                 // Calculate and Maintain change the table, so they stay off for tables referenced
                 // from another project. The read-only tools below are enabled for any table.
-                if (nodeSeleted.NodeType.ObjectType == ObjectType.Table && !AppSettingUtils.IsReferencePrimaryTable)
+                if (nodeSeleted.NodeType.ObjectType == ObjectType.TABLE && !AppSettingUtils.IsReferencePrimaryTable)
                 {
                     this.btnCalculateForm.Enabled = true;
                     this.btnMainTainTable.Enabled = true;
@@ -140,31 +136,31 @@ namespace GarbeRa.UI.Forms
                     this.btnCalculateForm.Enabled = false;
                     this.btnMainTainTable.Enabled = false;
                 }
-                this.btnSummaryForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnSortForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnCrossTable.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnExtractForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnJoinForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnExportForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnAGEForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnSampleForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnSampleEvaluationForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnCompileForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnGroupSum.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnComplementForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnDuplicatesForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnGaps.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnSequenceForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnKeywordExtract.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnBenford.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnVerifyForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnFuzzydupForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnGroupExtractForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnDeviationForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnHistogramForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnStratifyForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnTextSplit.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
-                this.btnVStack.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.Table;
+                this.btnSummaryForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnSortForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnCrossTable.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnExtractForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnJoinForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnExportForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnAGEForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnSampleForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnSampleEvaluationForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnCompileForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnGroupSum.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnComplementForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnDuplicatesForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnGaps.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnSequenceForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnKeywordExtract.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnBenford.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnVerifyForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnFuzzydupForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnGroupExtractForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnDeviationForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnHistogramForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnStratifyForm.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnTextSplit.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
+                this.btnVStack.Enabled = nodeSeleted.NodeType.ObjectType == ObjectType.TABLE;
 
                 if (nodeSeleted.NodeType.IsDirectory)
                 {
@@ -188,7 +184,7 @@ namespace GarbeRa.UI.Forms
                 }
                 // The Nova template is only told about table changes; it may be absent, so the
                 // call is null-conditional.
-                if (nodeSeleted.NodeType.ObjectType == ObjectType.Table)
+                if (nodeSeleted.NodeType.ObjectType == ObjectType.TABLE)
                 {
                     string tableName = nodeSeleted.NodeType.Name;
                     this.templateNova?.OnTableChanged(tableName);
@@ -240,7 +236,7 @@ namespace GarbeRa.UI.Forms
             }
 
             // The dialog opens only when the quick command does not handle the duplicates request.
-            if (!await this.QuickExecuteCommand(COMMAND_TYPE_CPP.DUPLICATES_CMD, tableObj))
+            if (!await this.QuickExecuteCommand(COMMAND_TYPE_CPP.DUPLICATES, tableObj))
             {
                 var filterCondition = this._tabControlV2.CheckTabOpenTable(_openingTablePath);
                 var form = new DuplicatesForm() { TableObj = tableObj };
@@ -450,7 +446,7 @@ namespace GarbeRa.UI.Forms
                     this._isCloseApp = false;
                     var tableService = ServiceProvider.GetService<ITableService>();
                     // If the path is too long, the method returns with _isCloseApp still false.
-                    if (!FunctionUtils.ValidatePathLength(saveFileDialog.FileName))
+                    if (!FunctionUtils.ValidatePathLength(saveFileDialog.FileName, false))
                     {
                         return;
                     }
@@ -487,7 +483,7 @@ namespace GarbeRa.UI.Forms
 
                     var logService = ServiceProvider.GetService<IHandleLogService>();
                     string member_id = this.RankingUser != null ? this.RankingUser.GroupName : "";
-                    logService?.WriteUserLogFile(LogActionType.Open.ToString(), new LogCommandModel(), member_id);
+                    logService?.WriteUserLogFile(LogActionType.OPEN_PROJECT.ToString(), new LogCommandModel(), member_id);
 
                     // ShowDialog keeps this method waiting until the new window closes, whereas
                     // OpenProject uses Show.
@@ -554,7 +550,7 @@ namespace GarbeRa.UI.Forms
 
                 var logService = ServiceProvider.GetService<IHandleLogService>();
                 string member_id = this.RankingUser != null ? this.RankingUser.GroupName : "";
-                logService?.WriteUserLogFile(LogActionType.Open.ToString(), new LogCommandModel(), member_id);
+                logService?.WriteUserLogFile(LogActionType.OPEN_PROJECT.ToString(), new LogCommandModel(), member_id);
 
                 mainForm.Show();
             }

@@ -8,64 +8,19 @@ using log4net;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
-using TalraRen.CustomControl.DialogBox;
 using TalraRen.CustomControl.MIVENORNovaForm;
-using GarbeRa.Repositories;
-using GarbeRa.Repositories.GarbeRaMainDB;
 using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Commands.CommandBase;
-using GarbeRa.Services.Services;
-using GarbeRa.UI.Commands.AllForm.AGE;
-using GarbeRa.UI.Commands.Analysis;
-using GarbeRa.UI.Commands.Analysis.Benford;
-using GarbeRa.UI.Commands.Analysis.Group;
-using GarbeRa.UI.Commands.Analysis.Stratify;
-using GarbeRa.UI.Commands.Analysis.VStack;
-using GarbeRa.UI.Commands.BaseV2;
-using GarbeRa.UI.Commands.PreProcessing.Append;
-using GarbeRa.UI.Commands.PreProcessing.DataSummary;
-using GarbeRa.UI.Commands.PreProcessing.Duplicates;
-using GarbeRa.UI.Commands.PreProcessing.Export;
-using GarbeRa.UI.Commands.PreProcessing.ExtractExcelInf;
-using GarbeRa.UI.Commands.PreProcessing.FolderExport;
-using GarbeRa.UI.Commands.PreProcessing.FuzzyDuplicates;
-using GarbeRa.UI.Commands.PreProcessing.GroupExtract;
-using GarbeRa.UI.Commands.PreProcessing.Import;
-using GarbeRa.UI.Commands.PreProcessing.MainTainTable;
-using GarbeRa.UI.Commands.PreProcessing.Sort;
-using GarbeRa.UI.Commands.PreProcessing.Sort.Script;
-using GarbeRa.UI.Commands.PreProcessing.Sort.Script.Condition;
-using GarbeRa.UI.Commands.PreProcessing.TemplateDataInput;
-using GarbeRa.UI.Commands.PreProcessing.TextSplit;
-using GarbeRa.UI.Commands.Sampling.SampleEvaluationForm;
-using GarbeRa.UI.Commands.Sampling.SampleForm;
-using GarbeRa.UI.Commands.Window;
-using GarbeRa.UI.Common;
-using GarbeRa.UI.Constants;
-using GarbeRa.UI.Controls;
 using GarbeRa.UI.Extensions;
-using GarbeRa.UI.Forms.ChartForm;
-using GarbeRa.UI.Forms.CommonForm;
-using GarbeRa.UI.Forms.NavigatorForm;
-using GarbeRa.UI.Forms.WindowForm;
-using GarbeRa.UI.Helpers;
-using GarbeRa.UI.HttpClients;
-using GarbeRa.UI.Settings;
-using GarbeRa.UI.TalraRen.Base;
 using GarbeRa.UI.TalraRen.CustomControl;
-using GarbeRa.UI.TalraRen.CustomControl.DialogBox;
 using GarbeRa.UI.TalraRen.Treeview;
 using GarbeRa.UI.Utils;
 using Timer = System.Windows.Forms.Timer;
 using GarbeRa.UI.Properties;
-using GarbeRa.UI.Commands.PreProcessing;
-using GarbeRa.UI.Commands.Chart;
 using System.ComponentModel.Design;
 using Forms;
-using static GarbeRa.UI.Helpers.ImageHelper;
 
 namespace GarbeRa.UI.Forms
 {
@@ -165,33 +120,33 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         private static readonly COMMAND_TYPE_CPP[] _QUICK_EXECUTE_COMMAND =
         [
-            COMMAND_TYPE_CPP.Append,
-            COMMAND_TYPE_CPP.ComplementNumbers,
-            COMMAND_TYPE_CPP.Export,
-            COMMAND_TYPE_CPP.DataSummary,
-            COMMAND_TYPE_CPP.JoinTables,
-            COMMAND_TYPE_CPP.SplitColumn,
-            COMMAND_TYPE_CPP.ExtractOperation,
-            COMMAND_TYPE_CPP.Sort,
-            COMMAND_TYPE_CPP.DeleteDuplicates,
-            COMMAND_TYPE_CPP.DeleteFuzzydups,
-            COMMAND_TYPE_CPP.GroupExtract,
-            COMMAND_TYPE_CPP.ExtractExcelInformation,
-            COMMAND_TYPE_CPP.DriveImport,
-            COMMAND_TYPE_CPP.GroupSum,
-            COMMAND_TYPE_CPP.Calculate,
-            COMMAND_TYPE_CPP.Verify,
-            COMMAND_TYPE_CPP.Document,
-            COMMAND_TYPE_CPP.FolderExport,
-            COMMAND_TYPE_CPP.TemplateImport,
-            COMMAND_TYPE_CPP.Stratify,
-            COMMAND_TYPE_CPP.VStack,
+            COMMAND_TYPE_CPP.APPEND,
+            COMMAND_TYPE_CPP.COMPLEMENT,
+            COMMAND_TYPE_CPP.EXPORT,
+            COMMAND_TYPE_CPP.SUMMARIZE,
+            COMMAND_TYPE_CPP.JOIN,
+            COMMAND_TYPE_CPP.TEXTSPLIT,
+            COMMAND_TYPE_CPP.EXTRACT,
+            COMMAND_TYPE_CPP.SORT,
+            COMMAND_TYPE_CPP.DUPLICATES,
+            COMMAND_TYPE_CPP.FUZZYDUP,
+            COMMAND_TYPE_CPP.GROUP_EXTRACT,
+            COMMAND_TYPE_CPP.EXTRACT_EXCELINFO,
+            COMMAND_TYPE_CPP.VALIDATION_IMPORT_DRIVE,
+            COMMAND_TYPE_CPP.GROUPSUM,
+            COMMAND_TYPE_CPP.DEFINE_FIELD,
+            COMMAND_TYPE_CPP.VERIFY,
+            COMMAND_TYPE_CPP.DOCUMENT,
+            COMMAND_TYPE_CPP.FOLDER_EXPORT,
+            COMMAND_TYPE_CPP.TEMPLATE_IMPORT,
+            COMMAND_TYPE_CPP.STRATIFY,
+            COMMAND_TYPE_CPP.VSTACK,
             COMMAND_TYPE_CPP.InstallRAnalytics,
-            COMMAND_TYPE_CPP.ImportFile,
-            COMMAND_TYPE_CPP.ImportFolder,
+            COMMAND_TYPE_CPP.IMPORT_CSV,
+            COMMAND_TYPE_CPP.IMPORT_FOLDER_CSV,
             COMMAND_TYPE_CPP.CreateProject,
-            COMMAND_TYPE_CPP.MainTaintTable,
-            COMMAND_TYPE_CPP.TextSplit,
+            COMMAND_TYPE_CPP.FORMAT_TABLE,
+            COMMAND_TYPE_CPP.TEXTSPLIT,
         ];
 
         private System.ComponentModel.IContainer components;
@@ -298,6 +253,8 @@ namespace GarbeRa.UI.Forms
         private System.Windows.Forms.Button btnAddReference;
         private System.Windows.Forms.Button btnReferenceManager;
 
+        // Duplicate of the constructor MainForm() in MainForm.2.cs (the fuller copy); kept out of the build.
+#if false
         public MainForm()
         {
             // Order matters. InitAppMainView creates _tabControlV2, which InitPopOutNovaAI reads
@@ -309,6 +266,9 @@ namespace GarbeRa.UI.Forms
             InitCommandPalette();
             InitGlobalShortcutHook(); // Giả lập ctrl + P
         }
+#endif
+        // Duplicate of ShowCommandPalette() in MainForm.7.cs; kept out of the build.
+#if false
         private void OpenCommandPalette()
         {
             // Each call adds the same handlers again. Calling this more than once on one palette
@@ -319,8 +279,11 @@ namespace GarbeRa.UI.Forms
             commandPalette.Enter += MainForm_Enter;
             commandPalette.RunSearch();
         }
+#endif
 
         #region Open Command Palette
+        // Duplicate of InitializeGlobalShortcuts() in MainForm.7.cs; kept out of the build.
+#if false
         private void InitGlobalShortcutHook()
         {
             globalShortcutFilter = new GlobalKeyboardShortcutFilter();
@@ -330,6 +293,9 @@ namespace GarbeRa.UI.Forms
 
             globalShortcutFilter.ManualTriggerKeyDown += GlobalShortcutFilter_PKeyDown; ;
         }
+#endif
+        // Duplicate of the palette shortcut callback ShowCommandPalette() in MainForm.7.cs; kept out of the build.
+#if false
         private void GlobalShortcutFilter_PKeyDown(object? sender, EventArgs e)
         {
             // The shortcut filter is registered application-wide, so it also fires while other
@@ -353,8 +319,11 @@ namespace GarbeRa.UI.Forms
                 commandPalette.RunSearch();
             }
         }
+#endif
         #endregion
 
+        // Duplicate of the palette shortcut ProcessCmdKey() in MainForm.7.cs; kept out of the build.
+#if false
         /// <summary>
         /// Ctrl+P is also caught here because the message filter may not fire while focus sits in a
         /// grid, panel or similar child control. Both paths end in GlobalShortcutFilter_PKeyDown,
@@ -380,7 +349,10 @@ namespace GarbeRa.UI.Forms
             // every other message still reach the form.
             base.WndProc(ref m);
         }
+#endif
 
+        // Duplicate of InitializeSearchNavigation() in MainForm.7.cs; kept out of the build.
+#if false
         private void InitCommandPalette()
         {
             commandPalette = new SearchNavigationForm(); // Khởi tạo command
@@ -389,6 +361,9 @@ namespace GarbeRa.UI.Forms
             commandPalette.TopMost = false; // bỏ topmost
             commandPalette.Owner = this;
         }
+#endif
+        // Duplicate of the Nova popout set-up in btnPopout_Click() of MainForm.5.cs; kept out of the build.
+#if false
         private void InitPopOutNovaAI()
         {
             //Creare form popout nu show chi form parent
@@ -408,6 +383,9 @@ namespace GarbeRa.UI.Forms
             // Khởi tạo ticket firebase cho chatWithFile
             NovaHelper.ExecuteInitNovaWithFile(this._tabControlV2.CurrentTableInf.Path, _tabControlV2.CurrentTableInf.UpdateDate);
         }
+#endif
+        // Duplicate of the _tabControlV2 set-up in MainForm() of MainForm.2.cs; kept out of the build.
+#if false
         private void InitAppMainView()
         {
             InitializeCommandButtons();
@@ -421,5 +399,6 @@ namespace GarbeRa.UI.Forms
             // later open of the same path could be treated as already open.
             this._tabControlV2.TabToBeClosed += RemoveOpeningTable;
         }
+#endif
     }
 }

@@ -15,7 +15,6 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.ExtensionMethods;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
@@ -228,7 +227,7 @@ namespace GarbeRa.UI.Forms
             bool noAnswer = false;
             try
             {
-                _tableService.CheckInvalidFieldName(mivenorMaintainTable.AllColumnNames, ignoreReverse: true);
+                _tableService.CheckInvalidFieldName(mivenorMaintainTable.AllColumnNames, true);
                 var confirm = GarbeRa.UI.Utils.MessageUtil.ShowConfirmMessage(GarbeRa.UI.Properties.Languages._999_999_992, "GARBERA");
 
                 if (confirm == DialogResult.Yes)
@@ -279,7 +278,7 @@ namespace GarbeRa.UI.Forms
                         {
                             await this.CheckRefenceFieldName(mivenorMaintainTable.ColumnNamesImport);
                             var ignoreCommand = true;
-                            await _tableService.UpdateSchemas(mivenorMaintainTable.TargetSchemas, ignoreCommand: ignoreCommand);
+                            await _tableService.UpdateSchemas(mivenorMaintainTable.TargetSchemas, null, ignoreCommand);
                         }
                     }
                     var data = new TriggerExecResModel()
@@ -421,7 +420,7 @@ namespace GarbeRa.UI.Forms
                         requestData.Language = AppSettingUtils.Language;
                         // The formula check runs before the delete; if it throws, the delete is
                         // skipped and the error is shown.
-                        await APIUtils.ExecuteApi<bool>(requestData, GarbeRa.Services.Constants.COMMAND_TYPE_CPP.COMMAND_TYPE_VALIDATE_FORMULA);
+                        await APIUtils.ExecuteApi<bool>(requestData, GarbeRa.Services.Constants.COMMAND_TYPE_CPP.VALIDATE_FORMULA);
                         var model = new DeleteFieldModel() { TargetDeleteField = _schemasDefault[_createNewFieldForm.IndexDefineField - 1] };
                         await GarbeRa.Services.Core.ServiceProvider.GetService<GarbeRa.Services.ITableService>().DeleteVituralSchemas(model, _params.Table.Id);
                         // The service delete is followed by the same local queueing as a delete

@@ -13,12 +13,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using static TalraRen.CustomControl.MIVENOREnum.EnumByte;
 using static GarbeRa.UI.Utils.UIExtension;
-using GarbeRa.Services.Models.Entities;
-using GarbeRa.Services.DBAccess;
 using System.Collections.Generic;
-using GarbeRa.Services.Database.Context;
 
 namespace GarbeRa.UI.Forms
 {
@@ -185,7 +181,7 @@ namespace GarbeRa.UI.Forms
                     TablePath = _tablePath,
                     DegreeOfReliability = txtDegreeOfReliability.Text.Trim(),
                     SampleSize = txtSampleSize.Text.Trim(),
-                    SampleType = cbxSampleType.Text == Languages.Option_KindSampleMoneyUnit ? SampleType.MONETARY.ToString() : SampleType.RECORD.ToString(),
+                    SampleType = cbxSampleType.Text == Languages.Option_KindSampleMoneyUnit ? SampleType.MONETARY_UNIT.ToString() : SampleType.RECORD.ToString(),
                     NumberOfError = txtNumberOfError.Text,
                     FallacyItems = mivenorFallacyArea.ListFallacyItems?.Values.ToList(),
                     FieldName = cbxTargetField.Text

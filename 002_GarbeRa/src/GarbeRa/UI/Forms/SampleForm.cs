@@ -315,9 +315,9 @@ namespace GarbeRa.UI.Forms
                 var sampleInput = new SampleModel()
                 {
                     TablePath = this._tablePath,
-                    Kind = this.cbxSampleType.Text == Languages.Option_KindSampleMoneyUnit ? SampleType.MoneyUnit.ToString() : SampleType.Record.ToString(),
+                    Kind = this.cbxSampleType.Text == Languages.Option_KindSampleMoneyUnit ? SampleType.MONETARY_UNIT.ToString() : SampleType.RECORD.ToString(),
                     FieldName = this.cbxTargetField.Text,
-                    SelectionMethod = this.cbxSelectMethod.Text == Languages.Option_SelectMethodFixedInterval ? SelectionMethodSample.FixedInterval.ToString() : SelectionMethodSample.Random.ToString(),
+                    SelectionMethod = this.cbxSelectMethod.Text == Languages.Option_SelectMethodFixedInterval ? SelectionMethodSample.INTERVAL.ToString() : SelectionMethodSample.RANDOM.ToString(),
                     IntervalOrSampleSize = this.txtSampleSize.Text,
                     FirstOrSeed = this.txtSeed.Text,
                     PopulationOrCutoff = this.txtPopulation.Text,

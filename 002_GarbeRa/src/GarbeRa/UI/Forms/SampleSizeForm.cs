@@ -265,8 +265,8 @@ namespace GarbeRa.UI.Forms
                     TrustLevelInput = txtDegreeOfReliability.Text.Trim(),
                     PopulationInput = txtPopulation.Text.Trim(),
                     Kind = lblKindValue.Text == Languages.Option_KindSampleMoneyUnit
-                        ? SampleType.MonetaryUnitSampling.ToString()
-                        : SampleType.RecordSampling.ToString(),
+                        ? SampleType.MONETARY_UNIT.ToString()
+                        : SampleType.RECORD.ToString(),
                     AllowableErrorAmount =
                         lblKindValue.Text == Languages.Option_KindSampleMoneyUnit
                             ? txtAllowableErrorAmount.Text.Trim()

@@ -11,7 +11,6 @@ using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.Utils;
-using static GarbeRa.UI.Properties.Constants.UiConstants;
 
 namespace GarbeRa.UI.Forms
 {

@@ -1193,4 +1193,17 @@ internal partial class Languages
     {
         get { return ResourceManager.GetString("Common.OrderDescensing", resourceCulture); }
     }
+
+    /// <summary>
+    /// Home menu (DefaultMenuForm) and the start's login dialog.
+    /// </summary>
+    internal static string DefaultForm_RecentProject_Label
+    {
+        get { return ResourceManager.GetString("DefaultForm.RecentProject.Label", resourceCulture); }
+    }
+
+    internal static string DefaultForm_Login_Password
+    {
+        get { return ResourceManager.GetString("DefaultForm.Login.Password", resourceCulture); }
+    }
 }

@@ -105,10 +105,10 @@ namespace GarbeRa.UI.TalraRen
             {
                 // Invoke moves the read and write onto the UI thread so workers can use this
                 // property. It needs the handle to exist, which holds by Load.
-                return comboBox.Invoke(() =>
+                return (int)comboBox.Invoke(new Func<int>(() =>
                 {
                     return comboBox.SelectedIndex;
-                });
+                }));
             }
             set
             {

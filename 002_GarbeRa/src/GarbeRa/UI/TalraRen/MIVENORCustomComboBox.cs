@@ -60,10 +60,10 @@ namespace GarbeRa.UI.TalraRen
         {
             get
             {
-                return listBox.Invoke(() =>
+                return (int)listBox.Invoke(new Func<int>(() =>
                 {
                     return listBox.SelectedIndex;
-                });
+                }));
             }
             set
             {

@@ -127,7 +127,7 @@ namespace GarbeRa.UI.TalraRen
                 // Folder mode opens at the project root for export and at the table folder
                 // otherwise; the relative display below only applies to paths under the export
                 // folder.
-                _folderBrowserDialog.InitialDirectory = ExportMode ? AppSettingUtils.LastProjectInfo.Path : Path.Combine(AppSettingUtils.LastProjectInfo.Path, TABLE_FORDER_IN_PROJECT);
+                _folderBrowserDialog.SelectedPath = ExportMode ? AppSettingUtils.LastProjectInfo.Path : Path.Combine(AppSettingUtils.LastProjectInfo.Path, TABLE_FORDER_IN_PROJECT);
 
                 // Show the dialog and get result.
                 if (_folderBrowserDialog.ShowDialog() == DialogResult.OK)

@@ -24,7 +24,7 @@ namespace GarbeRa.UI.TalraRen
         private NoScrollOnFocusPanel _panelContainer;
         private Panel _searchHeaderPanel;
         private TextBox _txtSearch;
-        private Timer _searchTimer;
+        private System.Windows.Forms.Timer _searchTimer;
         private bool _isFiltering = false;
         private bool _isShowSearch = false;
         private string _displayMember;
@@ -363,7 +363,7 @@ namespace GarbeRa.UI.TalraRen
 
             _searchHeaderPanel.Controls.Add(_txtSearch);
 
-            _searchTimer = new Timer();
+            _searchTimer = new System.Windows.Forms.Timer();
             _searchTimer.Interval = 200;
             _searchTimer.Tick += SearchTimer_Tick;
             #endregion //Phần Search
@@ -578,6 +578,18 @@ namespace GarbeRa.UI.TalraRen
             _txtSearch.Focus();
         }
 
+
+        /// <summary>
+        /// A click outside the popup closes it. The close time is kept, so a click on the
+        /// dropdown button that caused it does not reopen the popup at once.
+        /// </summary>
+        private void PopupForm_Deactivate(object sender, EventArgs e)
+        {
+            if (!_popupForm.Visible) return;
+            _popupForm.Hide();
+            _lastClosedTime = DateTime.Now;
+            OnDropDownClosed(EventArgs.Empty);
+        }
 
         private void PopupForm_Paint(object sender, PaintEventArgs e)
         {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
@@ -26,8 +27,8 @@ public partial class MIVENORLogDetail : UserControl
     // Mapping table
     public static readonly Dictionary<string, ObjectType> _mappingObjectType = new()
     {
-        {Common.Table_folder_name, ObjectType.FetchTableData},
-        { "06_chart", ObjectType.ViewChartData}
+        {Common.Table_folder_name, ObjectType.TABLE},
+        { "06_chart", ObjectType.CHART}
     };
 
     private readonly IScriptService _scriptService = ServiceProvider.GetService<IScriptService>();
@@ -1569,7 +1570,7 @@ public partial class MIVENORLogDetail : UserControl
                 // The lookup first uses the path relative to the project table folder. If that
                 // fails or the file is gone, it retries by table name, and stops with a message
                 // when both fail.
-                tableData = await _tableService.GetTableInfoByPath(ListLogDetail.First().SourceTable!.Replace(tableForderPathProject + "\\", ""), isPrimary: true);
+                tableData = await _tableService.GetTableInfoByPath(ListLogDetail.First().SourceTable!.Replace(tableForderPathProject + "\\", ""), isGetTablePrimary: true);
                 var filePath = ListLogDetail.First().SourceTable;
                 if ((tableData == null
                     || !File.Exists(ListLogDetail.First().SourceTable)))
@@ -1587,7 +1588,7 @@ public partial class MIVENORLogDetail : UserControl
                 if (ListLogDetail.Count == 3)
                 {
                     sourceTableSecond = ListLogDetail[1].SourceTable;
-                    if (( await _tableService.GetTableInfoByPath(ListLogDetail[1].SourceTable!.Replace(tableForderPathProject + "\\", ""), isPrimary: false)) == null
+                    if (( await _tableService.GetTableInfoByPath(ListLogDetail[1].SourceTable!.Replace(tableForderPathProject + "\\", ""), isGetTablePrimary: false)) == null
                         || !File.Exists(ListLogDetail[1].SourceTable))
                     {
                         if (await _tableService.GetTableByTableName(Path.GetFileNameWithoutExtension(sourceTableSecond)) == null)
@@ -1643,15 +1644,15 @@ public partial class MIVENORLogDetail : UserControl
                             }
                         }
                         var strCommand = ListLogDetail.Last().Body;
-                        var importFileType = TypeOfFileImport.CsvFile;
+                        var importFileType = TypeOfFileImport.CSV;
                         // The file type comes from the command text prefix and defaults to CSV.
                         if (strCommand.ToUpper().StartsWith("IMPORT FOLDER TYPE EXCEL"))
                         {
-                            importFileType = TypeOfFileImport.ExcelFile;
+                            importFileType = TypeOfFileImport.EXCEL;
                         }
                         else if (strCommand.ToUpper().StartsWith("IMPORT FOLDER EMAIL"))
                         {
-                            importFileType = TypeOfFileImport.EmailFile;
+                            importFileType = TypeOfFileImport.EMAIL;
                         }
 
                         FolderImportForm importFolderForm = new()
@@ -2230,7 +2231,7 @@ public partial class MIVENORLogDetail : UserControl
 
             // The logged command is rerun through the script service, flagged as started from the
             // log table.
-            await _scriptService.ExecuteScript(reqModel: reqModel, isTriggerFromLogTable: true);
+            await _scriptService.ExecuteScript(script: reqModel, isIgnoreCommand: true);
         }
         catch (ServiceException ex)
         {

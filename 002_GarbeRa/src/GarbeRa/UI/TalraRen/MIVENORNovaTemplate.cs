@@ -194,8 +194,12 @@ namespace GarbeRa.UI.TalraRen
                 };
                 webView.WebMessageReceived += WebView_WebMessageReceived;
             }
-            catch
+            catch (Exception ex)
             {
+                // No WebView2 runtime (under Mono: DllNotFoundException). The renderer that did not start is
+                // hidden: painting it calls user32 BeginPaint, which under Mono throws and ends the main window.
+                LogManager.GetLogger(typeof(MIVENORNovaTemplate)).Error(ex.Message + "\n" + ex.StackTrace);
+                webView.Visible = false;
             }
         }
 

@@ -5,27 +5,23 @@ using Models;
 using CsvHelper;
 using CsvHelper.Configuration;
 using GarbeRa.Services.Impl;
-using GarbeRa.Services.Impl.EventBusServiceImpl;
 using System.Runtime.InteropServices;
 using System.Text.Json;
-using Models.Payload.Request;
 using System.Text.RegularExpressions;
 using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Response;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
-using GarbeRa.UI.Services;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.Utils;
-using GarbeRa.UI.Utils.MIVENORApi;
 using static GarbeRa.UI.Utils.FunctionUtils;
 using GarbeRa.Services.Core;
 using Forms.MIVENORFunctionsForm;
 using TalraRen.CustomControl;
+using MIVENORMaintainForm = TalraRen.CustomControl.MIVENORMaintainForm;
 
 namespace GarbeRa.UI.TalraRen
 {
@@ -33,6 +29,8 @@ namespace GarbeRa.UI.TalraRen
     {
         private System.ComponentModel.IContainer? components;
         private Microsoft.Web.WebView2.WinForms.WebView2 webView;
+        /// <summary>The editor's web view, as the tab control reads it.</summary>
+        internal Microsoft.Web.WebView2.WinForms.WebView2 _webView2 => webView;
         private string? _scriptPath;
         private System.Nullable<int> _currentBreakpoint;
         private CallbackExecuteRes _executeRes;
@@ -295,7 +293,7 @@ namespace GarbeRa.UI.TalraRen
                         var handleLogService = ServiceProvider.GetService<IHandleLogService>();
                         AppSettingUtils.AppEndTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
                         handleLogService?.WriteUserLogFile(LogActionType.CLOSE_APP.ToString(), new LogCommandModel(), "");
-                        await handleLogService.SendUserLog(LogFolder.LOCAL_LOG.ToString());
+                        await handleLogService.SendUserLog(LogFolder.LogProject.ToString());
                         System.Windows.Forms.Application.Exit();
                     }
                 }

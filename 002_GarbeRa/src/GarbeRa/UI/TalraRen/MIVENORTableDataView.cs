@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Core;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
@@ -56,7 +55,7 @@ namespace GarbeRa.UI.TalraRen
                 _condition = condition;
             }
             InitializeComponent();
-            _tableView = new MIVENORTableView(path, columnsHidden, tableSourceInfo, condition, saveLog: true) { Dock = DockStyle.Fill };
+            _tableView = new MIVENORTableView(path, columnsHidden, tableSourceInfo, condition, needSaveLog: true) { Dock = DockStyle.Fill };
             Controls.Add(_tableView);
             _tableView.BringToFront();
             _tableView.SetDoubleBuffer(true);
@@ -91,7 +90,7 @@ namespace GarbeRa.UI.TalraRen
                 ProjectName = node.NodeType.ProjectName,
                 TablePath = node.NodeType.Url
             };
-            _tableView = new MIVENORTableView(path, new List<int>(), tableSourceInfo, _condition, saveLog: needSaveLog) { Dock = DockStyle.Fill };
+            _tableView = new MIVENORTableView(path, new List<int>(), tableSourceInfo, _condition, needSaveLog: needSaveLog) { Dock = DockStyle.Fill };
             Controls.Add(_tableView);
             _tableView.BringToFront();
             _tableView.SetDoubleBuffer(true);

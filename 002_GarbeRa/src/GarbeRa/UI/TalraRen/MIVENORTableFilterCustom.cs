@@ -186,7 +186,7 @@ public partial class MIVENORTableFilterCustom : UserControl
     /// </summary>
     private void btnFilterType_Click(object sender, EventArgs e)
     {
-        using (var form = new Forms.FieldFilterForm() { FilterState = _cachedFilterState })
+        using (var form = new global::Forms.FieldFilterForm() { FilterState = _cachedFilterState })
             if (form.ShowDialog(this) == DialogResult.OK)
             {
                 _dataTypes = form.ColumnIndexList;

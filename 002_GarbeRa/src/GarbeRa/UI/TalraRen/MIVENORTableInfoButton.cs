@@ -1,9 +1,6 @@
-using GarbeRa.Services.Enums;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
-using GarbeRa.UI.DataAccess;
 using GarbeRa.UI.Forms;
-using GarbeRa.UI.MIVENORConstant;
 using GarbeRa.UI.TalraRen.CustomControl;
 using GarbeRa.UI.Utils;
 

@@ -85,7 +85,7 @@ namespace GarbeRa.UI.TalraRen
                     // IsHandleCreated check.
                     BeginInvoke(new Action(ApplyFilter));
                 }
-            }, delayMs: 300);
+            }, delay: 300);
         }
 
         /// <summary>
@@ -115,16 +115,16 @@ namespace GarbeRa.UI.TalraRen
                     case AppConstant.TypeColumn.String:
                         // This is a case-sensitive substring match of DataType against the enum
                         // name.
-                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.String.ToString()));
+                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.C.ToString()));
                         break;
                     case AppConstant.TypeColumn.Float:
-                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.Float.ToString()));
+                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.F.ToString()));
                         break;
                     case AppConstant.TypeColumn.Int:
-                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.Int.ToString()));
+                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.N.ToString()));
                         break;
                     case AppConstant.TypeColumn.Datetime:
-                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.Datetime.ToString()));
+                        query = query.Where(s => !string.IsNullOrEmpty(s.DataType) && s.DataType.Contains(DataTypeToScriptInBackend.D.ToString()));
                         break;
                 }
             }

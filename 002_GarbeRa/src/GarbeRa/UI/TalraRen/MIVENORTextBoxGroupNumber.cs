@@ -47,10 +47,11 @@ namespace GarbeRa.UI.TalraRen
             get { return textBox.PasswordChar; }
             set { textBox.PasswordChar = value; }
         }
+        private TextBoxPlaceholder _placeholder;
         public string PlaceholderText
         {
-            get { return textBox.PlaceholderText; }
-            set { textBox.PlaceholderText = value; }
+            get { return (_placeholder ??= new TextBoxPlaceholder(textBox)).Text; }
+            set { (_placeholder ??= new TextBoxPlaceholder(textBox)).Text = value; }
         }
         public string GroupBoxName
         {

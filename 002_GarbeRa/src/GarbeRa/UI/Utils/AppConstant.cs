@@ -16,6 +16,102 @@ public class AppConstant
     /// </summary>
     public const string INVALID_HEADER_COLUMN_NAME_CHARACTER = "[\n\u3000/]";
 
+    // The command name each log entry holds (Log.Command), one per kind of command; the log
+    // export names each command by it.
+    public const string SCREEN_OPEN = "OPEN";
+    public const string SCREEN_IMPORT = "IMPORT";
+    public const string SCREEN_IMPORT_FOLDER = "IMPORT FOLDER";
+    public const string SCREEN_TEMPLATEIMPORT = "TEMPLATE IMPORT";
+    public const string SCREEN_EXTRACT = "EXTRACT";
+    public const string SCREEN_SORT = "SORT";
+    public const string SCREEN_JOIN = "JOIN";
+    public const string SCREEN_FUZZYJOIN = "FUZZYJOIN";
+    public const string SCREEN_APPEND = "APPEND";
+    public const string SCREEN_VSTACK = "VSTACK";
+    public const string SCREEN_SUMMARIZE = "SUMMARIZE";
+    public const string SCREEN_CROSSTAB = "CROSSTAB";
+    public const string SCREEN_GROUPSUM = "GROUPSUM";
+    public const string SCREEN_AGE = "AGE";
+    public const string SCREEN_SAMPLE = "SAMPLE";
+    public const string SCREEN_EVALUATE = "EVALUATE";
+    public const string SCREEN_COMPILE = "COMPILE";
+    public const string SCREEN_COMPLEMENT = "COMPLEMENT";
+    public const string SCREEN_DUPLICATES = "DUPLICATES";
+    public const string SCREEN_FUZZYDUP = "FUZZYDUP";
+    public const string SCREEN_GAPS = "GAPS";
+    public const string SCREEN_SEQUENCE = "SEQUENCE";
+    public const string SCREEN_BENFORD = "BENFORD";
+    public const string SCREEN_VERIFY = "VERIFY";
+    public const string SCREEN_DEVIATION = "DEVIATION";
+    public const string SCREEN_HISTOGRAM = "HISTOGRAM";
+    public const string SCREEN_STRATIFY = "STRATIFY";
+    public const string SCREEN_TEXTSPLIT = "TEXTSPLIT";
+    public const string SCREEN_GROUPEXTRACT = "GROUPEXTRACT";
+    public const string SCREEN_KEYWORDEXTRACT = "KEYWORDEXTRACT";
+    public const string SCREEN_EXTRACTEXCELINFO = "EXTRACT EXCELINFO";
+    public const string SCREEN_EXPORT = "EXPORT";
+    public const string SCREEN_FOLDEREXPORT = "FOLDEREXPORT";
+    public const string SCREEN_DOCUMENT = "DOCUMENT";
+    public const string SCREEN_DEFINE_FIELD = "DEFINE";
+    public const string SCREEN_DEFINETYPEFIELD = "DEFINE TYPE FIELD";
+    public const string SCREEN_RENAMEFIELD = "RENAME FIELD";
+    public const string SCREEN_CREATE_CHART = "CREATE CHART";
+    public const string SCREEN_CREATE_DATA_CHART = "CREATE DATA CHART";
+    public const string SCREEN_DEFINE_RELATION_CHART = "DEFINE RELATION CHART";
+    public const string SCREEN_REFRESH_DATA_CHART = "REFRESH DATA CHART";
+    public const string SCREEN_CREATE_SCRIPT = "CREATE SCRIPT";
+    public const string SCREEN_CREATE_TABLE = "CREATE TABLE";
+    public const string SCREEN_CREATE_LOG = "CREATE LOG";
+    public const string SCREEN_CREATE_SOURCE = "CREATE SOURCE";
+    public const string SCREEN_CREATE_EXPORT = "CREATE EXPORT";
+    public const string SCREEN_DELETE_SCRIPT = "DELETE SCRIPT";
+    public const string SCREEN_DELETE_TABLE = "DELETE TABLE";
+    public const string SCREEN_DELETE_LOG = "DELETE LOG";
+    public const string SCREEN_DELETE_SOURCE = "DELETE SOURCE";
+    public const string SCREEN_DELETE_EXPORT = "DELETE EXPORT";
+    public const string SCREEN_MOVE_SCRIPT = "MOVE SCRIPT";
+    public const string SCREEN_MOVE_TABLE = "MOVE TABLE";
+    public const string SCREEN_MOVE_LOG = "MOVE LOG";
+    public const string SCREEN_MOVE_SOURCE = "MOVE SOURCE";
+    public const string SCREEN_MOVE_EXPORT = "MOVE EXPORT";
+    public const string SCREEN_COPY_SCRIPT = "COPY SCRIPT";
+    public const string SCREEN_COPY_TABLE = "COPY TABLE";
+    public const string SCREEN_COPY_LOG = "COPY LOG";
+    public const string SCREEN_COPY_SOURCE = "COPY SOURCE";
+    public const string SCREEN_COPY_EXPORT = "COPY EXPORT";
+    public const string SCREEN_RENAME_SCRIPT = "RENAME SCRIPT";
+    public const string SCREEN_RENAME_TABLE = "RENAME TABLE";
+    public const string SCREEN_RENAME_LOG = "RENAME LOG";
+    public const string SCREEN_RENAME_SOURCE = "RENAME SOURCE";
+    public const string SCREEN_RENAME_EXPORT = "RENAME EXPORT";
+
+    // Words of the command texts that the log export looks for.
+    public const string TO_SCREEN = "TO SCREEN";
+    public const string COMPUTED = "COMPUTED";
+    public const string APP_CREATE = "CREATE";
+    public const string DELETE = "DELETE";
+    public const string COPY = "COPY";
+    public const string MOVE = "MOVE";
+    public const string RENAME = "RENAME";
+    public const string LINK = "LINK";
+    public const string ACCOUNT = "ACCOUNT";
+    public const string FILE = "FILE";
+    public const string DOWNLOAD = "DOWNLOAD";
+    public const string FOLDER = "FOLDER";
+
+    /// <summary>The extension of script files.</summary>
+    public const string APP_EXTENSION_SCP = ".scp";
+
+    /// <summary>Start and end of the block comment that heads an exported script.</summary>
+    public const string S_SPLASH = "/*";
+    public const string E_SPLASH = "*/";
+
+    /// <summary>The password characters of a text box: String shows the text as typed.</summary>
+    public static class TypeTextBox
+    {
+        public const char String = '\0';
+    }
+
     /// <summary>
     /// The first six entries follow the order of OpptionDelimiterCharacter: colon, semicolon,
     /// comma, tab, space, then an empty string in the Custom position. The seventh entry is the

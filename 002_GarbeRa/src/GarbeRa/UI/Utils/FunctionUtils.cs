@@ -19,6 +19,7 @@ using GarbeRa.Services.Core;
 using GarbeRa.Services.Database;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
@@ -28,9 +29,9 @@ using static GarbeRa.Services.Constants.Common;
 
 namespace GarbeRa.UI.Utils;
 
-internal class FunctionUtils
+internal static class FunctionUtils
 {
-    private readonly IProjectDirectoryService _projectDirectoryService;
+    private static readonly IProjectDirectoryService _projectDirectoryService;
     private const string FullWidthChars = "アイウエオカキクケコサシスセソタチツテトナニヌネノハヒフヘホマミムメモヤユヨラリルレロワヲンッァィゥェォャュョ゙゚ー０１２３４５６７８９ＡＢＣＤＥＦＧＨＩＪＫＬＭＮＯＰＱＲＳＴＵＶＷＸＹＺａｂｃｄｅｆｇｈｉｊｋｌｍｎｏｐｑｒｓｔｕｖｗｘｙｚ";
     private const string HalfWidthChars = "ｱｲｳｴｵｶｷｸｹｺｻｼｽｾｿﾀﾁﾂﾃﾄﾅﾆﾇﾈﾉﾊﾋﾌﾍﾎﾏﾐﾑﾒﾓﾔﾕﾖﾗﾘﾙﾚﾛﾜｦﾝｯｧｨｩｪｫｬｭｮﾞﾟｰ0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz";
     private static readonly string _ellipsisChars = "...";
@@ -77,7 +78,7 @@ internal class FunctionUtils
     /// Returns true when the path is within the limit; otherwise shows a localised error naming the
     /// path and returns false.
     /// </summary>
-    public static bool ValidatePathLength(string path, bool isDirectory)
+    public static bool ValidatePathLength(this string path, bool isDirectory)
     {
         var stripped = StripPrefix(path);
         var maxLength = isDirectory ? MaxDirectoryLength : MaxFullPathLength;
@@ -95,17 +96,17 @@ internal class FunctionUtils
     {
         switch (type)
         {
-            case ObjectType.File:
+            case ObjectType.SOURCE:
                 return extension == ".xlsx" ? Resources.icon_excel : Resources.icon_file;
-            case ObjectType.Script:
+            case ObjectType.SCRIPT:
                 return Resources.icon_script;
-            case ObjectType.Table:
+            case ObjectType.TABLE:
                 if (isReference)
                     return Resources.icon_table_reference;
                 return Resources.icon_table;
-            case ObjectType.Log:
+            case ObjectType.LOG:
                 return Resources.icon_log;
-            case ObjectType.Graph:
+            case ObjectType.CHART:
                 return Resources.graph;
             default:
                 return extension == ".xlsx" ? Resources.icon_excel : Resources.icon_file;
@@ -116,7 +117,7 @@ internal class FunctionUtils
     /// exact runtime type of the Tag, so a subclass of a result model falls through to the file
     /// icon.
     /// </summary>
-    public static Bitmap GetIconFile(MIVENORTreeNode treeNode)
+    public static Bitmap GetIconFile(this MIVENORTreeNode treeNode)
     {
         if (treeNode == null)
             return Resources.icon_file;
@@ -129,11 +130,11 @@ internal class FunctionUtils
             var extension = Path.GetExtension(name);
             return type switch
             {
-                ObjectType.File => extension == ".xlsx" ? Resources.icon_excel : Resources.icon_file,
-                ObjectType.Script => Resources.icon_script,
-                ObjectType.Table => Resources.icon_table,
-                ObjectType.Log => Resources.icon_log,
-                ObjectType.Graph => Resources.graph,
+                ObjectType.SOURCE => extension == ".xlsx" ? Resources.icon_excel : Resources.icon_file,
+                ObjectType.SCRIPT => Resources.icon_script,
+                ObjectType.TABLE => Resources.icon_table,
+                ObjectType.LOG => Resources.icon_log,
+                ObjectType.CHART => Resources.graph,
                 _ => extension == ".xlsx" ? Resources.icon_excel : Resources.icon_file,
             };
         }
@@ -143,7 +144,7 @@ internal class FunctionUtils
             {
                 // A summary, age, duplicates, histogram or stratify result shows its own icon only
                 // on a node of the matching object type; otherwise the file icon is used.
-                if (treeNode.NodeType.ObjectType == ObjectType.Summary)
+                if (treeNode.NodeType.ObjectType == ObjectType.SUMMARIZE)
                 {
                     return Resources.icon_summary;
                 }
@@ -178,14 +179,14 @@ internal class FunctionUtils
             }
             else if (treeNode.Tag.GetType() == typeof(AgeExecResModel))
             {
-                if (treeNode.NodeType.ObjectType == ObjectType.Age)
+                if (treeNode.NodeType.ObjectType == ObjectType.AGE)
                 {
                     return Resources.icon_age;
                 }
             }
             else if (treeNode.Tag.GetType() == typeof(DuplicatesExecResModel))
             {
-                if (treeNode.NodeType.ObjectType == ObjectType.Duplicates)
+                if (treeNode.NodeType.ObjectType == ObjectType.DUPLICATES)
                 {
                     return Resources.icon_duplicate;
                 }
@@ -208,7 +209,7 @@ internal class FunctionUtils
             }
             else if (treeNode.Tag.GetType() == typeof(HistogramExecResModel))
             {
-                if (treeNode.NodeType.ObjectType == ObjectType.Histogram)
+                if (treeNode.NodeType.ObjectType == ObjectType.HISTOGRAM)
                 {
                     return Resources.icon_histogram;
                 }
@@ -219,12 +220,12 @@ internal class FunctionUtils
             }
             else if (treeNode.Tag.GetType() == typeof(StratifyExecResModel))
             {
-                if (treeNode.NodeType.ObjectType == ObjectType.Stratify)
+                if (treeNode.NodeType.ObjectType == ObjectType.STRATIFY)
                 {
                     return Resources.icon_stratify;
                 }
             }
-            else if (treeNode.NodeType.ObjectType == ObjectType.Graph)
+            else if (treeNode.NodeType.ObjectType == ObjectType.CHART)
             {
                 return Resources.icon_benford;
             }
@@ -237,24 +238,24 @@ internal class FunctionUtils
     /// Maps a stored type name to its script type name, optionally with the localised format label
     /// appended. Unknown names give an empty string.
     /// </summary>
-    public static string ConvertDataType(string datatype, bool isUseAppendIncompleteForm = false)
+    public static string ConvertDataType(this string datatype, bool isUseAppendIncompleteForm = false)
     {
         string dataType = string.Empty;
-        if (datatype == DataType.Int.ToString() || datatype == DataType.Integer.ToString())
+        if (datatype == DataType.int64.ToString() || datatype == DataType.int32.ToString())
         {
-            dataType = DataTypeToScriptInBackend.Int.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldInterger : string.Empty);
+            dataType = DataTypeToScriptInBackend.N.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldInterger : string.Empty);
         }
-        else if (datatype == DataType.Float.ToString() || datatype == DataType.Decimal.ToString())
+        else if (datatype == DataType.float64.ToString() || datatype == DataType.float32.ToString())
         {
-            dataType = DataTypeToScriptInBackend.Float.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldFloat : string.Empty);
+            dataType = DataTypeToScriptInBackend.F.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldFloat : string.Empty);
         }
-        else if (datatype == DataType.String.ToString())
+        else if (datatype == DataType.str.ToString())
         {
-            dataType = DataTypeToScriptInBackend.String.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldString : string.Empty);
+            dataType = DataTypeToScriptInBackend.C.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldString : string.Empty);
         }
-        else if (datatype == DataType.Datetime.ToString())
+        else if (datatype == DataType.datetime.ToString())
         {
-            dataType = DataTypeToScriptInBackend.DateTime.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldDateTime : string.Empty);
+            dataType = DataTypeToScriptInBackend.D.ToString() + (isUseAppendIncompleteForm ? " : " + Languages.Common_TypeFormatFieldDateTime : string.Empty);
         }
 
         return dataType;
@@ -343,7 +344,7 @@ internal class FunctionUtils
 
             // With End only, start is the kept prefix length and end stays at text.Length, so the
             // ellipsis is appended after the prefix.
-            string formatted = string.Concat(text.AsSpan(0, start), _ellipsisChars, text.AsSpan(end));
+            string formatted = string.Concat(text.Substring(0, start), _ellipsisChars, text.Substring(end));
 
             sz = TextRenderer.MeasureText(gfx, formatted, ctrl.Font);
             if (sz.Width <= ctrl.Width - flpNavButtonsWidth)
@@ -358,7 +359,7 @@ internal class FunctionUtils
 
     }
 
-    public static DataTable ConvertDataToDataTable(List<List<string>> DataSource, bool IsGeneralOrderColumn = true, bool IsFirstRowToHeader = true, int currentPage = 0, bool isImport = false, bool isFirstLineHeader = true, bool isPreview = false)
+    public static DataTable ConvertDataToDataTable(this List<List<string>> DataSource, bool IsGeneralOrderColumn = true, bool IsFirstRowToHeader = true, int currentPage = 0, bool isImport = false, bool isFirstLineHeader = true, bool isPreview = false)
     {
         DataTable dataTable = new DataTable();
 
@@ -486,7 +487,7 @@ internal class FunctionUtils
         return dataTable;
     }
 
-    public static int GetPixel(int value, Control control, bool YAxis = true, Graphics g = null, bool releaseGraphics = true)
+    public static int GetPixel(this int value, Control control, bool YAxis = true, Graphics g = null, bool releaseGraphics = true)
     {
         if (g == null)
         {
@@ -502,6 +503,14 @@ internal class FunctionUtils
         }
         return result;
     }
+    /// <summary>
+    /// The same scaling called on the control: control.GetPixel(10) is 10.GetPixel(control).
+    /// </summary>
+    public static int GetPixel(this Control control, int value, bool YAxis = true)
+    {
+        return GetPixel(value, control, YAxis);
+    }
+
     public static void CheckEventClickControlInTabPage(Panel tabPage)
     {
         if (tabPage.Tag is TabItem item)
@@ -967,7 +976,7 @@ internal class FunctionUtils
         return str.Trim();
     }
 
-    public static string convertDatetimeStringToCondition(string value, string formatCell)
+    public static string convertDatetimeStringToCondition(this string value, string formatCell)
     {
         string convertResult = "";
         // Time-only formats become "t" plus the digits; hh:mm gets "00" seconds added, e.g. 09:30
@@ -1110,7 +1119,7 @@ internal class FunctionUtils
                 ProjectName = projectName,
                 Url = Path.GetDirectoryName(mivenorRef.MivenorPath),
                 IsDirectory = true,
-                ObjectType = ObjectType.Table,
+                ObjectType = ObjectType.TABLE,
                 IsReference = true,
                 IsRootDirectory = true
             };
@@ -1188,7 +1197,7 @@ internal class FunctionUtils
     /// </summary>
     /// <param name="tableObjPrimaryTable"></param>
     /// <param name="tableObjSecondaryTable"></param>
-    public static void ResetReferenceInfoByTableModel(Table tableObjPrimaryTable = null, Table tableObjSecondaryTable = null)
+    public static void ResetReferenceInfoByTableModel(this Table tableObjPrimaryTable, Table tableObjSecondaryTable = null)
     {
         if (tableObjPrimaryTable != null)
         {
@@ -1236,7 +1245,7 @@ internal class FunctionUtils
     /// <param name="url"></param>
     /// <param name="tableNameIgnore"></param>
     /// <returns></returns>
-    public static async Task<List<Table>> GetListTableInFolder(string url, string tableNameIgnore)
+    public static async Task<List<Table>> GetListTableInFolder(string url, string tableNameIgnore = null)
     {
         var tableService = ServiceProvider.GetService<ITableService>();
         var listSecondTableData = new List<Table>();
@@ -1301,7 +1310,7 @@ internal class FunctionUtils
     /// Reference tables show "project: name". When that is too wide, the project part is shortened
     /// first; if nothing of it fits, the whole string is shortened as a plain name.
     /// </summary>
-    public static string GetDisplayTableName(string tablePath, Label label = null, bool isFileName = false)
+    public static string GetDisplayTableName(this string tablePath, Label label = null, bool isFileName = false)
     {
         var name = isFileName ? tablePath : Path.GetFileNameWithoutExtension(tablePath);
 

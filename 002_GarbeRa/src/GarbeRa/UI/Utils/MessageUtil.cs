@@ -11,7 +11,7 @@ namespace GarbeRa.UI.Utils
     {
         public static void ShowErrorMessage(string message)
         {
-            using (new BoldMessageBox(isCommonText: true))
+            using (new BoldMessageBox(onlyButtonOk: true))
             {
                 // Always show the message box draw on top.
                 using (var frm = new Form { TopMost = true })
@@ -23,7 +23,7 @@ namespace GarbeRa.UI.Utils
 
         public static void ShowSuccessMessage(string message)
         {
-            using (new BoldMessageBox(isCommonText: true))
+            using (new BoldMessageBox(onlyButtonOk: true))
             {
                 MessageBox.Show(message, Properties.Languages.Common_MessageSuccess, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -34,7 +34,7 @@ namespace GarbeRa.UI.Utils
         /// </summary>
         public static DialogResult ShowConfirmMessage(string message, string title = "GARBERA")
         {
-            using (new BoldMessageBox(isCommonText: false))
+            using (new BoldMessageBox(onlyButtonOk: false))
             {
                 return MessageBox.Show(message, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
@@ -42,7 +42,7 @@ namespace GarbeRa.UI.Utils
 
         public static void ShowWarningMessage(string message)
         {
-            using (new BoldMessageBox(isCommonText: true))
+            using (new BoldMessageBox(onlyButtonOk: true))
             {
                 MessageBox.Show(message, Properties.Languages.Common_MessageWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -50,7 +50,7 @@ namespace GarbeRa.UI.Utils
 
         public static void ShowInforMessage(string message)
         {
-            using (new BoldMessageBox(isCommonText : true))
+            using (new BoldMessageBox(onlyButtonOk : true))
             {
                 MessageBox.Show(message, Properties.Languages.Common_MessageInfomation, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }

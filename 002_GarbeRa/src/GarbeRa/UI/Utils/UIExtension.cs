@@ -66,7 +66,7 @@ namespace GarbeRa.UI.Utils
         /// Mirrors the child's window state onto its parent. With a null parent nothing changes,
         /// and a maximized child changes nothing either.
         /// </summary>
-        public static void SetWindowState(Form formChildren, Form? formParent)
+        public static void SetWindowState(this Form formChildren, Form? formParent)
         {
             if (formChildren.WindowState == FormWindowState.Minimized)
             {
@@ -288,7 +288,7 @@ namespace GarbeRa.UI.Utils
         /// Runs on the form's UI thread through Invoke, so worker threads may call it; the caller
         /// waits until the overlay is built. The form handle must already exist.
         /// </summary>
-        public static void ShowLoading(Form form, bool isShowCancelButton = false)
+        public static void ShowLoading(this Form form, bool isShowCancelButton = false)
         {
             if (form == null) return;
             form.Invoke(new Action(() =>
@@ -387,7 +387,7 @@ namespace GarbeRa.UI.Utils
         /// This overload always shows the button. Clicking it only cancels the token, so the
         /// overlay stays until the caller runs HideLoading.
         /// </summary>
-        public static void ShowLoading(Form form, CancellationTokenSource cancellationTokenSource)
+        public static void ShowLoading(this Form form, CancellationTokenSource cancellationTokenSource)
         {
             if (form == null) return;
             form.Invoke(new Action(() =>
@@ -527,7 +527,7 @@ namespace GarbeRa.UI.Utils
         /// <summary>
         /// A form without a handle is skipped entirely, since Invoke needs one.
         /// </summary>
-        public static void HideLoading(Form form)
+        public static void HideLoading(this Form form)
         {
             if (form == null) return;
 

@@ -9,7 +9,7 @@ using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.Utils;
-using static TalraRen.CustomControl.MIVENORImportForm.MIVENORFilePreviewTable;
+using static TalraRen.MIVENORFilePreviewTable;
 using Language = GarbeRa.UI.Properties.Languages;
 namespace TalraRen.CustomControl.MIVENORImportForm
 {

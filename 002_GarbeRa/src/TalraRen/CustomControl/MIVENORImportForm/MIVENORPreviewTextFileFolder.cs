@@ -489,7 +489,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
         {
             try
             {
-                ShowLoading(ParentForm);
+                UIExtension.ShowLoading(ParentForm);
                 if (!long.TryParse(mivenorTxtStartLine.Value, out _))
                 {
                     btnNext.Invoke(new Action(() =>
@@ -732,7 +732,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 // Layout runs after visibility has been set, because positions depend on which
                 // custom boxes are shown.
                 SetPositionItem();
-                HideLoading(ParentForm);
+                UIExtension.HideLoading(ParentForm);
 
             }
             catch (InvalidOperationException)
@@ -745,12 +745,12 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                    {
                        btnNext.Enabled = false;
                    }));
-                HideLoading(ParentForm);
+                UIExtension.HideLoading(ParentForm);
 
             }
             catch (ServiceException servicesException)
             {
-                HideLoading(ParentForm);
+                UIExtension.HideLoading(ParentForm);
                 // The message and control updates need a window handle. Without one, only the
                 // loading overlay is hidden.
                 if (IsHandleCreated)
@@ -792,7 +792,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
             }
             catch (Exception ex)
             {
-                HideLoading(ParentForm);
+                UIExtension.HideLoading(ParentForm);
                 // Socket failures and the two stop messages are swallowed with Next disabled.
                 // Every other exception is rethrown to the caller after Next is disabled.
                 if (ex.InnerException?.Source != "System.Net.Sockets"

@@ -13,7 +13,6 @@ using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Models;
 using System.Windows.Forms.VisualStyles;
 using System.Data.SqlTypes;
-using static GarbeRa.UI.Constants.CommonConstant;
 using GarbeRa.UI.Forms;
 
 

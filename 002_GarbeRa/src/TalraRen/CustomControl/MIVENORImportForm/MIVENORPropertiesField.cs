@@ -1,11 +1,7 @@
 using System.Data;
 using System.Diagnostics;
-using TalraRen.CustomControl.MIVENORImportForm.MIVENORTranformModal;
 using GarbeRa.Services.Core;
-using GarbeRa.Services.Database.Schemas.API.TenantMasterAPI;
-using GarbeRa.Services.DataServices;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Enums;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services;
 using GarbeRa.UI.Forms.TDGImportForm;
@@ -531,7 +527,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
 
             // The first row of the response becomes the field names, and column types are detected
             // from the data.
-            mivenorMainTainTable.DataSource = reponse.Body!.ConvertDataToDataTable(firstRowContainsFieldNames: true, isDetectTypeColumns: true, 0, dataExtractionFlg: true, autoTransformFlg: true, isEnumerateNewType: false);
+            mivenorMainTainTable.DataSource = reponse.Body!.ConvertDataToDataTable(IsGeneralOrderColumn: true, IsFirstRowToHeader: true, currentPage: 0, isImport: true, isFirstLineHeader: true, isPreview: false);
             mivenorMainTainTable.FieldShow = fieldShow;
             mivenorMainTainTable.Columns[0].DefaultCellStyle.BackColor = Color.FromArgb(170, 174, 191);
             mivenorMainTainTable.Rows[0].Cells[0].Style.BackColor = Color.White;

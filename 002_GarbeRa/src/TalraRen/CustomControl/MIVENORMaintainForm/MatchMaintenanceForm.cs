@@ -607,7 +607,7 @@ namespace TalraRen.CustomControl.MIVENORMaintainForm
 
                     failedStep = Languages.MatchMaintenance_SaveFailed;
                     await _tableService.UpdateFormulaTables(
-                        new List<FormulaTableModel> { toSave }, TableVersion.V1Data);
+                        new List<FormulaTableModel> { toSave }, TableVersion.MatchArgOrder);
 
                     tableResults.ForEach(r =>
                     {
@@ -935,7 +935,7 @@ namespace TalraRen.CustomControl.MIVENORMaintainForm
                 {
                     try
                     {
-                        await logService.SendUserLog(LogFolder.export.ToString());
+                        await logService.SendUserLog(LogFolder.LogProject.ToString());
                     }
                     catch (Exception)
                     {

@@ -224,7 +224,7 @@ public partial class ImportFromCloudForm : Form
             {
                 var fbd = new FolderBrowserDialog
                 {
-                    InitialDirectory = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT)
+                    SelectedPath = Path.Combine(AppSettingUtils.LastProjectInfo.Path, SOURCE_FORDER_IN_PROJECT)
                 };
                 DialogResult result = fbd.ShowDialog();
                 if (result == DialogResult.OK)

@@ -27,7 +27,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     {
         public static readonly Dictionary<string, ObjectType> _mappingObjectType = new Dictionary<string, ObjectType>
         {
-            { "04_table", ObjectType.Table }
+            { "04_table", ObjectType.TABLE }
         };
         private readonly ILogService _logService = ServiceProvider.GetService<ILogService>();
         private readonly ITableService _tableService = ServiceProvider.GetService<ITableService>();
@@ -2423,11 +2423,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         break;
                     case "SEQUENCE":
                         var sequenceCommandOption = JsonSerializer.Deserialize<CommandOptionsSortModel>(logs.Last().CommandOptions);
-                        new Forms.SequenceForm { TableObj = tableData, CommandOptions = sequenceCommandOption }.ShowDialog(this);
+                        new global::Forms.SequenceForm { TableObj = tableData, CommandOptions = sequenceCommandOption }.ShowDialog(this);
                         break;
                     case "VERIFY":
                         var verifyCommandOption = JsonSerializer.Deserialize<CommandOptionsVerifyModel>(logs.Last().CommandOptions);
-                        new Forms.VerifyForm { TableObj = tableData, CommandOptions = verifyCommandOption }.ShowDialog(this);
+                        new global::Forms.VerifyForm { TableObj = tableData, CommandOptions = verifyCommandOption }.ShowDialog(this);
                         break;
                     case "DUPLICATES":
                         var duplicatesCommandOption = JsonSerializer.Deserialize<CommandOptionsDuplicatesModel>(logs.Last().CommandOptions);
@@ -2443,11 +2443,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         break;
                     case "HISTOGRAM":
                         var histogramCommandOption = JsonSerializer.Deserialize<CommandOptionsHistogramModel>(logs.Last().CommandOptions);
-                        new Forms.HistogramForm { TableObj = tableData, CommandOptions = histogramCommandOption }.ShowDialog(this);
+                        new global::Forms.HistogramForm { TableObj = tableData, CommandOptions = histogramCommandOption }.ShowDialog(this);
                         break;
                     case "STRATIFY":
                         var stratifyCommandOption = JsonSerializer.Deserialize<CommandOptionsStratifyModel>(logs.Last().CommandOptions);
-                        new Forms.StratifyForm { TableObj = tableData, CommandOptions = stratifyCommandOption }.ShowDialog(this);
+                        new global::Forms.StratifyForm { TableObj = tableData, CommandOptions = stratifyCommandOption }.ShowDialog(this);
                         break;
                 }
             }
@@ -2470,13 +2470,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         /// </summary>
         private void HandleTableViewFreeze(object sender, EventArgs e)
         {
-            if (_cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze)
+            if (_cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel)
             {
-                HandleTableViewFreezeContext(FreezeTableViewType.Freeze);
+                HandleTableViewFreezeContext(FreezeTableViewType.Column);
             }
             else
             {
-                HandleTableViewFreezeContext(FreezeTableViewType.Unfreeze);
+                HandleTableViewFreezeContext(FreezeTableViewType.Cancel);
             }
         }
 
@@ -2486,7 +2486,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             {
                 switch (freezeTableViewType)
                 {
-                    case FreezeTableViewType.Freeze:
+                    case FreezeTableViewType.Column:
                         // Column 0 is already frozen, and an index past the last column is stale,
                         // so either case does nothing.
                         if (this.dataGridView.Columns.Count <= _cellSelectedFreeze.ColumnIndex || _cellSelectedFreeze.ColumnIndex <= 0)
@@ -2508,7 +2508,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             this.dataGridView.Columns[i].Visible = false;
                         }
                         this._cellSelectedFreeze.FirstDisplayedColumnIndex = firstDisplayedScrollingColumn;
-                        _cellSelectedFreeze.FreezeTableViewType = FreezeTableViewType.Freeze;
+                        _cellSelectedFreeze.FreezeTableViewType = FreezeTableViewType.Column;
                         this.dataGridView.Columns[_cellSelectedFreeze.ColumnIndex].Frozen = true;
                         this.dataGridView.Columns[_cellSelectedFreeze.ColumnIndex].DefaultCellStyle.BackColor = Color.FromArgb(197, 197, 197);
                         if(this._age != null)
@@ -2525,10 +2525,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }    
                         }
                         break;
-                    case FreezeTableViewType.Unfreeze:
+                    case FreezeTableViewType.Cancel:
                         if (_cellSelectedFreeze.ColumnIndex > 0)
                         {
-                            _cellSelectedFreeze.FreezeTableViewType = FreezeTableViewType.Unfreeze;
+                            _cellSelectedFreeze.FreezeTableViewType = FreezeTableViewType.Cancel;
                             // Restores the columns hidden by freezing, then unfreezes every column
                             // up to the frozen one. Setting Frozen on a column also froze every
                             // column to its left.
@@ -2661,14 +2661,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 (this._contextMenuCellSelecting.Items[0] as ToolStripMenuItem).DropDownItems.Clear();
                 if (selectedCells.Count == 1)
                 {
-                    if (this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze)
+                    if (this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel)
                     {
                         // Get last selected column index
                         this._cellSelectedFreeze.ColumnIndex = selectedCells.First().ColumnIndex;
                     }
                     this._contextMenuCellSelecting.Items[0].Enabled = true;
-                    this._contextMenuCellSelecting.Items[0].Text = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
-                    this._contextMenuCellSelecting.Items[0].Image = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
+                    this._contextMenuCellSelecting.Items[0].Text = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
+                    this._contextMenuCellSelecting.Items[0].Image = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
                 }
                 else
                 {
@@ -2681,14 +2681,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 (this._contextMenuCellSelecting.Items[0] as ToolStripMenuItem).DropDownItems.Clear();
                 if (selectedCells.Count == 1)
                 {
-                    if (this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze)
+                    if (this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel)
                     {
                         // Get last selected column index
                         this._cellSelectedFreeze.ColumnIndex = selectedCells.First().ColumnIndex;
                     }
                     this._contextMenuCellSelecting.Items[0].Enabled = true;
-                    this._contextMenuCellSelecting.Items[0].Text = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
-                    this._contextMenuCellSelecting.Items[0].Image = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Unfreeze ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
+                    this._contextMenuCellSelecting.Items[0].Text = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
+                    this._contextMenuCellSelecting.Items[0].Image = this._cellSelectedFreeze.FreezeTableViewType == FreezeTableViewType.Cancel ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
                 }
                 else
                 {

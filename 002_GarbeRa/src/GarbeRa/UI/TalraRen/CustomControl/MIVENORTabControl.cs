@@ -1,16 +1,14 @@
 using Models;
 using System.Diagnostics;
-using CustomControls.RJControls;
 using log4net.Repository.Hierarchy;
 using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using GarbeRa.UI.Constants.Enum;
-using GarbeRa.UI.Constants.ENUM;
 using GarbeRa.UI.TalraRen.Treeview;
 using GarbeRa.UI.Utils;
 using GarbeRa.UI.Properties;
@@ -20,12 +18,8 @@ using System.Text.Json;
 using TalraRen.Chart;
 using TalraRen.CustomControl;
 using GarbeRa.UI.Forms;
-using GarbeRa.Utils.Constants;
-using WinFormsApp2;
-using GarbeRa.BLL.Interfaces;
 using Microsoft.EntityFrameworkCore;
 using GarbeRa.Services.Database;
-using GarbeRa.Services.Models.APP;
 
 namespace GarbeRa.UI.TalraRen.CustomControl
 {
@@ -289,7 +283,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     if (tag.GetType() == typeof(MIVENORTreeNode))
                     {
                         MIVENORTreeNode node = (MIVENORTreeNode)tag;
-                        if (node.NodeType.ObjectType == ObjectType.Script)
+                        if (node.NodeType.ObjectType == ObjectType.SCRIPT)
                         {
                             foreach (Control control in tabPage.Controls)
                             {
@@ -308,8 +302,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 (FindForm() as MainForm).Hide();
                 IHandleLogService handleLogService = ServiceProvider.GetService<IHandleLogService>();
                 AppSettingUtils.AppEndTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
-                handleLogService?.WriteUserLogFile(LogActionType.CloseApp.ToString(), new LogCommandModel(), "");
-                await handleLogService.SendUserLog(LogFolder.UserLog.ToString());
+                handleLogService?.WriteUserLogFile(LogActionType.CLOSE_APP.ToString(), new LogCommandModel(), "");
+                await handleLogService.SendUserLog(LogFolder.LogProject.ToString());
                 Application.Exit();
             }
         }
@@ -333,8 +327,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             {
                 // These four types open at most one tab each. If the tab already exists it is
                 // selected instead of duplicated.
-                if (node.NodeType.ObjectType == ObjectType.Script || node.NodeType.ObjectType == ObjectType.Log
-                    || node.NodeType.ObjectType == ObjectType.Table || node.NodeType.ObjectType == ObjectType.Chart)
+                if (node.NodeType.ObjectType == ObjectType.SCRIPT || node.NodeType.ObjectType == ObjectType.LOG
+                    || node.NodeType.ObjectType == ObjectType.TABLE || node.NodeType.ObjectType == ObjectType.CHART)
                 {
                     if (TabIds.Any(s => s.Equals(node.NodeType.Id)))
                     {
@@ -342,7 +336,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         SelectedIndex = _indexActive;
                         // Navigation in an existing editor uses the lineNumber argument but the
                         // search text taken from the node tuple.
-                        if (node.NodeType.ObjectType == ObjectType.Script && lineNumber.HasValue)
+                        if (node.NodeType.ObjectType == ObjectType.SCRIPT && lineNumber.HasValue)
                         {
                             TabPage page = TabPages[_indexActive];
                             foreach (Control control in page.Controls)
@@ -360,7 +354,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                 switch (node.NodeType.ObjectType)
                 {
-                    case ObjectType.Script:
+                    case ObjectType.SCRIPT:
                         {
                             if (TabIds.Any(s => s.Equals(node.NodeType.Id))) break;
                             MIVENORScriptEditor editor = new(node.NodeType.Url);
@@ -382,14 +376,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             };
                             break;
                         }
-                    case ObjectType.Chart:
+                    case ObjectType.CHART:
                         {
                             if (TabIds.Any(s => s.Equals(node.NodeType.Id))) break;
                             MIVENORChart chart = new() { ChartConfigPath = node.NodeType.Url };
                             AddTab(chart, node);
                             break;
                         }
-                    case ObjectType.Log:
+                    case ObjectType.LOG:
                         {
                             CustomPanel panel = new()
                             {
@@ -410,7 +404,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             AddTab(panel, node);
                             break;
                         }
-                    case ObjectType.Table:
+                    case ObjectType.TABLE:
                         {
                             TableSourceInfo tableSource = new()
                             {
@@ -425,7 +419,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             node.NodeType.IfStm = "";
                             break;
                         }
-                    case ObjectType.Summary:
+                    case ObjectType.SUMMARIZE:
                         {
                             // Result previews cast node.Tag to the model type matching ObjectType,
                             // so the tag must hold that model type.
@@ -434,41 +428,41 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Age:
+                    case ObjectType.AGE:
                         {
                             MIVENORCmdResultPreview preview = new((AgeExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.SampleEvaluation:
+                    case ObjectType.EVALUATE:
                         {
                             MIVENORCmdResultPreview preview = new((SampleEvaluationExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Sample:
+                    case ObjectType.SAMPLE:
                         {
                             MIVENORCmdResultPreview preview = new((SampleExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.CrossTotal:
+                    case ObjectType.CROSSTAB:
                         {
                             MIVENORCmdResultPreview preview = new((CrossTotalExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.ExtractExcelInformation:
+                    case ObjectType.EXTRACT_EXCELINFO:
                         {
                             MIVENORCmdExtractExcelInfoPreview preview = new((ExtractExcelInformationExecResModel)node.Tag);
                             AddTab(preview, node);
                             break;
                         }
-                    case ObjectType.Export:
+                    case ObjectType.EXPORT:
                         {
                             // With a result model the export is previewed in a tab. Without one,
                             // an existing file is handed to the shell to open with its associated
@@ -485,7 +479,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }
                             break;
                         }
-                    case ObjectType.FolderExport:
+                    case ObjectType.FOLDER_EXPORT:
                         {
                             if (node.Tag != null)
                             {
@@ -499,7 +493,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }
                             break;
                         }
-                    case ObjectType.File:
+                    case ObjectType.SOURCE:
                         {
                             if (File.Exists(node.NodeType.Url))
                             {
@@ -507,69 +501,69 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }
                             break;
                         }
-                    case ObjectType.Gaps:
+                    case ObjectType.GAPS:
                         {
                             MIVENORCmdResultPreview preview = new((GapsExecuteModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Sequence:
+                    case ObjectType.SEQUENCE:
                         {
                             MIVENORCmdResultPreview preview = new((SequenceExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Benford:
+                    case ObjectType.BENFORD:
                         {
                             MIVENORCmdResultPreview preview = new((BenfordExecuteModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Verify:
+                    case ObjectType.VERIFY:
                         {
                             MIVENORCmdResultPreview preview = new((VerifyExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Document:
+                    case ObjectType.DOCUMENT:
                         {
                             MIVENORCmdExportPreview preview = new((DocumentExecuteModel)node.Tag);
                             AddTab(preview, node);
                             break;
                         }
-                    case ObjectType.Duplicates:
+                    case ObjectType.DUPLICATES:
                         {
                             MIVENORCmdResultPreview preview = new((DuplicatesExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.TemplateImport:
+                    case ObjectType.TEMPLATE_IMPORT:
                         {
                             MIVENORCmdResultPreview preview = new((TemplateImportExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Histogram:
+                    case ObjectType.HISTOGRAM:
                         {
                             MIVENORCmdResultPreview preview = new((HistogramExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Deviation:
+                    case ObjectType.DEVIATION:
                         {
                             MIVENORCmdResultPreview preview = new((DeviationExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
                             AddTab(preview, node, node.IsPreviewScreen);
                             break;
                         }
-                    case ObjectType.Stratify:
+                    case ObjectType.STRATIFY:
                         {
                             MIVENORCmdResultPreview preview = new((StratifyExecResModel)node.Tag);
                             node.IsPreviewScreen = true;
@@ -582,7 +576,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 return;
             }
 
-            if (node.NodeType.ObjectType == ObjectType.Script || node.NodeType.ObjectType == ObjectType.Log || node.NodeType.ObjectType == ObjectType.Table)
+            if (node.NodeType.ObjectType == ObjectType.SCRIPT || node.NodeType.ObjectType == ObjectType.LOG || node.NodeType.ObjectType == ObjectType.TABLE)
             {
                 if (TabIds.Any(s => s.Equals(node.NodeType.Id)))
                 {
@@ -622,7 +616,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     if (TabPages[i].Tag.GetType() == typeof(MIVENORTreeNode))
                     {
                         MIVENORTreeNode node = (MIVENORTreeNode)TabPages[i].Tag;
-                        if (node.NodeType.ObjectType == ObjectType.Script)
+                        if (node.NodeType.ObjectType == ObjectType.SCRIPT)
                         {
                             DialogResult dResult;
                             foreach (Control control in TabPages[i].Controls)
@@ -642,7 +636,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 }
                             }
                         }
-                        else if (node.NodeType.ObjectType == ObjectType.Log)
+                        else if (node.NodeType.ObjectType == ObjectType.LOG)
                         {
                             CustomPanel? panel = TabPages[i].Controls.OfType<CustomPanel>().FirstOrDefault();
                             MIVENORLogView? logView = panel?.Controls.OfType<MIVENORLogView>().FirstOrDefault();
@@ -880,7 +874,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     {
                         if (nodeTag.Tag.GetType() == typeof(SummaryExecResModel))
                         {
-                            if (nodeTag.NodeType.ObjectType == ObjectType.Summary)
+                            if (nodeTag.NodeType.ObjectType == ObjectType.SUMMARIZE)
                             {
                                 iconFileFolder = Resources.icon_summary;
                             }
@@ -915,14 +909,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         }
                         else if (nodeTag.Tag.GetType() == typeof(AgeExecResModel))
                         {
-                            if (nodeTag.NodeType.ObjectType == ObjectType.Age)
+                            if (nodeTag.NodeType.ObjectType == ObjectType.AGE)
                             {
                                 iconFileFolder = Resources.icon_age;
                             }
                         }
                         else if (nodeTag.Tag.GetType() == typeof(DuplicatesExecResModel))
                         {
-                            if (nodeTag.NodeType.ObjectType == ObjectType.Duplicates)
+                            if (nodeTag.NodeType.ObjectType == ObjectType.DUPLICATES)
                             {
                                 iconFileFolder = Resources.icon_duplicate;
                             }
@@ -945,7 +939,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         }
                         else if (nodeTag.Tag.GetType() == typeof(HistogramExecResModel))
                         {
-                            if (nodeTag.NodeType.ObjectType == ObjectType.Histogram)
+                            if (nodeTag.NodeType.ObjectType == ObjectType.HISTOGRAM)
                             {
                                 iconFileFolder = Resources.icon_histogram;
                             }
@@ -956,12 +950,12 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         }
                         else if (nodeTag.Tag.GetType() == typeof(StratifyExecResModel))
                         {
-                            if (nodeTag.NodeType.ObjectType == ObjectType.Stratify)
+                            if (nodeTag.NodeType.ObjectType == ObjectType.STRATIFY)
                             {
                                 iconFileFolder = Resources.icon_stratify;
                             }
                         }
-                        else if (nodeTag.NodeType.ObjectType == ObjectType.Chart)
+                        else if (nodeTag.NodeType.ObjectType == ObjectType.CHART)
                         {
                             iconFileFolder = Resources.icon_benford;
                         }
@@ -1199,7 +1193,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 if (string.IsNullOrEmpty(tableName)) continue;
                 var nodeTable = TabPages.OfType<TabPage>().Select(tp => tp.Tag as MIVENORTreeNode)
                                         .FirstOrDefault(node => node is not null
-                                        && node.NodeType.ObjectType == ObjectType.Table
+                                        && node.NodeType.ObjectType == ObjectType.TABLE
                                         && Path.GetFileNameWithoutExtension(node.NodeType.Name) == tableName);
                 if (nodeTable is not null)
                 {
@@ -1509,7 +1503,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             if (tag.GetType() == typeof(MIVENORTreeNode))
                             {
                                 MIVENORTreeNode node = (MIVENORTreeNode)tag;
-                                if (node.NodeType.ObjectType == ObjectType.Script)
+                                if (node.NodeType.ObjectType == ObjectType.SCRIPT)
                                 {
                                     DialogResult dResult;
                                     foreach (Control control in tp.Controls)
@@ -1558,7 +1552,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         private string ConvertTitleTabPage(string path, string referenceProjectName = null)
         {
             string refName = !string.IsNullOrEmpty(referenceProjectName) ? $"{referenceProjectName}: " : "";
-            return new(("      " + refName + Path.GetFileNameWithoutExtension(path) + "      ").ToString());
+            return ("      " + refName + Path.GetFileNameWithoutExtension(path) + "      ").ToString();
         }
 
         private void Scroller_ShowTabpages(object? sender, EventArgs e)
@@ -1692,7 +1686,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             MIVENORTreeNode node = tabPage?.Tag as MIVENORTreeNode;
             if (node != null)
             {
-                if (node.NodeType.ObjectType == ObjectType.Table && isTableReference)
+                if (node.NodeType.ObjectType == ObjectType.TABLE && isTableReference)
                 {
                     string[] arrStr = tabPage.Text.Trim().Split(':');
                     if (arrStr.Length == 2)

@@ -15,11 +15,12 @@ using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
+using Models;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
-using GarbeRa.UI.TalraRen.Commands;
 using GarbeRa.UI.TalraRen.Treeview;
 using GarbeRa.UI.Utils;
 using TalraRen.CustomControl;
@@ -199,8 +200,8 @@ public class MIVENORTabControlV2 : Control
 
         if (!isSeletedTabByClickNode)
         {
-            if (node.NodeType.ObjectType == ObjectType.Script || node.NodeType.ObjectType == ObjectType.Log ||
-                node.NodeType.ObjectType == ObjectType.Table || node.NodeType.ObjectType == ObjectType.Preview)
+            if (node.NodeType.ObjectType == ObjectType.SCRIPT || node.NodeType.ObjectType == ObjectType.LOG ||
+                node.NodeType.ObjectType == ObjectType.TABLE || node.NodeType.ObjectType == ObjectType.PREVIEW)
             {
                 // Mỗi node chỉ có một Tab duy nhất
                 if (_tabs.Any(s => s.Id == node.NodeType.Id))
@@ -209,7 +210,7 @@ public class MIVENORTabControlV2 : Control
                     var tab = _tabs[openedTab];
                     SelectTab(tab, isClickByUser);
 
-                    if (node.NodeType.ObjectType == ObjectType.Script && lineNumber.HasValue)
+                    if (node.NodeType.ObjectType == ObjectType.SCRIPT && lineNumber.HasValue)
                     {
                         if (_activeTab != null && _activeTab.Content is MIVENORScriptEditor editorTab)
                         {
@@ -224,7 +225,7 @@ public class MIVENORTabControlV2 : Control
             var titleName = ConvertTitleTabPage(node.NodeType.Url, node.NodeType.ProjectName);
             switch (node.NodeType.ObjectType)
             {
-                case ObjectType.Script:
+                case ObjectType.SCRIPT:
                 {
                     if (!_tabs.Any(s => s.Id == node.NodeType.Id))
                     {
@@ -248,7 +249,7 @@ public class MIVENORTabControlV2 : Control
                     }
                     break;
                 }
-                case ObjectType.Log:
+                case ObjectType.LOG:
                 {
                     // Sử dụng CustomPanel và container MIVENORLogView
                     var panel = new CustomPanel
@@ -274,7 +275,7 @@ public class MIVENORTabControlV2 : Control
 
                     break;
                 }
-                case ObjectType.Preview:
+                case ObjectType.PREVIEW:
                 {
                     // Preview files are handed to the shell's default program and never become a
                     // tab. A missing file opens nothing.
@@ -290,7 +291,7 @@ public class MIVENORTabControlV2 : Control
 
                     break;
                 }
-                case ObjectType.Table:
+                case ObjectType.TABLE:
                 {
                     var sourceInfo = new TableSourceInfo
                     {
@@ -306,48 +307,48 @@ public class MIVENORTabControlV2 : Control
                     node.NodeType.IfStm = ""; // clear if to not affect to next read
                     break;
                 }
-                case ObjectType.Summary:
+                case ObjectType.SUMMARIZE:
                 {
                     var resView = new MIVENORCmdResultPreview((SummaryExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_summary, isClickByUser);
                     break;
                 }
-                case ObjectType.Age:
+                case ObjectType.AGE:
                 {
                     var resView = new MIVENORCmdResultPreview((AgeExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_age, isClickByUser);
                     break;
                 }
-                case ObjectType.SampleEvaluation:
+                case ObjectType.EVALUATE:
                 {
                     var resView = new MIVENORCmdResultPreview((SampleEvaluationExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.Evaluation_of_samples, isClickByUser);
                     break;
                 }
-                case ObjectType.Sample:
+                case ObjectType.SAMPLE:
                 {
                     var resView = new MIVENORCmdResultPreview((SampleExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.Evaluation_of_samples, isClickByUser);
                     break;
                 }
-                case ObjectType.CrossTotal:
+                case ObjectType.CROSSTAB:
                 {
                     var resView = new MIVENORCmdResultPreview((CrossTotalExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_crosstab, isClickByUser);
                     break;
                 }
-                case ObjectType.ExtractExcelInfo:
+                case ObjectType.EXTRACT_EXCELINFO:
                 {
                     var resView = new MIVENORCmdExtractExcelInfoPreview((ExtractExcelInformationExecResModel)node.Tag!);
                     AddTabTreeNode(titleName, node, resView, Resources.icon_extract_excel_information, isClickByUser);
                     break;
                 }
-                case ObjectType.Export:
+                case ObjectType.EXPORT:
                 {
                     // With no result model in Tag, the export is treated as a file on disk and
                     // opened by the shell.
@@ -371,7 +372,7 @@ public class MIVENORTabControlV2 : Control
 
                     break;
                 }
-                case ObjectType.ExportFolder:
+                case ObjectType.FOLDER_EXPORT:
                 {
                     if (node.Tag != null)
                     {
@@ -400,62 +401,62 @@ public class MIVENORTabControlV2 : Control
                     AddTabTreeNode(titleName, node, resView, Resources.icon_gap, isClickByUser);
                     break;
                 }
-                case ObjectType.Sequence:
+                case ObjectType.SEQUENCE:
                 {
                     var resView = new MIVENORCmdResultPreview((SequenceExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_sequence, isClickByUser);
                     break;
                 }
-                case ObjectType.Benford:
+                case ObjectType.BENFORD:
                 {
                     var resView = new MIVENORCmdResultPreview((BenfordExecuteModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_benford, isClickByUser);
                     break;
                 }
-                case ObjectType.Verify:
+                case ObjectType.VERIFY:
                 {
                     var resView = new MIVENORCmdResultPreview((VerifyExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_verify, isClickByUser);
                     break;
                 }
-                case ObjectType.Document:
+                case ObjectType.DOCUMENT:
                 {
                     var resView = new MIVENORCmdExportPreview((DocumentExecuteModel)node.Tag!);
                     AddTabTreeNode(titleName, node, resView, Resources.icon_document, isClickByUser);
                     break;
                 }
-                case ObjectType.Duplicates:
+                case ObjectType.DUPLICATES:
                 {
                     var resView = new MIVENORCmdResultPreview((DuplicatesExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_duplicate, isClickByUser);
                     break;
                 }
-                case ObjectType.TemplateImport:
+                case ObjectType.TEMPLATE_IMPORT:
                 {
                     var resView = new MIVENORCmdResultPreview((TemplateImportExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_template_import, isClickByUser);
                     break;
                 }
-                case ObjectType.Histogram:
+                case ObjectType.HISTOGRAM:
                 {
                     var resView = new MIVENORCmdResultPreview((HistogramExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_histogram, isClickByUser);
                     break;
                 }
-                case ObjectType.Deviation:
+                case ObjectType.DEVIATION:
                 {
                     var resView = new MIVENORCmdResultPreview((DeviationExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
                     AddTabTreeNode(titleName, node, resView, Resources.icon_deviation, isClickByUser);
                     break;
                 }
-                case ObjectType.Stratify:
+                case ObjectType.STRATIFY:
                 {
                     var resView = new MIVENORCmdResultPreview((StratifyExecResModel)node.Tag!);
                     node.IsPreviewScreen = true;
@@ -469,8 +470,8 @@ public class MIVENORTabControlV2 : Control
         else
         {
             // Đi tới Tab đang mở
-            if (node.NodeType.ObjectType == ObjectType.Script || node.NodeType.ObjectType == ObjectType.Log ||
-                node.NodeType.ObjectType == ObjectType.Table)
+            if (node.NodeType.ObjectType == ObjectType.SCRIPT || node.NodeType.ObjectType == ObjectType.LOG ||
+                node.NodeType.ObjectType == ObjectType.TABLE)
             {
                 if (_tabs.Any(s => s.Id == node.NodeType.Id))
                 {
@@ -541,7 +542,7 @@ public class MIVENORTabControlV2 : Control
         await CloseMultipleTabs(tabsToClose);
     }
 
-    public void ShowLoadingScriptEditor(bool value)
+    public void ShowLoadingScriptEditor(bool value = true)
     {
         if (_tabs.Count == 0 || _activeTab == null) return;
 
@@ -552,6 +553,20 @@ public class MIVENORTabControlV2 : Control
                 editor.ShowLoadingScriptEditor(value);
                 return;
             }
+        }
+    }
+
+    /// <summary>
+    /// Shows or hides the loading cover of the script tab open on one file (the navigator does
+    /// this while it renames that script).
+    /// </summary>
+    public void ShowLoadingScriptEditor(bool value, string filePath)
+    {
+        if (string.IsNullOrEmpty(filePath)) return;
+        var tab = _tabs.FirstOrDefault(t => t.Node is MIVENORTreeNode node && node.NodeType != null && string.Equals(node.NodeType.Url, filePath, StringComparison.OrdinalIgnoreCase));
+        if (tab?.Content is MIVENORScriptEditor editor)
+        {
+            editor.ShowLoadingScriptEditor(value);
         }
     }
 
@@ -587,7 +602,7 @@ public class MIVENORTabControlV2 : Control
             var node = (MIVENORTreeNode)tab.Node;
 
             // chỉ lưu script
-            if (node.NodeType.ObjectType != ObjectType.Script)
+            if (node.NodeType.ObjectType != ObjectType.SCRIPT)
                 continue;
 
             foreach (var editor in tab.Content.Controls.OfType<MIVENORScriptEditor>())
@@ -602,7 +617,7 @@ public class MIVENORTabControlV2 : Control
             var logService = ServiceProvider.GetService<IHandleLogService>();
             AppSettingUtils.AppEndTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
             logService?.WriteUserLogFile(nameof(LogActionType.CompletedWork), new LogCommandModel());
-            await logService.SendUserLog(nameof(LogFolder.User));
+            await logService.SendUserLog(nameof(LogFolder.LogProject));
             Application.Exit();
         }
     }
@@ -770,7 +785,7 @@ public class MIVENORTabControlV2 : Control
             NodeType = new ProjectDirectoryInfo
             {
                 IsDirectory = false,
-                ObjectType = ObjectType.Script,
+                ObjectType = ObjectType.SCRIPT,
                 Url = scriptErrorModel.ScriptPath,
                 Id = MIVENOREncryption.GetHashCode(scriptErrorModel.ScriptPath)
             }
@@ -998,7 +1013,7 @@ public class MIVENORTabControlV2 : Control
             if (tab.Content is not MIVENORTableDataView dataView) continue;
 
             /// Chỉ xử lý những tab đang mở table
-            if (node.NodeType.ObjectType != ObjectType.Table) continue;
+            if (node.NodeType.ObjectType != ObjectType.TABLE) continue;
 
             // Chương trình lưu bảng sẽ lưu tên riêng
             var tableName = Path.GetFileNameWithoutExtension(node.NodeType.Url);
@@ -1038,7 +1053,7 @@ public class MIVENORTabControlV2 : Control
         foreach (var tab in _tabs)
         {
             if (tab.Node is MIVENORTreeNode treeNode &&
-                treeNode.NodeType.ObjectType == ObjectType.Table &&
+                treeNode.NodeType.ObjectType == ObjectType.TABLE &&
                 !File.Exists(treeNode.NodeType.Url))
             {
                 tabsClose.Add(tab);
@@ -1088,7 +1103,7 @@ public class MIVENORTabControlV2 : Control
             {
                 if (tab.Node is MIVENORTreeNode node)
                 {
-                    if (node.NodeType.ObjectType == ObjectType.Table)
+                    if (node.NodeType.ObjectType == ObjectType.TABLE)
                     {
                         tab.Title = ConvertTitleTabPage(node.NodeType.Url, objectRef.ReferenceProjectNameNew);
                         node.NodeType.ProjectName = objectRef.ReferenceProjectNameNew;
@@ -2197,7 +2212,7 @@ public class MIVENORTabControlV2 : Control
     {
         if (tab.Node is not MIVENORTreeNode treeNode) return;
 
-        if (treeNode.NodeType.ObjectType == ObjectType.Table)
+        if (treeNode.NodeType.ObjectType == ObjectType.TABLE)
         {
             // Clears the pending condition on table nodes so the next open of the same table
             // starts without a filter. OpenTabByType clears it the same way after creating the
@@ -2206,7 +2221,7 @@ public class MIVENORTabControlV2 : Control
             return;
         }
 
-        if (treeNode.NodeType.ObjectType == ObjectType.Script)
+        if (treeNode.NodeType.ObjectType == ObjectType.SCRIPT)
         {
             var editor = tab.Content as MIVENORScriptEditor;
             if (editor != null)
@@ -2242,7 +2257,7 @@ public class MIVENORTabControlV2 : Control
 
         // Tables that are not references have no reference project, so an empty string comes back.
         // Every other node type falls through to the checks below.
-        if (!node.NodeType.IsReference && node.NodeType.ObjectType == ObjectType.Table)
+        if (!node.NodeType.IsReference && node.NodeType.ObjectType == ObjectType.TABLE)
         {
             return referenceProjectName;
         }
@@ -2274,7 +2289,7 @@ public class MIVENORTabControlV2 : Control
         // As a last resort the project name is read from the logged options of the command that
         // produced the tab, but only when that command was OPEN.
         var log = (await ServiceProvider.GetService<ILogService>().GetLogByCommand(commandString))?.FirstOrDefault();
-        if (log?.Command == nameof(MIVENORCommandTypeV2.OPEN))
+        if (log?.Command == nameof(COMMAND_TYPE_CPP.OPEN))
         {
             return JsonSerializer.Deserialize<BaseParsedScript>(log.CommandOptions)?.ReferenceProjectName ?? referenceProjectName;
         }

@@ -21,8 +21,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     {
         #region "Properties"
 
+#if false // duplicate of _ignoreSizeChangedEvent and _paramsTable in MIVENORTableView.cs
         private bool _ignoreSizeChangedEvent = false;
         private Table _paramsTable; // File 1 ,file 2,....
+#endif
 
         #endregion
 
@@ -247,10 +249,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             _params.Start = pagination.From;
             _params.IsSaveLog = false;
             // LoadData runs on the UI thread because it rebuilds the grid.
-            await Invoke<Task>(async () =>
+            await (Task)Invoke(new Func<Task>(async () =>
             {
                 await LoadData();
-            });
+            }));
             dataGridView.ColumnWidthChanged -= DataGridView_ColumnWidthChanged;
             foreach (var s in _params.Sorts)
             {

@@ -5,25 +5,8 @@ using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.Web.WebView2.Core;
 using GarbeRa.Services;
 using GarbeRa.Services.Database.Models;
-using GarbeRa.Services.Database.Models.Statistics;
-using GarbeRa.Services.ORMs;
 using GarbeRa.UI.Properties;
-using GarbeRa.UI.MIVENORBusiness.DataSourceManager;
-using GarbeRa.UI.MIVENORExceptionHandler;
-using GarbeRa.UI.MIVENORForms.Buttons;
-using GarbeRa.UI.MIVENORForms.DataManager;
-using GarbeRa.UI.MIVENORForms.Others;
-using GarbeRa.UI.TalraRen.Chart;
-using GarbeRa.UI.TalraRen.Common;
-using GarbeRa.UI.TalraRen.CustomControl.TableView;
-using GarbeRa.UI.TalraRen.CustomControl.TableView.Params;
-using GarbeRa.UI.TalraRen.CustomControl.TableView.TableViewModels;
-using GarbeRa.UI.TalraRen.UserPanels.Common.EnhancedColumn;
-using GarbeRa.UI.TalraRen.UserPanels.FilterPanel;
-using GarbeRa.UI.TalraRen.UserPanels.ModifyPanel;
-using GarbeRa.UI.TalraRen.UserPanels.StatisticPanel;
 using GarbeRa.UI.Utils;
-using AppUtils = GarbeRa.UI.Utils.AppUtils;
 
 namespace GarbeRa.UI.TalraRen.CustomControl;
 

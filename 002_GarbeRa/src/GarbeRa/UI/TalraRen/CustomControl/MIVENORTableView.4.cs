@@ -114,8 +114,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             // Column 0 holds the row number; the last row's value is used as the
                             // widest one, plus a 5 unit margin.
-                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, isCal: true);
-                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, isCal: true);
+                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
+                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true);
                         }
                         else
                         {
@@ -129,7 +129,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         int maxWidthCell = 0;
                         // The header width gets a 25 unit margin, which leaves room beside the
                         // header text.
-                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, isCal: true);
+                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
                         for (int j = 0; j < rowSample; j++)
                         {
                             // Only values longer than 64 characters change maxWidthCell, and the
@@ -224,9 +224,9 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         dataGridView.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                         if (dataGridView.Rows.Count != 0)
                         {
-                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, isCal: true);
+                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
 
-                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, isCal: true);
+                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true);
                         }
                         else
                         {
@@ -242,7 +242,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         Graphics g = dataGridView.CreateGraphics();
                         dataGridView.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
                         int maxWidthCell = 0;
-                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, isCal: true);
+                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
                         for (int j = 0; j < rowSample; j++)
                         {
                             if (dataGridView.Rows[j].Cells[i].Value.ToString().Length > 64)
@@ -330,7 +330,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 return;
             }
             bool copyColumnName = false;
-            using (new BoldMessageBox(singleButton: false))
+            using (new BoldMessageBox(onlyButtonOk: false))
             {
                 // No is the default button, so pressing Enter copies without headers.
                 copyColumnName = MessageBox.Show(Languages.Message_Copy_Confirmation, Languages.Copy_Confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes;
@@ -378,13 +378,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         #region "Table Freeze"
         private async Task HandleTableViewFreeze(object sender, EventArgs e)
         {
-            if (_cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.NotFreeze)
+            if (_cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Cancel)
             {
-                await HandleTableViewFreezeeContext(FreezeTableViewType.FreezeDisplay, true);
+                await HandleTableViewFreezeeContext(FreezeTableViewType.Column, true);
             }
             else
             {
-                await HandleTableViewFreezeeContext(FreezeTableViewType.NotFreeze, true);
+                await HandleTableViewFreezeeContext(FreezeTableViewType.Cancel, true);
             }
 
         }
@@ -393,7 +393,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         {
             switch (freezeTableViewType)
             {
-                case FreezeTableViewType.FreezeDisplay:
+                case FreezeTableViewType.Column:
                     // Index 0 is the row number column and cannot be the freeze point.
                     if (dataGridView.Columns.Count > _cellSelectedFreezee.ColumnIndex && _cellSelectedFreezee.ColumnIndex > 0)
                     {
@@ -412,7 +412,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             dataGridView.Columns[i].Visible = false;
                         }
                         _cellSelectedFreezee.FirstDisplayedColumnIndex = firstDisplayedColumnIndex;
-                        _cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.FreezeDisplay;
+                        _cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.Column;
                         // In a DataGridView, freezing one column also freezes every column to its
                         // left.
                         dataGridView.Columns[_cellSelectedFreezee.ColumnIndex].Frozen = true;
@@ -421,10 +421,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                     }
                     break;
-                case FreezeTableViewType.NotFreeze:
+                case FreezeTableViewType.Cancel:
                     if (_cellSelectedFreezee.ColumnIndex > 0)
                     {
-                        _cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.NotFreeze;
+                        _cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.Cancel;
                         // Unhides everything that FreezeDisplay hid, before the saved first index
                         // is cleared.
                         for (int i = 0; i < _cellSelectedFreezee.FirstDisplayedColumnIndex; i++)
@@ -442,7 +442,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     }
                     break;
             }
-            if (freezeTableViewType == FreezeTableViewType.FreezeDisplay || freezeTableViewType == FreezeTableViewType.NotFreeze)
+            if (freezeTableViewType == FreezeTableViewType.Column || freezeTableViewType == FreezeTableViewType.Cancel)
             {
                 ResetPositionSortIcon();
                 // The setting is saved only when the user acts, not when a saved freeze is being

@@ -1,18 +1,15 @@
+// The GMP library is referenced under the alias gmp: its root namespace Math would hide System.Math.
+extern alias gmp;
 using Microsoft.Win32;
 using System.Data;
-using GarbeRa.Core.Constants;
-using GarbeRa.Core.Helpers;
 using GarbeRa.Services;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
-using GarbeRa.Services.Managers;
 using GarbeRa.Services.Models.API;
-using GarbeRa.Services.Models.Auth;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.Utils;
-using GarbeRa.UI.Utils.Extensions;
 using static GarbeRa.UI.Utils.AppConstant;
 using Font = System.Drawing.Font;
 
@@ -100,10 +97,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     _listSort.Add(column);
                 }
 
-                await Invoke(async () =>
+                await (Task)Invoke(new Func<Task>(async () =>
                 {
                     await LoadData();
-                });
+                }));
 
 
                 // コールカラム幅が調整
@@ -498,7 +495,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         /// </summary>
         private static string GetMPZValueFromList(List<string> listValues, bool for_max)
         {
-            global::Math.Gmp.Native.mpz_t gmp_value = "0";
+            gmp::Math.Gmp.Native.mpz_t gmp_value = "0";
             int idx = -1;
             for (int i = 0; i < listValues.Count(); i++)
             {
@@ -509,28 +506,28 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     idx = i;
                     continue;
                 }
-                global::Math.Gmp.Native.mpz_t gmp_item = listValues[i];
+                gmp::Math.Gmp.Native.mpz_t gmp_item = listValues[i];
                 if (for_max)
                 {
-                    if (global::Math.Gmp.Native.gmp_lib.mpz_cmp(gmp_item, gmp_value) > 0)
+                    if (gmp::Math.Gmp.Native.gmp_lib.mpz_cmp(gmp_item, gmp_value) > 0)
                     {
-                        global::Math.Gmp.Native.gmp_lib.mpz_set(gmp_value, gmp_item);
+                        gmp::Math.Gmp.Native.gmp_lib.mpz_set(gmp_value, gmp_item);
                         idx = i;
                     }
                 }
                 else
                 {
-                    if (global::Math.Gmp.Native.gmp_lib.mpz_cmp(gmp_item, gmp_value) < 0)
+                    if (gmp::Math.Gmp.Native.gmp_lib.mpz_cmp(gmp_item, gmp_value) < 0)
                     {
-                        global::Math.Gmp.Native.gmp_lib.mpz_set(gmp_value, gmp_item);
+                        gmp::Math.Gmp.Native.gmp_lib.mpz_set(gmp_value, gmp_item);
                         idx = i;
                     }
                 }
                 // Each item's GMP memory is freed on every pass; gmp_value is freed after the
                 // loop.
-                global::Math.Gmp.Native.gmp_lib.mpz_clear(gmp_item);
+                gmp::Math.Gmp.Native.gmp_lib.mpz_clear(gmp_item);
             }
-            global::Math.Gmp.Native.gmp_lib.mpz_clear(gmp_value);
+            gmp::Math.Gmp.Native.gmp_lib.mpz_clear(gmp_value);
 
             return listValues[idx];
         }
@@ -541,7 +538,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         /// </summary>
         private static string GetMPFValueFromList(List<string> listValues, bool for_max)
         {
-            global::Math.Gmp.Native.mpf_t gmp_value = "0";
+            gmp::Math.Gmp.Native.mpf_t gmp_value = "0";
             int idx = -1;
             for (int i = 0; i < listValues.Count(); i++)
             {
@@ -552,26 +549,26 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     idx = i;
                     continue;
                 }
-                global::Math.Gmp.Native.mpf_t gmp_item = listValues[i];
+                gmp::Math.Gmp.Native.mpf_t gmp_item = listValues[i];
                 if (for_max)
                 {
-                    if (global::Math.Gmp.Native.gmp_lib.mpf_cmp(gmp_item, gmp_value) > 0)
+                    if (gmp::Math.Gmp.Native.gmp_lib.mpf_cmp(gmp_item, gmp_value) > 0)
                     {
-                        global::Math.Gmp.Native.gmp_lib.mpf_set(gmp_value, gmp_item);
+                        gmp::Math.Gmp.Native.gmp_lib.mpf_set(gmp_value, gmp_item);
                         idx = i;
                     }
                 }
                 else
                 {
-                    if (global::Math.Gmp.Native.gmp_lib.mpf_cmp(gmp_item, gmp_value) < 0)
+                    if (gmp::Math.Gmp.Native.gmp_lib.mpf_cmp(gmp_item, gmp_value) < 0)
                     {
-                        global::Math.Gmp.Native.gmp_lib.mpf_set(gmp_value, gmp_item);
+                        gmp::Math.Gmp.Native.gmp_lib.mpf_set(gmp_value, gmp_item);
                         idx = i;
                     }
                 }
-                global::Math.Gmp.Native.gmp_lib.mpf_clear(gmp_item);
+                gmp::Math.Gmp.Native.gmp_lib.mpf_clear(gmp_item);
             }
-            global::Math.Gmp.Native.gmp_lib.mpf_clear(gmp_value);
+            gmp::Math.Gmp.Native.gmp_lib.mpf_clear(gmp_value);
 
             return listValues[idx];
         }

@@ -60,7 +60,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     {
                         value = selectedCell.Value.ToString();
                     }
-                    if (typeColumn == AppConstant.TypeColumn.Str || typeColumn == AppConstant.TypeColumn.Datetime)
+                    if (typeColumn == AppConstant.TypeColumn.String || typeColumn == AppConstant.TypeColumn.Datetime)
                     {
                         // Backslashes are doubled before the quote characters are escaped, so a
                         // backslash added by that escaping is not doubled again.

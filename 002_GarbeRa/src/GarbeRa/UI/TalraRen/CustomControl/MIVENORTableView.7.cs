@@ -16,7 +16,6 @@ using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Properties;
 using GarbeRa.UI.TalraRen.CustomControl;
-using GarbeRa.UI.TalraRen.CustomControl.MIVENORDataGridView;
 using GarbeRa.UI.Utils;
 
 namespace GarbeRa.UI.TalraRen.CustomControl
@@ -96,7 +95,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         private int CaculateFreezeeColumnWith()
         {
             int totalWith = 0;
-            if (_cellSelectedFreezee.FreezeTableViewType != FreezeTableViewType.None)
+            if (_cellSelectedFreezee.FreezeTableViewType != FreezeTableViewType.Cancel)
             {
                 // The sum takes in every visible column up to and including the freeze column.
                 // Hidden columns take no width.
@@ -506,7 +505,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             _params.Start = pagination.From;
             _params.IsSaveLog = false;
 
-            await Invoke<Task>(async () => await LoadData());
+            await (Task)Invoke(new Func<Task>(async () => await LoadData()));
             dataGridView.ColumnWidthChanged -= new DataGridViewColumnEventHandler(DataGridView_ColumnWidthChanged);
             foreach (var item in _params.Sorts)
             {

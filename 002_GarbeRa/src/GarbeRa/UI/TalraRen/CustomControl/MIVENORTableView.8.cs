@@ -4,10 +4,7 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
-using GarbeRa.UI.Services;
 using GarbeRa.UI.Utils;
-using CellPainting;
-using DataSource;
 using Models;
 using Services;
 using System;
@@ -17,7 +14,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using CellColors = Models.CellColors;
 
 namespace GarbeRa.UI.TalraRen.CustomControl
 {
@@ -291,10 +287,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 AdjustLabelWidth(lblPaginationTable, paginationTable);
 
                 _dataTable = tableData.Body.ConvertDataToDataTable(
-                          hasHeaders: true,
-                          filter: false,
-                          indexPage: _currentPage - 1,
-                          isHidePaginationWhenNoData:false);
+                          IsGeneralOrderColumn: true,
+                          IsFirstRowToHeader: false,
+                          currentPage: _currentPage - 1,
+                          isImport:false);
                 _paramsTable = tableData.TableObj;
                 this.flowLayoutPanel1.ResumeLayout(false);
                 this.flowLayoutPanel1.PerformLayout();
@@ -342,8 +338,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     // freezing never points at a missing column.
                     if (_paramsTable.FreezeColumnIndex < this.dataGridView.Columns.Count)
                     {
-                        this._cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.HasFreezee;
-                        await this.HandleTableViewFreezeeContext(FreezeTableViewType.HasFreezee, false);
+                        this._cellSelectedFreezee.FreezeTableViewType = FreezeTableViewType.Column;
+                        await this.HandleTableViewFreezeeContext(FreezeTableViewType.Column, false);
                     }
                 }
                 this.UpdatePaginationUI(pagination.LastPage, pagination.CurrentPage.ToString("N0"));

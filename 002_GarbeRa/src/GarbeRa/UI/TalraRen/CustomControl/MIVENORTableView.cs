@@ -9,6 +9,7 @@ using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
 using GarbeRa.UI.Utils;
 using static GarbeRa.UI.Utils.AppConstant;
+using CommandType = GarbeRa.Services.Constants.CommandType;
 
 namespace GarbeRa.UI.TalraRen.CustomControl
 {
@@ -235,7 +236,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
       {
         columnsWidthBeforeFilter[dataGridView.Columns[i].Name] = dataGridView.Columns[i].Width;
       }
-      await this.Invoke(async () => await this.LoadData());
+      await (Task)this.Invoke(new Func<Task>(async () => await this.LoadData()));
       // This runs after LoadData so the icons are drawn on the reloaded grid. _listSort[i] is
       // paired by position with the i-th sort key, so both must keep the same order.
       if (_params.Sorts != null && _params.Sorts.Count > 0)
@@ -269,7 +270,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         // The service looks tables up by a path relative to the "04_table" folder next to the last
         // project file. That prefix and its backslash are stripped here.
         string tableSourcePath = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath), "04_table");
-        var table = await tableService.GetTableInfoByPath(pathTable.Replace(tableSourcePath + "\\", ""), true, true) ?? throw new ServiceException(new()
+        var table = await tableService.GetTableInfoByPath(pathTable.Replace(tableSourcePath + "\\", ""), true, true) ?? throw new ServiceException(new MIVENORResError()
         {
           Detail = "020020-024",
           ErrorParam = new() { Path.GetFileName(pathTable) }
@@ -333,7 +334,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             {
               IsDir = false,
               CommandType = CommandType.DeleteData,
-              ObjectType = ObjectType.Table,
+              ObjectType = ObjectType.TABLE,
               ParsedModel = new ParsedModel()
               {
                 Command = "DELETE TABLE",
@@ -403,7 +404,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
       dataGridView.ColumnAdded += this.DataGridViewName_ColumnAdded;
 
       // LoadData is marshalled onto the UI thread because it rebuilds grid columns and rows.
-      await this.Invoke(async () => await this.LoadData());
+      await (Task)this.Invoke(new Func<Task>(async () => await this.LoadData()));
       semaphore.Release();
     }
 

@@ -3,7 +3,6 @@ using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.UI;
 using GarbeRa.UI.Utils;
-using DataSource;
 
 namespace GarbeRa.UI.TalraRen.CustomControl
 {

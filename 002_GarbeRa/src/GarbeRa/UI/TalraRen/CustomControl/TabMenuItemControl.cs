@@ -1,4 +1,3 @@
-using static GarbeRa.UI.TalraRen.CustomControl.TabGroupManagerControl;
 using GarbeRa.UI.Utils;
 
 namespace GarbeRa.UI.TalraRen.CustomControl

@@ -205,8 +205,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl.MIVENORDefaultMenu
                 string? value = gridRanking.Rows[e.RowIndex].Cells[e.ColumnIndex].Value?.ToString();
                 if(value != "-" && !string.IsNullOrEmpty(value))
                 {
-                    var bm = valueStatus == Services.Constants.RANKING_STATUS.Increase.ToString() ? Properties.Resources.icon_arrow_up :
-                        valueStatus == Services.Constants.RANKING_STATUS.Decrease.ToString() ? Properties.Resources.icon_arrow_down :
+                    var bm = valueStatus == Services.Constants.RANKING_STATUS.UP.ToString() ? Properties.Resources.icon_arrow_up :
+                        valueStatus == Services.Constants.RANKING_STATUS.DOWN.ToString() ? Properties.Resources.icon_arrow_down :
                         Properties.Resources.icon_arrow_middle;
                     // Bucketed ranks such as "11-50" or "> 100" always get the neutral arrow,
                     // whatever the status says. Only exact ranks 1 to 10 can show up or down.

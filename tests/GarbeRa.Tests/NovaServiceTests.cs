@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using GarbeRa.Services.Constants;
+using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models.Nova;
+using GarbeRa.Services.Utils;
+using NovaServer;
+using Xunit;
+
+namespace GarbeRa.Tests
+{
+    /// <summary>
+    /// Nova chat (job 53) through NovaService against the Nova stand-in server, begun behind the
+    /// licence check: the services are registered and the HTTP client set up as the start does.
+    /// </summary>
+    public class NovaServiceTests
+    {
+        static NovaServiceTests()
+        {
+            TestServices.EnsureRegistered();
+            APIUtils.CheckUseProxy().GetAwaiter().GetResult();
+        }
+
+        private static string FreeUrl()
+        {
+            var socket = new TcpListener(IPAddress.Loopback, 0);
+            socket.Start();
+            int port = ((IPEndPoint)socket.LocalEndpoint).Port;
+            socket.Stop();
+            return $"http://127.0.0.1:{port}/v2";
+        }
+
+        private static NovaService NewProjectNova(string novaUrl)
+        {
+            AppSettingUtils.LastProjectPath = Path.Combine(TestFolders.New(), "Audit.mivenor");
+            APIUrl.NOVA_AI_URL = novaUrl;
+            return new NovaService();
+        }
+
+        [Fact]
+        public async Task ChatRoom_NewMessageFeedbackRename_ListsRoomAndHistory()
+        {
+            using var server = new NovaStandInServer(FreeUrl());
+            server.Start();
+            var nova = NewProjectNova(server.Url);
+            string roomId = await nova.RefeshUID();
+
+            var reply = (await nova.GetResponseFromNovaAsync(roomId, "How many rows?", null, null, "nova-standin", null)).Text;
+            await nova.SendFeedBackAsync(roomId, new MessageReactionPayload { Reaction = ReactionType.Like, Index = 1 }, reply.Uuid);
+            await nova.RenameRoomAsync(roomId, "Row count");
+
+            Assert.Contains("How many rows?", reply.Choices[0].Message.Content);
+            Assert.Equal("Row count", (await nova.GetRoomsByUidAsync()).Single(r => r.ChatRoomId == roomId).Name);
+            var history = (await nova.GetChatHistoryAsync(roomId, 1, 10)).Items;
+            Assert.Equal(new[] { "user", "assistant" }, history.Select(h => h.Role));
+            Assert.Equal(reply.Uuid, history[1].MessageUuid);
+            Assert.Equal("like", history[1].Reaction.Single().Reaction);
+            Assert.Contains("nova-standin", (await nova.GetListModelsAsync()).Data.Models.Select(m => m.Id));
+            Assert.True(await nova.DeleteRoomAsync(roomId));
+            Assert.DoesNotContain(await nova.GetRoomsByUidAsync(), r => r.ChatRoomId == roomId);
+        }
+
+        [Fact]
+        public async Task FailedNovaCall_GivesItsMessage()
+        {
+            using var server = new NovaStandInServer(FreeUrl());
+            server.Start();
+            var nova = NewProjectNova(server.Url);
+            string roomId = await nova.RefeshUID();
+            await nova.GetResponseFromNovaAsync(roomId, "Hello", null, null, "nova-standin", null);
+
+            var refused = await Assert.ThrowsAsync<ServiceException>(() => nova.RetryResponseFromNovaAsync(roomId, "no-such-message", "Hello", null, "nova-standin"));
+            Assert.Equal("Message not found: no-such-message", refused.ErrorCode);
+
+            APIUrl.NOVA_AI_URL = FreeUrl();
+            var unanswered = await Assert.ThrowsAsync<Exception>(() => nova.GetResponseFromNovaAsync(roomId, "Hello", null, null, "nova-standin", null));
+            Assert.StartsWith("Nova Error: ", unanswered.Message);
+            Assert.Null(await nova.GetListModelsAsync());
+        }
+    }
+}
