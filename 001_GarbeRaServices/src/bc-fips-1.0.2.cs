@@ -366,6 +366,9 @@ namespace GarbeRa.Services.Constants
         SCREEN,
         TABLE,
         GRAPH,
+        // The split direction SplitForm's option control offers; no service reads these.
+        vertical,
+        horizontal,
     }
 }
 namespace GarbeRa.Services.Constants

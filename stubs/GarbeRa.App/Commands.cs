@@ -21,7 +21,7 @@ namespace GarbeRa.App
     /// <summary>One command's text, tokenized, with the parts every handler reads.</summary>
     internal class Cmd
     {
-        private static readonly string[] IfEnds = { "TO", "WORKSHEET", "SEPARATOR", "BREAKLINE", "FORMATON", "SKIP", "KEEPSPACE", "STATISTICS", "STDEV", "MODMEDQ", "CPERCENT", "GROUPCOMPILE", "REFERENCE_NUMBER", "COUNT", "OPEN", "FOLDER", "ORIGIN" };
+        private static readonly string[] IfEnds = { "TO", "WORKSHEET", "SEPARATOR", "BREAKLINE", "FORMATON", "SKIP", "KEEPSPACE", "STATISTICS", "STDEV", "MODMEDQ", "CPERCENT", "GROUPCOMPILE", "REFERENCE_NUMBER", "COUNT", "OPEN", "FOLDER", "ORIGIN", "EXCLUDE", "INCLUDE", "SMIRNOV_GRUBBS", "IQR", "OUTLIERS", "LOGARITHM" };
 
         public string Text, Key, If, To;
         public List<Tok> T;
@@ -80,7 +80,7 @@ namespace GarbeRa.App
             if (c.ToAt > 0 && c.ToAt + 1 < c.T.Count)
             {
                 c.ToScreen = c.W(c.ToAt + 1) == "SCREEN" || c.W(c.ToAt + 1) == "PRINT";
-                c.To = c.ToScreen ? null : c.T[c.ToAt + 1].Text;
+                c.To = c.ToScreen || c.W(c.ToAt + 1) == "GRAPH" ? null : c.T[c.ToAt + 1].Text;
             }
             return c;
         }
@@ -132,7 +132,7 @@ namespace GarbeRa.App
             var j = new Job { C = c, Req = req, Project = Paths.ProjectOf(req), Exec = exec };
             j.P = new JObject
             {
-                ["command"] = c.Key, ["cmd"] = c.Text, ["if_stmt"] = c.If ?? "", ["to_screen"] = c.ToScreen,
+                ["command"] = c.Key, ["cmd"] = c.Text, ["if_stmt"] = c.If ?? "", ["to_screen"] = c.ToScreen, ["to_graph"] = c.ToAt > 0 && c.W(c.ToAt + 1) == "GRAPH",
                 ["to_open"] = c.W(c.T.Count - 1) == "OPEN" || (c.ToAt > 0 && c.W(c.ToAt + 2) == "OPEN")
             };
             j.Res = new JObject { ["cmd"] = c.Text, ["ifstm"] = c.If ?? "", ["ifstmt"] = c.If ?? "", ["if_preview"] = false };

@@ -135,6 +135,13 @@ namespace GarbeRa.App
             long top = Math.Max(1, J.L(req, "top", 1));
             int head = (int)J.L(req, "head", 100);
             var body = rows.Skip((int)top - 1).Take(head > 0 ? head : int.MaxValue).ToList();
+            // A folder import's preview (keep_source_column) shows the file, relative to the folder, in a first column.
+            if (J.B(req, "keep_source_column"))
+            {
+                string file = Paths.Native(J.S(req, "src")), folder = Paths.Native(J.S(req, "folder_path") ?? "").TrimEnd('/') + "/";
+                body.ForEach(r => r.Insert(0, file.StartsWith(folder) ? file.Substring(folder.Length) : Path.GetFileName(file)));
+                if (body.Count > 0) body[0][0] = J.S(req, "language_setting") == "ja" ? "ソースファイル名" : "SOURCE_FILE";
+            }
             var res = new JObject
             {
                 ["encode"] = encode, ["head"] = head, ["body"] = J.Rows(body), ["max_rows"] = rows.Count.ToString(),
@@ -196,11 +203,15 @@ namespace GarbeRa.App
         /// <summary>TEMPLATE_IMPORT preview (TemplateImportResModel).</summary>
         public static JObject TemplatePreview(JObject req)
         {
-            var sheets = TemplateRows(Paths.Native(J.S(req, "src")), req["columns"] ?? new JArray(), null);
+            string src = Paths.Native(J.S(req, "src"));
+            // Without columns (the dialog's first read) the template's columns are the header row of its first sheet.
+            JToken columns = req["columns"] is JArray given && given.Count > 0 ? given
+                : new JArray(ReadExcel(src, null, 1, false).rows.FirstOrDefault()?.Where(h => h != "").Select(h => new JObject { ["column_name"] = h }).ToArray() ?? new JObject[0]);
+            var sheets = TemplateRows(src, columns, null);
             return new JObject
             {
                 ["src"] = J.Arr(sheets.Select(s => s.file)), ["sheets"] = J.Arr(sheets.Select(s => s.sheet)),
-                ["columns"] = J.Arr((req["columns"] ?? new JArray()).Select(c => J.S(c, "column_name"))), ["body"] = new JArray(sheets.Select(s => J.Rows(s.rows)).ToArray())
+                ["columns"] = J.Arr(columns.Select(c => J.S(c, "column_name"))), ["body"] = new JArray(sheets.Select(s => J.Rows(s.rows)).ToArray())
             };
         }
 
@@ -258,7 +269,9 @@ namespace GarbeRa.App
             JObject Node(XElement e, int level)
             {
                 var children = e.Elements().GroupBy(KeyOf).Select(g => Node(g.First(), level + 1));
-                return new JObject { ["name"] = e.Name.LocalName, ["key"] = KeyOf(e), ["level"] = level, ["children"] = new JArray(children.ToArray()) };
+                // An attribute is a leaf named "@name" (its rule is "record path/@name").
+                var attributes = e.Attributes().Where(a => !a.IsNamespaceDeclaration).Select(a => new JObject { ["name"] = "@" + a.Name.LocalName, ["key"] = KeyOf(e) + "/@" + a.Name.LocalName, ["level"] = level + 1, ["children"] = new JArray() });
+                return new JObject { ["name"] = e.Name.LocalName, ["key"] = KeyOf(e), ["level"] = level, ["children"] = new JArray(attributes.Concat(children).ToArray()) };
             }
             return new JObject { ["encode"] = doc.Declaration?.Encoding ?? "UTF-8", ["body"] = Node(doc.Root, 0) };
         }
@@ -292,8 +305,11 @@ namespace GarbeRa.App
         {
             var nodes = (req["list_node"] ?? req["list_tree_node"] ?? new JArray()).OfType<JObject>()
                 .Where(n => n["is_checked"] == null || J.B(n, "is_checked")).ToList();
-            string recordKey = nodes.OrderBy(n => J.L(n, "level", 0)).Select(n => J.S(n, "key")).FirstOrDefault();
-            var (rules, rows) = ReadXml(Paths.Native(J.S(req, "src")), recordKey ?? "", null);
+            // The import dialog sends each checked leaf as "<record key>_<leaf name>": those of the first record are the columns.
+            var leaves = nodes.Where(n => (J.S(n, "key") ?? "").EndsWith("_" + J.S(n, "name"))).OrderBy(n => J.L(n, "level", 0))
+                .Select(n => (record: J.S(n, "key").Substring(0, J.S(n, "key").Length - J.S(n, "name").Length - 1), name: J.S(n, "name"))).ToList();
+            string recordKey = leaves.Count > 0 ? leaves[0].record : nodes.OrderBy(n => J.L(n, "level", 0)).Select(n => J.S(n, "key")).FirstOrDefault();
+            var (rules, rows) = ReadXml(Paths.Native(J.S(req, "src")), recordKey ?? "", leaves.Where(l => l.record == recordKey).Select(l => recordKey + "/" + l.name).ToList());
             var body = new List<List<string>> { rules.Select(RuleName).ToList() };
             body.AddRange(rows);
             var res = new JObject

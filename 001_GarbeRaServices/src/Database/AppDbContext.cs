@@ -42,7 +42,8 @@ namespace GarbeRa.Services.Database
                 optionsBuilder.UseSqlite("Data Source=:memory:");
                 return;
             }
-            var connection = new SqliteConnection("Data Source=" + DatabasePath);
+            // SQLite opens the file itself, past Mono's IOMAP: a Windows-form path gets native separators.
+            var connection = new SqliteConnection("Data Source=" + DatabasePath.Replace('\\', Path.DirectorySeparatorChar));
             // The connection is opened here so the custom collation can be registered on it before
             // EF Core uses it; the collation compares strings with OrdinalIgnoreCase.
             connection.Open();

@@ -239,7 +239,8 @@ namespace GarbeRa.Services.Impl
 
             using (var appContext = await AppDbContext.GetDBContext(projectPath))
             {
-                return await appContext.Tables.AsNoTracking().FirstOrDefaultAsync(t => t.Name.Equals(fileName));
+                // Its callers read the table's schemas (the forms, the table view).
+                return await appContext.Tables.AsNoTracking().Include(t => t.Schemas).FirstOrDefaultAsync(t => t.Name.Equals(fileName));
             }
         }
 
@@ -252,7 +253,8 @@ namespace GarbeRa.Services.Impl
             {
                 // Excludes reference-table rows so a reference table sharing the name does not
                 // shadow the main-project table.
-                return await appContext.Tables.AsNoTracking().FirstOrDefaultAsync(t => t.IsReferenceTable == false && t.Name.Equals(fileName));
+                // IsReferenceTable is not mapped: the rows are filtered after they are read.
+                return (await appContext.Tables.AsNoTracking().ToListAsync()).FirstOrDefault(t => t.IsReferenceTable == false && t.Name.Equals(fileName));
             }
         }
 
@@ -283,7 +285,8 @@ namespace GarbeRa.Services.Impl
             {
                 // Lower-cases both sides so "Sales" and "SALES" match; only main-project rows are
                 // considered.
-                return await appContext.Tables.AsNoTracking().FirstOrDefaultAsync(t =>
+                // IsReferenceTable is not mapped: the rows are filtered after they are read.
+                return (await appContext.Tables.AsNoTracking().ToListAsync()).FirstOrDefault(t =>
                     t.IsReferenceTable == false
                     && t.Name.ToLower().Equals(tableName.ToLower()));
             }

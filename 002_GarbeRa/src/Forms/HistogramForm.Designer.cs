@@ -171,7 +171,7 @@ namespace Forms
 			resources.ApplyResources(this.mivenorOutputDestinationType, "mivenorOutputDestinationType");
 			this.mivenorOutputDestinationType.Name = "mivenorOutputDestinationType";
 			this.mivenorOutputDestinationType.OutputDestinationType_Click = null;
-			this.mivenorOutputDestinationType.Type = GarbeRa.Services.Constants.OutputType.ToScreen;
+			this.mivenorOutputDestinationType.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
 			// 
 			// btnConfirm
 			// 

@@ -90,7 +90,7 @@ namespace Forms
 		{
 			progressBar.SetProgressBar(this);
 
-			nameLbl.Text = FunctionUtils.GetDisplayTableName(this._tablePath, nameLbl, isScript: false);
+			nameLbl.Text = FunctionUtils.GetDisplayTableName(this._tablePath, nameLbl, false);
 
 			pnlIntervalNumber.Visible = false;
 			// Docking is reset to None and back to Fill after showing or hiding pnlIntervalNumber,
@@ -129,7 +129,7 @@ namespace Forms
 						DataType = s.Type.ConvertDataType(),
 						Format = s.DisplayFormat
 					}
-					).Where(s => !s.DataType.Contains(DataTypeToScriptInBackend.DateTime.ToString())).ToList();
+					).Where(s => !s.DataType.Contains(DataTypeToScriptInBackend.D.ToString())).ToList();
 
 			// -1 means no preselected row; later blocks restore saved options only when a match is
 			// found.
@@ -170,7 +170,7 @@ namespace Forms
 			if (index >= 0 && CommandOptions != null)
 			{
 				string dataType = _columnList[index].DataType;
-				if (dataType == DataTypeToScriptInBackend.String.ToString() && isSelectFieldNumber)
+				if (dataType == DataTypeToScriptInBackend.C.ToString() && isSelectFieldNumber)
 				{
 					pnlIntervalNumber.Visible = false;
 					pnlBody.Dock = DockStyle.None;
@@ -178,7 +178,7 @@ namespace Forms
 					isSelectFieldNumber = false;
 				}
 
-				else if (dataType == DataTypeToScriptInBackend.Integer.ToString() || dataType == DataTypeToScriptInBackend.Double.ToString())
+				else if (dataType == DataTypeToScriptInBackend.N.ToString() || dataType == DataTypeToScriptInBackend.F.ToString())
 				{
 					if (!isSelectFieldNumber)
 					{
@@ -228,8 +228,8 @@ namespace Forms
 
 				mivenorFileSelect.FilePath = displayTableName;
 
-				mivenorOutputDestinationType.Type = CommandOptions.ToScreen ? OutputType.ToScreen :
-					CommandOptions.ToOpen ? OutputType.ToNewTable : OutputType.ToOverwriteTable;
+				mivenorOutputDestinationType.Type = CommandOptions.ToScreen ? OutputType.SCREEN :
+					CommandOptions.ToOpen ? OutputType.TABLE : OutputType.GRAPH;
 			}
 			#endregion
 
@@ -255,7 +255,7 @@ namespace Forms
 			{
 				string dataType = selectedItem.DataType;
 				// Any type other than String, Integer or Double leaves the panel as it was.
-				if (dataType == DataTypeToScriptInBackend.String.ToString() && isSelectFieldNumber)
+				if (dataType == DataTypeToScriptInBackend.C.ToString() && isSelectFieldNumber)
 				{
 					pnlIntervalNumber.Visible = false;
 					pnlBody.Dock = DockStyle.None;
@@ -263,7 +263,7 @@ namespace Forms
 					isSelectFieldNumber = false;
 				}
 
-				else if (dataType == DataTypeToScriptInBackend.Integer.ToString() || dataType == DataTypeToScriptInBackend.Double.ToString())
+				else if (dataType == DataTypeToScriptInBackend.N.ToString() || dataType == DataTypeToScriptInBackend.F.ToString())
 				{
 					if (!isSelectFieldNumber)
 					{
@@ -297,11 +297,11 @@ namespace Forms
 		}
 
 		/// <summary>
-		/// Screen and overwrite output write no new file, so the target path box is disabled.
+		/// Screen and graph output write no new file, so the target path box is disabled.
 		/// </summary>
 		private void GetOutPut()
 		{
-			if (mivenorOutputDestinationType.Type == OutputType.ToScreen || mivenorOutputDestinationType.Type == OutputType.ToOverwriteTable)
+			if (mivenorOutputDestinationType.Type == OutputType.SCREEN || mivenorOutputDestinationType.Type == OutputType.GRAPH)
 			{
 				mivenorFileSelect.Enabled = false;
 			}
@@ -327,9 +327,9 @@ namespace Forms
 		/// <returns>True means valid user input, otherwise is invalid.</returns>
 		private (bool, string) ValidateUserInput()
 		{
-			// A new table needs a target name; screen and overwrite output disable the file box,
+			// A new table needs a target name; screen and graph output disable the file box,
 			// so its path is not required for them.
-			if (mivenorOutputDestinationType.Type == OutputType.ToNewTable && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+			if (mivenorOutputDestinationType.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
 			{
 				return (false, Languages._999_999_989);
 			}
@@ -339,7 +339,7 @@ namespace Forms
 				return (false, Languages._999_888_990);
 			}
 
-			// The next checks read the file box even for screen or overwrite output, where it is
+			// The next checks read the file box even for screen or graph output, where it is
 			// disabled but may still hold a path.
 			if (Path.GetFileNameWithoutExtension(mivenorFileSelect.FilePath.Trim()).Contains(".."))
 			{
@@ -453,7 +453,7 @@ namespace Forms
 				// ".hdf5" is appended unless the name already contains it anywhere.
 				string tablePath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
 
-				if (mivenorOutputDestinationType.Type == OutputType.ToNewTable)
+				if (mivenorOutputDestinationType.Type == OutputType.TABLE)
 				{
 					List<string> tableList = new List<string>
 					{

@@ -203,7 +203,7 @@ namespace Forms
                 errorLimitTxt.Text = CommandOptions.ErrorLimit.ToString();
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 mivenorFileSelect.FilePath = filePath;
-                mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.Screen : OutputType.File;
+                mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : OutputType.TABLE;
             }
             // A filter passed in through FilterConditon takes priority over the one stored in
             // CommandOptions.
@@ -216,7 +216,7 @@ namespace Forms
         #region common functions
         private void GetOutPut()
         {
-            if (mivenorOutputType.Type == OutputType.Screen)
+            if (mivenorOutputType.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -349,13 +349,13 @@ namespace Forms
                     MessageUtil.ShowErrorMessage(validObj.Item2);
                     return;
                 }
-                _ = this.ShowLoading(useCountDown: true);
+                this.ShowLoading(true);
 
                 var sequenceService = ServiceProvider.GetService<ISequenceService>();
                 // ".hdf5" is appended unless the file name already contains it. For example, "out"
                 // becomes "out.hdf5", and "out.hdf5" is left unchanged.
                 var filePath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
-                if (mivenorOutputType.Type == OutputType.File)
+                if (mivenorOutputType.Type == OutputType.TABLE)
                 {
                     // The output name is checked only when results go to a file; this call is
                     // expected to throw a ServiceException when the name is invalid.
@@ -541,7 +541,7 @@ namespace Forms
             resources.ApplyResources(mivenorOutputType, "mivenorOutputType");
             mivenorOutputType.Name = "mivenorOutputType";
             mivenorOutputType.OutputType_Click = null;
-            mivenorOutputType.Type = OutputType.Screen;
+            mivenorOutputType.Type = OutputType.SCREEN;
             // 
             // btnCancel
             // 

@@ -107,7 +107,7 @@ namespace Forms
             resources.ApplyResources(mivenorOutputDestinationType, "mivenorOutputDestinationType");
             mivenorOutputDestinationType.Name = "mivenorOutputDestinationType";
             mivenorOutputDestinationType.OutputDestinationType_Click = null;
-            mivenorOutputDestinationType.Type = OutputType.ToScreen;
+            mivenorOutputDestinationType.Type = OutputType.SCREEN;
             // 
             // btnConfirm
             // 

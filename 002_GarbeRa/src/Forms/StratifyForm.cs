@@ -83,7 +83,7 @@ namespace Forms
                 Format = s.DisplayFormat,
                 Index = s.Index
 
-            }).Where(s => s.DataType.Contains(DataTypeToScriptInBackend.StringType.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.NumberType.ToString())).ToList();
+            }).Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.N.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.F.ToString())).ToList();
             // -1 means no preselection. It stays -1 when there are no command options or the saved
             // field is no longer in the filtered list.
             int indexselected = -1;
@@ -167,7 +167,7 @@ namespace Forms
                 // Saved command options override any FilterCondition set earlier.
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 mivenorFileSelect.FilePath = relativePath;
-                mivenorOutputDestinationType.Type = CommandOptions.ToScreen ? OutputType.ToScreen : CommandOptions.ToOpen ? OutputType.ToSave : OutputType.ToOpen;
+                mivenorOutputDestinationType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : CommandOptions.ToOpen ? OutputType.TABLE : OutputType.GRAPH;
             }
 
             // The subtotal grid columns take 2/4, 2/4 and 1/4 of the panel width, each less half
@@ -205,8 +205,8 @@ namespace Forms
         /// </summary>
         private void GetOutPut()
         {
-            if (mivenorOutputDestinationType.Type == OutputType.ToScreen ||
-                mivenorOutputDestinationType.Type == OutputType.ToOpen)
+            if (mivenorOutputDestinationType.Type == OutputType.SCREEN ||
+                mivenorOutputDestinationType.Type == OutputType.GRAPH)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -224,7 +224,7 @@ namespace Forms
         private (bool, string) ValidateUserInput()
         {
             //Nếu đâấu ra là kết quả thì bắt bắt buộc phải save
-            if (mivenorOutputDestinationType.Type == OutputType.ToSave && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+            if (mivenorOutputDestinationType.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -331,7 +331,7 @@ namespace Forms
                 var filename = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
 
                 // Kiem tra xem ten bang output co trung voi cac truong khong
-                if (mivenorOutputDestinationType.Type == OutputType.ToSave)
+                if (mivenorOutputDestinationType.Type == OutputType.TABLE)
                 {
                     // On save only, the output table name without its extension is checked against
                     // field-name rules before any work starts.

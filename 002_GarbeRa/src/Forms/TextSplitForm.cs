@@ -88,7 +88,7 @@ namespace Forms
                 FieldName = s.DisplayName,
                 DataType = FunctionUtils.ConvertDataType(s.Type),
                 Index = s.Index
-            }).Where(s => s.DataType.Contains(DataTypeToScriptInBackend.Text.ToString())).ToList();
+            }).Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString())).ToList();
 
             // Stays -1 when there are no command options or the saved split field is no longer a
             // text column, leaving the split field unselected.

@@ -90,7 +90,7 @@ namespace Forms
             resources.ApplyResources(mivenorOutputType, "mivenorOutputType");
             mivenorOutputType.Name = "mivenorOutputType";
             mivenorOutputType.OutputType_Click = null;
-            mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.ToScreen;
+            mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // btnCancel
             // 

@@ -138,7 +138,7 @@ namespace Forms
                 errorLimitTxt.Text = CommandOptions.ErrorLimit.ToString();
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 mivenorFileSelect.FilePath = relativePath;
-                mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.ToScreen : OutputType.ToTable;
+                mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : OutputType.TABLE;
             }
 
             // A filter condition passed in directly takes priority over the one from command
@@ -151,7 +151,7 @@ namespace Forms
 
         private void GetOutPut()
         {
-            if (mivenorOutputType.Type == OutputType.ToScreen)
+            if (mivenorOutputType.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -309,7 +309,7 @@ namespace Forms
                 //ファイル名.hdf5
                 string hdf5Path = fileName.Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
 
-                if (mivenorOutputType.Type == OutputType.ToTable) 
+                if (mivenorOutputType.Type == OutputType.TABLE) 
                 {
                     var tableService = ServiceProvider.GetService<ITableService>();
                     // The output name is checked only when a new table will be written.

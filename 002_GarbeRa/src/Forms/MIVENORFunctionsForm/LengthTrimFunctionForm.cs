@@ -356,7 +356,7 @@ namespace Forms.MIVENORFunctionsForm
             }
             try
             {
-                this.ShowLoading(isSync: false);
+                this.ShowLoading(false);
                 var service = ServiceProvider.GetService<IScriptService>();
                 // The formula is validated as a temporary computed column that carries the
                 // sentinel SqlName "define_field_validate".

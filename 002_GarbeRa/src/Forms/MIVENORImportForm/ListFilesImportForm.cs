@@ -64,7 +64,7 @@ namespace Forms.MIVENORImportForm
             LoadFiles();
         }
 
-        private TypeOfFileImport SelectedType => rdExcel.Checked ? TypeOfFileImport.Excel : rdText.Checked ? TypeOfFileImport.TextFile : TypeOfFileImport.EMail;
+        private TypeOfFileImport SelectedType => rdExcel.Checked ? TypeOfFileImport.EXCEL : rdText.Checked ? TypeOfFileImport.CSV : TypeOfFileImport.EMAIL;
 
         private void LoadFiles()
         {

@@ -33,7 +33,7 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         public readonly static Dictionary<string, ObjectType> _mappingObjectType = new Dictionary<string, ObjectType>
         {
-            { "04_table", ObjectType.Table }
+            { "04_table", ObjectType.TABLE }
         };
 
         #region InitializeProgressBar

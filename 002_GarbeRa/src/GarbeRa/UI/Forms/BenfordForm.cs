@@ -164,11 +164,11 @@ namespace GarbeRa.UI.Forms
                 if (!this.CommandOptions.ToScreen)
                 {
                     this.mivenorFileSelect.FilePath = ((BaseParsedScript)this.CommandOptions).TableName;
-                    this.mivenorOutputType.Type = OutputType.File;
+                    this.mivenorOutputType.Type = OutputType.TABLE;
                 }
                 else
                 {
-                    this.mivenorOutputType.Type = OutputType.Screen;
+                    this.mivenorOutputType.Type = OutputType.SCREEN;
                 }
 
                 // Leading holds a digit count of 1 to 6 while the combo box index runs from 0 to
@@ -198,7 +198,7 @@ namespace GarbeRa.UI.Forms
                 }
 
                 this.cbxDigits.SelectedIndex = 0;
-                this.mivenorOutputType.Type = OutputType.Screen;
+                this.mivenorOutputType.Type = OutputType.SCREEN;
             }
         }
 
@@ -208,7 +208,7 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         private void GetOutPut()
         {
-            if (this.mivenorOutputType.Type == OutputType.Screen)
+            if (this.mivenorOutputType.Type == OutputType.SCREEN)
             {
                 this.mivenorFileSelect.Enabled = false;
             }
@@ -242,7 +242,7 @@ namespace GarbeRa.UI.Forms
 
         private (bool IsValid, string ErrorMessage) ValidateUserInput()
         {
-            if (this.mivenorOutputType.Type == OutputType.File && string.IsNullOrEmpty(this.mivenorFileSelect.FilePath.Trim()))
+            if (this.mivenorOutputType.Type == OutputType.TABLE && string.IsNullOrEmpty(this.mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -302,7 +302,7 @@ namespace GarbeRa.UI.Forms
                     return;
                 }
 
-                if (this.mivenorOutputType.Type != OutputType.Screen)
+                if (this.mivenorOutputType.Type != OutputType.SCREEN)
                 {
                     // The extension check looks for ".hdf5" anywhere in the file name, not only at
                     // its end. The name with the extension removed is what goes through the
@@ -311,7 +311,7 @@ namespace GarbeRa.UI.Forms
                     ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string> { Path.GetFileNameWithoutExtension(exportName) }, false);
                 }
 
-                this.ShowLoading(isBackground: true);
+                this.ShowLoading(true);
 
                 var service = ServiceProvider.GetService<IBenfordService>();
 
@@ -442,13 +442,13 @@ namespace GarbeRa.UI.Forms
             if (this.cbxDigits.SelectedIndex > 3)
             {
                 this.oldOutputType = this.mivenorOutputType.Type;
-                this.mivenorOutputType.Type = OutputType.File;
+                this.mivenorOutputType.Type = OutputType.TABLE;
                 this.mivenorFileSelect.Enabled = true;
-                this.mivenorOutputType.SetState(OutputType.Screen, false);
+                this.mivenorOutputType.SetState(OutputType.SCREEN, false);
             }
             else
             {
-                this.mivenorOutputType.SetState(OutputType.Screen, true);
+                this.mivenorOutputType.SetState(OutputType.SCREEN, true);
                 // This restores whatever type was current before File was forced. When the form
                 // first loads, oldOutputType still holds the default enum value, because Load sets
                 // the index before a user click can record a type.

@@ -349,7 +349,7 @@ namespace GarbeRa.UI.Forms
                 var outputTablePath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
 
                 // Validate table name when user esigns it
-                var hasInvalidFieldName = ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string> { Path.GetFileNameWithoutExtension(outputTablePath) });
+                ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string> { Path.GetFileNameWithoutExtension(outputTablePath) });
 
                 // If got data from CompileScript
                 ICompileService compileService = ServiceProvider.GetService<ICompileService>();

@@ -105,7 +105,7 @@ public partial class ComplementForm : Form
         // Key fields are limited to columns whose converted type contains ALPHABETIC, while the
         // other-fields list below keeps every column. The count used for the all-fields check
         // later is this filtered count.
-        _columnList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.ALPHABETIC.ToString())).ToList();
+        _columnList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString())).ToList();
         _subtotalList = _tableData.Schemas.OrderBy(key => key.Index).Select(s => new TableColumnInfo
         {
             FieldName = s.DisplayName,

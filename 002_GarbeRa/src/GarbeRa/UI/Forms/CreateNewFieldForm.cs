@@ -291,14 +291,14 @@ namespace GarbeRa.UI.Forms
                     mivenorCbxDataType.SelectedIndex = 0;
                     mivenorCbxFormat.SelectedIndex = 0;
                 }
-                else if (ItemUpdate.Type == DataType.C.ToString() ||
-                         ItemUpdate.Type == DataType.integer.ToString())
+                else if (ItemUpdate.Type == DataType.int64.ToString() ||
+                         ItemUpdate.Type == DataType.int32.ToString())
                 {
                     mivenorCbxDataType.SelectedIndex = 1;
                     mivenorCbxFormat.SelectedIndex = ItemUpdate.DisplayFormat == "False" ? 1 : 0;
                 }
-                else if (ItemUpdate.Type == DataType.F.ToString() ||
-                         ItemUpdate.Type == DataType.real.ToString())
+                else if (ItemUpdate.Type == DataType.float64.ToString() ||
+                         ItemUpdate.Type == DataType.float32.ToString())
                 {
                     mivenorCbxDataType.SelectedIndex = 2;
                     mivenorCbxFormat.SelectedIndex = ItemUpdate.DisplayFormat == "False" ? 1 : 0;
@@ -342,7 +342,7 @@ namespace GarbeRa.UI.Forms
                 TableParam.Schemas = TableParam.Schemas.Where(item => item.SqlName != ItemUpdate.SqlName).ToList();
                 TempSchemas = TempSchemas.Where(item => item.SqlName != ItemUpdate.SqlName).ToList();
                 btnDelete.Enabled = true;
-                if (ItemUpdate.Type == DataType.F.ToString())
+                if (ItemUpdate.Type == DataType.float64.ToString())
                 {
                     cbxFloatTypeDigit.Visible = true;
                     // A null digit count selects the first entry of the digit list.
@@ -609,8 +609,8 @@ namespace GarbeRa.UI.Forms
         {
             return index switch
             {
-                0 => DataTypeToScriptInBackend.str.ToString(),
-                1 => DataTypeToScriptInBackend.C.ToString(),
+                0 => DataTypeToScriptInBackend.C.ToString(),
+                1 => DataTypeToScriptInBackend.N.ToString(),
                 2 => DataTypeToScriptInBackend.F.ToString(),
                 3 => DataTypeToScriptInBackend.D.ToString(),
                 _ => string.Empty

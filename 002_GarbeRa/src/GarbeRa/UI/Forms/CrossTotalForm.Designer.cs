@@ -310,7 +310,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorOutputType, "mivenorOutputType");
             this.mivenorOutputType.Name = "mivenorOutputType";
             this.mivenorOutputType.OutputType_Click = null;
-            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.MIVENORDisplay;
+            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // CrossTotalForm
             // 

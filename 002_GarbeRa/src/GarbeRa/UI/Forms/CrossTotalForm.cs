@@ -107,16 +107,16 @@ namespace GarbeRa.UI.Forms
             // fields are offered for the second table.
             if (CommandOptions?.IsExportString == true)
             {
-                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.STRING.ToString())).ToList();
+                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString())).ToList();
             }
             else
             {
                 // Subtotal candidates are integer and real fields, plus date-time fields only when
                 // their display format is one of the time formats. Types are matched by substring
                 // on the converted type name.
-                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.INTEGER.ToString())
-                                                || s.DataType.Contains(DataTypeToScriptInBackend.REAL.ToString())
-                                                || (s.DataType.Contains(DataTypeToScriptInBackend.DATE_TIME.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
+                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.N.ToString())
+                                                || s.DataType.Contains(DataTypeToScriptInBackend.F.ToString())
+                                                || (s.DataType.Contains(DataTypeToScriptInBackend.D.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
             }
 
             if (SelectedColumns != null)
@@ -182,7 +182,7 @@ namespace GarbeRa.UI.Forms
                 // unmatched name gives -1 from FindIndex.
                 mivenorCbxField.SelectedIndex = _columnList.FindIndex(a => a.FieldName.Equals(CommandOptions.HorizontalField[0].Replace("[", "").Replace("]", "")));
 
-                mivenorOutputType.Type = CommandOptions.ToScreen == true ? OutputType.MIVENORDisplay : OutputType.File;
+                mivenorOutputType.Type = CommandOptions.ToScreen == true ? OutputType.SCREEN : OutputType.TABLE;
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
 
                 string tablePath = CommandOptions.TableObject != null ? CommandOptions.TableObject.FileFullPath : string.Empty;
@@ -238,7 +238,7 @@ namespace GarbeRa.UI.Forms
 
         private void GetOutPut()
         {
-            if (mivenorOutputType.Type == OutputType.MIVENORDisplay)
+            if (mivenorOutputType.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -304,7 +304,7 @@ namespace GarbeRa.UI.Forms
 
         private (bool, string) ValidateUserInput()
         {
-            if (mivenorOutputType.Type == OutputType.File && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+            if (mivenorOutputType.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -365,7 +365,7 @@ namespace GarbeRa.UI.Forms
                 // becomes "result.hdf5" and "result.hdf5" stays as is.
                 string outputPath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
 
-                if (mivenorOutputType.Type == OutputType.File)
+                if (mivenorOutputType.Type == OutputType.TABLE)
                 {
                     var fields = new List<string>
                     {
@@ -539,16 +539,16 @@ namespace GarbeRa.UI.Forms
                 // The old table control is removed so panel2 holds only one. Selections made in it
                 // are lost when the mode changes.
                 panel2.Controls.Clear();
-                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.STRING.ToString())).ToList();
+                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString())).ToList();
             }
             else
             {
                 ckCount.Enabled = true;
                 panelRecordOutput.Enabled = false;
                 panel2.Controls.Clear();
-                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.INTEGER.ToString())
-                                                || s.DataType.Contains(DataTypeToScriptInBackend.REAL.ToString())
-                                                || (s.DataType.Contains(DataTypeToScriptInBackend.DATE_TIME.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
+                _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.N.ToString())
+                                                || s.DataType.Contains(DataTypeToScriptInBackend.F.ToString())
+                                                || (s.DataType.Contains(DataTypeToScriptInBackend.D.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
             }
 
             _miveNorTableOther = new MIVENORTableInfoButton

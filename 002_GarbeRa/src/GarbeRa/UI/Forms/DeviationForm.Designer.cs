@@ -274,7 +274,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorOutputDirection, "mivenorOutputDirection");
             this.mivenorOutputDirection.Name = "mivenorOutputDirection";
             this.mivenorOutputDirection.OutputType_Click = null;
-            this.mivenorOutputDirection.Type = GarbeRa.Services.Constants.OutputType.NotOutput;
+            this.mivenorOutputDirection.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // label3
             // 

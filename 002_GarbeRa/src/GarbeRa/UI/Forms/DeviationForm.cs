@@ -127,7 +127,7 @@ namespace GarbeRa.UI.Forms
                                             }).ToList();
             // Only columns whose converted type name contains the Int or Float name can be
             // calculation fields. The match is by substring, not equality.
-            _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.Int.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.Float.ToString())).ToList();
+            _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.N.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.F.ToString())).ToList();
             if (SelectedColumns != null)
             {
                 // Preselected columns create options when none were passed, so the field controls
@@ -215,7 +215,7 @@ namespace GarbeRa.UI.Forms
                     // interquartile choice.
                     rbInterQuartile.Checked = true;
                 }
-                mivenorOutputDirection.Type = CommandOptions.ToOpen ? OutputType.File : OutputType.NotOutput;
+                mivenorOutputDirection.Type = CommandOptions.ToOpen ? OutputType.TABLE : OutputType.SCREEN;
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 rdSummaryRecord.Checked = CommandOptions.ButtonRadioDeviationRecord;
                 rdOtherSelect.Checked = CommandOptions.ButtonRadioOtherSelect;
@@ -241,7 +241,7 @@ namespace GarbeRa.UI.Forms
         private void GetOutPut()
         {
             // 出力方向
-            if (mivenorOutputDirection.Type == OutputType.NotOutput)
+            if (mivenorOutputDirection.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -298,7 +298,7 @@ namespace GarbeRa.UI.Forms
         {
             // The empty-path check applies only to file output. The remaining name checks run for
             // every output type, in this order, and the first failure wins.
-            if (mivenorOutputDirection.Type == OutputType.File && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+            if (mivenorOutputDirection.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -343,7 +343,7 @@ namespace GarbeRa.UI.Forms
                 // becomes "out.hdf5", and "out.hdf5" is left as is.
                 var outputTablePath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
                 var deviationService = ServiceProvider.GetService<IDeviationService>();
-                if (mivenorOutputDirection.Type == OutputType.File)
+                if (mivenorOutputDirection.Type == OutputType.TABLE)
                 {
                     // The output table name must also pass the field-name rules, but only when a
                     // file is written.

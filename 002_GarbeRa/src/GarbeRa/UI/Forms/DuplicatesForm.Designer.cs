@@ -158,7 +158,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorOutputType, "mivenorOutputType");
             this.mivenorOutputType.Name = "mivenorOutputType";
             this.mivenorOutputType.OutputType_Click = null;
-            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.Screen;
+            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // pnlHeader
             // 

@@ -127,7 +127,7 @@ namespace GarbeRa.UI.Forms
                     // This value is overwritten a few lines below by the subpath taken from the
                     // table object.
                     mivenorFileSelect.FilePath = CommandOptions.TableName;
-                    mivenorOutputType.Type = OutputType.File;
+                    mivenorOutputType.Type = OutputType.TABLE;
                     var outputDir = this.CommandOptions.TableObject?.FileFullPath ?? string.Empty;
                     var index = outputDir.IndexOf("04_table");
                     // The subpath starts after "04_table" and its separator, so
@@ -138,7 +138,7 @@ namespace GarbeRa.UI.Forms
                 }
                 else
                 {
-                    mivenorOutputType.Type = OutputType.Screen;
+                    mivenorOutputType.Type = OutputType.SCREEN;
                 }
 
                 _miveNorTableGroup.LoadFieldDuplicatesKeyField();
@@ -148,7 +148,7 @@ namespace GarbeRa.UI.Forms
             }
             else
             {
-                mivenorOutputType.Type = OutputType.Screen;
+                mivenorOutputType.Type = OutputType.SCREEN;
             }
 
             if (!string.IsNullOrEmpty(FilterConditon))
@@ -160,7 +160,7 @@ namespace GarbeRa.UI.Forms
         private void GetOutPut()
         {
             // File selection is enabled only for file output.
-            if (mivenorOutputType.Type == OutputType.Screen)
+            if (mivenorOutputType.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -210,7 +210,7 @@ namespace GarbeRa.UI.Forms
             // The order of checks decides which message the user sees; the first failing rule
             // wins. Except for the empty-path check, these rules test the file path even when
             // output goes to the screen.
-            if (mivenorOutputType.Type == OutputType.File && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+            if (mivenorOutputType.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -255,7 +255,7 @@ namespace GarbeRa.UI.Forms
                 #region show message error when input invalid filename.
 
                 string tablePath = "";
-                if (this.mivenorOutputType.Type != OutputType.Screen)
+                if (this.mivenorOutputType.Type != OutputType.SCREEN)
                 {
                     string fileName = Path.GetFileName(this.mivenorFileSelect.FilePath);
                     // The extension is appended only when ".hdf5" appears nowhere in the file

@@ -132,7 +132,7 @@ namespace GarbeRa.UI.Forms
                             .Select(s => new TableColumnInfo
                             {
                                 FieldName = s.DisplayName,
-                                DataType = ConvertDataType(s.Type),
+                                DataType = FunctionUtils.ConvertDataType(s.Type),
                                 Format = s.DisplayFormat,
                                 Index = s.Index
                             })
@@ -289,6 +289,7 @@ namespace GarbeRa.UI.Forms
             return (true, string.Empty);
         }
 
+#if false // Duplicate of FunctionUtils.ConvertDataType, which maps the schema types this project stores.
         /// <summary>
         /// This maps a schema type name to the one-letter backend type. Any type not listed gives
         /// an empty string.
@@ -316,6 +317,7 @@ namespace GarbeRa.UI.Forms
 
             return result;
         }
+#endif
         private void ShowCalculateForm(object sender, EventArgs e)
         {
             var calculateForm = new CalculateForm

@@ -325,8 +325,8 @@ namespace GarbeRa.UI.Forms
                 {
                     // Each of the two columns gets half of panel1, less half of a 75-unit gap
                     // scaled for the form's DPI and zoom.
-                    _miveNorTableGroup.ColumnFirstWidth = panel1.Width / 2 - FunctionUtils.GetPixel(75, this, true, fontSize: null, isSetZoomControl: true) / 2;
-                    _miveNorTableGroup.ColumnSecondWidth = panel1.Width / 2 - FunctionUtils.GetPixel(75, this, true, fontSize: null, isSetZoomControl: true) / 2;
+                    _miveNorTableGroup.ColumnFirstWidth = panel1.Width / 2 - FunctionUtils.GetPixel(75, this, true) / 2;
+                    _miveNorTableGroup.ColumnSecondWidth = panel1.Width / 2 - FunctionUtils.GetPixel(75, this, true) / 2;
                 }
             }
             if (this.Owner != null)

@@ -162,7 +162,7 @@ namespace GarbeRa.UI.Forms
                 .Select(s => new TableColumnInfo
                 {
                     FieldName = s.DisplayName,
-                    DataType = s.Type.ConvertDataType(isIndex: false),
+                    DataType = s.Type.ConvertDataType(false),
                     Index = s.Index
                 }).ToList();
 
@@ -212,7 +212,7 @@ namespace GarbeRa.UI.Forms
                 .Select(s => new TableColumnInfo
                 {
                     FieldName = s.DisplayName,
-                    DataType = s.Type.ConvertDataType(isIndex:false),
+                    DataType = s.Type.ConvertDataType(false),
                     Index = s.Index
                 }).ToList();
             this.mivenorTableInfoButtonFilter.DataSource = this._columnList;

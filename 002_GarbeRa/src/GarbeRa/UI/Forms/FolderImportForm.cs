@@ -133,14 +133,14 @@ namespace GarbeRa.UI.Forms
                         };
 
                         //Folder Excel
-                        if (ImportFileType == TypeOfFileImport.Excel)
+                        if (ImportFileType == TypeOfFileImport.EXCEL)
                         {
                             if (fileImportInFolder.FileType.ToLower() == ".xlsx" || fileImportInFolder.FileType.ToLower() == ".xls")
                             {
                                 filesInFolder.Add(fileImportInFolder);
                             }
                         }
-                        else if (ImportFileType == TypeOfFileImport.TextFile)
+                        else if (ImportFileType == TypeOfFileImport.CSV)
                         {
                             if (ALLOWED_TYPE_TEXT_FILE.Contains(fileImportInFolder.FileType.ToLower()))
                             {
@@ -173,7 +173,7 @@ namespace GarbeRa.UI.Forms
                 // so later inserts for the source columns change these same lists.
                 var (columnNames, MappingColumnName, types, formats, digits) = _importServices.GetFieldInfor(commandOptions.Fields);
 
-                if (ImportFileType == TypeOfFileImport.Excel)
+                if (ImportFileType == TypeOfFileImport.EXCEL)
                 {
                     SubFolder = commandOptions.SubFolder ? "SUBFOLDER" : "";
                     base.Text = Languages.TitleExcelFolderImport_SheetSelect;
@@ -254,7 +254,7 @@ namespace GarbeRa.UI.Forms
                     // page.
                     NextClickPreviewExcel();
                 }
-                else if (ImportFileType == TypeOfFileImport.TextFile)
+                else if (ImportFileType == TypeOfFileImport.CSV)
                 {
                     base.Text = Languages.TitleTextFileFolderImport_Settingfile;
                     SubFolder = commandOptions.SubFolder ? "SUBFOLDER" : "";
@@ -435,7 +435,7 @@ namespace GarbeRa.UI.Forms
                     path = FolderSource + "\\" + FileinFolder[0].SubFolder + FileinFolder[0].FileName;
                     base.Text = Languages.TitleExcelFolderImport_SheetSelect;
 
-                    if (ImportFileType == TypeOfFileImport.Excel)
+                    if (ImportFileType == TypeOfFileImport.EXCEL)
                     {
                         if (_previewExcel == null)
                         {
@@ -453,7 +453,7 @@ namespace GarbeRa.UI.Forms
                             await _previewExcel.GetDataForm();
                         }
                     }
-                    else if (ImportFileType == TypeOfFileImport.TextFile)
+                    else if (ImportFileType == TypeOfFileImport.CSV)
                     {
                         base.Text = Languages.TitleTextFileFolderImport_Settingfile;
                         _previewTextfile = new MIVENORPreviewTextFileFolder
@@ -468,7 +468,7 @@ namespace GarbeRa.UI.Forms
                         base.Controls.Add(_previewTextfile);
                         ImportTextFileReqModel importTextFileReqModel = new ImportTextFileReqModel();
                         _previewTextfile.ChangeCheckBoxBaseFile(false);
-                        await _previewTextfile.GetDataForm(importTextFileReqModel, isFolder: true);
+                        await _previewTextfile.GetDataForm(importTextFileReqModel, true);
                     }
                     else
                     {
@@ -661,7 +661,7 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         private void BackClickPropertiesField()
         {
-            if (ImportFileType == TypeOfFileImport.Excel)
+            if (ImportFileType == TypeOfFileImport.EXCEL)
             {
                 this.Text = Languages.TitleExcelFolderImport_SheetSelect;
                 if (_previewExcel == null)
@@ -678,7 +678,7 @@ namespace GarbeRa.UI.Forms
                 _previewExcel.IsUserChangeOption = false;
                 _previewExcel?.BringToFront();
             }
-            else if (ImportFileType == TypeOfFileImport.TextFile)
+            else if (ImportFileType == TypeOfFileImport.CSV)
             {
                 this.Text = Languages.TitleTextFileFolderImport_Settingfile;
                 if (_previewTextfile == null)
@@ -731,7 +731,7 @@ namespace GarbeRa.UI.Forms
                 InitialDirectory = Path.Combine(AppSettingUtils.LastProjectInfo.Path, TABLE_FORDER_IN_PROJECT)
             };
             saveFileDialog.FileOk += SaveFileDialog_FileOk;
-            if (ImportFileType == TypeOfFileImport.Excel)
+            if (ImportFileType == TypeOfFileImport.EXCEL)
             {
                 config.BaseFile = _previewExcel.IsBaseFileEnabled ? _previewExcel.ChoseFileName : "";
                 // A source path from the command options takes precedence over the folder shown in
@@ -750,7 +750,7 @@ namespace GarbeRa.UI.Forms
                 config.SubFolder = SubFolder;
                 config.KeepSourceColumn = _previewExcel.Model.IsKeepSourceColumn.Value;
             }
-            else if (ImportFileType == TypeOfFileImport.TextFile)
+            else if (ImportFileType == TypeOfFileImport.CSV)
             {
                 config.BaseFile = _previewTextfile.IsBaseFileEnabled ? _previewTextfile.ChoseFileName : "";
                 config.ImportFilePath = string.IsNullOrEmpty(CommandOptions.ImportFileSource)
@@ -916,7 +916,7 @@ namespace GarbeRa.UI.Forms
                 string displayFormat = propertyFeildCopy.Rows[1].Field<string>(i);
                 string decimalPointDigit = propertyFeildCopy.Rows[2].Field<string>(i);
                 string backUpName = propertyFeildCopy.Rows[3].Field<string>(i);
-                if (ImportFileType == TypeOfFileImport.Excel)
+                if (ImportFileType == TypeOfFileImport.EXCEL)
                 {
                     // Option 0 is text, 1 whole number and 2 decimal; any other display text
                     // becomes a date field.
@@ -1017,7 +1017,7 @@ namespace GarbeRa.UI.Forms
                     this.Text = Languages.TitleImportFormExcel;
                     ImportFileType = _importServices.GetTypeOfFileImport(openFileDialog.FileName);
 
-                    if (ImportFileType == TypeOfFileImport.Excel)
+                    if (ImportFileType == TypeOfFileImport.EXCEL)
                     {
                         this.Text = Languages.TitleImportFormExcel;
                         _previewExcel = new MIVENORPreviewExcelFolder
@@ -1030,7 +1030,7 @@ namespace GarbeRa.UI.Forms
                         this.Controls.Add(_previewExcel);
                         await _previewExcel.GetDataForm();
                     }
-                    else if (ImportFileType == TypeOfFileImport.TextFile)
+                    else if (ImportFileType == TypeOfFileImport.CSV)
                     {
                         this.Text = Languages.TitleImportFormCsv;
                         _previewTextfile = new MIVENORPreviewTextFileFolder
@@ -1042,7 +1042,7 @@ namespace GarbeRa.UI.Forms
                         };
                         this.Controls.Add(_previewTextfile);
                         ImportTextFileReqModel obj = new ImportTextFileReqModel();
-                        await _previewTextfile.GetDataForm(obj, isFolder: true);
+                        await _previewTextfile.GetDataForm(obj, true);
                     }
                     else
                     {

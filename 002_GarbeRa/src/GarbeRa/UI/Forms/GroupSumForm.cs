@@ -131,8 +131,8 @@ namespace GarbeRa.UI.Forms
 
             // Only integer and decimal columns can be summed. The match is a substring check on
             // the converted type name.
-            _subtotalList = _columnList.Where(s => s.DataType.Contains($"{DataTypeToScriptInBackend.Integer}") ||
-                s.DataType.Contains($"{DataTypeToScriptInBackend.Decimal}")).ToList();
+            _subtotalList = _columnList.Where(s => s.DataType.Contains($"{DataTypeToScriptInBackend.N}") ||
+                s.DataType.Contains($"{DataTypeToScriptInBackend.F}")).ToList();
 
             _miveNorTableGroup = new MIVENORTableInfoButton
             {

@@ -130,7 +130,7 @@ namespace GarbeRa.UI.Forms
                     (columnNames, MappingColumnName, types, formats, digits) = _importServices.GetFieldInfor(commandOptions.Fields);
                 }
 
-                if (_importFileType == TypeOfFileImport.Excel)
+                if (_importFileType == TypeOfFileImport.EXCEL)
                 {
                     this.Text = Languages.TitleImportFormExcel;
                     if (_previewExcel == null)
@@ -203,7 +203,7 @@ namespace GarbeRa.UI.Forms
                     _previewXMLFile.ListFormatField = formats;
                     NextClickPreviewXmlFile();
                 }
-                else if (_importFileType == TypeOfFileImport.EMail)
+                else if (_importFileType == TypeOfFileImport.EMAIL)
                 {
                     this.Text = Languages.TitleImportFormExcel;
                     if (_previewEmailFile == null)
@@ -390,7 +390,7 @@ namespace GarbeRa.UI.Forms
                     this.Text = Languages.TitleImportFormExcel;
                     _importFileType = _importServices.GetTypeOfFileImport(openFileDialog.FileName);
 
-                    if (_importFileType == TypeOfFileImport.Excel)
+                    if (_importFileType == TypeOfFileImport.EXCEL)
                     {
                         this.Text = Languages.TitleImportFormExcel;
                         if (_previewExcel == null)
@@ -425,7 +425,7 @@ namespace GarbeRa.UI.Forms
                         this.Controls.Add(_previewXMLFile);
                         await _previewXMLFile.GetDataForm();
                     }
-                    else if (_importFileType == TypeOfFileImport.EMail)
+                    else if (_importFileType == TypeOfFileImport.EMAIL)
                     {
                         this.Text = Languages.TitleImportFormXML;
                         if (_previewEmailFile == null)
@@ -617,7 +617,7 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         private void BackClickPropertiesField()
         {
-            if (_importFileType == TypeOfFileImport.Excel)
+            if (_importFileType == TypeOfFileImport.EXCEL)
             {
                 this.Text = Languages.TitleImportFormExcel;
                 if (_previewExcel == null)
@@ -654,7 +654,7 @@ namespace GarbeRa.UI.Forms
                 _previewXMLFile.IsUserChangeOption = false;
                 _previewXMLFile?.BringToFront();
             }
-            else if (_importFileType == TypeOfFileImport.EMail)
+            else if (_importFileType == TypeOfFileImport.EMAIL)
             {
                 this.Text = Languages.TitleImportFormXML;
                 if (_previewEmailFile == null)
@@ -720,7 +720,7 @@ namespace GarbeRa.UI.Forms
             };
             saveFileDialog.FileOk += SaveFileDialog_FileOk;
 
-            if (_importFileType == TypeOfFileImport.Excel)
+            if (_importFileType == TypeOfFileImport.EXCEL)
             {
                 var fileInfo = new FileInfo(string.IsNullOrEmpty(openFileDialog.FileName) ? CommandOptions.ImportFileSource : openFileDialog.FileName);
                 commandOptions.ImportFilePath = string.IsNullOrEmpty(CommandOptions.ImportFileSource) ? fileInfo.FullName : CommandOptions.ImportFileSource;
@@ -745,7 +745,7 @@ namespace GarbeRa.UI.Forms
                 commandOptions.AllHeaderColumn = _propertiesField.AllHeaderNames;
                 commandOptions.list_rule_column = _previewXMLFile.list_rule_columns;
             }
-            else if (_importFileType == TypeOfFileImport.EMail)
+            else if (_importFileType == TypeOfFileImport.EMAIL)
             {
                 var fileInfo = new FileInfo(string.IsNullOrEmpty(openFileDialog.FileName) ? CommandOptions.ImportFileSource : openFileDialog.FileName);
                 commandOptions.ImportFilePath = string.IsNullOrEmpty(CommandOptions.ImportFileSource) ? fileInfo.FullName : CommandOptions.ImportFileSource;
@@ -924,7 +924,7 @@ namespace GarbeRa.UI.Forms
                 var digit = dtSourceProperties.Rows[2].Field<string>(i);
                 var nameNew = dtSourceProperties.Rows[3].Field<string>(i);
 
-                if (_importFileType == TypeOfFileImport.Excel)
+                if (_importFileType == TypeOfFileImport.EXCEL)
                 {
                     if (type == AppConstant.OptionsTypeFormatField[0].Display)
                     {
@@ -1030,7 +1030,7 @@ namespace GarbeRa.UI.Forms
                     this.Text = Languages.TitleImportFormExcel;
                     _importFileType = _importServices.GetTypeOfFileImport(openFileDialog.FileName);
 
-                    if (_importFileType == TypeOfFileImport.Excel)
+                    if (_importFileType == TypeOfFileImport.EXCEL)
                     {
                         this.Text = Languages.TitleImportFormExcel;
                         _previewExcel = new MIVENORPreviewExcel

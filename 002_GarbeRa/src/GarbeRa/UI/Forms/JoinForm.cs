@@ -34,7 +34,7 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         public static readonly Dictionary<string, ObjectType> _mappingObjectType = new Dictionary<string, ObjectType>()
         {
-            {"04_table", ObjectType.Table},
+            {"04_table", ObjectType.TABLE},
         };
         public Table TableObj
         {

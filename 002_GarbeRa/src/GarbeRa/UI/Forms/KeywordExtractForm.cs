@@ -82,7 +82,7 @@ public partial class KeywordExtractForm : Form
             Index = s.Index
         }).ToList();
         // The keyword is searched in character fields only, as the key fields of complement.
-        _columnList = _otherList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.ALPHABETIC.ToString())).ToList();
+        _columnList = _otherList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.C.ToString())).ToList();
 
         _miveNorTableGroup = new MIVENORTableInfoButton
         {

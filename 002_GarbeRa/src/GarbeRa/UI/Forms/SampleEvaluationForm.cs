@@ -330,7 +330,7 @@ namespace GarbeRa.UI.Forms
             }
             var calForm = new SampleSizeForm
             {
-                FormStart = ObjectType.SampleEvaluationForm.ToString(),
+                FormStart = ObjectType.Evaluation.ToString(),
                 KindValue = cbxSampleType.Text,
                 ColumnTarget = columnTarget,
                 TablePath = _tablePath
@@ -362,7 +362,7 @@ namespace GarbeRa.UI.Forms
         {
             var calForm = new SampleSizeForm
             {
-                FormStart = ObjectType.SampleEvaluationFormSM.ToString(),
+                FormStart = ObjectType.Evaluation.ToString(),
                 KindValue = cbxSampleType.Text,
                 ColumnTarget = ColumnTarget,
                 TablePath = _tablePath,

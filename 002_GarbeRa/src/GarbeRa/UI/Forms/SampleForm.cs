@@ -529,7 +529,7 @@ namespace GarbeRa.UI.Forms
         {
             var card = new SampleSizeForm
             {
-                FormStart = ObjectType.Content.ToString(),
+                FormStart = ObjectType.SAMPLE.ToString(),
                 KindValue = this.cbxSampleType.Text, //種別
                 ColumnTarget = this.ColumnTarget, // 対象項目
                 TablePath = this._tablePath,
@@ -552,7 +552,7 @@ namespace GarbeRa.UI.Forms
 
             var card = new SampleSizeForm
             {
-                FormStart = ObjectType.Content.ToString(),
+                FormStart = ObjectType.SAMPLE.ToString(),
                 KindValue = this.cbxSampleType.Text, //種別
                 ColumnTarget = cbxTargetFieldValue, // 対象項目
                 TablePath = this._tablePath,

@@ -66,7 +66,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorOutputType, "mivenorOutputType");
             this.mivenorOutputType.Name = "mivenorOutputType";
             this.mivenorOutputType.OutputType_Click = null;
-            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.DISPLAY;
+            this.mivenorOutputType.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // btnCancel
             // 
@@ -228,7 +228,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorStatisticType, "mivenorStatisticType");
             this.mivenorStatisticType.Name = "mivenorStatisticType";
             this.mivenorStatisticType.StatisticType_Click = null;
-            this.mivenorStatisticType.Type = GarbeRa.Services.Constants.StatisticType.ALL;
+            this.mivenorStatisticType.Type = GarbeRa.Services.Constants.StatisticType.INCLUDE;
             // 
             // StatisticDataForm
             // 

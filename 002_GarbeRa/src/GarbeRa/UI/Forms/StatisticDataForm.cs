@@ -189,10 +189,10 @@ public partial class StatisticDataForm : Form
             this.mivenorTextInterval.Value = string.Join(",", this.CommandOptions.Interval);
 
             // Statistic type
-            this.mivenorStatisticType.Type = CommandOptions.Statistics ? StatisticType.ALL : StatisticType.ONLY_TARGET_DATA;
+            this.mivenorStatisticType.Type = CommandOptions.Statistics ? StatisticType.INCLUDE : StatisticType.ENCLUDE;
 
             // OutPut
-            this.mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.DISPLAY : OutputType.SAVE_FILE;
+            this.mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : OutputType.TABLE;
 
             // Condition
             this.mivenorTxtCondition.Value = CommandOptions.FilterCondition;
@@ -209,7 +209,7 @@ public partial class StatisticDataForm : Form
             // locked. The same rule is applied by the two grid handlers below.
             if (!_miveNorTableSubtotal.GetSelectedColumn().Any())
             {
-                this.mivenorStatisticType.Type = StatisticType.ALL;
+                this.mivenorStatisticType.Type = StatisticType.INCLUDE;
                 this.mivenorStatisticType.Enabled = false;
             }
             else
@@ -253,7 +253,7 @@ public partial class StatisticDataForm : Form
     private void GetOutPut()
     {
         // A save target is needed only when saving to a file.
-        if (this.mivenorOutputType.Type == OutputType.DISPLAY)
+        if (this.mivenorOutputType.Type == OutputType.SCREEN)
         {
             this.mivenorFileSelect.Enabled = false;
         }
@@ -313,7 +313,7 @@ public partial class StatisticDataForm : Form
 
     private (bool, string) ValidateUserInput()
     {
-        if (this.mivenorOutputType.Type == OutputType.SAVE_FILE && string.IsNullOrEmpty(this.mivenorFileSelect.FilePath.Trim()))
+        if (this.mivenorOutputType.Type == OutputType.TABLE && string.IsNullOrEmpty(this.mivenorFileSelect.FilePath.Trim()))
         {
             return (false, Properties.Languages._999_999_989);
         }
@@ -364,7 +364,7 @@ public partial class StatisticDataForm : Form
             // ".hdf5" is appended unless the file name already contains it anywhere.
             var outputFile = Path.GetFileName(this.mivenorFileSelect.FilePath).Contains(extention) ? this.mivenorFileSelect.FilePath : this.mivenorFileSelect.FilePath + extention;
 
-            if (this.mivenorOutputType.Type == OutputType.SAVE_FILE)
+            if (this.mivenorOutputType.Type == OutputType.TABLE)
             {
                 ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string> { Path.GetFileNameWithoutExtension(outputFile) });
             }

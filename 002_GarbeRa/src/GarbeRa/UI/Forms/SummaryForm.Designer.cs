@@ -355,7 +355,7 @@ namespace GarbeRa.UI.Forms
             resources.ApplyResources(this.mivenorOutputDirection, "mivenorOutputDirection");
             this.mivenorOutputDirection.Name = "mivenorOutputDirection";
             this.mivenorOutputDirection.OutputType_Click = null;
-            this.mivenorOutputDirection.Type = GarbeRa.Services.Constants.OutputType.Temporary_Open;
+            this.mivenorOutputDirection.Type = GarbeRa.Services.Constants.OutputType.SCREEN;
             // 
             // viewCalculateCondition
             // 

@@ -117,9 +117,9 @@ namespace GarbeRa.UI.Forms
             // Only number and date columns can be subtotal fields, plus "Other" columns whose
             // display format is one of Common.TIME_FORMATS. The subtotal list can therefore be
             // shorter than _columnList, and its indexes differ from the column indexes.
-            _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.Number.ToString())
-                || s.DataType.Contains(DataTypeToScriptInBackend.Date.ToString())
-                || ( s.DataType.Contains(DataTypeToScriptInBackend.Other.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
+            _subtotalList = _columnList.Where(s => s.DataType.Contains(DataTypeToScriptInBackend.N.ToString()) || s.DataType.Contains(DataTypeToScriptInBackend.F.ToString())
+                || s.DataType.Contains(DataTypeToScriptInBackend.D.ToString())
+                || ( s.DataType.Contains(DataTypeToScriptInBackend.C.ToString()) && Common.TIME_FORMATS.Contains(s.Format))).ToList();
 
             if (SelectedColumns != null)
             {
@@ -207,7 +207,7 @@ namespace GarbeRa.UI.Forms
 
                 // A ToOpen option restores as "existing table" output. Otherwise it restores as a
                 // temporary view.
-                mivenorOutputDirection.Type = CommandOptions.ToOpen ? OutputType.Table_Exists : OutputType.Temporary_Open;
+                mivenorOutputDirection.Type = CommandOptions.ToOpen ? OutputType.TABLE : OutputType.SCREEN;
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
 
                 rdSummaryRecord.Checked = CommandOptions.ButtonRadioSummaryRecord;
@@ -265,7 +265,7 @@ namespace GarbeRa.UI.Forms
         {
             // A file path is needed only for table output. A temporary view disables the file
             // picker.
-            if (mivenorOutputDirection.Type == OutputType.Temporary_Open)
+            if (mivenorOutputDirection.Type == OutputType.SCREEN)
             {
                 mivenorFileSelect.Enabled = false;
             }
@@ -321,7 +321,7 @@ namespace GarbeRa.UI.Forms
 
         private (bool, string) ValidateUserInput()
         {
-            if (mivenorOutputDirection.Type == OutputType.Table_Exists && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
+            if (mivenorOutputDirection.Type == OutputType.TABLE && string.IsNullOrEmpty(mivenorFileSelect.FilePath.Trim()))
             {
                 return (false, Languages._999_999_989);
             }
@@ -375,7 +375,7 @@ namespace GarbeRa.UI.Forms
                 // example, "sub\out" becomes "sub\out.hdf5".
                 var outputTablePath = Path.GetFileName(mivenorFileSelect.FilePath).Contains(".hdf5") ? mivenorFileSelect.FilePath : mivenorFileSelect.FilePath + ".hdf5";
                 var summaryService = ServiceProvider.GetService<ISummaryService>();
-                if (mivenorOutputDirection.Type == OutputType.Table_Exists)
+                if (mivenorOutputDirection.Type == OutputType.TABLE)
                 {
                     ServiceProvider.GetService<ITableService>().CheckInvalidFieldName(new List<string>() { Path.GetFileNameWithoutExtension(outputTablePath) });
                 }

@@ -144,12 +144,6 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         private static readonly string[][] OutputGroups =
         {
             new[] { "SCREEN", "TABLE" },
-            new[] { "Screen", "File" },
-            new[] { "MIVENORDisplay", "File" },
-            new[] { "NotOutput", "File" },
-            new[] { "ToScreen", "ToTable" },
-            new[] { "DISPLAY", "SAVE_FILE" },
-            new[] { "Temporary_Open", "Table_Exists" },
             new[] { "vertical", "horizontal" },
         };
 
@@ -170,15 +164,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     }
 
     /// <summary>
-    /// Where an analysis puts its result: on the screen, into a new table, or into the open
-    /// (overwritten) table.
+    /// Where an analysis puts its result: on the screen, into a new table, or into a graph.
     /// </summary>
     public class MIVENOROutputDestinationType : MIVENOROptionGroup<OutputType>
     {
         private static readonly string[][] DestinationGroups =
         {
-            new[] { "ToScreen", "ToSave", "ToOpen" },
-            new[] { "ToScreen", "ToNewTable", "ToOverwriteTable" },
+            new[] { "SCREEN", "TABLE", "GRAPH" },
         };
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -196,13 +188,12 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     }
 
     /// <summary>
-    /// Which rows a statistic covers: all of them, or only the target data.
+    /// Which rows a statistic covers: all of them (INCLUDE), or only the target data.
     /// </summary>
     public class MIVENORStatisticType : MIVENOROptionGroup<StatisticType>
     {
         private static readonly string[][] StatisticGroups =
         {
-            new[] { "ALL", "ONLY_TARGET_DATA" },
             new[] { "INCLUDE", "ENCLUDE" },
         };
 
