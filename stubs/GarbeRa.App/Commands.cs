@@ -389,6 +389,8 @@ namespace GarbeRa.App
                 var table = new TableData { KeepTitle = true, Columns = columns.Select(col => Col.OfType(J.S(col, "column_name"), "C")).ToList() };
                 table.Rows = Sources.TemplateRows(source, columns, sheet).SelectMany(x => x.rows).ToList();
                 Output(j, table, output);
+                // The template dialog closes on an answer that carries the imported rows (data_to_table).
+                Screen(j, table);
                 return;
             }
             var files = new List<string> { source };

@@ -1,4 +1,4 @@
-// Stand-in for the assembly System.Threading.Tasks.Extensions 4.2.0.1 of the NuGet package
+// Stand-in for the assembly System.Threading.Tasks.Extensions 4.2.4.0 of the NuGet package
 // System.Threading.Tasks.Extensions, for running under Mono only. The package's net461 build
 // carries its own ValueTask; Mono's mscorlib has ValueTask too, and Mono's System.Data returns
 // that one, so EF Core 3.1 fails on every async transaction ("Expression of type ValueTask`1
@@ -9,7 +9,7 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-[assembly: AssemblyVersion("4.2.0.1")]
+[assembly: AssemblyVersion("4.2.4.0")]
 [assembly: TypeForwardedTo(typeof(System.Threading.Tasks.ValueTask))]
 [assembly: TypeForwardedTo(typeof(System.Threading.Tasks.ValueTask<>))]
 [assembly: TypeForwardedTo(typeof(System.Threading.Tasks.Sources.ValueTaskSourceOnCompletedFlags))]

@@ -254,7 +254,8 @@ namespace GarbeRa.Services.Impl
                 // Excludes reference-table rows so a reference table sharing the name does not
                 // shadow the main-project table.
                 // IsReferenceTable is not mapped: the rows are filtered after they are read.
-                return (await appContext.Tables.AsNoTracking().ToListAsync()).FirstOrDefault(t => t.IsReferenceTable == false && t.Name.Equals(fileName));
+                // Its callers read the table's schemas (the table view's column widths, the engine's OPEN).
+                return (await appContext.Tables.AsNoTracking().Include(t => t.Schemas).ThenInclude(s => s.Computeds).ToListAsync()).FirstOrDefault(t => t.IsReferenceTable == false && t.Name.Equals(fileName));
             }
         }
 
@@ -272,7 +273,7 @@ namespace GarbeRa.Services.Impl
                 {
                     using (var appContextReference = await AppDbContext.GetDBReferenceContext(referenceProject.MivenorPath))
                     {
-                        return await appContextReference!.Tables.AsNoTracking().FirstOrDefaultAsync(t => t.Name.Equals(fileName));
+                        return await appContextReference!.Tables.AsNoTracking().Include(t => t.Schemas).ThenInclude(s => s.Computeds).FirstOrDefaultAsync(t => t.Name.Equals(fileName));
                     }
                 }
             }
