@@ -74,6 +74,7 @@ namespace GarbeRa.UI
             ServiceProvider.Register<IMailService, MailService>();
             ServiceProvider.Register();
             LanguageUtils.LoadLanguage();
+            AppSettingUtils.AppStartTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
         }
 
         /// <summary>
@@ -83,7 +84,7 @@ namespace GarbeRa.UI
         /// </summary>
         public static void RunBatch(string[] args)
         {
-            ServiceProvider.Register();
+            AppSettingUtils.AppStartTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
 
             var paramBatch = args.ToList();
             string scheduleTaskId = null;

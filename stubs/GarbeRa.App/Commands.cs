@@ -185,21 +185,28 @@ namespace GarbeRa.App
             t.Save(file);
             j.Res["table_obj"] = Tables.TableJ(t, file, j.Project);
             j.Res["tables_object"] = new JArray(j.Res["table_obj"].DeepClone());
+            j.Res["data_to_table"] = ScreenTable(t);
         }
 
         /// <summary>A result shown on screen (TO SCREEN): the rows as data_to_table and model_data.</summary>
         private static void Screen(Job j, TableData t)
         {
-            var names = J.Arr(t.Columns.Select(c => c.Name));
-            var table = new JObject
-            {
-                ["count"] = t.Rows.Count, ["columns"] = names, ["display_columns"] = names.DeepClone(), ["types"] = J.Arr(t.Columns.Select(c => c.Type)),
-                ["categories"] = J.Arr(t.Columns.Select(c => c.Category)), ["body"] = J.Rows(t.Rows)
-            };
+            var table = ScreenTable(t);
             j.Res["data_to_table"] = table;
             j.Res["data_to_preview"] = table.DeepClone();
             j.Res["model_data"] = J.Rows(new[] { t.Columns.Select(c => c.Name).ToList() }.Concat(t.Rows));
             j.Res["row_count"] = t.Rows.Count;
+        }
+
+        /// <summary>The rows as the data_to_table answer gives them (the forms also read it after a table output).</summary>
+        private static JObject ScreenTable(TableData t)
+        {
+            var names = J.Arr(t.Columns.Select(c => c.Name));
+            return new JObject
+            {
+                ["count"] = t.Rows.Count, ["columns"] = names, ["display_columns"] = names.DeepClone(), ["types"] = J.Arr(t.Columns.Select(c => c.Type)),
+                ["categories"] = J.Arr(t.Columns.Select(c => c.Category)), ["body"] = J.Rows(t.Rows)
+            };
         }
 
         private static TableData Select(TableData input, List<int> columns)
@@ -307,7 +314,8 @@ namespace GarbeRa.App
                     var xml = Sources.ReadXml(file, rules.Count > 0 ? rules[0].Substring(0, Math.Max(0, rules[0].LastIndexOf('/'))) : "", rules);
                     return new[] { xml.rules.Select(Sources.RuleName).ToList() }.Concat(xml.rows).ToList();
                 case "ACCESS":
-                    throw new EngineError("Common.Exception", "The engine stand-in has no Access (ADB) reader.");
+                    // IMPORT ACCESS ... TABLE "name": the table's rows (header first) from the start line.
+                    return Sources.ReadAccess(file, sheet).Skip(Math.Max(0, startLine - 1)).ToList();
                 default:
                     // DELIMITED: FROM "file" "encode" (IMPORT FOLDER: BASE "file" "encode") QUOTECHAR "q" SEPARATOR "s"
                     int at = c.Key == "IMPORT FOLDER" ? c.Find("BASE") : c.Find("FROM");
@@ -353,8 +361,11 @@ namespace GarbeRa.App
             Cmd c = j.C;
             string kind = c.Key == "TEMPLATE IMPORT" ? "EXCEL" : c.Key == "IMPORT FOLDER" ? (c.W(2) == "TYPE" ? c.W(3) : c.W(2)) : c.W(1);
             int link = c.Find("LINK"), from = c.Find("FROM");
-            string src = c.After("DOWNLOAD") ?? (link > 0 ? c.After("FILE", link) ?? c.After("FOLDER", link) : null)
-                         ?? (c.W(from + 1) == "TEMPLATE" ? c.T[from + 2].Text : c.After("FROM"));
+            // An online file or folder (LINK ... FILE/FOLDER "<path in the drive>") is read where it was downloaded:
+            // under the DOWNLOAD folder, else under the drive cache beside the exe (MIVENORDriveService.DRIVE_TEMP_FOLDER).
+            string online = link > 0 ? c.After("FILE", link) ?? c.After("FOLDER", link) : null;
+            string src = online != null ? Path.Combine(c.After("DOWNLOAD") ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MIVENOR_TEMPLATE_FILE", "DRIVE_IMPORT"), Paths.Native(online))
+                         : (c.W(from + 1) == "TEMPLATE" ? c.T[from + 2].Text : c.After("FROM"));
             string source = Paths.Source(src ?? "", j.Project);
             string[] sourceColumns = { "SOURCE_FILE", "SHEET_NAME", "ソースファイル名", "シート名" };
             var specs = FieldSpecs(c).Where(f => !(c.Has("KEEPSOURCECOLUMN") && sourceColumns.Contains(f.Name))).ToList();
@@ -501,6 +512,8 @@ namespace GarbeRa.App
                 {
                     int at = Find(c.T[k + 2].Text);
                     if (at < 0) continue;
+                    // A name another field already has is refused (020020-025, "field {0} already exists").
+                    if (Find(c.T[k + 4].Text) is int taken && taken >= 0 && taken != at) throw new EngineError("020020-025", "Field already exists: " + c.T[k + 4].Text, c.T[k + 4].Text);
                     target = schemas[at];
                     j.Res["old_field"] = c.T[k + 2].Text;
                     j.Res["new_field"] = target["display_name"] = target["script_name"] = c.T[k + 4].Text;

@@ -67,9 +67,8 @@ namespace GarbeRa.App
                 case "EMAIL_PREVIEW": return Sources.EmailPreview(req).ToString(Formatting.None);
                 case "XML_PREVIEW": return Sources.XmlTree(req).ToString(Formatting.None);
                 case "XML_DATA_PREVIEW": return Sources.XmlPreview(req).ToString(Formatting.None);
-                case "ADB_GET_LIST_TABLES":
-                case "ADB_PREVIEW":
-                    throw new EngineError("Common.Exception", "The engine stand-in has no Access (ADB) reader.");
+                case "ADB_GET_LIST_TABLES": return Sources.AccessTables(req).ToString(Formatting.None);
+                case "ADB_PREVIEW": return Sources.AccessPreview(req).ToString(Formatting.None);
                 case "TEMPLATE_IMPORT": return Sources.TemplatePreview(req).ToString(Formatting.None);
                 case "OPEN_TABLE": return Tables.OpenTable(req).ToString(Formatting.None);
                 case "COLUMN_DATA": return Tables.ColumnData(req).ToString(Formatting.None);

@@ -1,5 +1,7 @@
 // Stand-in engine (see Program.cs): reading the files users import. CSV/text here; Excel and e-mail
-// through the 003 library (CSRegFreeComServer: TGDXLS, MIVENOREmail); XML with System.Xml.
+// through the 003 library (CSRegFreeComServer: TGDXLS, MIVENOREmail); XML with System.Xml; Access
+// (.mdb/.accdb) with mdbtools' mdb-tables and mdb-export where they are installed.
+using System.Diagnostics;
 using System.Globalization;
 using System.Text;
 using System.Xml.Linq;
@@ -255,6 +257,39 @@ namespace GarbeRa.App
             var rows = ReadEmail(Paths.Native(J.S(req, "src")), (int)Math.Max(0, J.L(req, "top", 1) - 1), 100, true);
             var res = new JObject { ["encode"] = "UTF-8", ["head"] = rows.Count, ["body"] = J.Rows(rows), ["maxrows"] = rows.Count.ToString() };
             Types(rows, res);
+            return res;
+        }
+
+        /// <summary>Runs an mdbtools command (found on PATH) and gives its output; without mdbtools, the engine's error.</summary>
+        private static string Mdb(string tool, params string[] args)
+        {
+            string exe = (Environment.GetEnvironmentVariable("PATH") ?? "").Split(Path.PathSeparator).Select(d => Path.Combine(d, tool)).FirstOrDefault(File.Exists)
+                ?? throw new EngineError("Common.Exception", "The engine stand-in reads Access (ADB) files with mdbtools (" + tool + "), which is not installed.");
+            var start = new ProcessStartInfo(exe, string.Join(" ", args.Select(a => "\"" + a.Replace("\"", "\\\"") + "\""))) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
+            using (Process p = Process.Start(start))
+            {
+                string output = p.StandardOutput.ReadToEnd(), error = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new EngineError("Common.Exception", error.Trim());
+                return output;
+            }
+        }
+
+        /// <summary>ADB_GET_LIST_TABLES: the user tables of the Access file.</summary>
+        public static JArray AccessTables(JObject req) =>
+            J.Arr(Mdb("mdb-tables", "-1", Paths.Native(J.S(req, "src"))).Split('\n').Select(t => t.TrimEnd('\r')).Where(t => t != ""));
+
+        /// <summary>The rows of one Access table, the header row first.</summary>
+        public static List<List<string>> ReadAccess(string path, string table) =>
+            SplitDelimited(Mdb("mdb-export", "-D", "%Y/%m/%d", "-T", "%Y/%m/%d %H:%M:%S", path, table ?? ""), ",", "\"");
+
+        /// <summary>ADB_PREVIEW: the rows of the chosen table from the start line (ImportADBFileResModel).</summary>
+        public static JObject AccessPreview(JObject req)
+        {
+            var rows = ReadAccess(Paths.Native(J.S(req, "src")), J.S(req, "table_name")).Skip((int)Math.Max(0, J.L(req, "start_line", 1) - 1)).ToList();
+            var body = rows.Take(100).ToList();
+            var res = new JObject { ["max_rows"] = rows.Count.ToString(), ["total_rows"] = rows.Count.ToString(), ["body"] = J.Rows(body) };
+            Types(body, res);
             return res;
         }
 

@@ -1591,7 +1591,8 @@ namespace GarbeRa.Services.Impl
                 // Cells are keyed by (row, column) only; any existing colour at the same cell is
                 // replaced, whichever table it belonged to.
                 var cellHashSet = coloringEntries.Select(e => (e.RealIndex, e.ColumnIndex)).ToHashSet();
-                var deleteItems = await appContext.ColorTables.Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToListAsync();
+                // A tuple Contains can't be translated to SQL: the rows are filtered after they are read.
+                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToList();
                 appContext.ColorTables.RemoveRange(deleteItems);
                 await appContext.ColorTables.AddRangeAsync(coloringEntries);
 
@@ -1605,7 +1606,8 @@ namespace GarbeRa.Services.Impl
             using (var appContext = await AppDbContext.GetDBContext(projectPath))
             {
                 var cellHashSet = coloringEntries.Select(e => (e.RealIndex, e.ColumnIndex)).ToHashSet();
-                var deleteItems = await appContext.ColorTables.Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToListAsync();
+                // A tuple Contains can't be translated to SQL: the rows are filtered after they are read.
+                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToList();
                 appContext.ColorTables.RemoveRange(deleteItems);
                 await appContext.SaveChangesAsync();
             }

@@ -64,6 +64,7 @@ namespace Services
             ServiceProvider.Register<IUIService, UIService>();
             ServiceProvider.Register<ILanguageService, LanguageService>();
             ServiceProvider.Register<IMailService, MailService>();
+            ServiceProvider.Register();
             LanguageUtils.LoadLanguage();
 
             _taskSchedulerService = ServiceProvider.GetService<ITaskSchedulerService>();
