@@ -134,6 +134,10 @@ namespace GarbeRa.Services.Impl
                 Path.GetDirectoryName(AppSettingUtils.LastProjectPath)!,
                 CHART_FORDER_IN_PROJECT
             );
+            // Imports from a cloud drive are looked up on the drive before any command runs; each
+            // is downloaded just before its command (ScriptDoDownload) and its temporary copy is
+            // removed after it (ScriptDoDelete in the finally block).
+            await this._driveService.CheckImportScriptDriveAsync(commands, pathSourcetableNow, callbackExecute);
             // Kept outside the loop: resExec is the return value, and parsedStr is needed in the
             // general catch to remove temporary files.
             var resExec = string.Empty;
@@ -525,6 +529,7 @@ namespace GarbeRa.Services.Impl
 
                     var cmdType = this.GetCommandType(cmd.Cmd);
 
+                    await this._driveService.ScriptDoDownload(cmd, callbackExecute);
                     parsedStr = await APIUtils.ParseCommand<string>(parsedCommandReqModel, cmdType);
 
                     // The parse response is deserialized into the shared base model.

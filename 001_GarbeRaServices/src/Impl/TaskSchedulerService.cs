@@ -64,7 +64,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
     /// <returns></returns>
     public List<Task> GetAllTask()
     {
-        using var taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): there are no scheduled jobs to list.
+            return new List<Task>();
+        }
+        using var _ = taskService;
         // Filtering on Source keeps tasks placed in the folder by other means out of the list.
         return GetFolderContainingTasks(taskService).GetTasks()
             .Where(task => IsMivenorTask(task.Definition))
@@ -73,7 +83,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
 
     public Task GetInfoTask(string taskName = null, string taskId = null)
     {
-        using var taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): the job is not found.
+            return null;
+        }
+        using var _ = taskService;
         var tasks = GetFolderContainingTasks(taskService).GetTasks();
 
         Task taskInfo = null;
@@ -104,7 +124,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
     /// <exception cref="ServiceException"></exception>
     public void CreateTask(string taskName, IEnumerable<Trigger> listTrigger, DataTaskSchedulerModel dataTaskSchedulerModel)
     {
-        using var taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): the job cannot be registered.
+            throw new ServiceException(new MIVENORResError { Detail = "001005-999" });
+        }
+        using var _ = taskService;
        
         
         var taskFolder = GetFolderContainingTasks(taskService);
@@ -170,7 +200,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
 
     public void EditTask(string taskName, string taskId, string resultTask, IEnumerable<Trigger> listTrigger, string action)
     {
-        using var taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): the job is not found.
+            throw new ServiceException(new MIVENORResError { Detail = "TaskScheduler.task_not_found" });
+        }
+        using var _ = taskService;
         var taskFolder = GetFolderContainingTasks(taskService);
         var tasks = taskFolder.GetTasks();
         Task taskToEdit = null;
@@ -235,7 +275,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
 
     public void DeleteTask(string taskName)
     {
-        using TaskService taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): there is no job to delete.
+            return;
+        }
+        using var _ = taskService;
         TaskFolder taskFolder = GetFolderContainingTasks(taskService);
         Task task = taskFolder.GetTasks().FirstOrDefault(task => task.Name == taskName);
 
@@ -283,7 +333,17 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
     /// <returns>Prochaine DateTime d'exécution calculée</returns>
     public DateTime CalculateNextRunTime(IEnumerable<Trigger> triggers)
     {
-        using var taskService = new TaskService();
+        TaskService taskService;
+        try
+        {
+            taskService = new TaskService();
+        }
+        catch (TypeInitializationException)
+        {
+            // No Task Scheduler host (Mono on Linux): no next run time, which callers show as empty.
+            return DateTime.MinValue;
+        }
+        using var _ = taskService;
         
         // 🔥 Créer une définition de tâche temporaire non-visible
         var tempTaskDef = taskService.NewTask();

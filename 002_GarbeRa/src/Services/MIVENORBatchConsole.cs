@@ -185,7 +185,17 @@ namespace Services
         {
             // The parent console is attached only when one exists, e.g. when started from a
             // command prompt; otherwise Console output goes nowhere.
-            if (AttachConsole(ATTACH_PARENT_PROCESS))
+            bool isAttachedConsole;
+            try
+            {
+                isAttachedConsole = AttachConsole(ATTACH_PARENT_PROCESS);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                // No kernel32 (Mono on Linux): the process already writes to the console it was started from.
+                isAttachedConsole = false;
+            }
+            if (isAttachedConsole)
             {
                 Console.OutputEncoding = Encoding.UTF8;
                 Console.InputEncoding = Encoding.UTF8;

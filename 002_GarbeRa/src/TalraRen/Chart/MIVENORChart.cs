@@ -61,9 +61,23 @@ namespace TalraRen.Chart
 
         private async void MIVENORChart_Load(object sender, EventArgs e)
         {
-            var env = await CoreWebView2Environment.CreateAsync(null, null,
-                new CoreWebView2EnvironmentOptions("--disable-web-security"));
-            await webView.EnsureCoreWebView2Async(env);
+            CoreWebView2Environment env;
+            try
+            {
+                env = await CoreWebView2Environment.CreateAsync(null, null,
+                    new CoreWebView2EnvironmentOptions("--disable-web-security"));
+                await webView.EnsureCoreWebView2Async(env);
+            }
+            catch (DllNotFoundException ex)
+            {
+                // No WebView2 runtime (under Mono: WebView2Loader.dll). The renderer that did not start is
+                // hidden (painting it calls user32 BeginPaint, which throws under Mono), and the chart page
+                // never loads, so there is nothing to save and the window may close.
+                log4net.LogManager.GetLogger(typeof(MIVENORChart)).Error(ex.Message + "\n" + ex.StackTrace);
+                webView.Visible = false;
+                IsNeedToCheckChartFileStatus = false;
+                return;
+            }
             webView.CoreWebView2.NavigationStarting += (s, args) =>
             {
                 if (args.Uri.StartsWith("http", StringComparison.OrdinalIgnoreCase))
