@@ -175,15 +175,17 @@ namespace GarbeRa.UI
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new Size(360, 150);
+            ClientSize = new Size(360, 170);
 
-            var lblUserName = new Label() { Text = Languages.DefaultForm_UserInfo_UserId, Location = new Point(12, 18), AutoSize = true };
-            var lblPassword = new Label() { Text = Languages.DefaultForm_Login_Password, Location = new Point(12, 58), AutoSize = true };
-            txtUserName.SetBounds(130, 15, 215, 24);
-            txtPassword.SetBounds(130, 55, 215, 24);
-            var btnOk = new Button() { Text = Languages.MessageBox_ButtonOkText, DialogResult = DialogResult.OK, Location = new Point(170, 105), Size = new Size(85, 30) };
-            var btnCancel = new Button() { Text = Languages.MessageBox_ButtonCancelText, DialogResult = DialogResult.Cancel, Location = new Point(260, 105), Size = new Size(85, 30) };
-            Controls.AddRange(new Control[] { lblUserName, txtUserName, lblPassword, txtPassword, btnOk, btnCancel });
+            var lblUserName = new Label() { Text = Languages.DefaultForm_UserInfo_UserId, Location = new Point(12, 12), AutoSize = true };
+            var lblPassword = new Label() { Text = Languages.DefaultForm_Login_Password, Location = new Point(12, 66), AutoSize = true };
+            txtUserName.SetBounds(12, 32, 336, 24);
+            txtPassword.SetBounds(12, 86, 336, 24);
+            var btnOk = new Button() { Text = Languages.MessageBox_ButtonOkText, DialogResult = DialogResult.OK, AutoSize = true, MinimumSize = new Size(85, 30) };
+            var btnCancel = new Button() { Text = Languages.MessageBox_ButtonCancelText, DialogResult = DialogResult.Cancel, AutoSize = true, MinimumSize = new Size(85, 30) };
+            var pnlButtons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 44, Padding = new Padding(6) };
+            pnlButtons.Controls.AddRange(new Control[] { btnCancel, btnOk });
+            Controls.AddRange(new Control[] { lblUserName, txtUserName, lblPassword, txtPassword, pnlButtons });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
         }

@@ -786,8 +786,22 @@ namespace Forms
         {
             // Scale converts 96-DPI design pixels to the monitor's DPI. At 144 DPI, Scale(16) =
             // 24; the cast truncates any fraction.
-            return (int)(value * this.DeviceDpi / 96.0);
+            int deviceDpi;
+            try
+            {
+                deviceDpi = GetDeviceDpi();
+            }
+            catch (MissingMethodException)
+            {
+                // Mono's Control has no DeviceDpi: the DPI measured by InitDpiScale stands in.
+                deviceDpi = (int)(96 * _dpiScale);
+            }
+            return (int)(value * deviceDpi / 96.0);
         }
+
+        /// <summary>Reads DeviceDpi in a method of its own, so that where it is missing the call throws.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private int GetDeviceDpi() => this.DeviceDpi;
 
         protected override void OnPaint(PaintEventArgs e)
         {

@@ -205,7 +205,9 @@ namespace GarbeRa.UI.Forms
                 // children but not back to siblings, so a later sibling branch can add them again.
                 // isReference is never passed to the recursive call, so children always get the
                 // default false.
-                if (item.ObjectType == ObjectType.Reference && !isRefNodesAdded)
+                // The directory service lists no Reference folder: the project's own table folder
+                // (the TABLE root) holds the reference projects, whose content is tables.
+                if ((item.ObjectType == ObjectType.Reference || (level == 0 && item.IsDirectory && item.ObjectType == ObjectType.TABLE)) && !isRefNodesAdded)
                 {
                     await FunctionUtils.AddReferenceProjectNodes(node);
                     isRefNodesAdded = true;

@@ -82,7 +82,7 @@ namespace GarbeRa.UI.Forms.Welcome
                     string newProjectPath = await projectService.CreateProject(saveFileDialog.FileName);
 
                     AppSettingUtils.LastOpenProjectPath = saveFileDialog.FileName.Replace(Path.GetFileName(newProjectPath), string.Empty);
-                    OpenMainForm(newProjectPath);
+                    OpenMainForm(newProjectPath, Path.GetFileNameWithoutExtension(saveFileDialog.FileName));
                 }
             }
             catch (ServiceException ex)
@@ -136,10 +136,10 @@ namespace GarbeRa.UI.Forms.Welcome
             // Two levels are removed, the file name and then the folder named after the project.
             string projectDirectoryName = Path.GetFileName(projectPath).Replace(".mivenor", string.Empty) + "\\";
             AppSettingUtils.LastOpenProjectPath = projectPath.Replace(Path.GetFileName(projectPath), string.Empty).Replace(projectDirectoryName, string.Empty);
-            OpenMainForm(projectPath);
+            OpenMainForm(projectPath, Path.GetFileNameWithoutExtension(projectPath));
         }
 
-        private void OpenMainForm(string projectPath)
+        private void OpenMainForm(string projectPath, string projectName)
         {
             // The per-project selections are reset so the main window restores nothing from
             // another project.
@@ -154,15 +154,17 @@ namespace GarbeRa.UI.Forms.Welcome
             mainForm.UserInfoReadMessageListModel = this.UserInfoReadMessageListModel ?? [];
             mainForm.RankingUser = this.UserRanking;
             mainForm.ProjectPath = projectPath;
-            AppRunningInfo.GetInstance().UserLogProjectName = Path.GetFileNameWithoutExtension(projectPath);
-
-            var logService = ServiceProvider.GetService<IHandleLogService>();
-            string member_id = this.UserRanking != null ? this.UserRanking.GroupName : "";
-            logService?.WriteUserLogFile(LogActionType.OPEN_PROJECT.ToString(), new LogCommandModel(), member_id);
+            AppRunningInfo.GetInstance().UserLogProjectName = projectName;
 
             _isCloseApp = false;
             this.Close();
             mainForm.Show();
+
+            // Written once the main window has loaded the project, which makes it the last
+            // project: the log reads the project's scripts from there.
+            var logService = ServiceProvider.GetService<IHandleLogService>();
+            string member_id = this.UserRanking != null ? this.UserRanking.GroupName : "";
+            logService?.WriteUserLogFile(LogActionType.OPEN_PROJECT.ToString(), new LogCommandModel(), member_id);
         }
 
         private void DefaultMenuForm_FormClosed(object sender, FormClosedEventArgs e)
