@@ -96,7 +96,14 @@ internal class BoldMessageBox : IDisposable
             return;
         }
 
-        EnumWindows(CheckWindow, IntPtr.Zero);
+        try
+        {
+            EnumWindows(CheckWindow, IntPtr.Zero);
+        }
+        catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+        {
+            // No user32 (Mono on Linux): the message box keeps the button texts it was shown with.
+        }
         tries++;
     }
 

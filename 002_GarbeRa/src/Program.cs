@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
@@ -113,9 +114,11 @@ namespace GarbeRa.UI
             IAuthencationService authencationService = ServiceProvider.GetService<IAuthencationService>();
             try
             {
+                // The login runs off the UI thread: once a form exists, this thread's
+                // synchronization context would wait for itself.
                 if (authencationService.IsLogged())
                 {
-                    return authencationService.CheckAuthencationSecondTimeLogin(AppConstant.APPLICATION_VERSION).GetAwaiter().GetResult();
+                    return Task.Run(() => authencationService.CheckAuthencationSecondTimeLogin(AppConstant.APPLICATION_VERSION)).GetAwaiter().GetResult();
                 }
                 using (var loginForm = new LoginForm())
                 {
@@ -123,7 +126,9 @@ namespace GarbeRa.UI
                     {
                         return null;
                     }
-                    return authencationService.CheckAuthencationFirstTimeLogin(loginForm.UserName, loginForm.Password, AppConstant.APPLICATION_VERSION).GetAwaiter().GetResult();
+                    string userName = loginForm.UserName;
+                    string password = loginForm.Password;
+                    return Task.Run(() => authencationService.CheckAuthencationFirstTimeLogin(userName, password, AppConstant.APPLICATION_VERSION)).GetAwaiter().GetResult();
                 }
             }
             catch (ServiceException ex)
@@ -175,15 +180,15 @@ namespace GarbeRa.UI
             StartPosition = FormStartPosition.CenterScreen;
             MaximizeBox = false;
             MinimizeBox = false;
-            ClientSize = new Size(360, 170);
+            ClientSize = new Size(480, 170);
 
             var lblUserName = new Label() { Text = Languages.DefaultForm_UserInfo_UserId, Location = new Point(12, 12), AutoSize = true };
             var lblPassword = new Label() { Text = Languages.DefaultForm_Login_Password, Location = new Point(12, 66), AutoSize = true };
-            txtUserName.SetBounds(12, 32, 336, 24);
-            txtPassword.SetBounds(12, 86, 336, 24);
+            txtUserName.SetBounds(12, 32, 456, 24);
+            txtPassword.SetBounds(12, 86, 456, 24);
             var btnOk = new Button() { Text = Languages.MessageBox_ButtonOkText, DialogResult = DialogResult.OK, AutoSize = true, MinimumSize = new Size(85, 30) };
             var btnCancel = new Button() { Text = Languages.MessageBox_ButtonCancelText, DialogResult = DialogResult.Cancel, AutoSize = true, MinimumSize = new Size(85, 30) };
-            var pnlButtons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 44, Padding = new Padding(6) };
+            var pnlButtons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, WrapContents = false, Height = 44, Padding = new Padding(6) };
             pnlButtons.Controls.AddRange(new Control[] { btnCancel, btnOk });
             Controls.AddRange(new Control[] { lblUserName, txtUserName, lblPassword, txtPassword, pnlButtons });
             AcceptButton = btnOk;

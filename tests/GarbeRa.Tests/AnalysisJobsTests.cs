@@ -310,8 +310,9 @@ namespace GarbeRa.Tests
             await AssertTableInProject("GExt");
         }
 
+        /// <summary>Extract Excel information has no database step: its list of workbooks comes back for the screen.</summary>
         [Fact]
-        public async Task ExtractExcelInformation_SendsFolder_AndRegistersOutputTable()
+        public async Task ExtractExcelInformation_SendsFolder_AndGivesBackScreenData()
         {
             project = await TestProject.Create();
             var folder = TestFolders.New();
@@ -319,7 +320,6 @@ namespace GarbeRa.Tests
             var result = await Service<IExtractExcelInformationService>().ExecuteExtractExcelInformation(new ExtractExcelInformationModel { FolderPath = folder, OutputFilePath = "XInfo.hdf5" }, Progress);
             Assert.Equal($"EXTRACT EXCELINFO IN FOLDER \"{folder}\" TO \"XInfo.hdf5\"", Sent("EXTRACT"));
             Assert.NotNull(result.DataToTable);
-            await AssertTableInProject("XInfo");
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>Writes the smallest Outlook .msg compound file that a reader accepts.</summary>
-        private static void WriteMsg(string path, string subject, string body, string from)
+        internal static void WriteMsg(string path, string subject, string body, string from)
         {
             using (var root = RootStorage.Create(path))
             {

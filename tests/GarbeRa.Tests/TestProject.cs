@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using GarbeRa.Services;
 using GarbeRa.Services.Core;
@@ -26,24 +25,11 @@ namespace GarbeRa.Tests
         public static async Task<TestProject> Create(string name = "Audit")
         {
             TestServices.EnsureRegistered();
-            EndBaseDirectoryWithSeparator();
             string projectPath = await ServiceProvider.GetService<IProjectService>().CreateProject(Path.Combine(TestFolders.New(), name + ".mivenor"));
             ServiceProvider.GetService<IProjectDirectoryService>().SetLastProjectPath(projectPath);
             return new TestProject(Path.GetDirectoryName(projectPath.Replace('\\', Path.DirectorySeparatorChar)));
         }
 
-        /// <summary>
-        /// APIUtils finds the engine's exchange folder as BaseDirectory + "MIVENOR_PROCCESS_FILE",
-        /// as an exe's base directory ends with a separator; the xunit runner's test AppDomain
-        /// under Mono gives it without one, so the test host's base is given the separator here.
-        /// </summary>
-        private static void EndBaseDirectoryWithSeparator()
-        {
-            var domain = AppDomain.CurrentDomain;
-            if (domain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString())) return;
-            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(domain);
-            setup.ApplicationBase = domain.BaseDirectory + Path.DirectorySeparatorChar;
-        }
 
         /// <summary>Full path of a file under the project's 04_table folder.</summary>
         public string TablePath(string tableFile) => Path.Combine(Folder, "04_table", tableFile);

@@ -1,4 +1,6 @@
-using System.Threading;
+using System;
+using System.IO;
+using System.Reflection;
 
 namespace GarbeRa.Tests
 {
@@ -17,10 +19,24 @@ namespace GarbeRa.Tests
             {
                 if (!registered)
                 {
+                    EndBaseDirectoryWithSeparator();
                     GarbeRa.UI.Program.SetUp();
                     registered = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// APIUtils finds the engine's exchange folder as BaseDirectory + "MIVENOR_PROCCESS_FILE",
+        /// as an exe's base directory ends with a separator; the xunit runner's test AppDomain
+        /// under Mono gives it without one, so the test host's base is given the separator here.
+        /// </summary>
+        private static void EndBaseDirectoryWithSeparator()
+        {
+            var domain = AppDomain.CurrentDomain;
+            if (domain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString())) return;
+            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(domain);
+            setup.ApplicationBase = domain.BaseDirectory + Path.DirectorySeparatorChar;
         }
     }
 }

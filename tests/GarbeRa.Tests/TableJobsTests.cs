@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using GarbeRa.Services;
+using GarbeRa.Services.Core;
+using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models.API;
+using Xunit;
+
+namespace GarbeRa.Tests
+{
+    /// <summary>
+    /// The table jobs (JOBS.md 15–16) through ITableService and the script service as the table
+    /// view, the maintain-table form and the new-field form call them, begun behind the licence
+    /// check; each checks the table's fields in the project database afterwards.
+    /// </summary>
+    public class TableJobsTests
+    {
+        private TestProject project;
+
+        private static ITableService Tables => ServiceProvider.GetService<ITableService>();
+
+        /// <summary>A new project holding the table Sales (Name, Amount, Code), three rows.</summary>
+        private async Task<Table> NewProjectWithSales()
+        {
+            project = await TestProject.Create();
+            return await project.ImportCsv("Sales.hdf5", "Name,Amount,Code\r\nalice,100.5,A1\r\nbob,20,B2\r\ncarol,3000,C3\r\n",
+                new FieldInfor { FieldName = "Name", FieldNameNew = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "Amount", FieldNameNew = "Amount", FieldType = "F", DecimalPointDigit = 1 },
+                new FieldInfor { FieldName = "Code", FieldNameNew = "Code", FieldType = "C" });
+        }
+
+        /// <summary>The fields of Sales in the project database, in order.</summary>
+        private static async Task<List<Schema>> SalesSchemas() => (await Tables.GetTableByPath("Sales")).Schemas.OrderBy(s => s.Index).ToList();
+
+        private static async Task<string[]> SalesFields() => (await SalesSchemas()).Select(s => s.DisplayName + ":" + s.Category).ToArray();
+
+        [Fact]
+        public async Task OpenTable_GivesTheSortedPage_AndATableNotInTheProjectGives020020_024()
+        {
+            var sales = await NewProjectWithSales();
+
+            var page = await Tables.GetTableData(new TableReqModel { Start = 0, End = 2, IsSaveLog = true, Sorts = new Dictionary<string, bool> { { "Amount", false } }, PathTable = project.TablePath("Sales.hdf5") });
+            Assert.Equal(3, page.Count);
+            Assert.Equal(new[] { "Name", "Amount", "Code" }, page.DisplayColumns);
+            Assert.Equal(new[] { "carol", "alice" }, page.Body.Select(r => r[0]));
+            Assert.Equal(sales.Id, page.TableObj.Id);
+
+            var missing = await Assert.ThrowsAsync<ServiceException>(() => Tables.GetTableData(new TableReqModel { Start = 0, End = 2, IsSaveLog = true, Sorts = new Dictionary<string, bool>(), PathTable = project.TablePath("Nope.hdf5") }));
+            Assert.Equal("020020-024", missing.ErrorCode);
+            Assert.Equal(new[] { "Nope" }, missing.ErrorParam);
+        }
+
+        /// <summary>The new-field form validates the formula on a stand-in field first; the maintain form's save then defines the field.</summary>
+        [Fact]
+        public async Task CreateNewField_AfterItsFormulaValidates_AddsTheComputedFieldToTheSchema()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            table.FileFullPath = project.TablePath(table.FileFullPath);
+            var probe = new Schema { ScriptName = "define_field_validate", SqlName = "define_field_validate", Type = "float64", Category = "F", DisplayName = "define_field_validate", DisplayFormat = "", IfStmt = "", IsComputed = true, DefaultValue = "Amount * 2", Index = table.Schemas.Count };
+            table.Schemas.Add(probe);
+
+            Assert.True(await ServiceProvider.GetService<IScriptService>().ValidateFormula(new ReqValidateFormula { Table = table, Schema = probe, IsCondition = false }));
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
+
+            await Tables.CreateNewField(new CreateNewFieldModel { PathTable = table.FileFullPath, FieldName = "Double", DataType = "F", DecimalDigits = 2, Format = "", InitValue = "Amount * 2", Conditions = new List<Computed>(), IndexColumnInsert = 3, IsEditColumn = false, SqlName = "define_field_3" }, null, true);
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C", "Double:F" }, await SalesFields());
+            var added = (await SalesSchemas())[3];
+            Assert.True(added.IsComputed);
+            Assert.Equal("Amount * 2", added.DefaultValue);
+        }
+
+        /// <summary>The maintain form's save with only a field's type changed: the whole schema list is updated.</summary>
+        [Fact]
+        public async Task DefineFieldType_SavedFromMaintainTable_ChangesTheFieldsType()
+        {
+            await NewProjectWithSales();
+            var schemas = await SalesSchemas();
+            var amount = schemas.Single(s => s.DisplayName == "Amount");
+            amount.Category = "N";
+            amount.Type = "int64";
+
+            Tables.CheckInvalidFieldName(schemas.Select(s => s.DisplayName).ToList(), true);
+            await Tables.UpdateSchemas(schemas, null, true);
+
+            Assert.Equal(new[] { "Name:C", "Amount:N", "Code:C" }, await SalesFields());
+            Assert.Equal("int64", (await SalesSchemas())[1].Type);
+        }
+
+        [Fact]
+        public async Task RenameField_ChangesTheShownName_AndKeepsTheStoredOne()
+        {
+            await NewProjectWithSales();
+            var schemas = await SalesSchemas();
+            schemas[0].DisplayName = "Customer";
+
+            await Tables.RenameField(schemas, null, false);
+
+            var renamed = (await SalesSchemas())[0];
+            Assert.Equal(new[] { "Customer:C", "Amount:F", "Code:C" }, await SalesFields());
+            Assert.Equal("Name", renamed.SqlName);
+        }
+
+        /// <summary>A name another field has is refused by the maintain form's check and by the rename itself; the schema stays as it was.</summary>
+        [Fact]
+        public async Task RenameField_ToATakenName_GivesItsMessage_AndChangesNothing()
+        {
+            await NewProjectWithSales();
+            var schemas = await SalesSchemas();
+            schemas[0].DisplayName = "Amount";
+
+            var checkedName = Assert.Throws<ServiceException>(() => Tables.CheckInvalidFieldName(schemas.Select(s => s.DisplayName).ToList(), true));
+            Assert.Equal("020020-025", checkedName.ErrorCode);
+            Assert.Equal(new[] { "Amount" }, checkedName.ErrorParam);
+            Assert.Contains("Amount", checkedName.GetMessage());
+
+            var renamed = await Assert.ThrowsAsync<ServiceException>(() => Tables.RenameField(schemas, null, false));
+            Assert.Equal("020020-025", renamed.ErrorCode);
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
+        }
+
+        /// <summary>The maintain form's delete: the field is checked out of the view, then the save deletes it with a log.</summary>
+        [Fact]
+        public async Task DeleteField_FromMaintainTable_RemovesItFromTheSchema()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            var code = table.Schemas.Single(s => s.DisplayName == "Code");
+
+            await Tables.DeleteVituralSchemas(new DeleteFieldModel { TargetDeleteField = code }, table.Id);
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
+            await Tables.DeleteMultipleVituralSchemas(new List<DeleteFieldModel> { new DeleteFieldModel { TargetDeleteField = code, IsConfirm = true, TargetTable = table } }, table.Id, true, true);
+
+            Assert.Equal(new[] { "Name:C", "Amount:F" }, await SalesFields());
+        }
+    }
+}
