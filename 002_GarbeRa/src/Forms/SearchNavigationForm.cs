@@ -65,9 +65,16 @@ namespace Forms
         private async void SearchNavigationForm_Load(object? sender, EventArgs e)
         {
             // --- 3. ÉP BO GÓC ---
-            this.Region = System.Drawing.Region.FromHrgn(
-                         CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
-                     );
+            try
+            {
+                this.Region = System.Drawing.Region.FromHrgn(
+                             CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
+                         );
+            }
+            catch (DllNotFoundException)
+            {
+                // No Gdi32 under Mono: the palette keeps square corners.
+            }
 
             InitDpiScale();
             searchBox.Focus();
@@ -700,9 +707,16 @@ namespace Forms
                 commandList.Height = 0;
                 this.Height = searchWrapper.Bottom + 12;
 
-                this.Region = System.Drawing.Region.FromHrgn(
-                    CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
-                );
+                try
+                {
+                    this.Region = System.Drawing.Region.FromHrgn(
+                        CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
+                    );
+                }
+                catch (DllNotFoundException)
+                {
+                    // No Gdi32 under Mono: the palette keeps square corners.
+                }
                 this.Invalidate();
                 return;
             }
@@ -723,9 +737,16 @@ namespace Forms
             // its old size.
             this.Height = commandList.Bottom + 12;
 
-            this.Region = System.Drawing.Region.FromHrgn(
-                CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
-            );
+            try
+            {
+                this.Region = System.Drawing.Region.FromHrgn(
+                    CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
+                );
+            }
+            catch (DllNotFoundException)
+            {
+                // No Gdi32 under Mono: the palette keeps square corners.
+            }
             this.Invalidate();
         }
 

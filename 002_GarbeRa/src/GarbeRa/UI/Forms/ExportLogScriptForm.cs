@@ -277,7 +277,9 @@ namespace GarbeRa.UI.Forms
             LoadScriptCombobox();
             if (!string.IsNullOrEmpty(AppSettingUtils.SelectFileScript))
             {
-                cbxScript.SelectedValue = AppSettingUtils.SelectFileScript;
+                // DocumentService.ExportLogDocument stores the script's full path; the combo box
+                // values are file names.
+                cbxScript.SelectedValue = Path.GetFileName(AppSettingUtils.SelectFileScript);
             }
             if (TextCommandLogs.Count > 0)
             {

@@ -170,7 +170,8 @@ namespace GarbeRa.UI.TalraRen
         {
             foreach (var tab in tabs)
             {
-                if (tab.Content is not MIVENORScriptEditor editor)
+                // An editor whose web view never started (no WebView2 runtime) holds no edits.
+                if (tab.Content is not MIVENORScriptEditor editor || editor.webView.CoreWebView2 == null)
                 {
                     continue;
                 }
@@ -203,6 +204,7 @@ namespace GarbeRa.UI.TalraRen
 
         public async Task ReloadContentScriptFile()
         {
+            if (webView.CoreWebView2 == null) return;
             try
             {
                 var content = await _scriptService!.GetScriptContent(_scriptPath);
@@ -226,6 +228,7 @@ namespace GarbeRa.UI.TalraRen
         /// <returns></returns>
         public async Task SaveScriptFile()
         {
+            if (webView.CoreWebView2 == null) return;
             try
             {
                 var content = await GetCurrentContent();
@@ -325,6 +328,7 @@ namespace GarbeRa.UI.TalraRen
         public async Task ShowErrorInScript(ScriptErrorModel scriptErrorModel)
         {
             if (scriptErrorModel == null) return;
+            if (webView.CoreWebView2 == null) return;
             var obj = "showErrorBreakpoint(" + JsonSerializer.Serialize(scriptErrorModel) + ")";
             await webView.CoreWebView2.ExecuteScriptAsync(obj);
         }

@@ -319,7 +319,14 @@ namespace GarbeRa.UI.Utils
                     }
                 }
                 // Grays Close in the system menu, which also covers the title-bar close button.
-                EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_GRAYED);
+                try
+                {
+                    EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_GRAYED);
+                }
+                catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                {
+                    // No user32 (Mono on Linux): the close box of the system menu stays as it is.
+                }
 
                 int size = FunctionUtils.GetPixel(100, form);
                 var panelLoading = new TransparentPanel()
@@ -415,7 +422,14 @@ namespace GarbeRa.UI.Utils
                         }
                     }
                 }
-                EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_GRAYED);
+                try
+                {
+                    EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_GRAYED);
+                }
+                catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                {
+                    // No user32 (Mono on Linux): the close box of the system menu stays as it is.
+                }
 
                 int size = FunctionUtils.GetPixel(100, form);
                 var panelLoading = new TransparentPanel()
@@ -536,7 +550,14 @@ namespace GarbeRa.UI.Utils
                 form.Invoke(new Action(() =>
                 {
                     form.ActiveControl = null;
-                    EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_ENABLED);
+                    try
+                    {
+                        EnableMenuItem(GetSystemMenu(form.Handle, false), SC_CLOSE, MF_ENABLED);
+                    }
+                    catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+                    {
+                        // No user32 (Mono on Linux): the close box of the system menu stays as it is.
+                    }
                     if (typeof(MainForm) != form.GetType())
                     {
                         // MaintainTableForm always gets both boxes back. Other forms get the
