@@ -717,7 +717,9 @@ namespace GarbeRa.Services.Impl
         {
             List<ProjectDirectoryInfo> listDirectory = new List<ProjectDirectoryInfo>();
             ObjectType ObjectType = ObjectType.SCRIPT;
-            foreach (string directory in Directory.GetDirectories(path))
+            // Listed by name as Windows lists them (NTFS keeps names in order; other file systems
+            // do not).
+            foreach (string directory in Directory.GetDirectories(path).OrderBy(d => d, StringComparer.OrdinalIgnoreCase))
             {
                 // Below the root, every folder takes its parent's object type.
                 if (parrent != null)

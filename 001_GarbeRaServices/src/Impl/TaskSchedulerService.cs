@@ -29,6 +29,16 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
     private TaskSchedulerService()
     {
     }
+
+    /// <summary>
+    /// The Task Scheduler is a Windows host. Elsewhere (Mono on Linux) TaskService's type initializer
+    /// fails, and the half-built instances it leaves end the process when the finalizer reaches them,
+    /// so it is not created there: the callers get the TypeInitializationException they handle.
+    /// </summary>
+    private static TaskService NewTaskService() =>
+        Environment.OSVersion.Platform == PlatformID.Win32NT
+            ? new TaskService()
+            : throw new TypeInitializationException(typeof(TaskService).FullName, new PlatformNotSupportedException());
     #region Using in API
     
     // 🔥 Import LogonUser function
@@ -67,7 +77,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -86,7 +96,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -127,7 +137,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -203,7 +213,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -278,7 +288,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -336,7 +346,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         TaskService taskService;
         try
         {
-            taskService = new TaskService();
+            taskService = NewTaskService();
         }
         catch (TypeInitializationException)
         {
@@ -390,7 +400,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
         {
             // Met à jour les workingDirectory de toutes les tâches pour correspondre au chemin actuel de l'exe
             var listTask = GetAllTask();
-            using var taskService = new TaskService();
+            using var taskService = NewTaskService();
             TaskFolder taskFolder = GetFolderContainingTasks(taskService);
             foreach (var task in listTask)
             {
@@ -462,7 +472,7 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
     /// <returns>La tâche trouvée ou null</returns>
     private Task GetTaskByBatchId(string batchId)
     {
-        using var taskService = new TaskService();
+        using var taskService = NewTaskService();
         var tasks = GetFolderContainingTasks(taskService).GetTasks();
         
         foreach (var task in tasks)

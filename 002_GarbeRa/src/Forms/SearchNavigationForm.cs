@@ -238,6 +238,9 @@ namespace Forms
         {
             // BeginUpdate must be paired with EndUpdate on every return path below. Each early
             // return calls EndUpdate and then ResizeCommandList for this reason.
+            // The selection goes before the rows: Mono's ListBox repaints the selected rows after
+            // they are gone and throws.
+            commandList.ClearSelected();
             commandList.BeginUpdate();
             commandList.Items.Clear();
 
@@ -290,14 +293,16 @@ namespace Forms
 
             PopulateResultsFromService(currentMode, keyword);
 
+            commandList.EndUpdate();
+
             // Only live results get a preselected first row, so Enter opens it. History and picker
-            // lists start with no selection.
+            // lists start with no selection. (Selected after EndUpdate: Mono's ListBox cannot
+            // repaint a selected row while an update is open.)
             if (commandList.Items.Count > 0)
             {
                 commandList.SelectedIndex = 0;
             }
 
-            commandList.EndUpdate();
             ResizeCommandList();
         }
 
@@ -784,6 +789,9 @@ namespace Forms
             lockedMode = SearchNavigationModel.SearchMode.All;
             currentMode = SearchNavigationModel.SearchMode.All;
 
+            // The selection goes before the rows: Mono's ListBox repaints the selected rows after
+            // they are gone and throws.
+            commandList.ClearSelected();
             commandList.BeginUpdate();
             commandList.Items.Clear();
             commandList.EndUpdate();

@@ -656,7 +656,14 @@ public partial class MainForm : Form
             UseShellExecute = true,
             FileName = "https://manual.example/files/manual/manual_index.htm",
         };
-        Process.Start(psi);
+        try
+        {
+            Process.Start(psi);
+        }
+        catch (System.ComponentModel.Win32Exception)
+        {
+            // No program opens links here (Mono without a desktop's opener).
+        }
     }
     private async void BtnCompileForm_Click(object? sender, EventArgs e)
     {

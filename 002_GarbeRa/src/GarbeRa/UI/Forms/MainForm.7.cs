@@ -599,11 +599,18 @@ namespace GarbeRa.UI.Forms
             else
             {
                 // Open non-supported file directly
-                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
+                try
                 {
-                    FileName = filePath,
-                    UseShellExecute = true
-                });
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
+                    {
+                        FileName = filePath,
+                        UseShellExecute = true
+                    });
+                }
+                catch (Win32Exception)
+                {
+                    // No program opens the file here (Mono without a desktop's opener).
+                }
                 return;
             }
 

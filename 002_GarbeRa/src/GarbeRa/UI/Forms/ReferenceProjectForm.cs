@@ -143,6 +143,9 @@ public partial class ReferenceProjectForm : Form
                     CommandOptions.ReferenceProjectNameNew = referenceName;
                     CommandOptions.MivenorPathNew = mivenorPath;
 
+                    // Cleared before DialogResult is set: Mono closes a modal form (FormClosing,
+                    // as a user's close) as soon as DialogResult is set.
+                    _isCloseByUser = false;
                     DialogResult = DialogResult.OK;
                 }
                 else

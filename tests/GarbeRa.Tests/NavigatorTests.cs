@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using GarbeRa.Services;
+using GarbeRa.Services.Constants;
+using GarbeRa.Services.Core;
+using GarbeRa.Services.Database;
+using GarbeRa.Services.Database.Models;
+using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models.API;
+using GarbeRa.Services.Utils;
+using GarbeRa.UI.Properties;
+using GarbeRa.UI.TalraRen.Treeview;
+using GarbeRa.UI.Utils;
+using Microsoft.EntityFrameworkCore;
+using Xunit;
+
+namespace GarbeRa.Tests
+{
+    /// <summary>
+    /// The project navigator as the main window drives it: its folder and file commands through
+    /// IProjectDirectoryService (run by the engine), reference projects and their tables, and the
+    /// name check it makes before a rename.
+    /// </summary>
+    public class NavigatorTests
+    {
+        private const string SalesCsv = "Name,Amount\nA,1\nB,2\n";
+
+        private static IProjectDirectoryService Directories => ServiceProvider.GetService<IProjectDirectoryService>();
+
+        /// <summary>The navigator's item of the given path, as GetListProjectDirectory lists it.</summary>
+        private static async Task<ProjectDirectoryInfo> Item(string path)
+        {
+            IEnumerable<ProjectDirectoryInfo> Flatten(IEnumerable<ProjectDirectoryInfo> items) =>
+                items.SelectMany(i => new[] { i }.Concat(Flatten(i.Childrents ?? new List<ProjectDirectoryInfo>())));
+            return Assert.Single(Flatten(await Directories.GetListProjectDirectory()), i => i.Url == path);
+        }
+
+        private static async Task<List<Table>> Tables()
+        {
+            using (var db = await AppDbContext.GetDBContext(AppSettingUtils.LastProjectPath))
+            {
+                return await db.Tables.AsNoTracking().ToListAsync();
+            }
+        }
+
+        private static Task<Table> ImportSales(TestProject project, string tableFile = "Sales.hdf5") =>
+            project.ImportCsv(tableFile, SalesCsv,
+                new FieldInfor { FieldName = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "Amount", FieldType = "N" });
+
+        [Fact]
+        public async Task FolderAndScriptCreatedRenamedMovedDeleted_ChangeTheProjectFolderAndDatabase()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+            string tables = Path.Combine(project.Folder, "04_table");
+            string scripts = Path.Combine(project.Folder, "01_script");
+
+            await Directories.CreateFolder(tables, "Archive", false, ObjectType.TABLE);
+            await Directories.CreateScript(scripts, "Report", false);
+            Assert.True(Directory.Exists(Path.Combine(tables, "Archive")));
+            Assert.True(File.Exists(Path.Combine(scripts, "Report.scp")));
+
+            await Directories.Rename(Path.Combine(scripts, "Report.scp"), "Summary", false, false, ObjectType.SCRIPT);
+            Assert.False(File.Exists(Path.Combine(scripts, "Report.scp")));
+            Assert.True(File.Exists(Path.Combine(scripts, "Summary.scp")));
+
+            // Dragging the table onto the folder moves its file and its path in the database.
+            await Directories.DragDropDirectory(new List<ProjectDirectoryInfo> { await Item(Path.Combine(tables, "Sales.hdf5")) }, await Item(Path.Combine(tables, "Archive")));
+            Assert.True(File.Exists(Path.Combine(tables, "Archive", "Sales.hdf5")));
+            Assert.Equal("Archive\\Sales.hdf5", Assert.Single(await Tables()).FileFullPath);
+
+            // Deleting the folder takes the table inside it out of the database too.
+            await Directories.Remove(new List<DirModelReq> { new DirModelReq { AbsPath = Path.Combine(tables, "Archive"), ObjectType = ObjectType.TABLE, IsDir = true } });
+            Assert.False(Directory.Exists(Path.Combine(tables, "Archive")));
+            Assert.Empty(await Tables());
+        }
+
+        [Fact]
+        public async Task CopyAndPaste_OfATable_GivesTheCopyItsOwnFileAndRecord()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+            string tables = Path.Combine(project.Folder, "04_table");
+            await Directories.CreateFolder(tables, "Copies", false, ObjectType.TABLE);
+
+            await Directories.CopyPaste(
+                new List<DirModelReq> { new DirModelReq { AbsPath = Path.Combine(tables, "Sales.hdf5"), ObjectType = ObjectType.TABLE, IsDir = false } },
+                new DirModelReq { AbsPath = Path.Combine(tables, "Copies"), ObjectType = ObjectType.TABLE, IsDir = true });
+
+            Assert.True(File.Exists(Path.Combine(tables, "Sales.hdf5")));
+            Assert.True(File.Exists(Path.Combine(tables, "Copies", "Sales.hdf5")));
+            Assert.Equal(new[] { "Copies\\Sales.hdf5", "Sales.hdf5" }, (await Tables()).Select(t => t.FileFullPath).OrderBy(p => p));
+        }
+
+        [Fact]
+        public async Task ReferenceProjectAdded_ItsTableIsUnderTheNavigatorsReferenceNode_AndFound()
+        {
+            var reference = await TestProject.Create("Ledger");
+            await ImportSales(reference);
+            string referencePath = Path.Combine(reference.Folder, "Ledger.mivenor");
+            var project = await TestProject.Create();
+
+            await ServiceProvider.GetService<IProjectService>().CreateReferenceProject(new CommandOptionsReferenceProjectModel
+            {
+                ReferenceProjectNameNew = "Ledger2024",
+                MivenorPathNew = referencePath,
+            });
+
+            Assert.Equal(referencePath, (await ServiceProvider.GetService<IProjectService>().GetReferenceProjectByProjectName("Ledger2024")).MivenorPath);
+            // The navigator puts each reference project under the table folder, with its tables.
+            var tableRoot = new MIVENORTreeNode { NodeType = await Item(Path.Combine(project.Folder, "04_table")) };
+            await FunctionUtils.AddReferenceProjectNodes(tableRoot);
+            var referenceNode = Assert.Single(tableRoot.Nodes);
+            Assert.True(referenceNode.NodeType.IsReference && referenceNode.NodeType.IsRootDirectory);
+            Assert.Equal("Ledger2024", referenceNode.Text);
+            var tableNode = Assert.Single(referenceNode.Nodes);
+            Assert.Equal(Path.Combine(reference.Folder, "04_table", "Sales.hdf5"), tableNode.NodeType.Url);
+
+            // Opening it (the navigator's double click) first finds the table in the reference project.
+            AppSettingUtils.IsReferencePrimaryTable = tableNode.NodeType.IsReference;
+            AppSettingUtils.ReferenceProjectNamePrimaryTable = tableNode.NodeType.ProjectName;
+            try
+            {
+                Assert.True(await ServiceProvider.GetService<ITableService>().CheckTableExistByPath(tableNode.NodeType.Url));
+            }
+            finally
+            {
+                AppSettingUtils.IsReferencePrimaryTable = false;
+                AppSettingUtils.ReferenceProjectNamePrimaryTable = string.Empty;
+            }
+        }
+
+        [Fact]
+        public async Task RenameToAFolderNameThatIsTaken_GivesItsMessage_AndRenamesNothing()
+        {
+            var project = await TestProject.Create();
+            string tables = Path.Combine(project.Folder, "04_table");
+            await Directories.CreateFolder(tables, "2023", false, ObjectType.TABLE);
+            await Directories.CreateFolder(tables, "2024", false, ObjectType.TABLE);
+
+            var ex = await Assert.ThrowsAsync<ServiceException>(() =>
+                Directories.CheckNameExist(Path.Combine(tables, "2024"), "2023", ObjectType.TABLE, ProjectDirectoryService.ModifyType.EDIT, true));
+
+            Assert.Equal(Languages.Common_DirExist, ex.GetMessage());
+            Assert.True(Directory.Exists(Path.Combine(tables, "2024")));
+        }
+    }
+}
