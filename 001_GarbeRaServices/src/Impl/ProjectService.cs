@@ -163,9 +163,10 @@ namespace GarbeRa.Services.Impl
             await APIUtils.ExecuteApi<bool>(model, COMMAND_TYPE_CPP.UPDATE_PROJECT);
 
             using AppDbContext appDbContext = await AppDbContext.GetDBContext(path);
-            // Entities are read untracked and then attached through UpdateRange, so every column
-            // of each row is written back.
-            var projects = appDbContext.Projects.AsNoTracking().Where(s => s.Path == model.CurrentPath).ToList();
+            // Entities are read tracked (GetDBContext already tracks the first project, and an
+            // untracked copy of it could not be attached) and then marked through UpdateRange, so
+            // every column of each row is written back.
+            var projects = appDbContext.Projects.Where(s => s.Path == model.CurrentPath).ToList();
             foreach (var project in projects)
             {
                 project.Path = path;
