@@ -97,6 +97,24 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task SaveProjectAs_CopiesTheProjectFolder_AndTheCopysDatabaseNamesItsNewFile()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+            // The main window puts the chosen file in a folder of its own name.
+            string newPath = Path.Combine(Path.GetDirectoryName(project.Folder), "Copy", "Copy.mivenor");
+
+            await ServiceProvider.GetService<IProjectService>().UpdateProjectPath(newPath);
+
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(newPath), "04_table", "Sales.hdf5")));
+            using (var db = await AppDbContext.GetDBContext(newPath))
+            {
+                Assert.Equal(newPath, (await db.Projects.AsNoTracking().SingleAsync()).Path);
+            }
+            Assert.True(File.Exists(Path.Combine(project.Folder, "Audit.mivenor")));
+        }
+
+        [Fact]
         public async Task ReferenceProjectAdded_ItsTableIsUnderTheNavigatorsReferenceNode_AndFound()
         {
             var reference = await TestProject.Create("Ledger");
