@@ -617,6 +617,8 @@ namespace GarbeRa.UI.Forms
         /// Event shown compileForm
         private void CompileForm_Shown(object sender, System.EventArgs e)
         {
+            // Mono raises Shown even when Load has already closed the form (no second table).
+            if (IsDisposed) return;
             // The panel is widened to the label text plus 25 scaled pixels. The calculator icon is
             // then placed right after it.
             this.pnlCondition.Width = TextRenderer.MeasureText(lblTextCondition.Text, lblTextCondition.Font).Width + this.pnlCondition.GetPixel(25);

@@ -1007,6 +1007,8 @@ namespace GarbeRa.UI.Forms
 
         private void JoinForm_Shown(object sender, EventArgs e)
         {
+            // Mono raises Shown even when Load has already closed the form (no second table).
+            if (IsDisposed) return;
             panel10.Width = TextRenderer.MeasureText(lblPrimaryTblName.Text, lblPrimaryTblName.Font).Width;
             panel11.Width = TextRenderer.MeasureText(lblPrimaryTableName.Text, lblPrimaryTableName.Font).Width;
             // The secondary label is placed after the primary key panel plus 8 scaled pixels, and
