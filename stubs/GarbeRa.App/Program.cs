@@ -14,7 +14,8 @@
 //   handler reads (command, source and output tables, fields, IF condition, TO target) and writes the
 //   output table from the input table's rows (the named fields, else all of them). It computes NO
 //   analytics: no statistics, samples, Benford digits, gaps, duplicates, joins on keys, and it does
-//   not evaluate IF conditions or formulas (they are passed back as given).
+//   not evaluate IF conditions or formulas (they are passed back as given); VALIDATE_FORMULA checks that
+//   they parse and name only the table's fields (Formula.cs).
 // - every COMMAND_TYPE_CPP / CppMethod the code sends gets an answer of the shape its caller reads.
 using System.Text;
 using Newtonsoft.Json;
@@ -74,9 +75,8 @@ namespace GarbeRa.App
                 case "COLUMN_DATA": return Tables.ColumnData(req).ToString(Formatting.None);
                 case "FORMAT_COLUMN": return Tables.FormatColumns(new JArray(req)).ToString(Formatting.None);
                 case "FORMAT_TABLE": return Tables.FormatColumns(req["format_columns"] as JArray ?? new JArray()).ToString(Formatting.None);
-                // Formulas and conditions are not evaluated by the stand-in: the check passes.
                 case "VALIDATE_FORMULA":
-                case "COMMAND_TYPE_VALIDATE_FORMULA": return "true";
+                case "COMMAND_TYPE_VALIDATE_FORMULA": return Formula.Validate(req);
                 case "UPDATE_PROJECT": return Commands.CopyProject(req);
                 case "DOCUMENT_PREVIEW": return Commands.DocumentPreview(req).ToString(Formatting.None);
                 case "DOCUMENT_INSERT": return Commands.DocumentInsert(req).ToString(Formatting.None);

@@ -135,5 +135,29 @@ namespace GarbeRa.Tests
 
             Assert.Equal(new[] { "Name:C", "Amount:F" }, await SalesFields());
         }
+
+        /// <summary>The new-field form's check of a formula naming a field Sales lacks, then of one that does not parse: each is refused with its message and no field is added.</summary>
+        [Fact]
+        public async Task CreateNewField_WithAFormulaThatDoesNotValidate_GivesItsMessage_AndChangesNothing()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            table.FileFullPath = project.TablePath(table.FileFullPath);
+            var probe = new Schema { ScriptName = "define_field_validate", SqlName = "define_field_validate", Type = "float64", Category = "F", DisplayName = "define_field_validate", DisplayFormat = "", IfStmt = "", IsComputed = true, DefaultValue = "[Amount] * [Price]", Index = table.Schemas.Count };
+            table.Schemas.Add(probe);
+            var scripts = ServiceProvider.GetService<IScriptService>();
+
+            var unknown = await Assert.ThrowsAsync<ServiceException>(() => scripts.ValidateFormula(new ReqValidateFormula { Table = table, Schema = probe, IsCondition = false }));
+            Assert.Equal("020020-024", unknown.ErrorCode);
+            Assert.Equal(new[] { "Price" }, unknown.ErrorParam);
+            Assert.Contains("Price", unknown.GetMessage());
+
+            probe.DefaultValue = "LENGTH([Name]";
+            var unparsed = await Assert.ThrowsAsync<ServiceException>(() => scripts.ValidateFormula(new ReqValidateFormula { Table = table, Schema = probe, IsCondition = false }));
+            Assert.Equal("Common.SyntaxError", unparsed.ErrorCode);
+
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
+            Assert.DoesNotContain(await SalesSchemas(), s => s.IsComputed);
+        }
     }
 }
