@@ -561,7 +561,7 @@ namespace GarbeRa.Services.Impl
             using (var appContext = await AppDbContext.GetDBContext(projectPath))
             {
                 //Query DB
-                var expression = (await appContext.Tables.AsNoTracking().ToListAsync()).FirstOrDefault(t => t.Name.Equals(fileName));
+                var expression = (await (includeSchemas ? appContext.Tables.AsNoTracking().Include(t => t.Schemas) : appContext.Tables.AsNoTracking()).ToListAsync()).FirstOrDefault(t => t.Name.Equals(fileName));
                 if (expression == null)
                 {
                     var tablePath = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath)!, "04_table", path);

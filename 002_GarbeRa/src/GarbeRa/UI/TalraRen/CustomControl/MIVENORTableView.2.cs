@@ -503,14 +503,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             // cell's column is stored as the freeze target.
             if (dataCellSelection.Count == 1)
             {
-                if (_cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Row)
+                if (_cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Cancel)
                 {
                     _cellSelectedFreezee.ColumnIndex = dataCellSelection.First().ColumnIndex;
                 }
 
                 _contextMenuCellSelecting.Items[2].Enabled = true;
-                _contextMenuCellSelecting.Items[2].Text = _cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Row ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
-                _contextMenuCellSelecting.Items[2].Image = _cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Row ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
+                _contextMenuCellSelecting.Items[2].Text = _cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Cancel ? Languages.FreezeMenuTooltipTopColumn : Languages.UnfreezeMenuTooltip;
+                _contextMenuCellSelecting.Items[2].Image = _cellSelectedFreezee.FreezeTableViewType == FreezeTableViewType.Cancel ? Resources.icon_freezeMenuTopColumn : Resources.icon__freezeMenuPanel;
             }
             else
             {

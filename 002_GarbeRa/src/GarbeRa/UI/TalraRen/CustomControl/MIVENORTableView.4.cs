@@ -115,7 +115,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             // Column 0 holds the row number; the last row's value is used as the
                             // widest one, plus a 5 unit margin.
                             var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
-                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true);
+                            dataGridView.Columns[0].Width = System.Math.Max((int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
                         }
                         else
                         {
@@ -226,7 +226,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
 
-                            dataGridView.Columns[0].Width = (int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true);
+                            dataGridView.Columns[0].Width = System.Math.Max((int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
                         }
                         else
                         {
