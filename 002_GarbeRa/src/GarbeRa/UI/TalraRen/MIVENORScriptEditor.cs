@@ -162,7 +162,8 @@ namespace GarbeRa.UI.TalraRen
             }
             catch
             {
-                
+                // No WebView2 runtime (under Mono): the renderer that did not start is hidden, as it throws when painted.
+                webView.Visible = false;
             }
         }
 
