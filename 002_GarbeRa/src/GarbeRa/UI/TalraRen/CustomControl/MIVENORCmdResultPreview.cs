@@ -2410,8 +2410,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         new SampleEvaluationForm { TableObj = tableData, CommandOptions = evaluateCommandOption }.ShowDialog(this);
                         break;
                     case "COMPLEMENT":
-                        var complementCommandOption = JsonSerializer.Deserialize<CommandOptionsSampleEvaluationModel>(logs.Last().CommandOptions);
-                        new SampleEvaluationForm { TableObj = tableData, CommandOptions = complementCommandOption }.ShowDialog(this);
+                        var complementCommandOption = JsonSerializer.Deserialize<CommandOptionsComplementModel>(logs.Last().CommandOptions);
+                        new ComplementForm { TableObj = tableData, CommandOptions = complementCommandOption }.ShowDialog(this);
                         break;
                     case "GAPS":
                         var gapsCommandOption = JsonSerializer.Deserialize<CommandOptionsGapsModel>(logs.Last().CommandOptions);
