@@ -350,7 +350,28 @@ namespace GarbeRa.UI.Forms
         /// </summary>
         public async void HandleScriptSuccess(object obj)
         {
+            // The services post from the thread that ran the command.
+            if (InvokeRequired) { BeginInvoke((Action)(() => HandleScriptSuccess(obj))); return; }
             this.btnCreateFolder.Hide();
+            // The services post a BaseHandleScriptSuccess holding the command's result. When asked to,
+            // the result's table (an import's or an analysis's output, or the table a field command or
+            // the maintain form changed) is shown in the navigator and opened, or reloaded, in its tab.
+            if (obj is BaseHandleScriptSuccess success)
+            {
+                obj = success.ObjectExec;
+                string tablePath = (obj as BaseExecScript)?.TableObj?.FileFullPath ?? (obj as BaseDirectoryExecResModel)?.CurrentPath;
+                if (success.NeedOpenTabPage && !string.IsNullOrEmpty(tablePath))
+                {
+                    await LoadProjectDirectory(ProjectPath, true);
+                    var node = navigatorTreeView.FindNodeByUrl(tablePath);
+                    if (node != null)
+                    {
+                        await _tabControlV2.ReloadDataTableView(new List<string> { node.NodeType.Url }, false);
+                        navigatorTreeView.SelectNode(node);
+                        _tabControlV2.OpenTabByType(node, false);
+                    }
+                }
+            }
             if (obj.GetType() == typeof(ParsedModel))
             {
                 if (((ParsedModel)obj).Command == "DELETE")

@@ -235,7 +235,8 @@ namespace GarbeRa.UI.Forms
                     this.ShowLoading();
                     // The window close box is grayed while the save runs and re-enabled on every
                     // exit path, so the form cannot be closed halfway through the service calls.
-                    EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_GRAYED);
+                    // Without user32 (Mono on Linux) the close box stays as it is, here and below.
+                    try { EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_GRAYED); } catch (Exception pe) when (pe is DllNotFoundException || pe is EntryPointNotFoundException) { }
 
                     // Pending edits and creates for fields that are also queued for deletion are
                     // dropped first, so the deleted fields are never updated or recreated.
@@ -301,7 +302,7 @@ namespace GarbeRa.UI.Forms
                     _eventBusService.PostEvent(triggerEvent, "HandleScriptSuccess");
                     _eventBusService.PostEvent(null, "HandleRefreshLog");
                     this.HideLoading();
-                    EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED);
+                    try { EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED); } catch (Exception pe) when (pe is DllNotFoundException || pe is EntryPointNotFoundException) { }
                     // Marks the close as programmatic so the FormClosing handler skips the discard
                     // confirmation.
                     _isCloseByUser = false;
@@ -323,7 +324,7 @@ namespace GarbeRa.UI.Forms
                         break;
                     case "020020-025":
                     default:
-                        EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED);
+                        try { EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED); } catch (Exception pe) when (pe is DllNotFoundException || pe is EntryPointNotFoundException) { }
 
                         btnSave.Enabled = false;
                         break;
@@ -341,7 +342,7 @@ namespace GarbeRa.UI.Forms
             {
                 this.HideLoading();
                 GarbeRa.UI.Utils.MessageUtil.ShowErrorMessage(GarbeRa.UI.Properties.Languages._001005_999);
-                EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED);
+                try { EnableMenuItem(GetSystemMenu(this.Handle, false), SC_CLOSE, MF_ENABLED); } catch (Exception pe) when (pe is DllNotFoundException || pe is EntryPointNotFoundException) { }
                 btnSave.Enabled = false;
             }
             finally
