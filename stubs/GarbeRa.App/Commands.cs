@@ -369,7 +369,9 @@ namespace GarbeRa.App
             string source = Paths.Source(src ?? "", j.Project);
             string[] sourceColumns = { "SOURCE_FILE", "SHEET_NAME", "ソースファイル名", "シート名" };
             var specs = FieldSpecs(c).Where(f => !(c.Has("KEEPSOURCECOLUMN") && sourceColumns.Contains(f.Name))).ToList();
-            bool keepTitle = c.Has("KEEPTITLE") || kind == "EMAIL" || kind == "XML";
+            // KEEPTITLE keeps the first line as a row of data: the import form sends it when its
+            // first-line-is-the-header box is cleared. Without it the first line names the fields.
+            bool keepTitle = !c.Has("KEEPTITLE") || kind == "EMAIL" || kind == "XML";
             int startLine = int.TryParse(c.After("STARTLINE"), out int s) ? s : 1;
             string sheet = c.After("TABLE") ?? c.After("SHEET");
             // TEMPLATE IMPORT ... TO "file" ["table"]: the last quoted text names the table.

@@ -63,7 +63,7 @@ namespace GarbeRa.Tests
             Delimited = ",",
             Quotechar = "\"",
             StartLineNumber = 1,
-            KeepTitle = true,
+            KeepTitle = false,
             ListFieldInfor = new List<FieldInfor>
             {
                 new FieldInfor { FieldName = "Name", FieldNameNew = "Name", FieldType = "C" },

@@ -49,7 +49,7 @@ namespace GarbeRa.Tests
             IgnoreIndexField = Enumerable.Range(0, header.Count).ToList(),
             AllHeaderColumn = header,
             StartLineNumber = 1,
-            KeepTitle = true,
+            KeepTitle = false,
             SaveFilePath = project.TablePath(tableFile),
         };
 
@@ -222,7 +222,7 @@ namespace GarbeRa.Tests
                 TemplatePath = file,
                 SheetName = template.Sheets[0],
                 StartLine = 1,
-                KeepTitle = true,
+                KeepTitle = false,
                 IsAllText = false,
                 IsYes = true,
                 IsNo = false,

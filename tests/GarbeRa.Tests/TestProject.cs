@@ -50,7 +50,7 @@ namespace GarbeRa.Tests
                 Delimited = ",",
                 Quotechar = "\"",
                 StartLineNumber = 1,
-                KeepTitle = true,
+                KeepTitle = false,
                 ListFieldInfor = fields.ToList(),
                 IgnoreIndexField = new List<int>(),
                 AllHeaderColumn = fields.Select(f => f.FieldName).ToList(),

@@ -31,7 +31,7 @@ namespace GarbeRa.Services.Models.API
         public string Quotechar { get; set; }
 
         /// <summary>
-        /// Sent as "keeptitle": whether the first line becomes the header.
+        /// Sent as "keeptitle": true keeps the first line as data (the form's header box cleared).
         /// </summary>
         [JsonPropertyName("keeptitle")]
         public bool? IsFisrtLineToHeader { get; set; }

@@ -264,7 +264,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 _isShowByLogDetail = true;
                 mivenorTxtStartLine.Value = model.Top.ToString();
                 // The checkbox is the inverse of IsFisrtLineToHeader. Checked means the first line
-                // is not a header.
+                // is the header, as the preview grid shows it.
                 checkBoxImportFile.Checked = !model.IsFisrtLineToHeader.Value;
             }
             else
