@@ -76,6 +76,7 @@ namespace GarbeRa.UI
             ServiceProvider.Register();
             LanguageUtils.LoadLanguage();
             AppSettingUtils.AppStartTime = DateTime.UtcNow.ToFileTimeUtc().ToString();
+            ServiceProvider.GetService<IWebService>().Start().GetAwaiter().GetResult();
         }
 
         /// <summary>

@@ -103,6 +103,25 @@ namespace GarbeRa.Tests
             Assert.Equal("Name", renamed.SqlName);
         }
 
+        /// <summary>The maintain form's save of a renamed field asks the local backend first: a field no computed field names is renamed; one that Double's formula names is refused and kept.</summary>
+        [Fact]
+        public async Task RenameField_SavedFromMaintainTable_IsRefusedWhenAComputedFieldNamesIt()
+        {
+            var sales = await NewProjectWithSales();
+            await Tables.CreateNewField(new CreateNewFieldModel { PathTable = project.TablePath("Sales.hdf5"), FieldName = "Double", DataType = "F", DecimalDigits = 2, Format = "", InitValue = "[Amount] * 2", Conditions = new List<Computed>(), IndexColumnInsert = 3, IsEditColumn = false, SqlName = "define_field_3" }, null, true);
+            var schemas = await SalesSchemas();
+            schemas[2].DisplayName = "Ref";
+
+            await Tables.UpdateSchemas(schemas, null, true);
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Ref:C", "Double:F" }, await SalesFields());
+
+            schemas = await SalesSchemas();
+            schemas[1].DisplayName = "Total";
+            var refused = await Assert.ThrowsAsync<ServiceException>(() => Tables.UpdateSchemas(schemas, null, true));
+            Assert.Equal("020020-070", refused.ErrorCode);
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Ref:C", "Double:F" }, await SalesFields());
+        }
+
         /// <summary>A name another field has is refused by the maintain form's check and by the rename itself; the schema stays as it was.</summary>
         [Fact]
         public async Task RenameField_ToATakenName_GivesItsMessage_AndChangesNothing()

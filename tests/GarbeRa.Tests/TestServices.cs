@@ -21,6 +21,8 @@ namespace GarbeRa.Tests
                 {
                     EndBaseDirectoryWithSeparator();
                     GarbeRa.UI.Program.SetUp();
+                    // Program.Main's next step, which makes the HTTP client the services call through.
+                    GarbeRa.Services.Utils.APIUtils.CheckUseProxy().GetAwaiter().GetResult();
                     registered = true;
                 }
             }

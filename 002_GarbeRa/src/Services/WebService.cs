@@ -55,7 +55,8 @@ namespace Services
         /// </summary>
         public void SetPort(int port)
         {
-            var backendPath = System.Windows.Forms.Application.StartupPath + @"\main\config.json";
+            // the folder the backend is started from (Start); StartupPath is another folder under a test runner
+            var backendPath = AppDomain.CurrentDomain.BaseDirectory + @"main\config.json";
             if (System.IO.File.Exists(backendPath))
             {
                 string jsonString = System.IO.File.ReadAllText(backendPath);
@@ -69,9 +70,25 @@ namespace Services
             }
         }
 
+        // The local backend stand-in (stubs/LocalBackend) this process started, if any.
+        private System.Diagnostics.Process _backend;
+
+        /// <summary>
+        /// Starts main/LocalBackend.exe on a free port unless ours still runs; it ends with this process.
+        /// </summary>
         public async Task Start()
         {
-
+            if (_backend == null || _backend.HasExited)
+            {
+                SetPort(GetPort());
+                _backend = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
+                {
+                    FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "main", "LocalBackend.exe"),
+                    Arguments = System.Diagnostics.Process.GetCurrentProcess().Id.ToString(),
+                    UseShellExecute = false,
+                    CreateNoWindow = true
+                });
+            }
         }
 
         public void Stop()
