@@ -635,9 +635,12 @@ namespace GarbeRa.App
                 Screen(j, t);
                 return;
             }
-            string output = Paths.Output(j.C.To, j.Project);
+            // The result is a workbook in the project's 03_source folder (the form checks and the log
+            // reads it there), not a table.
+            string output = Paths.Output(j.C.To, j.Project == null ? null : Path.Combine(j.Project, "03_source"), ".xlsx");
             j.Res["path_file"] = j.Res["path_extract_excel_info"] = output;
-            Output(j, t, output);
+            Screen(j, t);
+            if (j.Exec) WriteFile(j.C, t, output, Path.GetFileNameWithoutExtension(output));
         }
 
         /// <summary>CREATE / RENAME / COPY / MOVE / DELETE of script, log, source, table, export and chart files and folders.</summary>

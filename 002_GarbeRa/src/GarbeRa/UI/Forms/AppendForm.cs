@@ -350,19 +350,14 @@ namespace GarbeRa.UI.Forms
         {
             Dictionary<string, List<TableColumnInfo>> columnInfos = new Dictionary<string, List<TableColumnInfo>>();
             // get selected fields
-            for (var i = 0; i <= tableLayoutPanelRight.RowCount; i++)
+            // Under Mono GetControlFromPosition finds only cells set explicitly and RowCount does not
+            // grow as panels are added, so the panels are read in their Controls order (their index order).
+            foreach (MIVENORTableInfoZoom res in tableLayoutPanelRight.Controls)
             {
-                for (var j = 0; j <= tableLayoutPanelRight.ColumnCount; j++)
-                {
-                    if (tableLayoutPanelRight.GetControlFromPosition(j, i) != null)
-                    {
-                        MIVENORTableInfoZoom res = (MIVENORTableInfoZoom)tableLayoutPanelRight.GetControlFromPosition(j, i);
-                        List<TableColumnInfo> selectedColumns = res.GetSelectedColumn();
-                        // Add throws on a duplicate key. This relies on _tablePaths keeping each
-                        // path once.
-                        columnInfos.Add(res.TablePath.ToString(), selectedColumns);
-                    }
-                }
+                List<TableColumnInfo> selectedColumns = res.GetSelectedColumn();
+                // Add throws on a duplicate key. This relies on _tablePaths keeping each
+                // path once.
+                columnInfos.Add(res.TablePath.ToString(), selectedColumns);
             }
 
             //Append fields to the output table

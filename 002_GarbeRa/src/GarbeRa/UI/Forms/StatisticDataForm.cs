@@ -373,7 +373,9 @@ public partial class StatisticDataForm : Form
             {
                 TablePath = _tablePath,
                 TimeCompare = fieldDateTarget.Text,
-                Timeline = this.baseDate.Text,
+                // Mono's DateTimePicker gives no Text for a Custom format without CustomFormat;
+                // Windows shows the date in the short date pattern.
+                Timeline = string.IsNullOrEmpty(this.baseDate.Text) ? this.baseDate.Value.ToShortDateString() : this.baseDate.Text,
                 Interval = this.mivenorTextInterval.Value.Trim(),
                 IfStatement = this.mivenorTxtCondition.Value.Trim(),
                 SubtotalFields = IsAllFields(this._miveNorTableSubtotal.GetSelectedIndex(), this._subtotalList.Count) ? this._allField : this._miveNorTableSubtotal.GetSelectedColumn(),
