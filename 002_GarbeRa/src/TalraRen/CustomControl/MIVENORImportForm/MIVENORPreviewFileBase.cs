@@ -61,13 +61,17 @@ namespace TalraRen.CustomControl.MIVENORImportForm
             }
         }
 
+        /// <summary>
+        /// The import's KEEPTITLE (IsFisrtLineToHeader): true keeps the first line as a row of data,
+        /// that is, the box "first line holds the field names" is cleared.
+        /// </summary>
         public bool KeepTitle
         {
-            get => checkBoxKeepTitle.Checked;
+            get => !checkBoxKeepTitle.Checked;
             set
             {
                 _suppressReload = true;
-                checkBoxKeepTitle.Checked = value;
+                checkBoxKeepTitle.Checked = !value;
                 _suppressReload = false;
             }
         }
