@@ -92,6 +92,8 @@ namespace Forms.MIVENORImportForm
             // 
             // pnlFooter
             // 
+            // the footer at its docked width first, so the right-anchored buttons keep their places
+            this.pnlFooter.Size = new System.Drawing.Size(684, 50);
             this.pnlFooter.Controls.Add(this.btnChangeFolder);
             this.pnlFooter.Controls.Add(this.btnNext);
             this.pnlFooter.Controls.Add(this.btnCancel);

@@ -134,6 +134,8 @@ namespace GarbeRa.UI.Forms
             // 
             // pnlFooter
             // 
+            // the footer at its docked width first, so the right-anchored buttons keep their places
+            this.pnlFooter.Size = new System.Drawing.Size(884, 120);
             this.pnlFooter.Controls.Add(this.rdCreateTable);
             this.pnlFooter.Controls.Add(this.rdNotCreateTable);
             this.pnlFooter.Controls.Add(this.txtTableName);
