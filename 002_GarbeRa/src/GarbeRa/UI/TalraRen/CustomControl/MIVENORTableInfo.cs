@@ -106,17 +106,18 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             Columns[0].HeaderText = Properties.Languages.Common_Descend;
                             Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
 
-                            // With sorting, the extra column goes in at index 1, which moves the
-                            // bound columns to 2..4.
+                            // With sorting, the extra column goes in at index 0 (the order number,
+                            // shown second, after the descending box), which moves the bound columns to 1..5.
                             if (_isFirstInit)
                             {
                                 var otherCol = new DataGridViewTextBoxColumn
                                 {
                                     HeaderText = "    ",
                                     AutoSizeMode = DataGridViewAutoSizeColumnMode.None,
-                                    Width = FunctionUtils.GetPixel(30, this)
+                                    Width = FunctionUtils.GetPixel(30, this),
+                                    DisplayIndex = 1
                                 };
-                                Columns.Insert(1, otherCol);
+                                Columns.Insert(0, otherCol);
                             }
 
                             Columns[2].HeaderText = Properties.Languages.Common_FieldName;
