@@ -220,6 +220,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         public MIVENORLogView(string path, bool isReverseLogTree = false)
         {
             DoubleBuffered = true;
+            BorderStyle = BorderStyle.None; // as every caller sets it: set later, once LoadData has made the handle, Mono recreates the handle and the loading panel's window stays over the rows
             _logPath = path;
             CheckBoxes = true;
             _isReverseLogtree = isReverseLogTree;
@@ -1123,7 +1124,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     nodeBounds.Height + Utils.FunctionUtils.GetPixel(1, this));
             }
 
-            TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.NoClipping;
+            TextFormatFlags flags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.NoClipping | TextFormatFlags.SingleLine;
             if (e.Node.Parent != null)
             {
                 if (node.LogInfo.Command == "DO")
