@@ -110,6 +110,35 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task VerifyAndSequenceForms_OpenedOnScreenOutput_RunToScreenWithoutAnOutputName()
+        {
+            var (project, table) = await NewProjectWithSales();
+            var messages = new List<string>();
+
+            OnFormsThread(() =>
+            {
+                foreach (var form in new Form[] { new Forms.VerifyForm { TableObj = table, DisableButtonEvent = () => { } }, new Forms.SequenceForm { TableObj = table, DisableButtonEvent = () => { } } })
+                {
+                    form.Show();
+                    // As opened: SCREEN ticked, no output name; a field ticked and an error limit typed.
+                    ((MIVENORTableInfo)Control(form, "mivenorTableInfo")).SelectedIndex.Add(0);
+                    Control(form, "errorLimitTxt").Text = "10";
+                    using (CatchMessageBox(messages.Add))
+                    {
+                        ((Button)Control(form, "btnConfirm")).PerformClick();
+                        Until(() => form.IsDisposed || messages.Count > 0);
+                    }
+                    form.Dispose();
+                }
+            });
+
+            Assert.Empty(messages);
+            var log = await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch());
+            Assert.Contains(log, row => row.Command == "VERIFY" && row.Body.EndsWith("TO SCREEN"));
+            Assert.Contains(log, row => row.Command == "SEQUENCE" && row.Body.EndsWith("TO SCREEN"));
+        }
+
+        [Fact]
         public void LicenceCheck_FirstLoginWithoutALicenceServer_IsRefusedWithTheNetworkMessage()
         {
             TestServices.EnsureRegistered();
@@ -163,7 +192,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>Pumps the forms thread's messages until the condition holds.</summary>
-        private static void Until(Func<bool> condition)
+        internal static void Until(Func<bool> condition)
         {
             var end = DateTime.Now.AddSeconds(30);
             while (!condition())
@@ -178,7 +207,7 @@ namespace GarbeRa.Tests
         /// A timer that closes the next message box (MessageUtil's modal MessageBox) and hands on
         /// its text; Mono's message box form keeps the text in its msgbox_text field.
         /// </summary>
-        private static System.Windows.Forms.Timer CatchMessageBox(Action<string> read)
+        internal static System.Windows.Forms.Timer CatchMessageBox(Action<string> read)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -216,7 +245,7 @@ namespace GarbeRa.Tests
         });
 
         /// <summary>Runs the body on the forms thread.</summary>
-        private static void OnFormsThread(Action body)
+        internal static void OnFormsThread(Action body)
         {
             Exception error = null;
             var done = FormsThread.Value.BeginInvoke(new Action(() =>
