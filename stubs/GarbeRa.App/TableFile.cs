@@ -196,6 +196,9 @@ namespace GarbeRa.App
         private static string FileOf(JObject req, string project)
         {
             JToken table = req["table"] as JObject ?? req["table_obj"];
+            // path_table is the file the view opens; a reference project's table_obj names it relative to its own project.
+            string opened = Paths.Native(J.S(req, "path_table"));
+            if (opened != null && Path.IsPathRooted(opened) && File.Exists(opened)) return opened;
             return Paths.Table(J.S(table, "file_full_path") ?? J.S(req, "path_table") ?? J.S(table, "name"), project)
                 ?? Paths.Table(J.S(table, "name"), project);
         }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using GarbeRa.Services;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Core;
@@ -11,7 +13,9 @@ using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Impl;
 using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Utils;
+using GarbeRa.UI.Forms;
 using GarbeRa.UI.Properties;
+using GarbeRa.UI.TalraRen;
 using GarbeRa.UI.TalraRen.Treeview;
 using GarbeRa.UI.Utils;
 using Microsoft.EntityFrameworkCore;
@@ -50,6 +54,55 @@ namespace GarbeRa.Tests
             project.ImportCsv(tableFile, SalesCsv,
                 new FieldInfor { FieldName = "Name", FieldType = "C" },
                 new FieldInfor { FieldName = "Amount", FieldType = "N" });
+
+        /// <summary>Renames Sales to Sales2024 (F2) and drags it onto a new table folder Q3, as the navigator does.</summary>
+        private static async Task<string> RenameSalesAndMoveIntoQ3(TestProject project)
+        {
+            string tables = Path.Combine(project.Folder, "04_table");
+            await Directories.Rename(Path.Combine(tables, "Sales.hdf5"), "Sales2024", false, false, ObjectType.TABLE);
+            await Directories.CreateFolder(tables, "Q3", false, ObjectType.TABLE);
+            await Directories.DragDropDirectory(new List<ProjectDirectoryInfo> { await Item(Path.Combine(tables, "Sales2024.hdf5")) }, await Item(Path.Combine(tables, "Q3")));
+            return Path.Combine(tables, "Q3", "Sales2024.hdf5");
+        }
+
+        /// <summary>The navigator's double click on a table node: the check the main window makes, then the table tab's page of rows.</summary>
+        private static async Task<string[]> OpenFromTheNavigator(ProjectDirectoryInfo node)
+        {
+            AppSettingUtils.IsReferencePrimaryTable = node.IsReference;
+            AppSettingUtils.ReferenceProjectNamePrimaryTable = node.ProjectName;
+            try
+            {
+                Assert.True(await ServiceProvider.GetService<ITableService>().CheckTableExistByPath(node.Url));
+                var page = await ServiceProvider.GetService<ITableService>().GetTableData(new TableReqModel
+                {
+                    Start = 0, End = 100, Sorts = new Dictionary<string, bool>(), PathTable = node.Url,
+                    TableSourceInfo = new TableSourceInfo { IsReferenceTable = node.IsReference, ProjectName = node.ProjectName, TablePath = node.Url },
+                });
+                return page.Body.Select(r => r[0]).ToArray();
+            }
+            finally
+            {
+                AppSettingUtils.IsReferencePrimaryTable = false;
+                AppSettingUtils.ReferenceProjectNamePrimaryTable = string.Empty;
+            }
+        }
+
+        /// <summary>Right-clicks the node's row (the navigator's own mouse handling) and gives back the menu it shows.</summary>
+        private static ContextMenuStrip RightClick(MIVENORTreeView tree, MIVENORTreeNode node)
+        {
+            var rows = new List<MIVENORTreeNode>();
+            void Walk(IEnumerable<MIVENORTreeNode> nodes)
+            {
+                foreach (var n in nodes) { rows.Add(n); if (n.Expanded) Walk(n.Nodes); }
+            }
+            Walk(tree.Nodes);
+            var at = new MouseEventArgs(MouseButtons.Right, 1, 40, rows.IndexOf(node) * tree.ItemHeight + tree.AutoScrollPosition.Y + tree.ItemHeight / 2, 0);
+            foreach (var handler in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { at });
+            }
+            return (ContextMenuStrip)typeof(MIVENORTreeView).GetField("_contextMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tree);
+        }
 
         [Fact]
         public async Task FolderAndScriptCreatedRenamedMovedDeleted_ChangeTheProjectFolderAndDatabase()
@@ -94,6 +147,80 @@ namespace GarbeRa.Tests
             Assert.True(File.Exists(Path.Combine(tables, "Sales.hdf5")));
             Assert.True(File.Exists(Path.Combine(tables, "Copies", "Sales.hdf5")));
             Assert.Equal(new[] { "Copies\\Sales.hdf5", "Sales.hdf5" }, (await Tables()).Select(t => t.FileFullPath).OrderBy(p => p));
+        }
+
+        [Fact]
+        public async Task TableCopiedAndPastedFromTheNavigatorsMenu_SendsCopyTableFile_AndTheCopyAppears()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+            string tables = Path.Combine(project.Folder, "04_table");
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
+                main.Show();
+                var tree = (MIVENORTreeView)main.Controls.Find("navigatorTreeView", true).Single();
+                FormChecksTests.Until(() => tree.FindNodeByUrl(Path.Combine(tables, "Sales.hdf5")) != null);
+                tree.FindNodeByUrl(tables).Expanded = true;
+
+                var menu = RightClick(tree, tree.FindNodeByUrl(Path.Combine(tables, "Sales.hdf5")));
+                Assert.True(menu.Visible);
+                menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Available && i.Text == Languages.Common_Copy).PerformClick();
+                menu.Close();
+                menu = RightClick(tree, tree.FindNodeByUrl(tables));
+                menu.Items.OfType<ToolStripMenuItem>().Single(i => i.Available && i.Text == Languages.Common_Paste).PerformClick();
+                menu.Close();
+                FormChecksTests.Until(() => tree.FindNodeByUrl(Path.Combine(tables, "Sales_1.hdf5")) != null);
+                main.Dispose();
+            });
+
+            var log = await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch());
+            Assert.Contains(log, row => row.Body == $"COPY TABLE FILE \"{Path.Combine(tables, "Sales.hdf5")}\" TO \"{tables}\"");
+            Assert.Equal(new[] { "Sales.hdf5", "Sales_1.hdf5" }, (await Tables()).Select(t => t.FileFullPath).OrderBy(p => p));
+        }
+
+        [Fact]
+        public async Task TableRenamedThenMovedIntoAFolder_OpensWithItsRows_AlsoInTheSaveAsCopy()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+
+            string moved = await RenameSalesAndMoveIntoQ3(project);
+
+            Assert.Equal("Q3\\Sales2024.hdf5", Assert.Single(await Tables()).FileFullPath);
+            Assert.Equal(new[] { "A", "B" }, await OpenFromTheNavigator(await Item(moved)));
+            string copy = Path.Combine(Path.GetDirectoryName(project.Folder), "Copy", "Copy.mivenor");
+            await ServiceProvider.GetService<IProjectService>().UpdateProjectPath(copy);
+            Directories.SetLastProjectPath(copy);
+            Assert.Equal(new[] { "A", "B" }, await OpenFromTheNavigator(await Item(Path.Combine(Path.GetDirectoryName(copy), "04_table", "Q3", "Sales2024.hdf5"))));
+        }
+
+        [Fact]
+        public async Task ReferencedTable_RenamedAndMovedInItsProject_OpensWithItsRows_FromTheNavigatorAndAScript()
+        {
+            var reference = await TestProject.Create("Ledger");
+            await ImportSales(reference);
+            string moved = await RenameSalesAndMoveIntoQ3(reference);
+            var project = await TestProject.Create();
+            await ServiceProvider.GetService<IProjectService>().CreateReferenceProject(new CommandOptionsReferenceProjectModel
+            {
+                ReferenceProjectNameNew = "L2",
+                MivenorPathNew = Path.Combine(reference.Folder, "Ledger.mivenor"),
+            });
+            var tableRoot = new MIVENORTreeNode { NodeType = await Item(Path.Combine(project.Folder, "04_table")) };
+            await FunctionUtils.AddReferenceProjectNodes(tableRoot);
+            var node = Assert.Single(Assert.Single(Assert.Single(tableRoot.Nodes).Nodes).Nodes);
+            Assert.Equal(moved, node.NodeType.Url);
+
+            Assert.Equal(new[] { "A", "B" }, await OpenFromTheNavigator(node.NodeType));
+
+            await ServiceProvider.GetService<IScriptService>().ExecuteScript(
+                new ExecuteScriptReqModel { Command = "OPEN \"L2:Sales2024\"\n", ProjectPath = AppSettingUtils.LastProjectPath, IsScript = true, ScriptName = "main" },
+                null, 0, true, null, false, false, "main", true);
+            var open = Assert.Single(await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch()), row => row.Body == "OPEN \"L2:Sales2024\"");
+            Assert.True(open.Status);
+            Assert.Equal("2", open.RecordNum);
         }
 
         [Fact]
@@ -150,6 +277,30 @@ namespace GarbeRa.Tests
                 AppSettingUtils.IsReferencePrimaryTable = false;
                 AppSettingUtils.ReferenceProjectNamePrimaryTable = string.Empty;
             }
+        }
+
+        [Fact]
+        public async Task ReferenceForm_GivenTheOpenProjectsOwnFile_RefusesItWithItsMessage()
+        {
+            var project = await TestProject.Create();
+            string message = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new ReferenceProjectForm();
+                form.Show();
+                ((MIVENORTextBoxGroup)form.Controls.Find("mivenorTxtNameReference", true).Single()).Value = "Self";
+                ((MIVENORTextBoxGroup)form.Controls.Find("mivenorTxtPath", true).Single()).Value = Path.Combine(project.Folder, "Audit.mivenor");
+                using (FormChecksTests.CatchMessageBox(text => message = text))
+                {
+                    ((Button)form.Controls.Find("btnConfirm", true).Single()).PerformClick();
+                    FormChecksTests.Until(() => message != null);
+                }
+                form.Dispose();
+            });
+
+            Assert.Equal(Languages.ReferenceProjectForm_NotReferenceCurrentProject, message);
+            Assert.Empty(await ServiceProvider.GetService<IProjectService>().GetAllReferenceProject());
         }
 
         [Fact]

@@ -109,7 +109,7 @@ public partial class ReferenceProjectForm : Form
                 // Forward slashes are normalised so comparisons against the current project and
                 // stored paths use the same separator.
                 var mivenorPath = mivenorTxtPath.Value.Replace("/", "\\");
-                if (mivenorPath == AppSettingUtils.LastProjectPath)
+                if (mivenorPath == AppSettingUtils.LastProjectPath.Replace("/", "\\"))
                 {
                     MessageUtil.ShowErrorMessage(Languages.ReferenceProjectForm_NotReferenceCurrentProject);
                     return;
