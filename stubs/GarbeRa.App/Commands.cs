@@ -443,11 +443,13 @@ namespace GarbeRa.App
         private static void Open(Job j)
         {
             string name = j.C.T.Count > 1 ? j.C.T[1].Text : "";
-            string file = Paths.Table(name, j.Project);
-            if (file == null || !File.Exists(file)) throw new EngineError("020020-024", "Table not found: " + name, name);
-            TableData t = TableData.Load(file);
             int colon = name.IndexOf(':');
             string mode = j.C.W(j.C.T.Count - 1) == "SECONDARY" ? "SECONDARY" : "PRIMARY";
+            // "Project:Table" is in its own project: on execute the request names its file as hdf5_path (the parse's hdf5_name).
+            string given = colon > 1 && mode == "PRIMARY" ? Paths.Native(J.S(j.Req, "hdf5_path")) : null;
+            string file = given != null && File.Exists(given) ? given : Paths.Table(name, j.Project);
+            if (file == null || !File.Exists(file)) throw new EngineError("020020-024", "Table not found: " + name, name);
+            TableData t = TableData.Load(file);
             JObject table = Tables.TableJ(t, file, j.Project, j.Req[mode == "SECONDARY" ? "second_table_obj" : "table_obj"]);
             table["is_reference_table"] = j.P["is_reference_table"] = colon > 1;
             table["reference_project_name"] = j.P["reference_project_name"] = colon > 1 ? name.Substring(0, colon) : "";
@@ -486,6 +488,9 @@ namespace GarbeRa.App
                 int at = Find(c.T[2].Text);
                 int position = int.TryParse(c.After("POSITION"), out int pos) ? pos - 1 : (int)J.L(j.Req, "idx_field_insert", schemas.Count);
                 if (at >= 0) target["id"] = schemas[at]["id"];
+                // A new computed field is stored as define_field_<n>, n one past the computed fields' largest, else the field count.
+                var taken = schemas.Where(s => J.B(s, "is_computed")).Select(s => int.TryParse(J.S(s, "sql_name")?.Split('_').Last(), out int n) ? n : 0).ToList();
+                target["sql_name"] = at >= 0 ? schemas[at]["sql_name"] : "define_field_" + (taken.Count > 0 ? taken.Max() + 1 : schemas.Count);
                 if (at >= 0) schemas[at] = target;
                 else schemas.Insert(Math.Max(0, Math.Min(schemas.Count, position)), target);
             }

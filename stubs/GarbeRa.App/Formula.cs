@@ -1,8 +1,8 @@
 // Stand-in engine (see Program.cs): VALIDATE_FORMULA. A formula or IF condition validates when it parses
 // as an expression (values, [fields], function calls, operators, brackets) and every field it names is a
-// field of the request's table; it is not evaluated. The answer is then true, else an error answer that
-// ScriptService.ValidateFormula's caller gets as a ServiceException: 020020-024 naming the unknown field,
-// or Common.SyntaxError.
+// field of the request's table; it is not evaluated. A table-view filter that is plain search text passes.
+// The answer is then true, else an error answer that ScriptService.ValidateFormula's caller gets as a
+// ServiceException: 020020-024 naming the unknown field, or Common.SyntaxError.
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 
@@ -19,7 +19,11 @@ namespace GarbeRa.App
             var fields = ((req["table"] as JObject)?["schema_list"] as JArray ?? new JArray()).OfType<JObject>()
                 .SelectMany(s => new[] { J.S(s, "display_name"), J.S(s, "script_name"), J.S(s, "sql_name") }).Where(n => n != null).ToList();
             var schema = req["schema_target"] as JObject;
-            var texts = new List<string> { J.S(req, "if_stmt"), J.S(schema, "if_stmt"), J.S(schema, "default_value") };
+            // A filter (validate_for_filter) without a comparison that does not end in ")" is search text:
+            // the table view searches it as FIND( text, 0, 0 ), so it is not read as a formula.
+            string filter = J.B(schema, "validate_for_filter") ? J.S(schema, "default_value")?.Trim() : null;
+            bool search = filter != null && !Regex.IsMatch(filter, "[=<>!]") && !filter.EndsWith(")");
+            var texts = new List<string> { J.S(req, "if_stmt"), J.S(schema, "if_stmt"), search ? null : J.S(schema, "default_value") };
             foreach (var computed in (schema?["computed_list"] as JArray ?? new JArray()).OfType<JObject>())
             {
                 texts.Add(J.S(computed, "value"));

@@ -73,6 +73,38 @@ namespace GarbeRa.Tests
             Assert.Equal(new[] { "\"Id\",\"Customer\",\"Amount\"", "\"1\",\"C1\",\"12.5\"", "\"2\",\"C2\",\"7\"" }, File.ReadAllLines(output));
         }
 
+        /// <summary>
+        /// A new chart's first save from the chart window, with the chart flag granted as a licence login
+        /// grants it: the CREATE DATA CHART and the DEFINE RELATION CHART joined to it both run.
+        /// </summary>
+        [Fact]
+        public async Task SaveDiagram_WithTwoTablesAndARelation_KeepsTheRelationInTheChart()
+        {
+            var project = await NewProjectWithTables();
+            string chart = Path.Combine(project.Folder, "06_chart", "Relationship1.duckdb");
+            string token = AppSettingUtils.AccessToken;
+            AppSettingUtils.AccessToken = MIVENOREncryption.EncryptToString("token");
+            AppSettingUtils.IsUseChart = MIVENOREncryption.EncryptToString(MIVENOREncryption.EncryptDataWithToken("True", "token"));
+            try
+            {
+                await Service<IChartService>().SaveDiagram(new DiagramModel
+                {
+                    Path = chart,
+                    DiagramUpdateModel = new DiagramUpdateModel { AddTable = new System.Collections.Generic.List<string> { "sales", "customers" } },
+                    EdegRelationship = new System.Collections.Generic.List<EdegRelationship> { new EdegRelationship { FromTable = "sales", ToTable = "customers", FromField = "Customer", ToField = "CustId", Type = 1 } }
+                });
+            }
+            finally
+            {
+                AppSettingUtils.IsUseChart = string.Empty;
+                AppSettingUtils.AccessToken = token;
+            }
+
+            var config = JsonDocument.Parse(await Service<IChartService>().GetChartConfig(chart)).RootElement;
+            Assert.Equal(new[] { "sales", "customers" }, config.GetProperty("table_info").EnumerateArray().Select(t => t.GetProperty("table").GetString()));
+            Assert.Equal("sales>customers", string.Join(",", config.GetProperty("relationship").EnumerateArray().Select(r => r.GetProperty("from_table").GetString() + ">" + r.GetProperty("to_table").GetString())));
+        }
+
         [Fact]
         public async Task ChartCommands_WithoutTheChartFlag_AreRefusedFromTheChartWindowAndTheScriptEditor()
         {

@@ -218,6 +218,18 @@ namespace GarbeRa.Tests
             Assert.Contains("//O* sales_ex", exported);
         }
 
+        /// <summary>
+        /// The editor raises the Windows cursor counter before its save dialog and in its run paths; under
+        /// Mono, which has no user32 ShowCursor, that step is passed over rather than ending the save.
+        /// </summary>
+        [Fact]
+        public void ScriptEditor_CursorStepBeforeItsSaveDialog_PassesUnderMono()
+        {
+            var ensureCursorVisible = typeof(GarbeRa.UI.TalraRen.MIVENORScriptEditor).GetMethod("EnsureCursorVisible", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
+            ensureCursorVisible.Invoke(null, null);
+        }
+
         [Fact]
         public void BatchStart_WithAMissingProject_EndsInTheBatchConsoleWithItsMessage()
         {
@@ -264,25 +276,19 @@ namespace GarbeRa.Tests
             timer.Start();
         }
 
-        /// <summary>Runs the body on a thread of its own with a Windows Forms message loop, as the program's forms run.</summary>
+        /// <summary>
+        /// Runs the body on the run's one forms thread (FormChecksTests: Mono hands every forms
+        /// continuation to the thread that made the first control), pumping until it ends.
+        /// </summary>
         private static void OnFormsThread(Func<Task> body)
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            Task task = null;
+            FormChecksTests.OnFormsThread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                var task = body();
-                while (!task.IsCompleted)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                error = task.Exception?.InnerException;
+                task = body();
+                FormChecksTests.Until(() => task.IsCompleted);
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the forms did not finish");
-            if (error != null) throw error;
+            task.GetAwaiter().GetResult();
         }
     }
 }

@@ -72,6 +72,44 @@ namespace GarbeRa.Tests
             Assert.Equal("Amount * 2", added.DefaultValue);
         }
 
+        /// <summary>
+        /// The table view's search box (BtnSearch_Click) validates its text as a filter before DoFilter:
+        /// plain text passes, to be searched as FIND( text, 0, 0 ); a filter naming a field Sales lacks is refused.
+        /// </summary>
+        [Fact]
+        public async Task SearchBox_PlainTextPassesAsSearchText_AndAFilterNamingAnUnknownFieldIsRefused()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            table.FileFullPath = project.TablePath(table.FileFullPath);
+            var filter = new Schema { ScriptName = "define_field_validate", SqlName = "define_field_validate", DisplayName = "define_field_validate", IfStmt = "", IsComputed = true, Index = table.Schemas.Count, DefaultValue = "bob", ValidateForFilter = true };
+            table.Schemas.Add(filter);
+            var scripts = ServiceProvider.GetService<IScriptService>();
+
+            Assert.True(await scripts.ValidateFormula(new ReqValidateFormula { Table = table, Schema = filter, IsCondition = true }));
+            filter.DefaultValue = "[Price] > 1";
+            var refused = await Assert.ThrowsAsync<ServiceException>(() => scripts.ValidateFormula(new ReqValidateFormula { Table = table, Schema = filter, IsCondition = true }));
+            Assert.Equal(new[] { "Price" }, refused.ErrorParam);
+        }
+
+        /// <summary>
+        /// Two computed fields saved from the maintain form: each is stored as define_field_&lt;n&gt;, the name
+        /// whose number the form reads to name the next one, so the second is added after the first.
+        /// </summary>
+        [Fact]
+        public async Task ComputedFields_SavedOneAfterTheOther_AreStoredAsDefineFieldN()
+        {
+            await NewProjectWithSales();
+            foreach (var (name, formula) in new[] { ("Tax", "[Amount] * 0.1"), ("IsAB", "MATCH([Name], \"alice\", \"bob\")") })
+            {
+                var schemas = await SalesSchemas();
+                await Tables.CreateNewField(new CreateNewFieldModel { PathTable = project.TablePath("Sales.hdf5"), FieldName = name, DataType = "C", Format = "", InitValue = formula, Conditions = new List<Computed>(), IndexColumnInsert = schemas.Count, IsEditColumn = false }, null, true);
+            }
+
+            Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C", "Tax:C", "IsAB:C" }, await SalesFields());
+            Assert.Equal(new[] { "define_field_3", "define_field_4" }, (await SalesSchemas()).Where(s => s.IsComputed).Select(s => s.SqlName));
+        }
+
         /// <summary>The maintain form's save with only a field's type changed: the whole schema list is updated.</summary>
         [Fact]
         public async Task DefineFieldType_SavedFromMaintainTable_ChangesTheFieldsType()

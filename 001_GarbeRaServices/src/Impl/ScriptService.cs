@@ -79,10 +79,20 @@ namespace GarbeRa.Services.Impl
 
         /// <summary>
         /// Chart commands (CREATE CHART, CREATE DATA CHART, DEFINE RELATION CHART, REFRESH DATA
-        /// CHART) run through the engine in ExecuteMultipleScripts (ScriptService.11.cs).
+        /// CHART) run through the engine in ExecuteMultipleScripts (ScriptService.11.cs), which runs
+        /// one command: each line of the text (a CREATE DATA CHART and its DEFINE RELATION) runs in
+        /// turn, and a failing one throws. The last line's result is returned.
         /// </summary>
-        public Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute = null)
-            => ExecuteMultipleScripts(model, callbackExecute);
+        public async Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute = null)
+        {
+            var result = string.Empty;
+            foreach (var line in (model.Command ?? string.Empty).Split('\n').Where(l => !string.IsNullOrWhiteSpace(l)))
+            {
+                model.Command = line;
+                result = await ExecuteMultipleScripts(model, callbackExecute);
+            }
+            return result;
+        }
 
 #if false // another form of ExecuteChartUIScript, written for a call-center runtime (OPT, SaferModeUtil, AssemblyUtils) this project does not hold; the built one runs ExecuteMultipleScripts in ScriptService.11.cs
         public async Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute)

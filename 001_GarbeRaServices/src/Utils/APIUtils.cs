@@ -420,9 +420,13 @@ public class APIUtils
 
                         try
                         {
-                            // Probe only; the response is ignored. Only exceptions drive the
-                            // choice of client.
+                            // Probe only; the response is ignored but for a 407, which Mono gives
+                            // as a response where .NET throws: it is handled as that exception is.
                             var HealthCheckRes = await _httpClient.GetAsync("https://" + APIUrl.GetUrl());
+                            if (HealthCheckRes.StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
+                            {
+                                throw new HttpRequestException("407 " + HealthCheckRes.ReasonPhrase);
+                            }
                         }
                         catch (HttpRequestException hre)
                         {

@@ -52,7 +52,16 @@ namespace GarbeRa.UI.TalraRen
         /// </summary>
         private static void EnsureCursorVisible()
         {
-            int cnt = ShowCursor(true);
+            int cnt;
+            try
+            {
+                cnt = ShowCursor(true);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                // No user32 (Mono on Linux): the cursor has no display counter to raise.
+                return;
+            }
             for (int i = 0; i < 10 && cnt < 0; i++) cnt = ShowCursor(true);
             if (cnt > 0) ShowCursor(false);
         }

@@ -85,7 +85,8 @@ namespace GarbeRa.UI.TalraRen.ChartDefaultSettings
 
         /// <summary>
         /// Called by the form when it is asked to close: without unsaved edits, or once the user
-        /// agrees to drop them, the form is told it may close and is closed.
+        /// agrees to drop them, the form is told it may close and is closed once the closing
+        /// handler that cancelled this close has returned.
         /// </summary>
         public Task HandleCheckSavedChangesStatusWhenCloseForm()
         {
@@ -94,7 +95,7 @@ namespace GarbeRa.UI.TalraRen.ChartDefaultSettings
                 return Task.CompletedTask;
             }
             NeedToCheckSavedChangesStatusChanged?.Invoke(false);
-            FindForm()?.Close();
+            BeginInvoke(new Action(() => FindForm()?.Close()));
             return Task.CompletedTask;
         }
     }
