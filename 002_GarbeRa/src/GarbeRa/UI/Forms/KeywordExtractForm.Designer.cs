@@ -59,8 +59,8 @@ partial class KeywordExtractForm
         // 
         // lblTableName
         // 
-        this.lblTableName.AutoSize = true;
         this.lblTableName.Location = new System.Drawing.Point(120, 10);
+        this.lblTableName.Size = new System.Drawing.Size(600, 20);
         this.lblTableName.Name = "lblTableName";
         // 
         // tableLayoutPanel1
@@ -98,7 +98,7 @@ partial class KeywordExtractForm
         this.pnlFooter.Controls.Add(this.btnConfirm);
         this.pnlFooter.Controls.Add(this.btnCancel);
         this.pnlFooter.Dock = System.Windows.Forms.DockStyle.Bottom;
-        this.pnlFooter.Height = 200;
+        this.pnlFooter.Size = new System.Drawing.Size(884, 200);
         this.pnlFooter.Name = "pnlFooter";
         // 
         // rdKeywordText
@@ -169,7 +169,7 @@ partial class KeywordExtractForm
         this.mivenorFileSelect.Mode = GarbeRa.UI.TalraRen.MIVENORFileSelect.SelectMode.OPEN;
         this.mivenorFileSelect.Name = "mivenorFileSelect";
         this.mivenorFileSelect.ScriptMode = false;
-        this.mivenorFileSelect.Size = new System.Drawing.Size(560, 50);
+        this.mivenorFileSelect.Size = new System.Drawing.Size(560, 63);
         this.mivenorFileSelect.SourceMode = false;
         this.mivenorFileSelect.TypeFile = "";
         // 
