@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using CSRegFreeComServer;
 using GarbeRa.Services;
 using GarbeRa.Services.Constants;
@@ -10,7 +13,12 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
+using GarbeRa.UI.Forms;
+using GarbeRa.UI.Properties;
+using GarbeRa.UI.TalraRen.CustomControl;
+using GarbeRa.UI.Utils;
 using Newtonsoft.Json;
+using TalraRen.CustomControl.MIVENORImportForm;
 using Xunit;
 
 namespace GarbeRa.Tests
@@ -264,5 +272,150 @@ namespace GarbeRa.Tests
             Assert.Empty(await Service<ITableService>().GetListTableProject());
             Assert.Empty(Directory.GetFiles(Path.Combine(project.Folder, "04_table")));
         }
+
+        /// <summary>
+        /// Excel import from the Import tab's form, as a user picks: Amount Float with 2 decimals
+        /// and OrderDate DateTime YYYY/MM/DD from the field grid's menus, then the table name
+        /// typed in the save dialog without its extension.
+        /// </summary>
+        [Fact]
+        public async Task ExcelFile_TypeFormatAndDecimalsPickedInTheFieldGrid_AreWhatTheImportSends()
+        {
+            project = await TestProject.Create();
+            var file = Source("sales.xlsx");
+            new MIVENORExcel().WriteSimple(file, "Data", JsonConvert.SerializeObject(new[] { new[] { "Code", "Customer", "Amount", "OrderDate" }, new[] { "A1", "Ann", "12.5", "2024/01/02" } }));
+            string message = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new ImportForm();
+                using (FormChecksTests.CatchMessageBox(m => message = m))
+                {
+                    using (AnswerFileDialog(file))
+                    {
+                        form.Show();
+                        FormChecksTests.Until(() => All(form).OfType<DataGridView>().Any(g => g.Rows.Count > 1));
+                    }
+                    All(form.Controls.OfType<MIVENORPreviewExcel>().Single()).OfType<Button>().Single(b => b.Name == "btnNext").PerformClick();
+                    var field = form.Controls.OfType<MIVENORPropertiesField>().Single();
+                    var grid = All(field).OfType<MIVENORMaintainTable>().Single();
+                    Pick(grid, 3, MIVENORMaintainTable.ROW_TYPE, Languages.Common_TypeFormatFieldFloat);
+                    Pick(grid, 3, MIVENORMaintainTable.ROW_DIGIT, AppConstant.OpptionDecimalDigit[2].Display);
+                    Pick(grid, 4, MIVENORMaintainTable.ROW_TYPE, Languages.Common_TypeFormatFieldDateTime);
+                    Pick(grid, 4, MIVENORMaintainTable.ROW_FORMAT, "YYYY/MM/DD");
+                    using (AnswerFileDialog("Sales"))
+                    {
+                        All(field).OfType<Button>().Single(b => b.Name == "btnNext").PerformClick();
+                        FormChecksTests.Until(() => form.IsDisposed || message != null);
+                    }
+                }
+            });
+
+            Assert.Null(message);
+            Assert.EndsWith("FIELD [Code] C FIELD [Customer] C FIELD [Amount] F DEC 2 FIELD [OrderDate] D PIC \"yyyy/mm/dd\"", await ImportCommand());
+            Assert.Equal(new[] { "Code:C", "Customer:C", "Amount:F", "OrderDate:D" }, Fields(await Service<ITableService>().GetTableByPath("Sales.hdf5")));
+        }
+
+        /// <summary>
+        /// XML import from the Import tab's form: the record Order ticked in the tree, then only
+        /// its field id left out in the field step's field selection.
+        /// </summary>
+        [Fact]
+        public async Task XmlFile_OneFieldLeftOutInTheFieldStep_TheOthersAreImportedWithTheirRules()
+        {
+            project = await TestProject.Create();
+            var file = Source("orders.xml");
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<Orders><Order id=\"1\"><Code>A1</Code><Customer>Ann</Customer><Amount>12.5</Amount><OrderDate>2024/01/02</OrderDate></Order></Orders>");
+            string message = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new ImportForm();
+                // The first preview, before any node is ticked, tells of a name it changed.
+                using (FormChecksTests.CatchMessageBox(m => { }))
+                using (AnswerFileDialog(file))
+                {
+                    form.Show();
+                    FormChecksTests.Until(() => All(form).OfType<DataGridView>().Any(g => g.Rows.Count > 0));
+                }
+                using (FormChecksTests.CatchMessageBox(m => message = m))
+                {
+                    var preview = form.Controls.OfType<MIVENORPreviewXMLFile>().Single();
+                    All(preview).OfType<TreeView>().Single().Nodes[0].Nodes[0].Checked = true;
+                    FormChecksTests.Until(() => preview.list_rule_columns.Count == 5);
+                    All(preview).OfType<Button>().Single(b => b.Text == Languages.Common_BtnNext).PerformClick();
+                    var field = form.Controls.OfType<MIVENORPropertiesField>().Single();
+                    var grid = All(field).OfType<MIVENORMaintainTable>().Single();
+                    using (WhenShown(f => f is GarbeRa.UI.Forms.TDGImportForm.MIVENORSpecifyTargetFieldForm, f =>
+                    {
+                        All(f).OfType<CheckedListBox>().Single().SetItemChecked(0, false);
+                        All(f).OfType<Button>().Single(b => b.Name == "btnConfirm").PerformClick();
+                    }))
+                    {
+                        All(field).OfType<Button>().Single(b => b.Name == "button2").PerformClick();
+                        FormChecksTests.Until(() => !grid.Columns[1].Visible && grid.Columns[2].Visible);
+                    }
+                    using (AnswerFileDialog("Orders"))
+                    {
+                        All(field).OfType<Button>().Single(b => b.Name == "btnNext").PerformClick();
+                        FormChecksTests.Until(() => form.IsDisposed || message != null);
+                    }
+                }
+            });
+
+            Assert.Null(message);
+            Assert.EndsWith("FIELD [Code] C RULE \"Orders/Order/Code\" FIELD [Customer] C RULE \"Orders/Order/Customer\" FIELD [Amount] F RULE \"Orders/Order/Amount\" FIELD [OrderDate] D PIC \"yyyy/mm/dd\" RULE \"Orders/Order/OrderDate\"", await ImportCommand());
+            Assert.Equal(new[] { new[] { "A1", "Ann", "12.5", "2024/01/02" } }, await Rows("Orders.hdf5"));
+        }
+
+        /// <summary>The command text of the import in the project's command log.</summary>
+        private static async Task<string> ImportCommand() =>
+            (await Service<ILogService>().GetList(new ParamLogSearch())).Single(l => l.Command == "IMPORT").Body;
+
+        /// <summary>Every control inside the given one.</summary>
+        private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>
+        /// Clicks a property cell of the field grid as the mouse does (its menu opens on the
+        /// click), then the menu item with the given text.
+        /// </summary>
+        private static void Pick(MIVENORMaintainTable grid, int column, int row, string item)
+        {
+            var cell = grid.GetCellDisplayRectangle(column, row, false);
+            var mouse = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            foreach (var name in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(DataGridView).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { mouse });
+            }
+            var menu = (ContextMenuStrip)typeof(MIVENORMaintainTable).GetField("_propertyMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+        }
+
+        /// <summary>A timer that answers the next shown form that matches, once.</summary>
+        private static System.Windows.Forms.Timer WhenShown(Func<Form, bool> which, Action<Form> answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && which(f));
+                if (form == null) return;
+                timer.Stop();
+                answer(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// Answers the next open or save dialog as a user does: types the name into its file name
+        /// box and clicks Open or Save (Mono's dialog form belongs to its FileDialog).
+        /// </summary>
+        private static System.Windows.Forms.Timer AnswerFileDialog(string name) => WhenShown(f => f.GetType().Name == "DialogForm", form =>
+        {
+            const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+            var dialog = form.GetType().GetField("owner", hidden).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", hidden).GetValue(dialog)).Text = name;
+            typeof(FileDialog).GetMethod("OnClickOpenSaveButton", hidden).Invoke(dialog, new object[] { null, EventArgs.Empty });
+        });
     }
 }

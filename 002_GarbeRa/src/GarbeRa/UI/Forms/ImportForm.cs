@@ -1253,7 +1253,8 @@ namespace GarbeRa.UI.Forms
                     SheetName = string.Empty,
                     AllChar = _previewXMLFile.AllChar,
                     Command = "XML",
-                    FileEncode = _previewXMLFile.FileEncode
+                    FileEncode = _previewXMLFile.FileEncode,
+                    ListRuleColumn = _previewXMLFile.list_rule_columns
                 };
                 Controls.Add(_propertiesField);
             }
@@ -1265,6 +1266,7 @@ namespace GarbeRa.UI.Forms
                     _propertiesField.ListFormatField = _previewXMLFile.ListFormatField;
                     _propertiesField.ListDecimalDigits = _previewXMLFile.DecimalDigits;
                     _propertiesField.DataSourceTableView = _previewXMLFile?.DataTablePreview.Copy();
+                    _propertiesField.ListRuleColumn = _previewXMLFile.list_rule_columns;
                     _propertiesField.PathTable = openFileDialog.FileName;
                 }
             }

@@ -224,6 +224,8 @@ namespace TalraRen.CustomControl.MIVENORImportForm
         private List<XMLTreeNode> _listXMLTreeNode { get; set; } 
         private PreviewReqXMLTreeNode _previewReqXMLTreeNode { get; set; }
         public string Command { get; set; } = null!;
+        /// <summary>The XML preview's rule of each column ("record path/name"), as list_rule_columns.</summary>
+        public List<string> ListRuleColumn { get; set; } = new List<string>();
         public string FileEncode { get; set; } = null!;
 
         public MIVENORPropertiesField()
@@ -455,18 +457,12 @@ namespace TalraRen.CustomControl.MIVENORImportForm
             _listXMLTreeNode = new List<XMLTreeNode>();
             for (int i = 0; i < mivenorMainTainTable.AllColumnNames.Count; i++)
             {
-                string nameColumn = mivenorMainTainTable.AllColumnNames[i];
-                // Row 4 of the properties table holds each column's key path. If a mapping entry
-                // has this column's display name as its value, that entry's key replaces the path.
-                string keyPath = DataSourcePropertiesField.Rows[4].Field<string>(i);
-
-
-                KeyValuePair<string, string> exists = MappingColumnName.FirstOrDefault(x => x.Value == nameColumn);
-
-                if (!string.IsNullOrEmpty(exists.Key))
-                {
-                    keyPath = exists.Key;
-                }
+                // Row 4 of the properties table holds each column's source name. Its key path is
+                // the one the XML tree sends: the record path of the column's rule, '_' and the
+                // name ("Orders/Order/Code" gives "Orders/Order_Code").
+                string sourceName = DataSourcePropertiesField.Rows[4].Field<string>(i);
+                string rule = ListRuleColumn[i];
+                string keyPath = rule.Substring(0, rule.LastIndexOf('/')) + "_" + rule.Substring(rule.LastIndexOf('/') + 1);
 
                 // Path segments are separated by '_'. For "a_b_c", the name is "c" and the level
                 // is 2.
@@ -487,7 +483,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
 
                 if (isChecked)
                 {
-                    fieldShow.Add(keyPath);
+                    fieldShow.Add(sourceName);
                 }
             }
 

@@ -313,15 +313,6 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 }
 
                 base.DataSource = table;
-                foreach (DataGridViewColumn column in Columns)
-                {
-                    column.SortMode = DataGridViewColumnSortMode.NotSortable;
-                    column.ReadOnly = column.Index == 0;
-                }
-                for (int r = 0; r < Rows.Count; r++)
-                {
-                    Rows[r].ReadOnly = r != ROW_NAME;
-                }
                 if (!IsUseImportForm)
                 {
                     TargetSchemas = (OriginSchemas ?? new List<Schema>()).OrderBy(s => s.Index).ToList();
@@ -331,6 +322,24 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             finally
             {
                 _loading = false;
+            }
+        }
+
+        /// <summary>
+        /// The grid makes its columns and rows again each time it binds (also when it is first
+        /// placed on a form): only the name row (and no line number) stays editable.
+        /// </summary>
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            foreach (DataGridViewColumn column in Columns)
+            {
+                column.SortMode = DataGridViewColumnSortMode.NotSortable;
+                column.ReadOnly = column.Index == 0;
+            }
+            for (int r = 0; r < Rows.Count; r++)
+            {
+                Rows[r].ReadOnly = r != ROW_NAME;
             }
         }
 
