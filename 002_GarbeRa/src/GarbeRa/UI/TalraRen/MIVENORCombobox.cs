@@ -163,6 +163,18 @@ namespace GarbeRa.UI.TalraRen
             }
         }
 
+        protected override void SetVisibleCore(bool value)
+        {
+            // GetPixel's CreateGraphics makes the handle before the parent has one. Mono moves it
+            // under the parent only if it is visible when the parent is shown, so a box hidden
+            // then gets its handle made again under the parent when it is first shown.
+            if (value && !Created && IsHandleCreated && Parent != null && Parent.Created)
+            {
+                RecreateHandle();
+            }
+            base.SetVisibleCore(value);
+        }
+
         private void MIVENORCombobox_Load(object sender, EventArgs e)
         {
             // Applied at Load so that a FontSizeGroupBox set after construction, for example by
