@@ -368,6 +368,51 @@ namespace GarbeRa.Tests
             Assert.Equal(new[] { new[] { "A1", "Ann", "12.5", "2024/01/02" } }, await Rows("Orders.hdf5"));
         }
 
+        /// <summary>
+        /// CSV import from the Import tab's form: Code unticked in the field step's field
+        /// selection, then ticked back; every column shows again and every field is imported.
+        /// </summary>
+        [Fact]
+        public async Task TextFile_FieldUntickedThenTickedBackInTheFieldStep_EveryFieldIsImported()
+        {
+            project = await TestProject.Create();
+            var file = Source("sales.csv");
+            File.WriteAllText(file, "Code,Customer,Amount\nA1,Ann,12.5\n");
+            string message = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new ImportForm();
+                using (FormChecksTests.CatchMessageBox(m => message = m))
+                {
+                    using (AnswerFileDialog(file))
+                    {
+                        form.Show();
+                        FormChecksTests.Until(() => All(form).OfType<DataGridView>().Any(g => g.Rows.Count > 1));
+                    }
+                    All(form.Controls.OfType<MIVENORPreviewTextFile>().Single()).OfType<Button>().Single(b => b.Name == "btnNext").PerformClick();
+                    var field = form.Controls.OfType<MIVENORPropertiesField>().Single();
+                    foreach (var tick in new[] { false, true })
+                    {
+                        using (WhenShown(f => f is GarbeRa.UI.Forms.TDGImportForm.MIVENORSpecifyTargetFieldForm, f =>
+                        {
+                            All(f).OfType<CheckedListBox>().Single().SetItemChecked(0, tick);
+                            All(f).OfType<Button>().Single(b => b.Name == "btnConfirm").PerformClick();
+                        }))
+                            All(field).OfType<Button>().Single(b => b.Name == "button2").PerformClick();
+                    }
+                    using (AnswerFileDialog("Sales"))
+                    {
+                        All(field).OfType<Button>().Single(b => b.Name == "btnNext").PerformClick();
+                        FormChecksTests.Until(() => form.IsDisposed || message != null);
+                    }
+                }
+            });
+
+            Assert.Null(message);
+            Assert.EndsWith("FIELD [Code] C FIELD [Customer] C FIELD [Amount] F", await ImportCommand());
+        }
+
         /// <summary>The command text of the import in the project's command log.</summary>
         private static async Task<string> ImportCommand() =>
             (await Service<ILogService>().GetList(new ParamLogSearch())).Single(l => l.Command == "IMPORT").Body;

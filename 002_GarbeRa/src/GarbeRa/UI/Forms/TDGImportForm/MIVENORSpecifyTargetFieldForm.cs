@@ -7,12 +7,10 @@ namespace GarbeRa.UI.Forms.TDGImportForm
     /// Lets the user tick the columns of an import preview to take in. The caller passes the
     /// visibility of every grid column (RowVisiable, index 0 being the label column) and the
     /// property rows whose cells name each column (Rows). On OK, ColumnIndexList holds the grid
-    /// indexes left unticked, or the single entry 100000 when every column is ticked.
+    /// indexes left unticked, empty when every column is ticked.
     /// </summary>
     public partial class MIVENORSpecifyTargetFieldForm : Form
     {
-        private const int ALL_COLUMNS = 100000;
-
         public List<bool> RowVisiable { get; set; } = new List<bool>();
         public DataGridViewRow[] Rows { get; set; } = new DataGridViewRow[0];
         public List<int> ColumnIndexList { get; set; } = new List<int>();
@@ -53,10 +51,6 @@ namespace GarbeRa.UI.Forms.TDGImportForm
                 {
                     ColumnIndexList.Add(((FieldItem)clbFields.Items[i]).GridIndex);
                 }
-            }
-            if (ColumnIndexList.Count == 0)
-            {
-                ColumnIndexList.Add(ALL_COLUMNS);
             }
             DialogResult = DialogResult.OK;
             Close();
