@@ -1,14 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
 using GarbeRa.Services.Constants;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Impl;
+using GarbeRa.Services.Models.API;
 using GarbeRa.Services.Models.Nova;
 using GarbeRa.Services.Utils;
+using GarbeRa.UI.TalraRen;
 using NovaServer;
 using Xunit;
 
@@ -81,6 +85,31 @@ namespace GarbeRa.Tests
             var unanswered = await Assert.ThrowsAsync<Exception>(() => nova.GetResponseFromNovaAsync(roomId, "Hello", null, null, "nova-standin", null));
             Assert.StartsWith("Nova Error: ", unanswered.Message);
             Assert.Null(await nova.GetListModelsAsync());
+        }
+
+        /// <summary>
+        /// A table ticked in the Nova page is posted as get_table_info with its path as the page's
+        /// tree lists it (under 04_table, with the platform's separator); the panel answers its info.
+        /// </summary>
+        [Fact]
+        public async Task TableTickedInNovaPage_IsAnsweredWithItsInfo()
+        {
+            var project = await TestProject.Create();
+            await project.ImportCsv("sales.hdf5", "Id,Amount\r\n1,12.5\r\n",
+                new FieldInfor { FieldName = "Id", FieldType = "C" }, new FieldInfor { FieldName = "Amount", FieldType = "C" });
+            SendTablesFromAppResponseAgent answer = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var panel = new MIVENORNovaTemplate(null, null);
+                var input = new WebViewInput { Type = "get_table_info", TablesMivenor = new List<string> { project.TablePath("sales.hdf5") } };
+                var task = (Task<IWebViewResponse>)typeof(MIVENORNovaTemplate).GetMethod("ProcessWebMessageAsync", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { input });
+                FormChecksTests.Until(() => task.IsCompleted);
+                EventBusService.Instance.Unregister(panel);
+                answer = (SendTablesFromAppResponseAgent)task.Result;
+            });
+
+            Assert.Equal("sales", Assert.Single(answer.Tables).Name);
         }
     }
 }

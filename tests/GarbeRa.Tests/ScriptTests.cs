@@ -59,7 +59,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>Runs the saved script as the editor's run buttons do (whole, or one step from a line).</summary>
-        private async Task Run(string scriptPath, int startLine = 0, bool isStep = false)
+        private async Task Run(string scriptPath, int startLine = 0, bool isStep = false, int? endLine = null)
         {
             string text = await Scripts.GetScriptContent(scriptPath);
             await Scripts.ExecuteScript(new ExecuteScriptReqModel
@@ -68,7 +68,7 @@ namespace GarbeRa.Tests
                 ProjectPath = AppSettingUtils.LastProjectPath,
                 IsScript = true,
                 ScriptName = Path.GetFileNameWithoutExtension(scriptPath),
-            }, Progress, startLine, true, null, false, isStep, "main", true);
+            }, Progress, startLine, true, endLine, false, isStep, "main", true);
         }
 
         private Task Progress(CallbackExecuteRes res)
@@ -152,6 +152,19 @@ namespace GarbeRa.Tests
 
             Assert.True(TableFileExists("sales_ex"));
             Assert.Equal(3, progress.Last().Line);
+        }
+
+        [Fact]
+        public async Task RunStoppedAtABreakpoint_GoesOnToTheEndWithItsOpenTable()
+        {
+            string script = await NewProjectWithScript("OPEN \"sales\"\nEXTRACT ALLFIELDS TO \"Big\" OPEN\nSORT ON [Amount] D TO \"Sorted\" OPEN\n");
+
+            // Breakpoint on line 2: the editor runs up to it, then Run goes on from line 2.
+            await Run(script, 0, endLine: 2);
+            Assert.False(TableFileExists("Sorted"));
+            await Run(script, 2);
+
+            Assert.True(TableFileExists("Sorted"));
         }
 
         [Fact]

@@ -1036,10 +1036,10 @@ namespace GarbeRa.Services.Impl
 
                     if (IsLastCommand)
                     {
-                        if (!isStepCommand)
+                        if (!isStepCommand && endLine == null)
                         {
-                            // After a full run ends, no primary table remains. In step mode it is
-                            // kept for the next step.
+                            // After a full run ends, no primary table remains. In step mode, and
+                            // when a run stops at a breakpoint (endLine), it is kept for the next part.
                             AppSettingUtils.PrimaryPathTable = string.Empty; // Empty to reset PrimaryPathTable
                         }
                         this._eventBusService.PostEvent(null, "HandleRefreshLog");

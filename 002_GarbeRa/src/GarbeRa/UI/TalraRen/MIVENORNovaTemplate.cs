@@ -425,6 +425,8 @@ namespace GarbeRa.UI.TalraRen
                 .Select(path =>
                 {
                     int idx = path.IndexOf(marker, StringComparison.OrdinalIgnoreCase);
+                    // Under Mono the listed paths have '/' (Directory.GetFiles), so the marker is sought with it too.
+                    if (idx < 0 && Path.DirectorySeparatorChar == '/') idx = path.IndexOf(marker.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase);
                     return idx >= 0 ? path.Substring(idx + marker.Length) : path;
                 })
                 .ToList();
