@@ -150,6 +150,23 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task TableCopiedIntoAFolder_ThenTheOriginalRenamed_TheCopyKeepsItsRow()
+        {
+            var project = await TestProject.Create();
+            await ImportSales(project);
+            string tables = Path.Combine(project.Folder, "04_table");
+            await Directories.CreateFolder(tables, "Q3", false, ObjectType.TABLE);
+            await Directories.CopyPaste(
+                new List<DirModelReq> { new DirModelReq { AbsPath = Path.Combine(tables, "Sales.hdf5"), ObjectType = ObjectType.TABLE, IsDir = false } },
+                new DirModelReq { AbsPath = Path.Combine(tables, "Q3"), ObjectType = ObjectType.TABLE, IsDir = true });
+
+            await Directories.Rename(Path.Combine(tables, "Sales.hdf5"), "Sales2024", false, false, ObjectType.TABLE);
+
+            Assert.Equal(new[] { "Q3\\Sales.hdf5", "Sales2024.hdf5" }, (await Tables()).Select(t => t.FileFullPath).OrderBy(p => p));
+            Assert.Equal(new[] { "A", "B" }, await OpenFromTheNavigator(await Item(Path.Combine(tables, "Q3", "Sales.hdf5"))));
+        }
+
+        [Fact]
         public async Task TableCopiedAndPastedFromTheNavigatorsMenu_SendsCopyTableFile_AndTheCopyAppears()
         {
             var project = await TestProject.Create();
@@ -221,6 +238,38 @@ namespace GarbeRa.Tests
             var open = Assert.Single(await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch()), row => row.Body == "OPEN \"L2:Sales2024\"");
             Assert.True(open.Status);
             Assert.Equal("2", open.RecordNum);
+        }
+
+        [Fact]
+        public async Task PaletteSearchForATableNameInOneScript_ListsTheScript_AndPickingItOpensIt()
+        {
+            var project = await TestProject.Create();
+            string scripts = Path.Combine(project.Folder, "01_script");
+            await Directories.CreateScript(scripts, "Report", false);
+            File.WriteAllText(Path.Combine(scripts, "Report.scp"), "OPEN \"S24b\"\n");
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
+                main.Show();
+                main.ShowCommandPalette();
+                var palette = Application.OpenForms.OfType<global::Forms.SearchNavigationForm>().Single();
+                T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+                var search = ServiceProvider.GetService<ISearchNavigationServices>();
+                FormChecksTests.Until(() => Field<string>(search, "_workspaceRoot") == project.Folder);
+                var box = Field<TextBox>(palette, "searchBox");
+                var list = Field<ListBox>(palette, "commandList");
+                foreach (var typed in new[] { "#", "#S", "#S2", "#S24", "#S24b" }) box.Text = typed;
+
+                var hit = Assert.IsType<SearchNavigationModel.SearchResultItem>(Assert.Single(list.Items.Cast<object>()));
+                Assert.Equal(Path.Combine(scripts, "Report.scp"), hit.FullPath);
+                Assert.True(list.Height > 0);
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 20, 10, 0) });
+                var tabs = Field<GarbeRa.UI.TalraRen.CustomControl.MIVENORTabControlV2>(main, "_tabControlV2");
+                FormChecksTests.Until(() => tabs.ListTab.Any(t => t.Title == "Report"));
+                palette.Dispose();
+                main.Dispose();
+            });
         }
 
         [Fact]

@@ -640,15 +640,14 @@ namespace GarbeRa.Services.Impl
             var newRelative = string.IsNullOrEmpty(data.CurrentPath) ? null : ToRelative(data.CurrentPath);
             bool IsAffected(Table table)
             {
-                var tablePath = (table.FileFullPath ?? string.Empty).Replace('/', '\\');
+                var tablePath = ToRelative(table.FileFullPath ?? string.Empty);
                 return data.IsDir
                     ? tablePath.StartsWith(oldRelative + "\\", StringComparison.OrdinalIgnoreCase)
-                    : string.Equals(tablePath, oldRelative, StringComparison.OrdinalIgnoreCase)
-                      || string.Equals(table.Name, Path.GetFileNameWithoutExtension(oldRelative), StringComparison.Ordinal);
+                    : string.Equals(tablePath, oldRelative, StringComparison.OrdinalIgnoreCase);
             }
             string NewPathOf(Table table)
             {
-                var tablePath = (table.FileFullPath ?? string.Empty).Replace('/', '\\');
+                var tablePath = ToRelative(table.FileFullPath ?? string.Empty);
                 return data.IsDir ? newRelative + tablePath.Substring(oldRelative.Length) : newRelative;
             }
 

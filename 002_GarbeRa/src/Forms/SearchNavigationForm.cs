@@ -294,16 +294,16 @@ namespace Forms
             PopulateResultsFromService(currentMode, keyword);
 
             commandList.EndUpdate();
+            ResizeCommandList();
 
             // Only live results get a preselected first row, so Enter opens it. History and picker
-            // lists start with no selection. (Selected after EndUpdate: Mono's ListBox cannot
-            // repaint a selected row while an update is open.)
+            // lists start with no selection. (Selected after EndUpdate and after the list has its
+            // height: Mono's ListBox cannot repaint a selected row while an update is open, and
+            // throws when a row is selected at 0 px height.)
             if (commandList.Items.Count > 0)
             {
                 commandList.SelectedIndex = 0;
             }
-
-            ResizeCommandList();
         }
 
         private void PopulateResultsFromService(SearchNavigationModel.SearchMode mode, string keyword)

@@ -108,6 +108,20 @@ namespace GarbeRa.UI.Forms
 
         private void SettingAutoSave_Load(object sender, EventArgs e)
         {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                // Under Mono the combo boxes' pixel scaling in InitializeComponent made the window
+                // of the first one and of tabPageTable before the dialog had one, outside it, so the
+                // page drew nothing: each is put back under its parent, at its place.
+                foreach (Control control in new Control[] { tabPageTable, mivenorCbxDisplayBlankDate })
+                {
+                    var parent = control.Parent;
+                    int index = parent.Controls.GetChildIndex(control);
+                    parent.Controls.Remove(control);
+                    parent.Controls.Add(control);
+                    parent.Controls.SetChildIndex(control, index);
+                }
+            }
             if (AppSettingUtils.IsSaveAutoLogScript)
             {
                 checkLogScript.Checked = true;
