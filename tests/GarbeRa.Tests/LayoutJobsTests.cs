@@ -1,12 +1,15 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Models.API;
+using GarbeRa.Services.Utils;
 using GarbeRa.UI.Forms;
 using GarbeRa.UI.TalraRen;
+using GarbeRa.UI.TalraRen.CustomControl;
 using Xunit;
 
 namespace GarbeRa.Tests
@@ -83,6 +86,121 @@ namespace GarbeRa.Tests
                 form.Dispose();
             });
         }
+
+        [Fact]
+        public void GeneratedLayouts_OpenOverTheMainWindow_NotEachLowerThanTheLast()
+        {
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var forms = new Form[]
+                {
+                    new CrossTotalForm(), new JoinForm(), new global::Forms.GroupExtractForm(), new SummaryForm(), new FuzzydupForm(),
+                    new FolderExportForm(), new ExportForm(), new DuplicatesForm(), new GroupSumForm(), new CompileForm(),
+                };
+                foreach (var form in forms)
+                {
+                    Assert.True(form.StartPosition == FormStartPosition.CenterParent, $"{form.GetType().Name}: {form.StartPosition}");
+                    form.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public async Task VerifyAndSequence_ReopenedFromTheLogWithTableOutput_OutputNameBoxIsEditable()
+        {
+            var table = await NewProjectWith("Sales.hdf5");
+            // The options the log detail hands on for a run that went to a table.
+            var output = new TableObjectExec { FileFullPath = "Out.hdf5" };
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var forms = new Form[]
+                {
+                    new global::Forms.VerifyForm { TableObj = table, CommandOptions = new CommandOptionsVerifyModel { ToScreen = false, TableObject = output, ErrorLimit = 10 } },
+                    new global::Forms.SequenceForm { TableObj = table, CommandOptions = new CommandOptionsSortModel { ToScreen = false, TableObject = output, ErrorLimit = 10 } },
+                };
+                foreach (var form in forms)
+                {
+                    form.Show();
+                    FormChecksTests.Until(() => form.Controls.Find("tableInfoPnl", true)[0].Controls.Count > 0);
+                    Assert.True(form.Controls.Find("mivenorFileSelect", true)[0].Enabled, form.GetType().Name);
+                    form.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public async Task SequenceAndVerify_ConditionAndErrorLimitLabels_StandBesideTheirBoxes()
+        {
+            var table = await NewProjectWith("Sales.hdf5");
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                foreach (var form in new Form[] { new global::Forms.SequenceForm { TableObj = table }, new global::Forms.VerifyForm { TableObj = table } })
+                {
+                    Open(form, "tableInfoPnl");
+                    foreach (var (label, box) in new[] { ("ConditionLbl", "mivenorTxtCondition"), ("ErrorLimitsLbl", "errorLimitTxt") })
+                    {
+                        var l = OnScreen(form.Controls.Find(label, true)[0]);
+                        var b = OnScreen(form.Controls.Find(box, true)[0]);
+                        Assert.True(l.Right <= b.Left && b.Left - l.Right < 40 && l.Top < b.Bottom && b.Top < l.Bottom,
+                            $"{form.GetType().Name}: {label} at {l}, {box} at {b}");
+                    }
+                    form.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public async Task SampleForm_ShowsNoFieldListItsCodeNeverFills()
+        {
+            var table = await NewProjectWith("Sales.hdf5");
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = Open(new SampleForm { TableObj = table, DisableButtonEvent = () => { } }, "mivenorTableInfoButton1");
+                Assert.False(form.Controls.Find("mivenorTableInfoButton1", true)[0].Visible);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public async Task LogView_MainWindowOpensAtTheScreensCorner_SoTheLogsScrollBarShows()
+        {
+            await TestProject.Create();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                // The log view's vertical scroll bar stands at the main window's right edge: the window
+                // opens where a maximized one stands, not shifted right, so on a screen of its width that edge shows.
+                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
+                main.Show();
+                Application.DoEvents();
+                Assert.Equal(Screen.FromControl(main).WorkingArea.Location, main.Location);
+                main.Dispose();
+            });
+        }
+
+        [Fact]
+        public async Task LogView_MouseComingOverIt_GetsTheWheel()
+        {
+            await TestProject.Create();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var scripting = new ScriptingForm();
+                scripting.Show();
+                var logView = (MIVENORLogView)scripting.Controls.Find("panelLogTree", true).Single().Controls[0];
+                scripting.Controls.Find("btnCancel", true)[0].Focus();
+                Application.DoEvents();
+                // Mono gives the wheel to the focused control: the mouse coming over the view hands it the focus.
+                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(logView, new object[] { EventArgs.Empty });
+                Assert.True(logView.Focused);
+                scripting.Dispose();
+            });
+        }
+
+        private static Rectangle OnScreen(Control c) => c.Parent.RectangleToScreen(c.Bounds);
 
         /// <summary>Shows the form and waits until its Load has made the control named <paramref name="loaded"/>.</summary>
         private static T Open<T>(T form, string loaded) where T : Form

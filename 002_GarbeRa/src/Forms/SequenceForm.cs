@@ -204,6 +204,8 @@ namespace Forms
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 mivenorFileSelect.FilePath = filePath;
                 mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : OutputType.TABLE;
+                // The file box follows the output type the form opens with.
+                GetOutPut();
             }
             // A filter passed in through FilterConditon takes priority over the one stored in
             // CommandOptions.

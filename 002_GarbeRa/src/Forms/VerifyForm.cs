@@ -139,6 +139,8 @@ namespace Forms
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 mivenorFileSelect.FilePath = relativePath;
                 mivenorOutputType.Type = CommandOptions.ToScreen ? OutputType.SCREEN : OutputType.TABLE;
+                // The file box follows the output type the form opens with.
+                GetOutPut();
             }
 
             // A filter condition passed in directly takes priority over the one from command

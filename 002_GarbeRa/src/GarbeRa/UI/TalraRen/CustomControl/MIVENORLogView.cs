@@ -1307,6 +1307,17 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             }
         }
 
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            base.OnMouseEnter(e);
+            // Mono gives the wheel to the focused control, Windows to the one under the mouse: under
+            // Mono the view takes the focus when the mouse comes over it, so the wheel scrolls its rows.
+            if (Type.GetType("Mono.Runtime") != null && !Focused && FindForm()?.ContainsFocus == true)
+            {
+                Focus();
+            }
+        }
+
         protected override void WndProc(ref Message m)
         {
             try
