@@ -1,6 +1,7 @@
 // Stand-in engine (see Program.cs): VALIDATE_FORMULA. A formula or IF condition validates when it parses
 // as an expression (values, [fields], function calls, operators, brackets) and every field it names is a
-// field of the request's table; it is not evaluated. A table-view filter that is plain search text passes.
+// field of the request's table; it is not evaluated. A table-view filter that is plain search text passes,
+// as does FIND's first argument up to its first ",".
 // The answer is then true, else an error answer that ScriptService.ValidateFormula's caller gets as a
 // ServiceException: 020020-024 naming the unknown field, or Common.SyntaxError.
 using System.Text.RegularExpressions;
@@ -51,6 +52,9 @@ namespace GarbeRa.App
                     Group g = new[] { "v", "b", "n", "w", "o" }.Select(n => m.Groups[n]).First(x => x.Success);
                     toks.Add((g.Name == "o" ? g.Value : g.Name, g.Value));
                     i += m.Length;
+                    // FIND's first argument, up to its first ",", is plain search text (the table view writes it unquoted).
+                    int comma = g.Value == "(" && toks.Count > 1 && toks[toks.Count - 2].value.ToUpperInvariant() == "FIND" ? text.IndexOf(',', i) : -1;
+                    if (comma > i) { toks.Add(("v", text.Substring(i, comma - i))); i = comma; }
                 }
             }
 
@@ -100,9 +104,9 @@ namespace GarbeRa.App
                             while (Kind == ",") { k++; Expression(); }
                             Close();
                         }
-                        else if (t.value.ToUpperInvariant() != "ERROR")
+                        else if (t.value.ToUpperInvariant() != "ERROR" && t.value.ToUpperInvariant() != "ALLFIELDS")
                         {
-                            // A bare word is a field name (ERROR is the value of a cell in error).
+                            // A bare word is a field name (ERROR is the value of a cell in error, ALLFIELDS the keyword for every field).
                             Field(t.value);
                         }
                         return;

@@ -5,6 +5,7 @@ using GarbeRa.Services;
 using GarbeRa.Services.Core;
 using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
+using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
 using Xunit;
 
@@ -90,6 +91,63 @@ namespace GarbeRa.Tests
             filter.DefaultValue = "[Price] > 1";
             var refused = await Assert.ThrowsAsync<ServiceException>(() => scripts.ValidateFormula(new ReqValidateFormula { Table = table, Schema = filter, IsCondition = true }));
             Assert.Equal(new[] { "Price" }, refused.ErrorParam);
+        }
+
+        /// <summary>
+        /// The search box rerunning the view's own history text, and a search combined with a cell's
+        /// Filter &gt; and &gt; Equal: FIND's first argument is search text, not field names.
+        /// </summary>
+        [Fact]
+        public async Task SearchHistoryText_AndASearchCombinedWithAFilter_Validate()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            table.FileFullPath = project.TablePath(table.FileFullPath);
+            var filter = new Schema { ScriptName = "define_field_validate", SqlName = "define_field_validate", DisplayName = "define_field_validate", IfStmt = "", IsComputed = true, Index = table.Schemas.Count, ValidateForFilter = true };
+            table.Schemas.Add(filter);
+
+            foreach (string text in new[] { "FIND( bob, 0, 0 )", "((FIND( carol dave, 0, 0 )) AND [Name] = \"bob\")" })
+            {
+                filter.DefaultValue = text;
+                Assert.True(await ServiceProvider.GetService<IScriptService>().ValidateFormula(new ReqValidateFormula { Table = table, Schema = filter, IsCondition = true }));
+            }
+        }
+
+        /// <summary>
+        /// The formula editor's MATCH dialog, OK on its own text: MATCH([Name],0,ALLFIELDS) validates and the
+        /// dialog closes without the discard prompt (under Mono setting DialogResult raises FormClosing at once).
+        /// </summary>
+        [Fact]
+        public async Task MatchDialog_OkOnItsDefaultText_GivesTheText_AndClosesWithoutTheDiscardPrompt()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            string text = null;
+            var messages = new List<string>();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                using (var dialog = new global::Forms.MIVENORFunctionsForm.MatchFunctionForm { FunctionName = "MATCH", TableParam = table, ListData = table.Schemas.Select(s => new TableColumnInfoDisplayFormat { FieldName = s.DisplayName }).ToList() })
+                using (FormChecksTests.CatchMessageBox(messages.Add))
+                using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    int ticks = 0;
+                    dialog.GetFunctionStrEvent += s => text = s;
+                    // The output field picked and OK, then, should the dialog still be up ten seconds later, its close box.
+                    timer.Tick += (s, e) => { if (++ticks == 1) Confirm(dialog); else if (ticks == 50) using (FormChecksTests.CatchMessageBox(m => { })) dialog.Close(); };
+                    timer.Start();
+                    dialog.ShowDialog();
+                }
+            });
+
+            Assert.Empty(messages);
+            Assert.Equal("MATCH([Name],0,ALLFIELDS)", text);
+        }
+
+        private static void Confirm(System.Windows.Forms.Form dialog)
+        {
+            ((System.Windows.Forms.ComboBox)dialog.Controls.Find("cbx1", true).Single()).SelectedIndex = 0;
+            ((System.Windows.Forms.Button)dialog.Controls.Find("btnConfirm", true).Single()).PerformClick();
         }
 
         /// <summary>

@@ -125,12 +125,12 @@ namespace Forms.MIVENORFunctionsForm
                 req.Table.FileFullPath =  System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AppSettingUtils.LastProjectPath), "04_table", req.Table.FileFullPath);
                 await service.ValidateFormula(req);
 
+                // Cleared before Close so FormClosing skips the confirmation once a valid formula
+                // has been handed back; before DialogResult too, which raises FormClosing at once under Mono.
+                this._isCloseByUser = false;
                 this.DialogResult = DialogResult.OK;
 
                 this.GetFunctionStrEvent.Invoke(MakeStrFunction());
-                // Cleared before Close so FormClosing skips the confirmation once a valid formula
-                // has been handed back.
-                this._isCloseByUser = false;
                 this.Close();
 
             }

@@ -820,11 +820,11 @@ public partial class FunctionsForm : Form
 
             // DialogResult is set before the callback runs. GetFunctionStrEvent must be assigned,
             // or Invoke throws and the generic error message is shown.
+            // Clearing this flag lets FormClosing skip the discard prompt for this programmatic
+            // close. It comes first: under Mono setting DialogResult raises FormClosing at once.
+            this._isCloseByUser = false;
             this.DialogResult = DialogResult.OK;
             GetFunctionStrEvent.Invoke(MakeStrFunction());
-            // Clearing this flag lets FormClosing skip the discard prompt for this programmatic
-            // close.
-            this._isCloseByUser = false;
             this.Close();
         }
         catch (ServiceException ex)

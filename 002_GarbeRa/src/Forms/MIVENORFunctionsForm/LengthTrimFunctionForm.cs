@@ -390,14 +390,14 @@ namespace Forms.MIVENORFunctionsForm
                 // If validation throws, the steps below are skipped and the dialog stays open with
                 // the user's choices intact.
                 var res = await service.ValidateFormula(req);
+                // Clearing the flag before Close stops FormClosing from asking for confirmation
+                // after a successful confirm (and before DialogResult, which raises it at once under Mono).
+                this._isCloseByUser = false;
                 // DialogResult is set before the callback and the close, so the caller sees OK.
                 this.DialogResult = DialogResult.OK;
                 // The callback gets freshly built text. It must be assigned by the caller, or this
                 // line throws and the generic error message is shown.
                 GetFunctionStrEvent(MakeStrFunction());
-                // Clearing the flag before Close stops FormClosing from asking for confirmation
-                // after a successful confirm.
-                this._isCloseByUser = false;
                 this.Close();
             }
             catch (ServiceException ex)

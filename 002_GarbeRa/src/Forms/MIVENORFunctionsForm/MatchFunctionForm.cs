@@ -158,11 +158,11 @@ namespace Forms.MIVENORFunctionsForm
                 await scriptService.ValidateFormula(req);
 
 
+                // Clearing the flag makes FormClosing skip the "close?" prompt for this
+                // programmatic close. It comes first: under Mono setting DialogResult raises FormClosing at once.
+                _isCloseByUser = false;
                 DialogResult = DialogResult.OK;
                 GetFunctionStrEvent.Invoke(MakeStrFunction());
-                // Clearing the flag makes FormClosing skip the "close?" prompt for this
-                // programmatic close.
-                _isCloseByUser = false;
                 Close();
             }
             catch (ServiceException ex)

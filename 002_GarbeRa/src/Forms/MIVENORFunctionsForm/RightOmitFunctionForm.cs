@@ -170,14 +170,14 @@ namespace Forms.MIVENORFunctionsForm
                 await _S1120_ScriptApplication.ValidateFormula(reqValidateFormula);
 
 
+                // Clearing this flag before Close lets FormClosing skip the leave-without-saving
+                // prompt for a successful confirm (and before DialogResult, which raises it at once under Mono).
+                _isCloseByUser = false;
                 // Set before Close so a caller using ShowDialog sees OK.
                 this.DialogResult = DialogResult.OK;
                 // Raised only after validation passes. If no handler is set, this throws and the
                 // general catch shows the generic error instead of closing.
                 GetFunctionStrEvent.Invoke(MakeStrFunction());
-                // Clearing this flag before Close lets FormClosing skip the leave-without-saving
-                // prompt for a successful confirm.
-                _isCloseByUser = false;
                 this.Close();
 
             }

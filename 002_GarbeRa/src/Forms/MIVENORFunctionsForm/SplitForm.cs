@@ -272,14 +272,14 @@ namespace Forms.MIVENORFunctionsForm
 
                 await service.ValidateFormula(req);
 
+                // This is cleared before Close so FormClosing skips the discard prompt on a
+                // confirmed close (and before DialogResult, which raises it at once under Mono).
+                _isCloseByUser = false;
                 DialogResult = DialogResult.OK;
                 // The callback is invoked without a null check, so the caller must set
                 // GetFunctionStrEvent before showing the form. Otherwise a successful validation
                 // reaches the generic error message and the form stays open.
                 GetFunctionStrEvent(MakeStrFunction());
-                // This is cleared before Close so FormClosing skips the discard prompt on a
-                // confirmed close.
-                _isCloseByUser = false;
                 Close();
                
             }

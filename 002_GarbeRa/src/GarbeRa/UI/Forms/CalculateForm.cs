@@ -382,9 +382,10 @@ namespace GarbeRa.UI.Forms
                 if (!isOnlyConfirmValidate)
                 {
                     // DialogResult and _isCloseByUser are set before Close, so FormClosing lets
-                    // the form close without asking for confirmation.
-                    DialogResult = DialogResult.OK;
+                    // the form close without asking for confirmation (the flag first: under Mono
+                    // setting DialogResult raises FormClosing at once).
                     _isCloseByUser = false;
+                    DialogResult = DialogResult.OK;
                 }
 
                 if (IsCertification)

@@ -93,6 +93,8 @@ namespace GarbeRa.UI.Forms
 
         private void BtnConfirm_Click(object sender, EventArgs e)
         {
+            // Cleared before DialogResult is set: under Mono that raises FormClosing at once.
+            this._isCloseByUser = false;
             var selectedColumns = this.mivenorTableInfoButtonFilter?.SelectedColumns;
             // If no column is chosen, DialogResult is not set to OK and SelectedFieldName keeps
             // its previous value, but the form still closes without a prompt.
@@ -110,7 +112,6 @@ namespace GarbeRa.UI.Forms
                 DialogResult = DialogResult.OK;
             }
 
-            this._isCloseByUser = false;
             Close();
         }
 

@@ -93,8 +93,9 @@ namespace GarbeRa.UI.Forms
         private void BtnConfirm_Click(object sender, EventArgs e)
         {
             SelectFieldEvent?.Invoke(lstSelectedFields.Items.Cast<TableColumnInfo>().ToList());
-            DialogResult = DialogResult.OK;
+            // The flag first: under Mono setting DialogResult raises FormClosing at once.
             _isCloseByUser = false;
+            DialogResult = DialogResult.OK;
             Close();
         }
 

@@ -11,7 +11,7 @@ namespace GarbeRa.UI.TalraRen
     /// <summary>
     /// A combo box whose list has check boxes, so several items can be picked. Like
     /// MIVENORCustomComboBox it shows a group box with the picked text and opens its list below
-    /// on a click; a click outside closes it.
+    /// (on its form) on a click; a click outside closes it.
     /// </summary>
     public class MIVENORCheckedComboBox : UserControl
     {
@@ -155,9 +155,17 @@ namespace GarbeRa.UI.TalraRen
             _clickDetector = null;
             if (!checkedListBox.Visible)
             {
+                // The list opens on the form itself, under the box (above it when there is more room
+                // there), so a parent smaller than the list, such as a group box, does not cut it off.
+                Form form = FindForm();
+                checkedListBox.Dock = DockStyle.None;
+                form.Controls.Add(checkedListBox);
+                Rectangle box = form.RectangleToClient(RectangleToScreen(ClientRectangle));
+                int below = form.ClientSize.Height - box.Bottom;
+                int height = Math.Min(FunctionUtils.GetPixel(150, this), Math.Max(below, box.Top));
+                checkedListBox.SetBounds(box.Left, below >= height ? box.Bottom : box.Top - height, box.Width, height);
                 checkedListBox.Visible = true;
-                Height = groupBox.Height + FunctionUtils.GetPixel(150, this);
-                BringToFront();
+                checkedListBox.BringToFront();
                 _clickDetector = new ClickOutsideDetector(CloseList, this, checkedListBox);
             }
             else
