@@ -126,6 +126,78 @@ namespace GarbeRa.App
         private static readonly string[] Extensions = { ".scp", ".log", "", ".hdf5", "", ".duckdb" };
         private static readonly string[] Verbs = { "CREATE", "RENAME", "COPY", "MOVE", "DELETE" };
 
+        /// <summary>
+        /// The options each analysis form reads back when it reopens from the log, by command:
+        /// "WORD=list/all/picked" the [fields] after WORD (FIELDS skipped; ALLFIELDS sets "all" instead;
+        /// "picked" is whether any are named), "WORD:key" the value after WORD (a number, else its text;
+        /// "key[]" a "a,b" list), "WORD?key" whether WORD is there. Words inside the IF condition don't count.
+        /// </summary>
+        private static readonly Dictionary<string, string> FormOptions = new Dictionary<string, string>
+        {
+            ["VERIFY"] = "ON=field_check/all_fields_verify ERRORLIMIT:errors_limit",
+            ["SEQUENCE"] = "ON=field_check/all_fields_sequence ERRORLIMIT:errors_limit",
+            ["SORT"] = "ON=key_field/all_fields_sort FIELDS=output_field/all_fields_other",
+            ["EXTRACT"] = "EXTRACT=fields_exclude_double_quote/all_fields_on",
+            ["SUMMARIZE"] = "ON=on/all_fields_on SUBTOTAL=subtotal/all_fields_subtotal/is_subtotal_select OTHER=other/all_fields_other/is_other_select GROUPCOMPILE=group_compile/all_fields_group_compile"
+                + " RECORDS?on_record OUTPUT_ALLRECORDS?output_all_record STATISTICS?statistics STDEV?stdev MODMEDQ?modmedq CPERCENT?cpercent REFERENCE_NUMBER?is_reference_number",
+            ["DUPLICATES"] = "ON=on_fields/all_fields_on OTHER=other_fields/all_fields_other ADDGROUP?add_group",
+            ["JOIN"] = "PKEY=pkey/all_pkey FIELDS=fields/all_poutput SKEY=skey/all_skey WITH=s_fields/all_soutput KEEPSPACE?is_keep_space",
+            ["CROSSTAB"] = "ON=row_field/all_fields_row COLUMNS=col_field SUBTOTAL=subtotal_field/all_fields_subtotal RECORDS?is_on_record TEXT?is_export_string OUTPUT_ALLRECORDS?is_export_all_record COUNT?count",
+            ["GROUPSUM"] = "ON=on/all_fields_on SUBTOTAL=subtotal/all_fields_subtotal OTHER=other/all_fields_other",
+            ["STRATIFY"] = "ON:stratify_field SUBTOTAL=subtotal_fields/all_fields_subtotal MINIMUM:minimum_stmt MAXIMUM:maximum_stmt INTERVALS:interval_stmt FREE:free_stmt[] STATISTICS?is_statistics",
+            ["HISTOGRAM"] = "ON:histogram_field MINIMUM:minimum_stmt MAXIMUM:maximum_stmt INTERVALS:interval_stmt FREE:free_stmt[]",
+            ["BENFORD"] = "FIELD:field_name LEADING:leading BOUNDS?is_bounds",
+            ["GAPS"] = "FIELD:field_name MISSING:limit MISSING?is_missing",
+        };
+
+        /// <summary>
+        /// Fills the form options of the command (FormOptions). A field is a [bracketed] name or a bare word
+        /// naming a column of the input; the first field list's A/D marks go to asc_or_desc.
+        /// </summary>
+        private static void FillFormOptions(Cmd c, JObject p, TableData input)
+        {
+            if (!FormOptions.TryGetValue(c.Key, out string specs)) return;
+            bool IsField(int k) => c.T[k].Kind == 'b' || (c.T[k].Kind == 'w' && c.W(k) != "D" && c.W(k) != "A" && input.Index(c.T[k].Text) >= 0);
+            foreach (string spec in specs.Split(' '))
+            {
+                int cut = spec.IndexOfAny(new[] { '=', ':', '?' });
+                string word = spec.Substring(0, cut), key = spec.Substring(cut + 1);
+                int k = c.Where(0, i => c.W(i) == word && (c.IfAt < 0 || i < c.IfAt || i >= c.IfEnd)) + 1;
+                if (k == 0) continue;
+                if (spec[cut] == '?') p[key] = true;
+                else if (spec[cut] == ':' && k < c.T.Count)
+                {
+                    string v = c.T[k].Text;
+                    p[key.TrimEnd('[', ']')] = key.EndsWith("[]") ? J.Arr(v.Split(',').Select(x => x.Trim())) : c.T[k].Kind == 'w' && long.TryParse(v, out long n) ? (JToken)n : v;
+                }
+                else if (spec[cut] == '=')
+                {
+                    string[] keys = key.Split('/');
+                    while (c.W(k) == "FIELDS" || c.W(k) == "FIELD") k++;
+                    if (c.W(k) == "ALLFIELDS" && keys.Length > 1)
+                    {
+                        p[keys[1]] = true;
+                        continue;
+                    }
+                    var names = new List<string>();
+                    var order = new JArray();
+                    for (; k < c.T.Count && (IsField(k) || (names.Count > 0 && (c.W(k) == "D" || c.W(k) == "A"))); k++)
+                    {
+                        if (!IsField(k))
+                        {
+                            order[order.Count - 1] = c.W(k) == "D" ? "desc" : "asc";
+                            continue;
+                        }
+                        names.Add(c.T[k].Text);
+                        order.Add("asc");
+                    }
+                    p[keys[0]] = J.Arr(names);
+                    if (keys.Length > 2) p[keys[2]] = names.Count > 0;
+                    if (p["asc_or_desc"] == null) p["asc_or_desc"] = order;
+                }
+            }
+        }
+
         public static JObject Run(JObject req, bool exec)
         {
             Cmd c = Cmd.Parse(J.S(req, "command"));
@@ -255,6 +327,7 @@ namespace GarbeRa.App
                 var (file, table) = Input(j);
                 TableData input = TableData.View(table, file);
                 result = Select(input, c.Fields(input));
+                FillFormOptions(c, j.P, input);
                 name = Path.GetFileNameWithoutExtension(file);
                 j.P["source_table_object"] = table;
                 j.P["hdf5_name"] = Paths.Emit(file, j.Project);

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Windows.Forms;
 using System.Threading.Tasks;
 using CSRegFreeComServer;
 using GarbeRa.Services;
@@ -10,6 +12,7 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
+using GarbeRa.UI.TalraRen;
 using Xunit;
 
 namespace GarbeRa.Tests
@@ -252,6 +255,34 @@ namespace GarbeRa.Tests
             await Service<IVerifyService>().ExecuteVerify(new VerifyModel { TablePath = Full(sales), ErrorLimit = 10, OutputType = OutputType.TABLE, OutputTablePath = "Verified.hdf5", ColumnCheckFields = Fields("Amount", "Date"), IfStatement = "" }, Progress);
             Assert.Equal("VERIFY ON FIELDS Amount Date ERRORLIMIT 10 TO \"Verified.hdf5\" OPEN", Sent("VERIFY"));
             await AssertTableInProject("Verified");
+        }
+
+        /// <summary>Command log (52): Verify and Sequence run to a table reopen from their log entries with their fields ticked and their error limit.</summary>
+        [Fact]
+        public async Task VerifyAndSequence_ReopenedFromTheLog_ComeBackWithTheirFieldsAndErrorLimit()
+        {
+            var sales = await NewProjectWithSales();
+            await Service<IVerifyService>().ExecuteVerify(new VerifyModel { TablePath = Full(sales), ErrorLimit = 7, OutputType = OutputType.TABLE, OutputTablePath = "Verified.hdf5", ColumnCheckFields = Fields("[Amount]", "[Date]"), IfStatement = "" }, Progress);
+            await Service<ISequenceService>().ExecuteSequence(new SequenceModel { ColumnCheckFields = SortFields("[Code]", "[Name]-"), TablePath = Full(sales), ErrorLimit = 8, OutputType = OutputType.TABLE, OutputTablePath = "Seq.hdf5", IfStatement = "" }, Progress);
+            var logs = await Service<ILogService>().GetList(new ParamLogSearch());
+            // The log detail deserializes the entry's options into the form's model, as on a double-click of its command.
+            T Options<T>(string command) => JsonSerializer.Deserialize<T>(logs.Single(l => l.Command == command && l.Status).CommandOptions);
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var verify = new global::Forms.VerifyForm { TableObj = sales, CommandOptions = Options<CommandOptionsVerifyModel>("VERIFY") };
+                var sequence = new global::Forms.SequenceForm { TableObj = sales, CommandOptions = Options<CommandOptionsSortModel>("SEQUENCE") };
+                foreach (var (form, fields, limit) in new[] { (verify, "[Amount] [Date]", "7"), ((Form)sequence, "[Code] [Name]", "8") })
+                {
+                    form.Show();
+                    FormChecksTests.Until(() => form.Controls.Find("tableInfoPnl", true)[0].Controls.Count > 0);
+                    var list = form.Controls.Find("tableInfoPnl", true)[0].Controls[0];
+                    var ticked = list is MIVENORTableInfoButton b ? b.GetSelectedColumn() : ((global::TalraRen.MIVENORTableInfoSort)list).GetSelectedColumn().Cast<TableColumnInfo>().ToList();
+                    Assert.Equal(fields, string.Join(" ", ticked.Select(f => f.FieldName)));
+                    Assert.Equal(limit, form.Controls.Find("errorLimitTxt", true)[0].Text);
+                    form.Dispose();
+                }
+            });
         }
 
         /// <summary>Document (36): a script written out as a workbook, then its preview and an insert into it.</summary>
