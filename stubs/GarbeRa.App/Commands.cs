@@ -327,13 +327,15 @@ namespace GarbeRa.App
                 var (file, table) = Input(j);
                 TableData input = TableData.View(table, file);
                 result = Select(input, c.Fields(input));
-                FillFormOptions(c, j.P, input);
                 name = Path.GetFileNameWithoutExtension(file);
                 j.P["source_table_object"] = table;
                 j.P["hdf5_name"] = Paths.Emit(file, j.Project);
                 j.P["row_count_before_filter"] = j.Res["total_record_input"] = j.Res["row_primary_table"] = input.Rows.Count;
                 string second = J.S(j.Req["second_table_obj"], "file_full_path") ?? J.S(j.Req["second_table_obj"], "name");
-                if (second != null && Paths.Table(second, j.Project) is string f && File.Exists(f)) j.Res["row_secondary_table"] = TableData.Load(f).Rows.Count;
+                TableData other = second != null && Paths.Table(second, j.Project) is string f && File.Exists(f) ? TableData.Load(f) : null;
+                if (other != null) j.Res["row_secondary_table"] = other.Rows.Count;
+                // JOIN's SKEY and WITH name fields of the secondary table: bare names count from either table.
+                FillFormOptions(c, j.P, other == null ? input : Stack(new[] { input, other }));
             }
             j.P["table_name"] = j.Res["table_name"] = name;
             j.Res["row_count_before_filter"] = result.Rows.Count;
