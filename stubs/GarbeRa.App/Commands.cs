@@ -130,7 +130,8 @@ namespace GarbeRa.App
         /// The options each analysis form reads back when it reopens from the log, by command:
         /// "WORD=list/all/picked" the [fields] after WORD (FIELDS skipped; ALLFIELDS sets "all" instead;
         /// "picked" is whether any are named), "WORD:key" the value after WORD (a number, else its text;
-        /// "key[]" a "a,b" list), "WORD?key" whether WORD is there. Words inside the IF condition don't count.
+        /// "key[]" a "a,b" list, "key[n]" a list of numbers), "WORD?key" whether WORD is there. Words inside
+        /// the IF condition don't count.
         /// </summary>
         private static readonly Dictionary<string, string> FormOptions = new Dictionary<string, string>
         {
@@ -148,11 +149,20 @@ namespace GarbeRa.App
             ["HISTOGRAM"] = "ON:histogram_field MINIMUM:minimum_stmt MAXIMUM:maximum_stmt INTERVALS:interval_stmt FREE:free_stmt[]",
             ["BENFORD"] = "FIELD:field_name LEADING:leading BOUNDS?is_bounds",
             ["GAPS"] = "FIELD:field_name MISSING:limit MISSING?is_missing",
+            ["AGE"] = "ON=on_stmt CUTOFF:cut_off_day INTERVAL:interval_stmt[n] SUBTOTAL=subtotal/all_fields_subtotal KEY:fields_group_by STATISTICS?is_statistics",
+            ["COMPLEMENT"] = "ON=on_fields/all_fields_on OTHER=other_fields/all_fields_other",
+            ["KEYWORDEXTRACT"] = "KEYWORDEXTRACT:keyword_search SEARCH=on_fields/all_fields_on OTHER=other_fields/all_fields_other",
+            ["DEVIATION"] = "ON=on/all_fields_on SUBTOTAL=subtotal/all_fields_subtotal OTHER=other/all_fields_other/is_other_select RECORDS?on_record"
+                + " EXCLUDE?is_exclude INCLUDE?is_include IQR?in_iqr SMIRNOV_GRUBBS?in_smirnov_grubbs LOGARITHM?is_logarithm",
+            ["GROUPEXTRACT"] = "ON=group_key_fields/all_key_field OTHER=extract_fields/all_fields_extract RECORDS:record_count_value FOLDER:folder_name FOLDER?is_create_folder ORIGIN?is_origin_table_name",
+            ["TEXTSPLIT"] = "ON:split_field OTHER=other_fields/is_all_other_field",
+            ["VSTACK"] = "ON=fixed_fields/is_all_fixed_field STACKFIELDS=stack_fields/is_all_stack_field EXCLUDE?is_exclude_blanks",
         };
 
         /// <summary>
         /// Fills the form options of the command (FormOptions). A field is a [bracketed] name or a bare word
-        /// naming a column of the input; the first field list's A/D marks go to asc_or_desc.
+        /// naming a column of the input; the first field list's A/D marks go to asc_or_desc. KEYWORDEXTRACT's
+        /// "text" or [field] keyword and its 1/0 case flag, and TEXTSPLIT's "delimiter" after its field, have no word before them.
         /// </summary>
         private static void FillFormOptions(Cmd c, JObject p, TableData input)
         {
@@ -168,7 +178,9 @@ namespace GarbeRa.App
                 else if (spec[cut] == ':' && k < c.T.Count)
                 {
                     string v = c.T[k].Text;
-                    p[key.TrimEnd('[', ']')] = key.EndsWith("[]") ? J.Arr(v.Split(',').Select(x => x.Trim())) : c.T[k].Kind == 'w' && long.TryParse(v, out long n) ? (JToken)n : v;
+                    var items = v.Split(',').Select(x => x.Trim());
+                    p[key.Split('[')[0]] = key.EndsWith("[n]") ? J.Arr(items.Where(x => long.TryParse(x, out _)).Select(long.Parse))
+                        : key.EndsWith("[]") ? J.Arr(items) : c.T[k].Kind == 'w' && long.TryParse(v, out long n) ? (JToken)n : v;
                 }
                 else if (spec[cut] == '=')
                 {
@@ -177,6 +189,7 @@ namespace GarbeRa.App
                     if (c.W(k) == "ALLFIELDS" && keys.Length > 1)
                     {
                         p[keys[1]] = true;
+                        if (keys.Length > 2) p[keys[2]] = true;
                         continue;
                     }
                     var names = new List<string>();
@@ -196,6 +209,13 @@ namespace GarbeRa.App
                     if (p["asc_or_desc"] == null) p["asc_or_desc"] = order;
                 }
             }
+            if (c.Key == "KEYWORDEXTRACT" && c.T.Count > 2)
+            {
+                p["is_keyword_field"] = c.T[1].Kind == 'b';
+                p["case_sensitive"] = c.T[2].Text == "1" || c.W(2) == "TRUE";
+            }
+            int on = c.Find("ON");
+            if (c.Key == "TEXTSPLIT" && on >= 0 && on + 2 < c.T.Count) p["delimiter"] = c.T[on + 2].Text;
         }
 
         public static JObject Run(JObject req, bool exec)
