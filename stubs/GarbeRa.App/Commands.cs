@@ -144,7 +144,7 @@ namespace GarbeRa.App
             ["DUPLICATES"] = "ON=on_fields/all_fields_on OTHER=other_fields/all_fields_other ADDGROUP?add_group",
             ["JOIN"] = "PKEY=pkey/all_pkey FIELDS=fields/all_poutput SKEY=skey/all_skey WITH=s_fields/all_soutput KEEPSPACE?is_keep_space",
             ["CROSSTAB"] = "ON=row_field/all_fields_row COLUMNS=col_field SUBTOTAL=subtotal_field/all_fields_subtotal RECORDS?is_on_record TEXT?is_export_string OUTPUT_ALLRECORDS?is_export_all_record COUNT?count",
-            ["GROUPSUM"] = "ON=on/all_fields_on SUBTOTAL=subtotal/all_fields_subtotal OTHER=other/all_fields_other",
+            ["GROUPSUM"] = "ON=on/all_fields_on SUBTOTAL=subtotal/all_fields_subtotal OTHER=other/all_fields_other BREAK?is_break_point",
             ["STRATIFY"] = "ON:stratify_field SUBTOTAL=subtotal_fields/all_fields_subtotal MINIMUM:minimum_stmt MAXIMUM:maximum_stmt INTERVALS:interval_stmt FREE:free_stmt[] STATISTICS?is_statistics",
             ["HISTOGRAM"] = "ON:histogram_field MINIMUM:minimum_stmt MAXIMUM:maximum_stmt INTERVALS:interval_stmt FREE:free_stmt[]",
             ["BENFORD"] = "FIELD:field_name LEADING:leading BOUNDS?is_bounds",
@@ -156,6 +156,13 @@ namespace GarbeRa.App
                 + " EXCLUDE?is_exclude INCLUDE?is_include IQR?in_iqr SMIRNOV_GRUBBS?in_smirnov_grubbs LOGARITHM?is_logarithm",
             ["GROUPEXTRACT"] = "ON=group_key_fields/all_key_field OTHER=extract_fields/all_fields_extract RECORDS:record_count_value FOLDER:folder_name FOLDER?is_create_folder ORIGIN?is_origin_table_name",
             ["TEXTSPLIT"] = "ON:split_field OTHER=other_fields/is_all_other_field",
+            ["SAMPLE ON"] = "RECORD?type_record MUS:field_number INTERVAL:interval FIXED:fixed_first NUMBER:sample_size POPULATION:population CUTOFF:cutoff RANDOM:random_seed",
+            ["SIZE"] = "CONFIDENCE:confidence POPULATION:population PERMISSIBLE:permissible PREDICTION:prediction RECORD?type_record",
+            ["EVALUATE"] = "EVALUATE:sample_type CONFIDENCE:confidence SIZE:sample_size INTERVAL:interval ERRORLIMIT:error_limit[] FIELD:field_number",
+            ["FUZZYDUP"] = "FIELDS:field_name OTHER=other_fields/all_fields_other LEVDISTANCE:levdistance DIFFPCT:diffpct RESULTSIZE:result_size EXACT?is_exact",
+            ["EXPORT"] = "EXPORT=fields_exclude_double_quote/all_fields_on TO:export_path WORKSHEET:sheet_name",
+            ["FOLDEREXPORT"] = "FOLDERPATH:export_path TO:path_output_export COMPILEALL?is_compile_all",
+            ["APPEND"] = "COMMONFIELDS?common_fields ALLCHAR?all_char ASCHAR?as_char SOURCETABLE?source_table",
             ["VSTACK"] = "ON=fixed_fields/is_all_fixed_field STACKFIELDS=stack_fields/is_all_stack_field EXCLUDE?is_exclude_blanks",
         };
 
@@ -214,6 +221,16 @@ namespace GarbeRa.App
                 p["is_keyword_field"] = c.T[1].Kind == 'b';
                 p["case_sensitive"] = c.T[2].Text == "1" || c.W(2) == "TRUE";
             }
+            // JOIN's type is the words written before IF and TO ("PRIMARY SECONDARY", ...), none for the inner join.
+            if (c.Key == "JOIN") p["join_type"] = string.Join(" ", c.T.Take(new[] { c.IfAt, c.ToAt, c.T.Count }.Where(k => k > 0).Min())
+                .Select(t => t.Up).Where(w => new[] { "PRIMARY", "SECONDARY", "MANY", "UNMATCH" }.Contains(w)));
+            // GROUPSUM ... BREAK ([Field], "A,B"): the break field and the texts searched for.
+            Match brk = Regex.Match(c.Text, "\\bBREAK\\s*\\(\\s*\\[([^\\]]*)\\]\\s*(?:,(.*?))?\\)");
+            if (c.Key == "GROUPSUM" && J.B(p, "is_break_point") && brk.Success)
+            {
+                p["field_specified_break"] = J.Arr(new[] { brk.Groups[1].Value });
+                p["list_string_search"] = J.Arr(brk.Groups[2].Value.Trim().Trim('"', '\'').Split(',').Select(x => x.Trim()).Where(x => x != ""));
+            }
             int on = c.Find("ON");
             if (c.Key == "TEXTSPLIT" && on >= 0 && on + 2 < c.T.Count) p["delimiter"] = c.T[on + 2].Text;
         }
@@ -234,12 +251,12 @@ namespace GarbeRa.App
                 case "IMPORT": case "IMPORT FOLDER": case "TEMPLATE IMPORT": Import(j); break;
                 case "OPEN": Open(j); break;
                 case "DEFINE": case "DEFINE TYPE FIELD": case "RENAME FIELD": case "DELETE FIELD": FieldCommand(j); break;
-                case "EXPORT": Export(j); break;
-                case "FOLDEREXPORT": FolderExport(j); break;
+                case "EXPORT": Export(j); ExportOptions(j); break;
+                case "FOLDEREXPORT": FolderExport(j); ExportOptions(j); break;
                 case "DOCUMENT": Document(j); break;
                 case "EXTRACT EXCELINFO": ExtractExcelInfo(j); break;
                 case "CREATE DATA CHART": case "REFRESH DATA CHART": case "DEFINE RELATION CHART": case "DEFINE RELATION": case "CHART EXPORT": Charts.Command(j); break;
-                case "SIZE": case "EVALUATE": Screen(j, new TableData()); break;
+                case "SIZE": case "EVALUATE": Screen(j, new TableData()); FillFormOptions(c, j.P, new TableData()); break;
                 default:
                     if (c.Key == "CREATE CHART" && c.W(2) == "TYPE") Charts.Command(j);
                     else if (Verbs.Contains(words[0]) && words.Length > 1 && ObjectTypes.Contains(words[1])) Directory(j);
@@ -340,6 +357,7 @@ namespace GarbeRa.App
                 var files = c.T.Take(c.ToAt > 0 ? c.ToAt : c.T.Count).Where(t => t.Kind == 'q').Select(t => Paths.Table(t.Text, j.Project)).ToList();
                 j.P["table_name_list"] = J.Arr(files.Select(Path.GetFileNameWithoutExtension));
                 result = Stack(files.Select(TableData.Load));
+                FillFormOptions(c, j.P, result);
                 name = Path.GetFileNameWithoutExtension(files.FirstOrDefault() ?? "");
             }
             else
@@ -653,12 +671,14 @@ namespace GarbeRa.App
             string output = Paths.Output(j.C.To ?? "", j.Project == null ? null : Path.Combine(j.Project, "05_export"), excel ? ".xlsx" : ".csv");
             j.P["table_name"] = j.Res["table_name"] = Path.GetFileNameWithoutExtension(file);
             j.P["hdf5_name"] = Paths.Emit(file, j.Project);
-            j.P["export_type"] = excel ? "EXCEL" : "DELIMITED";
+            FillFormOptions(j.C, j.P, input);
             j.Res["file_path"] = output;
             j.Res["export_path"] = J.Arr(new[] { output });
             j.Res["is_formaton"] = j.C.Has("FORMATON");
             j.Res["is_empty_record"] = t.Rows.Count == 0;
             j.Res["row_count"] = t.Rows.Count;
+            // The log's detail of an export shows the rows exported.
+            j.Res["data_to_table"] = ScreenTable(t);
             if (j.Exec && !(t.Rows.Count == 0 && j.C.Has("SKIP"))) WriteFile(j.C, t, output, excel ? j.C.After("WORKSHEET") ?? t.Name ?? "Sheet1" : null);
         }
 
@@ -675,15 +695,34 @@ namespace GarbeRa.App
                 Sources.Result(writer.WriteChunk(J.Rows(rows).ToString()));
                 return;
             }
-            Match m = Regex.Match(c.Text, "QUALIFIER\\s+(\"\"\"|\"'\"|NONE)");
-            string q = !m.Success ? "\"" : m.Groups[1].Value == "NONE" ? "" : m.Groups[1].Value.Substring(1, 1);
+            string q = Qualifier(c) ?? "";
             string sep = c.After("SEPARATOR") ?? ",", nl = c.After("BREAKLINE") == "LF" ? "\n" : "\r\n";
             File.WriteAllText(output, string.Concat(rows.Select(r => string.Join(sep, r.Select(v => q == "" ? v : q + v.Replace(q, q + q) + q)) + nl)), new UTF8Encoding(true));
+        }
+
+        /// <summary>The text qualifier: QUALIFIER """ or "'" (the default "), null for QUALIFIER NONE.</summary>
+        private static string Qualifier(Cmd c)
+        {
+            Match m = Regex.Match(c.Text, "QUALIFIER\\s+(\"\"\"|\"'\"|NONE)");
+            return !m.Success ? "\"" : m.Groups[1].Value == "NONE" ? null : m.Groups[1].Value.Substring(1, 1);
+        }
+
+        /// <summary>The options the export forms read back when reopened from the log (FormOptions has the rest).</summary>
+        private static void ExportOptions(Job j)
+        {
+            j.P["export_type"] = j.C.Has("EXCEL") ? "XLSX" : "CSV";
+            j.P["qualifier"] = Qualifier(j.C);
+            j.P["separator"] = j.C.After("SEPARATOR");
+            j.P["type_break_line"] = j.C.After("BREAKLINE");
+            j.P["is_formaton"] = j.C.Has("FORMATON");
+            j.P["is_empty_record"] = j.C.Has("SKIP");
+            j.P["is_separate"] = !j.C.Has("COMPILE") && !j.C.Has("COMPILEALL");
         }
 
         /// <summary>FOLDEREXPORT: every table of the folder (list_table_obj) to its own file in the TO folder.</summary>
         private static void FolderExport(Job j)
         {
+            FillFormOptions(j.C, j.P, new TableData());
             bool excel = j.C.Has("EXCEL");
             string folder = Paths.Native(j.C.To ?? ""), reference = Paths.Native(J.S(j.Req, "reference_project_path"));
             folder = Path.IsPathRooted(folder) || j.Project == null ? folder : Path.Combine(j.Project, "05_export", folder);

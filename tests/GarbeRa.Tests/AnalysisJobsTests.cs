@@ -285,6 +285,60 @@ namespace GarbeRa.Tests
             });
         }
 
+        /// <summary>
+        /// Join (20), Append (22), Sample (24) and Benford (34) reopened from the log (52) come back
+        /// with the join type, append options, sample boxes and output type they ran with.
+        /// </summary>
+        [Fact]
+        public async Task JoinAppendSampleAndBenford_ReopenedFromTheLog_ComeBackAsTheyRan()
+        {
+            var sales = await NewProjectWithSales();
+            var sales2 = await ImportSales2();
+            await Service<IJoinService>().ExecuteJoin(new JoinModel { PKey = Fields("[Code]"), Fields = Fields("[Name]"), SKey = Fields("[Code]"), With = Fields("[Date]"), JoinType = 0, TablePath = Full(sales), SecondTablePath = Full(sales2), OutputTablePath = "Joined.hdf5", IfStatement = "Amount > 1" }, Progress);
+            await Service<IAppendService>().ExecuteAppend(new AppendModel { SelectedsFields = new Dictionary<string, List<TableColumnInfo>> { { "Sales.hdf5", Fields("Name") }, { "Sales2.hdf5", Fields("Name") } }, OutputTablePath = "Appended.hdf5", IsOnlyCommonFieldsEachTable = true, IsAddTableNameField = true }, Progress);
+            await Service<ISampleService>().ExecuteSample(new SampleModel { TablePath = Full(sales), Kind = SampleType.RECORD.ToString(), SelectionMethod = SelectionMethodSample.INTERVAL.ToString(), IntervalOrSampleSize = "2", FirstOrSeed = "1", TableName = "Sample1.hdf5" }, Progress);
+            await Service<IBenfordService>().Execute(new BenfordModel { FieldName = "Amount", Leading = 2, Path = sales.FileFullPath, PathExport = "Benf.hdf5", Ifstmt = "", OutType = OutputType.TABLE }, Progress);
+            var logs = await Service<ILogService>().GetList(new ParamLogSearch());
+            T Options<T>(string command) => JsonSerializer.Deserialize<T>(logs.Single(l => l.Command == command && l.Status).CommandOptions);
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                Control Find(Form form, string name) => form.Controls.Find(name, true)[0];
+                var join = new GarbeRa.UI.Forms.JoinForm { TableObj = sales, SecondTablePath = Full(sales2), CommandOptions = Options<CommandOptionsJoinModel>("JOIN") };
+                var append = new GarbeRa.UI.Forms.AppendForm { CommandOptions = Options<CommandOptionsAppendModel>("APPEND") };
+                var sample = new GarbeRa.UI.Forms.SampleForm { TableObj = sales, CommandOptions = Options<CommandOptionsSampleModel>("SAMPLE") };
+                var benford = new GarbeRa.UI.Forms.BenfordForm { TableObj = sales, CommandOptions = Options<CommandOptionsBenfordModel>("BENFORD") };
+                foreach (Form form in new Form[] { join, append, sample, benford }) form.Show();
+                FormChecksTests.Until(() => ((MIVENORCombobox)Find(join, "mivenorCbxJoinType")).SelectedIndex == 0);
+                Assert.True(((CheckBox)Find(append, "cbOnlyCommonFieldsEachTable")).Checked && ((CheckBox)Find(append, "cbAddTableNameField")).Checked);
+                Assert.False(((CheckBox)Find(append, "cbDataypesDifferentConvertToCharacter")).Checked);
+                FormChecksTests.Until(() => Find(sample, "txtSampleSize").Text == "2");
+                Assert.Equal(new[] { "0", "0", "1" }, new[] { "cbxSampleType", "cbxSelectMethod" }.Select(n => ((ComboBox)Find(sample, n)).SelectedIndex.ToString()).Append(Find(sample, "txtSeed").Text));
+                Assert.Equal(OutputType.TABLE, ((GarbeRa.UI.TalraRen.CustomControl.MIVENOROutputType)Find(benford, "mivenorOutputType")).Type);
+                foreach (Form form in new Form[] { join, append, sample, benford }) form.Dispose();
+            });
+        }
+
+        /// <summary>Export (48): the detail of its log entry (52) shows the rows exported.</summary>
+        [Fact]
+        public async Task Export_DetailOfItsLogEntry_ShowsTheRowsExported()
+        {
+            var sales = await NewProjectWithSales();
+            await Service<IExportService>().ExecuteExport(new ExportModel { ExportFields = Fields("Name", "Amount"), IfStatement = "", TablePath = Full(sales), WorkSheetName = "", OutputFileType = OutputFileType.CSV, OptionExportQuotationMark = OptionExportQuotationMark.DOUBLE_QUOTES, TypeBreakLine = OptionTypeBreakLine.LF, OutputFilePath = "sales_out.csv", IsFormatting = false, IsEmptyRecord = true }, Progress);
+            var export = (await Service<ILogService>().GetList(new ParamLogSearch())).Single(l => l.Command == "EXPORT");
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new Form();
+                var detail = new MIVENORLogDetail { Dock = DockStyle.Fill, ListLogDetail = new List<Log> { export } };
+                form.Controls.Add(detail);
+                form.Show();
+                var grid = (DataGridView)detail.Controls.Find("dataGridView", true)[0];
+                Assert.Equal("alice bob carol dave", string.Join(" ", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value).Where(v => v?.ToString() != "Name")));
+                form.Dispose();
+            });
+        }
+
         /// <summary>Document (36): a script written out as a workbook, then its preview and an insert into it.</summary>
         [Fact]
         public async Task Document_WritesWorkbookOfScript_PreviewsAndInsertsCommands()

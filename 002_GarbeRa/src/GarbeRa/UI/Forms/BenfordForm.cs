@@ -171,6 +171,8 @@ namespace GarbeRa.UI.Forms
                     this.mivenorOutputType.Type = OutputType.SCREEN;
                 }
 
+                this.GetOutPut();
+
                 // Leading holds a digit count of 1 to 6 while the combo box index runs from 0 to
                 // 5, so one is subtracted here and added back when the parameters are built on
                 // confirm. Example: Leading 3 selects index 2.
@@ -449,9 +451,8 @@ namespace GarbeRa.UI.Forms
             else
             {
                 this.mivenorOutputType.SetState(OutputType.SCREEN, true);
-                // This restores whatever type was current before File was forced. When the form
-                // first loads, oldOutputType still holds the default enum value, because Load sets
-                // the index before a user click can record a type.
+                // This restores whatever type was current before File was forced. Load records
+                // the command's type (GetOutPut) before it sets the index.
                 this.mivenorOutputType.Type = this.oldOutputType;
             }
         }
