@@ -181,6 +181,26 @@ namespace GarbeRa.Tests
             });
         }
 
+        /// <summary>Export (48) and Folder export (39): the Analysis row, wider than the window, scrolls to its last buttons.</summary>
+        [Fact]
+        public async Task Ribbon_AnalysisRowWiderThanTheWindow_ScrollsToFolderExport()
+        {
+            await TestProject.Create();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
+                main.Show();
+                var page = (TabPage)main.Controls.Find("tabPage6", true)[0];
+                ((TabControl)page.Parent).SelectedTab = page;
+                Application.DoEvents();
+                var folderExport = main.Controls.Find("btnFolderExport", true)[0];
+                page.ScrollControlIntoView(folderExport);
+                Assert.InRange(folderExport.Right, 0, page.ClientSize.Width);
+                main.Dispose();
+            });
+        }
+
         [Fact]
         public async Task LogView_MouseComingOverIt_GetsTheWheel()
         {
