@@ -164,8 +164,10 @@ namespace GarbeRa.Tests
             });
         }
 
+        /// <summary>The main window as it opens: the log view's scroll bar shows, and the Analysis row, wider than
+        /// the window, scrolls to its last buttons (Export 48, Folder export 39).</summary>
         [Fact]
-        public async Task LogView_MainWindowOpensAtTheScreensCorner_SoTheLogsScrollBarShows()
+        public async Task LogView_MainWindowOpensAtTheScreensCorner_SoTheLogsScrollBarAndLastRibbonButtonsShow()
         {
             await TestProject.Create();
 
@@ -177,20 +179,6 @@ namespace GarbeRa.Tests
                 main.Show();
                 Application.DoEvents();
                 Assert.Equal(Screen.FromControl(main).WorkingArea.Location, main.Location);
-                main.Dispose();
-            });
-        }
-
-        /// <summary>Export (48) and Folder export (39): the Analysis row, wider than the window, scrolls to its last buttons.</summary>
-        [Fact]
-        public async Task Ribbon_AnalysisRowWiderThanTheWindow_ScrollsToFolderExport()
-        {
-            await TestProject.Create();
-
-            FormChecksTests.OnFormsThread(() =>
-            {
-                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
-                main.Show();
                 var page = (TabPage)main.Controls.Find("tabPage6", true)[0];
                 ((TabControl)page.Parent).SelectedTab = page;
                 Application.DoEvents();
