@@ -25,6 +25,7 @@ namespace GarbeRa.Services.Database
         public DbSet<ColorTable> ColorTables { get; set; }
         public DbSet<MessageCustom> MessageCustoms { get; set; }
         public DbSet<ReferenceProject> ReferenceProjects { get; set; }
+        private SqliteConnection _connection;
         public AppDbContext(string dbPath)
         {
             DatabasePath = dbPath;
@@ -48,7 +49,22 @@ namespace GarbeRa.Services.Database
             // EF Core uses it; the collation compares strings with OrdinalIgnoreCase.
             connection.Open();
             connection.CreateCollation(Common.DBCOLLATION_IGNORE_CASE, (x, y) => String.Compare(x, y, StringComparison.OrdinalIgnoreCase));
+            _connection = connection;
             optionsBuilder.UseSqlite(connection);
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            _connection?.Dispose();
+            _connection = null;
+        }
+
+        public override async ValueTask DisposeAsync()
+        {
+            await base.DisposeAsync();
+            _connection?.Dispose();
+            _connection = null;
         }
 
         public static async Task<AppDbContext> GetDBContext(string dbPath)
