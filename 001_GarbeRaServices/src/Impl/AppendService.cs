@@ -141,8 +141,8 @@ public class AppendService : IAppendService, IBaseService
             // Xóa file đầu ra nếu tạo mới table và đang lưu trong file hdf5
             if (model != null && model.TableObject != null && Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5", SearchOption.AllDirectories).Length != 0)
             {
-                // The delete is retried with no limit until it succeeds or the file is gone, so a
-                // file that stays locked keeps this loop running.
+                // The delete is attempted once; a file that cannot be removed, such as a locked
+                // one, is left in place.
                 while (true)
                 {
                     try
@@ -155,6 +155,7 @@ public class AppendService : IAppendService, IBaseService
                     }
                     catch
                     {
+                        break;
                     }
                 }
             }
