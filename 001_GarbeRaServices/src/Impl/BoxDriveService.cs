@@ -116,15 +116,15 @@ internal class BoxDriveService : IBoxDriveService, IBaseService
             }
             else
             {
-                var file = await client.Files.GetFileByIdAsync(item.FileFull.Id, cancellationToken: cancellationToken);
+                var link = item.WebLink;
                 return new MIVENORDriveFileInfo()
                 {
-                    Name = file.Name ?? "",
-                    Id = file.Id,
+                    Name = link?.Name ?? "",
+                    Id = link?.Id,
                     IsFolder = false,
-                    Type = file.Name,
+                    Type = link?.Name,
                     Path = mivenorFolder.Path + "/" + folder.Name,
-                    Modified = file.ModifiedAt?.LocalDateTime,
+                    Modified = link?.ModifiedAt?.LocalDateTime,
                 };
             }
         })));

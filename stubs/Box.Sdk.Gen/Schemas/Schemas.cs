@@ -61,6 +61,17 @@ namespace Box.Sdk.Gen.Schemas
         public FileFull FileFull { get; set; }
 
         public FolderMini FolderMini { get; set; }
+
+        public WebLink WebLink { get; set; }
+    }
+
+    public class WebLink
+    {
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+
+        public DateTimeOffset? ModifiedAt { get; set; }
     }
 
     public class UserFull
