@@ -1265,9 +1265,8 @@ namespace GarbeRa.Services.Impl
                     }
                     result += " WITH DATA ";
                     // The relation target is the diagram file name without folder or extension. A
-                    // null model.Path yields null here, and the quotes are emitted with nothing
-                    // inside.
-                    result += "\"" + Path.GetFileNameWithoutExtension(model.Path) + "\"";
+                    // new diagram with no path uses the newly generated relation name.
+                    result += "\"" + (string.IsNullOrEmpty(model.Path) ? nameRelation.Replace(DUCK_EXTENSIONS, "") : Path.GetFileNameWithoutExtension(model.Path)) + "\"";
                 }
 
 
