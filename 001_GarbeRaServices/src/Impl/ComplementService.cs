@@ -101,8 +101,8 @@ namespace GarbeRa.Services.Impl
                     // below its folder.
                     if (fileArray.Length > 0 || File.Exists(model.TableObject.FileFullPath))
                     {
-                        // Retries until the delete succeeds, so a file held open elsewhere blocks
-                        // this call until it is released.
+                        // The delete is attempted once; a file held open elsewhere is left in
+                        // place.
                         while (true)
                         {
                             try
@@ -112,6 +112,7 @@ namespace GarbeRa.Services.Impl
                             }
                             catch
                             {
+                                break;
                             }
                         }
                     }
