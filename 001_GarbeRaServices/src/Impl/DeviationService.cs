@@ -96,7 +96,7 @@ namespace GarbeRa.Services.Impl
                 string[] fileArray = Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath)!, "*.hdf5", SearchOption.AllDirectories);
                 if (fileArray.Length > 0 || File.Exists(model.TableObject.FileFullPath))
                 {
-                    // Retries the delete without limit until it succeeds.
+                    // Attempts the delete once; a file that cannot be removed is left in place.
                     while (true)
                     {
                         try
@@ -106,7 +106,7 @@ namespace GarbeRa.Services.Impl
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                         break;
                     }
