@@ -62,9 +62,9 @@ public class EventBusService : IEventBusService, IBaseService
 
 	public object GetEvent(string eventName, Type type = null)
 	{
-		var methodInfo = type.GetMethod(eventName);
 		var listener = listeners.FirstOrDefault(l => l.eventName == eventName)?.Listener;
-		return methodInfo.Invoke(listener, null);
+		var methodInfo = (type ?? listener?.GetType())?.GetMethod(eventName);
+		return methodInfo?.Invoke(listener, null);
 	}
 
 	private class EventListenerWrapper
