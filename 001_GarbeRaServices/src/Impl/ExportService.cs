@@ -82,8 +82,7 @@ public class ExportService : IExportService, IBaseService
                 if (!(Directory.GetFiles(Path.GetDirectoryName(model.ExportPath), "*" + extend, SearchOption.AllDirectories)
                     .Length == 0 && !File.Exists(model.ExportPath)))
                 {
-                    // Retries the delete until it succeeds, so this call does not return while the
-                    // file stays locked.
+                    // Deletes the file when present; a locked file is left in place.
                     while (true)
                     {
                         try
@@ -96,7 +95,7 @@ public class ExportService : IExportService, IBaseService
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                     }
                 }
