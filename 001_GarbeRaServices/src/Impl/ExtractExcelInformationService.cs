@@ -73,8 +73,8 @@ public class ExtractExcelInformationService : IExtractExcelInformationService, I
                 // path is absent.
                 if (!(Directory.GetFiles(Path.GetDirectoryName(model.ExportPath), "*" + extend, SearchOption.AllDirectories).Length == 0 && !File.Exists(model.ExportPath)))
                 {
-                    // Loops until the delete succeeds, blocking the caller while the file stays
-                    // locked.
+                    // Attempts the delete once; a file that cannot be removed, such as a locked
+                    // one, is left in place.
                     while (true)
                     {
                         try
@@ -88,7 +88,7 @@ public class ExtractExcelInformationService : IExtractExcelInformationService, I
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                     }
                 }
