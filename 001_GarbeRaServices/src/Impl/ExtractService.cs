@@ -104,7 +104,7 @@ public class ExtractService : IExtractService, IBaseService
                 if (!(Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5", SearchOption.AllDirectories)
                     .Length == 0 && !File.Exists(model.TableObject.FileFullPath)))
                 {
-                    // Retries without delay until the delete succeeds.
+                    // Deletes the file when present; a file that cannot be removed is left in place.
                     while (true)
                     {
                         try
@@ -117,7 +117,7 @@ public class ExtractService : IExtractService, IBaseService
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                     }
                 }
