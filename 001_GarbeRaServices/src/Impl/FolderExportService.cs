@@ -87,8 +87,7 @@ public class FolderExportService : IFolderExportService, IBaseService
                 if (!(Directory.GetFiles(Path.GetDirectoryName(model.ExportPath), "*" + extend, SearchOption.AllDirectories).Length == 0 
                       && !File.Exists(model.ExportPath)))
                 {
-                    // Loops until the delete succeeds, so a locked file keeps this call from
-                    // returning.
+                    // The delete is attempted once; a locked file is left in place.
                     while (true)
                     {
                         try
@@ -102,7 +101,7 @@ public class FolderExportService : IFolderExportService, IBaseService
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                     }
                 }
