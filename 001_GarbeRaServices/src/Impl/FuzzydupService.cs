@@ -103,7 +103,7 @@ namespace GarbeRa.Services.Impl
                 if (!(Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5", SearchOption.AllDirectories)
                           .Length == 0 && !File.Exists(model.TableObject.FileFullPath)))
                 {
-                    // Retries until the delete succeeds, blocking while the file stays locked.
+                    // Tries the delete once; a locked or read-only file is left in place.
                     while (true)
                     {
                         try
@@ -116,7 +116,7 @@ namespace GarbeRa.Services.Impl
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                     }
                 }
