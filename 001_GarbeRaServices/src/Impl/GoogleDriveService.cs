@@ -103,10 +103,20 @@ internal class GoogleDriveService : IGoogleDriveService
         FilesResource.ListRequest listRequest = _googleApiDriveService.Files.List();
         listRequest.Q = "'" + folder.Id + "' in parents and trashed = false";
         listRequest.Fields = "nextPageToken, files(id, name, mimeType, size, fileExtension, parents, modifiedTime)";
-        // Only the first page is read and nextPageToken is never followed, so a folder with more
-        // than 100 children returns just 100 of them.
+        // Pages of 100 are read until nextPageToken runs out, and each page is appended to the first.
         listRequest.PageSize = 100;
         var listResult = await listRequest.ExecuteAsync(cancellationToken);
+        var nextPageToken = listResult.NextPageToken;
+        while (!string.IsNullOrEmpty(nextPageToken))
+        {
+            listRequest.PageToken = nextPageToken;
+            var pageResult = await listRequest.ExecuteAsync(cancellationToken);
+            foreach (var pageFile in pageResult.Files)
+            {
+                listResult.Files.Add(pageFile);
+            }
+            nextPageToken = pageResult.NextPageToken;
+        }
 
         if (listResult.Files.Count > 0)
         {
