@@ -119,8 +119,8 @@ public class GroupSumService : IGroupSumService
     }
 
     /// <summary>
-    /// Retries the delete without pause or limit until it succeeds, for example while another
-    /// process still holds the file.
+    /// Attempts the delete once; a file that cannot be removed, for example while another process
+    /// still holds it, is left in place.
     /// </summary>
     public void RemoveFileTemporary(ParsedScriptGroupSum model)
     {
@@ -144,7 +144,7 @@ public class GroupSumService : IGroupSumService
                     }
                     catch
                     {
-                        continue;
+                        break;
                     }
                 }
             }
