@@ -108,8 +108,8 @@ internal class HistogramService : IHistogramService, IBaseService
             {
                 if (Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5", SearchOption.AllDirectories).Length > 0 || File.Exists(model.TableObject.FileFullPath))
                 {
-                    // Retries until deletion succeeds or the file is gone, swallowing every error,
-                    // so a file that can never be deleted keeps this loop spinning.
+                    // Attempts deletion once if the file exists; any error is swallowed and the
+                    // file is left in place.
                     while (true)
                     {
                         try
@@ -121,7 +121,7 @@ internal class HistogramService : IHistogramService, IBaseService
 
                             break;
                         }
-                        catch { }
+                        catch { break; }
                     }
                 }
             }
