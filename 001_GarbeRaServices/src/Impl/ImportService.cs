@@ -278,9 +278,9 @@ namespace GarbeRa.Services.Impl
                 if (Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath)!, "*.hdf5", SearchOption.AllDirectories).Length != 0
                    || File.Exists(model.TableObject.FileFullPath))
                 {
-                    // Retries until the delete succeeds or the file is gone. Every exception is
-                    // swallowed with no delay or limit, so a file that stays locked keeps this
-                    // loop spinning.
+                    // Retries until the delete succeeds or the file is gone. Each failure waits
+                    // briefly before retrying, and after the last attempt the file is left in place.
+                    int attempts = 0;
                     while (true)
                     {
                         try
@@ -291,7 +291,11 @@ namespace GarbeRa.Services.Impl
                             }
                             break;
                         }
-                        catch { }
+                        catch
+                        {
+                            if (++attempts >= 10) break;
+                            Thread.Sleep(100);
+                        }
                     }
                 }
             }
