@@ -162,6 +162,7 @@ public class JoinService : IJoinService, IBaseService
                                 }
                                 catch
                                 {
+                                    return;
                                 }
                             }
 
@@ -197,6 +198,7 @@ public class JoinService : IJoinService, IBaseService
                                 }
                                 catch
                                 {
+                                    return;
                                 }
                             }
 
