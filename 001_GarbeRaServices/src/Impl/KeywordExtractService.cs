@@ -114,6 +114,7 @@ public class KeywordExtractService : IKeywordExtractService, IBaseService
                             }
                             catch
                             {
+                                break;
                             }
                         }
                     }
