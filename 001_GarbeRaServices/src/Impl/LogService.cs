@@ -234,30 +234,30 @@ namespace GarbeRa.Services.Impl
         }
 
         //remove one log
-        public async void RemoveLog(string logPath, int id)
+        public void RemoveLog(string logPath, int id)
         {
             if (string.IsNullOrEmpty(logPath))
             {
                 string relativeFolderLog = ProjectDirectoryService._mappingObjectType.ElementAt(1).Key;
                 logPath = Path.Combine(AppSettingUtils.LastProjectInfo.Path, relativeFolderLog, AppSettingUtils.LastProjectInfo.NameProject + ".log");
             }
-            using var appContext = await LogDbContext.GetDBContext(logPath);
+            using var appContext = Task.Run(() => LogDbContext.GetDBContext(logPath)).GetAwaiter().GetResult();
             var log = appContext.Logs.SingleOrDefault(x => x.Id == id);
             if (log != null)
             {
                 appContext.Logs.Remove(log);
-                await appContext.SaveChangesAsync();
+                appContext.SaveChanges();
             }
         }
 
         //remove all log
-        public async void RemoveAllLog(string logPath)
+        public void RemoveAllLog(string logPath)
         {
-            using var appContext = await LogDbContext.GetDBContext(logPath);
-            List<Log> listLogs = await appContext.Logs.ToListAsync();
+            using var appContext = Task.Run(() => LogDbContext.GetDBContext(logPath)).GetAwaiter().GetResult();
+            List<Log> listLogs = appContext.Logs.ToList();
 
             appContext.Logs.RemoveRange(listLogs);
-            await appContext.SaveChangesAsync();
+            appContext.SaveChanges();
         }
 
         //Grouping log
