@@ -47,14 +47,20 @@ namespace GarbeRa.Services.Impl
 
         public async Task<List<MIVENORDriveFileInfo>> GetChildrenFolderAndFile(MIVENORDriveFileInfo folder, CancellationToken cancellationToken = default)
         {
-            // Returns only the immediate children of the folder, one level deep and one page as
-            // the service returns it.
+            // Returns only the immediate children of the folder, one level deep, following every
+            // page the service returns.
             var result = await _graphServiceClient.Drives[folder.DriveId].Items[folder.Id].Children.GetAsync(cancellationToken: cancellationToken);
-            if (result?.Value != null)
+            var items = new List<DriveItem>();
+            while (result?.Value != null)
             {
-                return MappingToMIVENORDriveFileInfo(result.Value, folder);
+                items.AddRange(result.Value);
+                if (string.IsNullOrEmpty(result.OdataNextLink))
+                {
+                    break;
+                }
+                result = await _graphServiceClient.Drives[folder.DriveId].Items[folder.Id].Children.WithUrl(result.OdataNextLink).GetAsync(cancellationToken: cancellationToken);
             }
-            return new List<MIVENORDriveFileInfo>();
+            return MappingToMIVENORDriveFileInfo(items, folder);
         }
 
         /// <summary>
