@@ -806,8 +806,8 @@ namespace GarbeRa.Services.Impl
         }
 
         /// <summary>
-        /// Throws error 020020-233 unless the file starts with the SQLite header and its model
-        /// tables match the expected list.
+        /// Throws error 020020-233 unless the file starts with the SQLite header and its tables, read
+        /// before any migration, include every name in the expected list.
         /// </summary>
         public async Task CheckFileStructureMivenor(string pathFile)
         {
@@ -822,12 +822,12 @@ namespace GarbeRa.Services.Impl
             }
             if (System.Text.Encoding.ASCII.GetString(buffer).Contains("SQLite format"))
             {
-                using (var context = await AppDbContext.GetDBContext(pathFile))
+                using (var context = new AppDbContext(pathFile))
                 {
                     // ColorTables is left out of the comparison, and duplicate table names are
                     // collapsed.
-                    List<string> tablesInFileMIVENOR = context.Model.GetEntityTypes().
-                    Where(t => t.GetTableName().Equals("ColorTables") == false).Select(t => t.GetTableName())
+                    List<string> tablesInFileMIVENOR = (await GetTableNamesInFile(context)).
+                    Where(t => listTable.Contains(t)).OrderBy(t => t, StringComparer.Ordinal)
                     .Distinct().ToList();
                     // A table count that differs from the expected list is rejected.
                     if (tablesInFileMIVENOR == null || tablesInFileMIVENOR.Count == 0 ||
@@ -850,6 +850,28 @@ namespace GarbeRa.Services.Impl
                 throw new ServiceException(new MIVENORResError { Detail = "020020-233" });
             }
         }
+        private static async Task<List<string>> GetTableNamesInFile(DbContext context)
+        {
+            var names = new List<string>();
+            var connection = context.Database.GetDbConnection();
+            await context.Database.OpenConnectionAsync();
+            try
+            {
+                using var command = connection.CreateCommand();
+                command.CommandText = "SELECT name FROM sqlite_master WHERE type = 'table'";
+                using var reader = await command.ExecuteReaderAsync();
+                while (await reader.ReadAsync())
+                {
+                    names.Add(reader.GetString(0));
+                }
+            }
+            finally
+            {
+                await context.Database.CloseConnectionAsync();
+            }
+            return names;
+        }
+
         /// <summary>
         /// File name duplication confirmation process within the project. 
         /// </summary>
@@ -907,10 +929,8 @@ namespace GarbeRa.Services.Impl
                             int increasingCount = (originalCount = int.Parse(match.Groups[1].Value)) + 1;
                             while (allFile.Contains(fileName))
                             {
-                                // Only a "(n)" placed right before the extension is replaced. If
-                                // the number sits elsewhere in the name, the name stays the same
-                                // and the loop keeps running.
-                                fileName = fileName.Replace("(" + originalCount.ToString() + ")" + extisonFile, "(" + increasingCount.ToString() + ")" + extisonFile);
+                                // The first "(n)" in the name is replaced with the next number.
+                                fileName = regex.Replace(fileName, "(" + increasingCount.ToString() + ")", 1);
                                 increasingCount++;
                                 originalCount++;
                             }
