@@ -154,7 +154,7 @@ namespace GarbeRa.Services.Impl
             {
                 NewPath = path,
                 CurrentPath = AppSettingUtils.LastProjectInfo.FullPath,
-                IsMove = !(currentLastProjectName == projectName),
+                IsMove = currentLastProjectName == projectName,
                 Language = AppSettingUtils.Language
             };
 
