@@ -208,7 +208,7 @@ public partial class ScriptService : IScriptService
                     ImportStartLine = parsedScript?.Startline ?? 0,
                     IsFirstLineToHeader = parsedScript?.Keeptitle ?? false,
                     TargetFieldsInfo = GetNumberOfFieldTypes(parsedScript?.IsAllFields == true
-                        ? command.TargetTableInfo?.FieldsTable.Select(e => e.DataType).ToList()
+                        ? command.TargetTablesInfo?.TablesInfor.SelectMany(t => t.FieldsTable).Select(e => e.DataType).ToList()
                         : parsedScript?.AllFieldsOnType),
                     TotalFileCount = totalFile,
                     ImportedFileCount = totalImported,
@@ -293,10 +293,10 @@ public partial class ScriptService : IScriptService
         command.ParameterCommand = new JoinParameterCommand
         {
             JoinType = parsedScript?.JoinPattern ?? string.Empty,
-            KeyOfPrimaryFieldName = parsedScript?.AllSkey == true && command.SourceTableSchemaInfo?.Count > 0
+            KeyOfPrimaryFieldName = parsedScript?.AllPkey == true && command.SourceTableSchemaInfo?.Count > 0
                 ? command.SourceTableSchemaInfo!.Select(e => e.FieldName).ToList()
                 : parsedScript?.Pkey ?? new List<string>(),
-            KeyOfSecondaryFieldName =  parsedScript?.AllPkey == true && command.SourceSecondTableSchemaInfo?.Count > 0
+            KeyOfSecondaryFieldName =  parsedScript?.AllSkey == true && command.SourceSecondTableSchemaInfo?.Count > 0
                 ? command.SourceSecondTableSchemaInfo?.Select(e => e.FieldName).ToList()
                 : parsedScript?.Skey ?? new List<string>(),
             TargetPrimaryFields = primaryFields,
