@@ -177,7 +177,9 @@ public partial class ScriptService : IScriptService
             IfCondition = String.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript?.FilterCondition,
             NumberOfVerticalAxisFieldsInfo = GetCrossTabFieldTypesInfo(parsedScript, TYPEOFCROSSTABFIELD.VERTICAL),
             NumberOfHorizontalAxisFieldInfo = GetCrossTabFieldTypesInfo(parsedScript, TYPEOFCROSSTABFIELD.HORIZONTAL),
-            NumberOfSubTotalFields = parsedScript?.SubtotalFieldNames?.Count ?? 0,
+            NumberOfSubTotalFields = parsedScript != null && parsedScript.IsAllSubTotalField ?
+                                     parsedScript?.SourceTableObject?.Schemas?.Count(s => s.Category == "N" || s.Category == "F") ?? 0 :
+                                     parsedScript?.SubtotalFieldNames?.Count ?? 0,
         };
         command.ParameterCommand = settingCrosstab;
         command.CountRecordHandle = parsedScript?.RowCountBeforeFilter;
@@ -196,12 +198,12 @@ public partial class ScriptService : IScriptService
         // empty or null.
         ExportExecResModel execResModel = !String.IsNullOrEmpty(dataBaseExute) ? JsonSerializer.Deserialize<ExportExecResModel>(dataBaseExute) : null;
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        // First() throws on an empty, non-null path list; the null-conditional only covers a
-        // missing list. Only the first path is recorded even when several are exported.
-        command.TargetExportFileInfo = execResModel?.ExportPaths?.First() ?? String.Empty;
+        // An empty or missing path list falls back to empty. Only the first path is recorded
+        // even when several are exported.
+        command.TargetExportFileInfo = execResModel?.ExportPaths?.FirstOrDefault() ?? String.Empty;
         var settingExport = new ExportParameterCommand()
         {
-            FileName = String.IsNullOrEmpty(execResModel?.ExportPaths?.First()) ? String.Empty : Path.GetFileName(execResModel?.ExportPaths?.First()),
+            FileName = String.IsNullOrEmpty(execResModel?.ExportPaths?.FirstOrDefault()) ? String.Empty : Path.GetFileName(execResModel?.ExportPaths?.FirstOrDefault()),
             TargetExportFieldNames = parsedScript != null && parsedScript.IsAllFieldOn ? 
                                      parsedScript?.SourceTableObject?.Schemas?.Select(e => e.DisplayName)?.ToList() : 
                                      parsedScript?.ExportFieldNames ?? new(),
