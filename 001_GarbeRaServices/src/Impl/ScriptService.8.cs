@@ -40,7 +40,7 @@ namespace GarbeRa.Services.Impl
                     // A blank line is skipped unless the previous command is a DEFINE FIELD block.
                     // In that case it is appended below, so that block's TotalLine and text keep
                     // the editor's line count.
-                    if (string.IsNullOrEmpty(line) && !(!cmd.IsCommand && commands.Count > 0 && commands[^1].Cmd.Split("\n").First().Trim().StartsWith("DEFINE FIELD")))
+                    if (string.IsNullOrEmpty(line) && !(!cmd.IsCommand && commands.Count > 0 && Regex.Replace(commands[^1].Cmd.Split("\n").First(), @"\s+", " ").Trim().StartsWith("DEFINE FIELD")))
                     {
                         continue;
                     }
@@ -84,7 +84,7 @@ namespace GarbeRa.Services.Impl
                         // Only a DEFINE FIELD block may absorb non-command lines after startLine.
                         // Anywhere else, a stray line is rejected. Lines at or before startLine
                         // are appended without this check.
-                        if (cmd.EditorLineNum > startLine && !commands[^1].Cmd.Split("\n").First().Trim().StartsWith("DEFINE FIELD"))
+                        if (cmd.EditorLineNum > startLine && !Regex.Replace(commands[^1].Cmd.Split("\n").First(), @"\s+", " ").Trim().StartsWith("DEFINE FIELD"))
                         {
 
                             ThrowInvalidCommand(cmd, editorLineNum, false);
