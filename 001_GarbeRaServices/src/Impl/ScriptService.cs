@@ -309,9 +309,9 @@ namespace GarbeRa.Services.Impl
                     {
                         return true;
                     }
-                    // A folder name counts only when the combined folder path equals the opening
-                    // path exactly. A chart that sits inside a deleted folder does not match.
-                    if (optionsDelete.FolderNames is not null && optionsDelete.FolderNames.Where(folder => !String.IsNullOrWhiteSpace(folder)).Select(folder => Path.Combine(projectPath, folder)).Any(folder => string.Equals(folder, normalizedOpenPath, StringComparison.OrdinalIgnoreCase)))
+                    // A folder name counts when the opening path lies inside the combined folder
+                    // path, so a chart that sits inside a deleted folder matches.
+                    if (optionsDelete.FolderNames is not null && optionsDelete.FolderNames.Where(folder => !String.IsNullOrWhiteSpace(folder)).Select(folder => Path.Combine(projectPath, folder)).Any(folder => normalizedOpenPath.StartsWith(folder.TrimEnd(separator) + separator, StringComparison.OrdinalIgnoreCase)))
                     {
                         return true;
                     }
