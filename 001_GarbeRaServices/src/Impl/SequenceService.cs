@@ -86,8 +86,8 @@ public class SequenceService : ISequenceService, IBaseService
     }
 
     /// <summary>
-    /// Deletes the output table file, retrying until File.Delete succeeds; a missing folder ends
-    /// quietly.
+    /// Deletes the output table file, retrying a few times with a short pause before the file is
+    /// left in place; a missing folder ends quietly.
     /// </summary>
     public void RemoveFileTemporary(ParsedScriptSequence model)
     {
@@ -97,7 +97,7 @@ public class SequenceService : ISequenceService, IBaseService
                 if (Directory
                         .GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5",
                             SearchOption.AllDirectories).Length > 0 || File.Exists(model.TableObject.FileFullPath))
-                    while (true)
+                    for (var attempt = 1; ; attempt++)
                         try
                         {
                             if (File.Exists(model.TableObject.FileFullPath))
@@ -106,7 +106,9 @@ public class SequenceService : ISequenceService, IBaseService
                         }
                         catch
                         {
-                            // ignored
+                            // ignored; retried after a short pause, at most ten times
+                            if (attempt >= 10) break;
+                            System.Threading.Thread.Sleep(100);
                         }
         }
         catch (DirectoryNotFoundException)
