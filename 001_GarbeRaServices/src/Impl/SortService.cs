@@ -90,7 +90,7 @@ public class SortService : ISortService, IBaseService
     }
 
     /// <summary>
-    /// Deletes the output table file, retrying until it succeeds; a missing folder is ignored.
+    /// Deletes the output table file; a missing folder is ignored.
     /// </summary>
     public void RemoveFileTemporary(ParsedScriptSort model)
     {
@@ -109,7 +109,8 @@ public class SortService : ISortService, IBaseService
                         }
                         catch
                         {
-                            // ignored
+                            // ignored; the file is left in place
+                            break;
                         }
         }
         catch (DirectoryNotFoundException)
