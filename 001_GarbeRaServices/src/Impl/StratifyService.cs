@@ -105,8 +105,8 @@ internal class StratifyService : IStratifyService, IBaseService
                             "*.hdf5", SearchOption.AllDirectories).Length != 0 ||
                     File.Exists(model.TableObject.FileFullPath))
                 {
-                    // Retries until the delete succeeds or the file no longer exists; a file that
-                    // stays locked keeps this loop running.
+                    // Tries the delete once; a file that is locked by another process is left in
+                    // place.
                     while (true)
                     {
                         try
@@ -118,6 +118,7 @@ internal class StratifyService : IStratifyService, IBaseService
                         catch
                         {
                             // ignored
+                            break;
                         }
                     }
                 }
