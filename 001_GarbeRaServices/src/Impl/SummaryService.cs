@@ -106,8 +106,8 @@ public class SummaryService : ISummaryService, IBaseService
                         "*.hdf5", SearchOption.AllDirectories).Length != 0 ||
                 File.Exists(model.TableObject.FileFullPath))
             {
-                // Retries until the delete succeeds or the file is gone; a file that stays locked
-                // keeps this loop running.
+                // Deletes the file if it is still there; a file that stays locked is left in place
+                // and the error is ignored.
                 while (true)
                 {
                     try
@@ -119,6 +119,7 @@ public class SummaryService : ISummaryService, IBaseService
                     catch
                     {
                         // ignored
+                        break;
                     }
                 }
             }
