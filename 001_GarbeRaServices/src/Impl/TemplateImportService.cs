@@ -118,8 +118,8 @@ public class TemplateImportService : ITemplateImportService, IBaseService
                     // target itself exists.
                     if (files.Length > 0 || File.Exists(model.TableObject.FileFullPath))
                     {
-                        // Retries until the delete succeeds or the file is gone; a file held open
-                        // permanently keeps this looping forever.
+                        // Deletes the file if it still exists; when the delete fails the file is
+                        // left in place.
                         while (true)
                         {
                             try
@@ -132,6 +132,7 @@ public class TemplateImportService : ITemplateImportService, IBaseService
                             }
                             catch
                             {
+                                break;
                             }
                         }
                     }
