@@ -113,8 +113,8 @@ public class TextSplitService : ITextSplitService, IBaseService
                     // the directory.
                     if (files.Length > 0)
                     {
-                        // Retries until the delete succeeds or the file is gone; a file that stays
-                        // locked keeps this looping forever.
+                        // Tries the delete once; a file that is locked or whose delete is refused
+                        // is left in place.
                         while (true)
                         {
                             try
@@ -127,6 +127,7 @@ public class TextSplitService : ITextSplitService, IBaseService
                             }
                             catch
                             {
+                                break;
                             }
                         }
                     }
