@@ -109,7 +109,7 @@ namespace GarbeRa.Services.Impl
                             }
                             catch
                             {
-
+                                break;
                             }
                         }
                     }
