@@ -90,9 +90,8 @@ namespace GarbeRa.Services.Impl
                     var files = Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5", SearchOption.AllDirectories);
                     if (files.Length > 0 || File.Exists(model.TableObject.FileFullPath))
                     {
-                        // Retries until the delete succeeds or the file no longer exists, since
-                        // the file can stay locked for a while after the script ends. A delete
-                        // that keeps failing spins here with no limit.
+                        // Deletes the file if it still exists; a delete that fails leaves the
+                        // file in place.
                         while (true)
                         {
                             try
@@ -103,7 +102,7 @@ namespace GarbeRa.Services.Impl
                             }
                             catch
                             {
-
+                                break;
                             }
                         }
                     }
