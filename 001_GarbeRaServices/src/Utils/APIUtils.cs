@@ -264,6 +264,11 @@ public class APIUtils
     private static HttpClient? _httpClient = null;
 
     /// <summary>
+    /// Set for the request repeated after a token refresh, so that request does not refresh again.
+    /// </summary>
+    private static readonly AsyncLocal<bool> _isRetryAfterRefresh = new AsyncLocal<bool>();
+
+    /// <summary>
     /// Tests the given credentials against the system proxy with a request to the API host. Returns
     /// true only on HTTP 200; false when the proxy is off, on a 407, or on any other status. Other
     /// request errors propagate.
@@ -562,7 +567,7 @@ public class APIUtils
                     throw new ServiceException("Common.UrlError404");
                 }
 
-                if (GetResponse.StatusCode == HttpStatusCode.Unauthorized && !string.IsNullOrEmpty(AppSettingUtils.RefreshToken))
+                if (GetResponse.StatusCode == HttpStatusCode.Unauthorized && !string.IsNullOrEmpty(AppSettingUtils.RefreshToken) && !_isRetryAfterRefresh.Value)
                 {
 
                     GetNewAccessTokenModel refreshTokenModel = new GetNewAccessTokenModel()
@@ -585,7 +590,8 @@ public class APIUtils
                     AppSettingUtils.AccessToken = MIVENOREncryption.EncryptToString(newTokens?.AccessToken?.ToString() ?? "");
                     AppSettingUtils.RefreshToken = MIVENOREncryption.EncryptToString(newTokens?.RefreshToken?.ToString() ?? "");
                     // The query string is already appended to url, so param is passed as null to
-                    // avoid adding it twice. The retry can refresh again if it also gets a 401.
+                    // avoid adding it twice. The retry does not refresh again if it also gets a 401.
+                    _isRetryAfterRefresh.Value = true;
                     return await Get<T>(url, null, apiKey, cancellationToken);
 
                 }
@@ -716,7 +722,7 @@ public class APIUtils
                 throw new Exception("GatewayTimeout");
             }
 
-            if (response.StatusCode == HttpStatusCode.Unauthorized && !string.IsNullOrEmpty(AppSettingUtils.RefreshToken))
+            if (response.StatusCode == HttpStatusCode.Unauthorized && !string.IsNullOrEmpty(AppSettingUtils.RefreshToken) && !_isRetryAfterRefresh.Value)
             {
 
                 GetNewAccessTokenModel refreshTokenModel = new GetNewAccessTokenModel()
@@ -737,6 +743,7 @@ public class APIUtils
                 AppSettingUtils.AccessToken = MIVENOREncryption.EncryptToString(newTokens?.AccessToken?.ToString() ?? "");
                 AppSettingUtils.RefreshToken = MIVENOREncryption.EncryptToString(newTokens?.RefreshToken?.ToString() ?? "");
                 // The retry repeats the original request with the same arguments.
+                _isRetryAfterRefresh.Value = true;
                 return await Call<T?>(url, param, method, cancellationToken);
 
             }
