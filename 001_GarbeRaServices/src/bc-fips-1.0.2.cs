@@ -646,11 +646,11 @@ namespace GarbeRa.Services.Models.Nova
     [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter))]
     public enum ReactionType
     {
-        [System.Text.Json.Serialization.JsonPropertyName(@"like")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"like")]
         Like,
-        [System.Text.Json.Serialization.JsonPropertyName(@"dislike")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"dislike")]
         Dislike,
-        [System.Text.Json.Serialization.JsonPropertyName(@"comment")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"comment")]
         Comment,
     }
 }
@@ -663,11 +663,11 @@ namespace GarbeRa.Services.Models.Nova
     [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter))]
     public enum TypeStep
     {
-        [System.Text.Json.Serialization.JsonPropertyName(@"sys-scenarios")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"sys-scenarios")]
         SysScenarios,
-        [System.Text.Json.Serialization.JsonPropertyName(@"sys-script")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"sys-script")]
         SysScript,
-        [System.Text.Json.Serialization.JsonPropertyName(@"sys-message")]
+        [System.Text.Json.Serialization.JsonStringEnumMemberName(@"sys-message")]
         SysMessage,
     }
 }
