@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using GarbeRa.UI.Properties;
 
@@ -11,8 +12,8 @@ internal class BoldMessageBox : IDisposable
 {
     private delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
 
-    private const int IDOK = 2;
-    private const int IDCANCEL = 1;
+    private const int IDOK = 1;
+    private const int IDCANCEL = 2;
     private const int IDABORT = 3;
     private const int IDRETRY = 4;
     private const int IDIGNORE = 5;
@@ -47,6 +48,15 @@ internal class BoldMessageBox : IDisposable
 
     [DllImport("user32.dll")]
     private static extern IntPtr GetDlgItem(IntPtr hWnd, int item);
+
+    [DllImport("user32.dll", CharSet = CharSet.Auto)]
+    private static extern int GetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
+
+    [DllImport("user32.dll")]
+    private static extern uint GetWindowThreadProcessId(IntPtr hWnd, IntPtr lpdwProcessId);
+
+    [DllImport("kernel32.dll")]
+    private static extern uint GetCurrentThreadId();
 
     /// <summary>
     /// Create this just before showing the message box. The timer polls every 50 ms for at most 10
@@ -110,8 +120,20 @@ internal class BoldMessageBox : IDisposable
     // Setups up text for the message box buttons.
     bool CheckWindow(IntPtr hWnd, IntPtr lParam)
     {
-        // This runs for every top-level window, and only IDs that exist as child controls are
-        // relabelled.
+        // Only dialog windows owned by this thread are relabelled, and only IDs that exist as
+        // child controls.
+        if (GetWindowThreadProcessId(hWnd, IntPtr.Zero) != GetCurrentThreadId())
+        {
+            return true;
+        }
+
+        var className = new StringBuilder(32);
+        GetClassName(hWnd, className, className.Capacity);
+        if (className.ToString() != "#32770")
+        {
+            return true;
+        }
+
         foreach (var kpv in buttons)
         {
             SetButtonText(hWnd, kpv.Key, kpv.Value);
