@@ -189,10 +189,12 @@ public partial class BatchEditingForm : Form
         }
         catch (Exception ex)
         {
-            // Only here is the loading indicator left as is. Every other unexpected exception is
-            // rethrown after hiding it.
+            // A socket failure is reported to the user. Every other unexpected exception is
+            // rethrown after hiding the loading indicator.
             if (ex.InnerException?.Source == "System.Net.Sockets")
             {
+                this.HideLoading();
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
                 return;
             }
             this.HideLoading();
