@@ -67,9 +67,9 @@ namespace Forms
                     txtPassword.Value = CommandOptions.UserPassword;
                 }
 
-                // The trigger list is shared with CommandOptions, so adds and deletes change the
-                // caller's list in place even before Confirm.
-                _listTrigger = CommandOptions.ListTrigger;
+                // The trigger list is a copy of the one in CommandOptions, so adds and deletes
+                // reach the caller only on Confirm.
+                _listTrigger = new List<Trigger>(CommandOptions.ListTrigger);
                 _miveNorTriggerInfo.RowsData = GetTriggerTableData();
                 ValidateCountTrigger();
             }
@@ -349,12 +349,13 @@ namespace Forms
             }
             catch (Exception ex)
             {
+                this.HideLoading();
                 if (ex.InnerException?.Source == "System.Net.Sockets")
                 {
+                    MessageUtil.ShowErrorMessage(ex.InnerException.Message);
                     return;
                 }
 
-                this.HideLoading();
                 throw;
             }
         }
