@@ -114,14 +114,14 @@ namespace Forms
             catch (Exception ex)
             {
 
-                // Exceptions whose inner source is System.Net.Sockets are swallowed silently and
-                // the loading indicator stays as it is; any other exception is rethrown after
-                // hiding it.
+                // Every exception hides the loading indicator. One whose inner source is
+                // System.Net.Sockets is shown as a message; any other exception is rethrown.
+                this.HideLoading();
                 if (ex.InnerException?.Source != "System.Net.Sockets")
                 {
-                    this.HideLoading();
                     throw;
                 }
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
             }
         }
 
@@ -233,6 +233,10 @@ namespace Forms
 
                     _isCloseByUser = false;
                     this.Close();
+                }
+                else
+                {
+                    this.HideLoading();
                 }
             }
             catch (ServiceException ex)
