@@ -401,7 +401,7 @@ namespace Forms
                 GroupExtractModel model = new GroupExtractModel()
                 {
                     TablePath = _tablePath,
-                    RecordCountValue = txtRecordCountValue.Text != "" ? int.Parse(txtRecordCountValue.Text) : null,
+                    RecordCountValue = int.TryParse(txtRecordCountValue.Text, out int recordCount) ? recordCount : null,
                     GroupKeyFields = isAllKeyFieldChecked ? _allField : _miveNorTableGroupKey.GetSelectedColumn(),
                     ExtractFields = isAllExtractFieldChecked ? _allField : _miveNorTableExtract.GetSelectedColumn(),
                     FolderName = isCreateFolder ? txtCreateFolder.Text.Trim() : "",
