@@ -369,9 +369,13 @@ namespace Forms
 				return (false, string.Format(Languages._020020_020, "\\"));
 			}
 
-			// The equal interval is only range-checked when non-empty. float.Parse throws on text
-			// that is not a number, and BtnConfirm_Click does not catch that as a validation
-			// message.
+			// The equal interval is only range-checked when non-empty. Text that is not a number
+			// is reported as an invalid value.
+			if(rbEqual.Checked && this.mivenorTextEqualInterval.Value != "" && !float.TryParse(this.mivenorTextEqualInterval.Value, out _))
+			{
+				return (false, string.Format(Languages._999_999_10054, this.mivenorTextEqualInterval.Value));
+			}
+
 			if(rbEqual.Checked && this.mivenorTextEqualInterval.Value != "" && float.Parse(this.mivenorTextEqualInterval.Value) > 50000)
 			{
 				return (false, Languages._999_999_10050);
