@@ -210,7 +210,9 @@ public partial class ReferenceManagerForm : Form
         if (result == DialogResult.Yes)
         {
             _isHandleReferenProject = true;
-            var indexRowSelected = _miveNorReferenceProjectInfo.ListSelectedIndex[0];
+            var indexRowSelected = _miveNorReferenceProjectInfo.ListSelectedIndex.Count > 0
+                ? _miveNorReferenceProjectInfo.ListSelectedIndex[0]
+                : -1;
             if (_miveNorReferenceProjectInfo.ListSelectedIndex.Count > 0 &&
                 _referenceProjectData.Count > indexRowSelected)
             {
