@@ -53,11 +53,11 @@ namespace GarbeRa.UI.Extensions
 
                 if (this.delay <= 0)
                 {
-                    if (this.action != null)
+                    Action current = Interlocked.Exchange(ref this.action, null);
+                    if (current != null)
                     {
                         // Runs on the background thread, not the caller's UI thread.
-                        this.action.Invoke();
-                        this.action = null;
+                        current.Invoke();
                     }
                 }
             }
