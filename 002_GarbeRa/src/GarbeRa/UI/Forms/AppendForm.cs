@@ -413,6 +413,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     this.Close();
                 }
+                else
+                {
+                    this.HideLoading();
+                }
             }
             catch (ServiceException ex)
             {
@@ -480,7 +484,7 @@ namespace GarbeRa.UI.Forms
             }
 
             // The output name may not equal the name of any selected input table.
-            if (fileNames.Contains(Path.GetFileName(mivenorFileSelect.FilePath)))
+            if (fileNames.Contains(Path.GetFileName(mivenorFileSelect.FilePath).EndsWith(".hdf5") ? Path.GetFileNameWithoutExtension(mivenorFileSelect.FilePath) : Path.GetFileName(mivenorFileSelect.FilePath)))
             {
                 return (false, Languages._02005_013); // Can't append output file to input table.
             }
