@@ -303,6 +303,10 @@ public partial class ComplementForm : Form
                 _isCloseByUser = false;
                 this.Close();
             }
+            else
+            {
+                this.HideLoading();
+            }
         }
         catch (ServiceException ex)
         {
@@ -325,11 +329,10 @@ public partial class ComplementForm : Form
         }
         catch (Exception ex)
         {
-            // When the inner exception comes from System.Net.Sockets, the exception is dropped and
-            // the loading indicator stays visible. Any other exception hides the loading indicator
-            // and is thrown again.
-            if (ex.InnerException?.Source == "System.Net.Sockets") return;
-            else this.HideLoading();
+            // The loading indicator is hidden. When the inner exception comes from
+            // System.Net.Sockets, its message is shown; any other exception is thrown again.
+            this.HideLoading();
+            if (ex.InnerException?.Source == "System.Net.Sockets") { MessageUtil.ShowErrorMessage(ex.InnerException.Message); return; }
             throw;
         }
     }
