@@ -397,6 +397,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     Close();
                 }
+                else
+                {
+                    this.HideLoading();
+                }
             }
             catch (ServiceException s)
             {
