@@ -315,6 +315,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     this.Close();
                 }
+                else
+                {
+                    this.HideLoading();
+                }
             }
             catch (ServiceException sex)
             {
@@ -348,13 +352,14 @@ namespace GarbeRa.UI.Forms
             }
             catch (Exception ex)
             {
-                // An exception whose inner source is System.Net.Sockets is swallowed without
-                // hiding the loading display; every other exception hides it and is rethrown.
+                // Every exception hides the loading display. An exception whose inner source is
+                // System.Net.Sockets is shown as a message; every other exception is rethrown.
+                this.HideLoading();
                 if (ex.InnerException?.Source != "System.Net.Sockets")
                 {
-                    this.HideLoading();
                     throw;
                 }
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
             }
         }
 
