@@ -452,6 +452,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     ownwer.Close();
                 }
+                else
+                {
+                    ownwer.HideLoading();
+                }
             }
             
             catch (ServiceException se)
