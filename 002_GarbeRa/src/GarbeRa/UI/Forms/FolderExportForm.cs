@@ -27,6 +27,7 @@ public partial class FolderExportForm : Form
 
     private bool _isCloseByUser = true;
     private bool _isExportCsv = true;
+    private readonly Dictionary<string, string> _referenceFolderPaths = new Dictionary<string, string>();
     private UI.TalraRen.InitializeProgressBar progressBar = new UI.TalraRen.InitializeProgressBar();
     public FolderExportForm()
     {
@@ -108,6 +109,10 @@ public partial class FolderExportForm : Form
             // local folders.
             var tableRefPath = Path.Combine(Path.GetDirectoryName(referenceProject.MivenorPath), TABLE_FORDER_IN_PROJECT);
             allFolders.AddRange((GetAllFolders(tableRefPath, referenceProject.ProjectName)));
+            foreach (var relativeDir in GetAllFolders(tableRefPath))
+            {
+                this._referenceFolderPaths[$"{referenceProject.ProjectName}: {relativeDir}"] = Path.Combine(tableRefPath, relativeDir);
+            }
         }
 
         var displayList = new List<OptionsCombobox>();
@@ -183,7 +188,9 @@ public partial class FolderExportForm : Form
         {
             return new(false, Languages._999_888_1012);
         }
-        else if (!Directory.Exists(Path.Combine(AppSettingUtils.LastProjectInfo.Path, TABLE_FORDER_IN_PROJECT,
+        else if (!Directory.Exists(this._referenceFolderPaths.TryGetValue(this.mivenorFolderName.Text, out var referenceFolderPath)
+                                       ? referenceFolderPath
+                                       : Path.Combine(AppSettingUtils.LastProjectInfo.Path, TABLE_FORDER_IN_PROJECT,
                                                 this.mivenorFolderName.Text)))
         {
             return new(false, string.Format(Languages._999_888_1011, this.mivenorFolderName.Text, TABLE_FORDER_IN_PROJECT));
