@@ -101,9 +101,9 @@ public partial class FuzzydupForm : Form
         int selectedIndex = -1;
         if (CommandOptions != null)
         {
-            // The preset key is located by SqlName among "C" columns in schema order, not index
-            // order. If no column matches, the index is -1 and nothing is selected.
-            selectedIndex = _tableData.Schemas.Where(s => FunctionUtils.ConvertDataType(s.Type) == "C").ToList().FindIndex(x => x.SqlName == CommandOptions.FieldName);
+            // The preset key is located by SqlName among "C" columns in index order, matching the
+            // key list. If no column matches, the index is -1 and nothing is selected.
+            selectedIndex = _tableData.Schemas.Where(s => FunctionUtils.ConvertDataType(s.Type) == "C").OrderBy(key => key.Index).ToList().FindIndex(x => x.SqlName == CommandOptions.FieldName);
         }
 
         _miveNorTable = new MIVENORTableOneKey()
@@ -354,8 +354,8 @@ public partial class FuzzydupForm : Form
                 IfStatement = mivenorTxtCondition.Value.Trim(),
                 PathExport = mivenorFileSelect.FilePath,
                 Levdistance = int.Parse(txtLevdistance.Text),
-                Diffpct = string.IsNullOrWhiteSpace(txtDiffp.Text) ? 0 : int.Parse(txtDiffp.Text),
-                ResultSize = string.IsNullOrWhiteSpace(txtResultSize.Text) ? 0 : int.Parse(txtResultSize.Text),
+                Diffpct = !cbPercentOfDiff.Checked || string.IsNullOrWhiteSpace(txtDiffp.Text) ? 0 : int.Parse(txtDiffp.Text),
+                ResultSize = !cbResultSize.Checked || string.IsNullOrWhiteSpace(txtResultSize.Text) ? 0 : int.Parse(txtResultSize.Text),
                 IsExact = cbIncludeExactDuplicates.Checked,
                 IsResultSize = cbResultSize.Checked && !string.IsNullOrWhiteSpace(txtResultSize.Text),
                 IsDiffpct = cbPercentOfDiff.Checked && !string.IsNullOrWhiteSpace(txtDiffp.Text),
@@ -384,6 +384,10 @@ public partial class FuzzydupForm : Form
                 // Clearing this flag before Close skips the discard confirmation in FormClosing.
                 _isCloseByUser = false;
                 Close();
+            }
+            else
+            {
+                UIExtension.HideLoading(this);
             }
         }
         catch (ServiceException err)
