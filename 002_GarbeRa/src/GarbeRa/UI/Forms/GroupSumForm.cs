@@ -409,6 +409,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     Close();
                 }
+                else
+                {
+                    UIExtension.HideLoading(this);
+                }
             }
             catch (ServiceException ex)
             {
