@@ -254,7 +254,7 @@ namespace GarbeRa.UI.Forms
                         ADBPath = CommandOptions.ImportFileSource,
                         FileName = Path.GetFileName(commandOptions.ImportFileSource),
                         ListOfTables = resAdbFile.Tables,
-                        PasswordFile = CommandOptions.Password,
+                        PasswordFile = resAdbFile.Password,
                         CommandOptions = CommandOptions,
                         NextClickEvent = NextClickPreviewADBFile,
                         CancelClickEvent = CloseForm,
@@ -970,11 +970,11 @@ namespace GarbeRa.UI.Forms
                 }
                 // A format of "1" or "0" is turned into "True" or "False". Any other text, such as
                 // a date pattern, passes through, and null becomes empty.
-                if (format.Equals("1"))
+                if (format == "1")
                 {
                     item.DisplayFormat = "True";
                 }
-                else if (format.Equals("0"))
+                else if (format == "0")
                 {
                     item.DisplayFormat = "False";
                 }
@@ -1001,8 +1001,8 @@ namespace GarbeRa.UI.Forms
 
         /// <summary>
         /// Clears every control and asks for a new file. This filter offers more choices than the
-        /// one used on first show. Only Excel and text previews are built here; any other type
-        /// falls through to the text preview.
+        /// one used on first show. A preview is built for the detected file type; any other type
+        /// gets the text preview.
         /// </summary>
         public async void ReturnSelectFile()
         {
@@ -1010,6 +1010,7 @@ namespace GarbeRa.UI.Forms
             {
                 // Clearing the controls also removes the progress bar that was added at show time.
                 this.Controls.Clear();
+                _propertiesField = null;
                 openFileDialog.Filter =
                           $"{Languages._020005_001}|" +
                           $"{Languages._02005_004}|" +
@@ -1044,6 +1045,56 @@ namespace GarbeRa.UI.Forms
                         this.Controls.Add(_previewExcel);
                         await _previewExcel.GetDataForm();
 
+                    }
+                    else if (_importFileType == TypeOfFileImport.XML)
+                    {
+                        this.Text = Languages.TitleImportFormXML;
+                        _previewXMLFile = new MIVENORPreviewXMLFile
+                        {
+                            XMLPath = openFileDialog.FileName,
+                            FileName = Path.GetFileName(openFileDialog.FileName),
+                            NextClickEvent = NextClickPreviewXmlFile,
+                            CancelClickEvent = CloseForm,
+                            Dock = DockStyle.Fill
+                        };
+                        this.Controls.Add(_previewXMLFile);
+                        await _previewXMLFile.GetDataForm();
+                    }
+                    else if (_importFileType == TypeOfFileImport.EMAIL)
+                    {
+                        this.Text = Languages.TitleImportFormXML;
+                        _previewEmailFile = new MIVENORPreviewEmailFile
+                        {
+                            EmailPath = openFileDialog.FileName,
+                            FileName = Path.GetFileName(openFileDialog.FileName),
+                            NextClickEvent = NextClickPreviewEmailFile,
+                            CancelClickEvent = CloseForm,
+                            Dock = DockStyle.Fill
+                        };
+                        this.Controls.Add(_previewEmailFile);
+                        await _previewEmailFile.GetDataForm();
+                    }
+                    else if (_importFileType == TypeOfFileImport.ADB)
+                    {
+                        this.Text = Languages.TitleImportFormAccess;
+                        ResGetListTableADBModel resAdbFile = await this.GetListOfTableADBFile(openFileDialog.FileName);
+                        if (!resAdbFile.Success)
+                        {
+                            _isCloseByUser = false;
+                            this.Close();
+                            return;
+                        }
+                        _previewADBFile = new MIVENORPreviewADBFile()
+                        {
+                            Dock = DockStyle.Fill,
+                            ADBPath = resAdbFile.FilePath,
+                            FileName = Path.GetFileName(openFileDialog.FileName),
+                            PasswordFile = resAdbFile.Password,
+                            NextClickEvent = NextClickPreviewADBFile,
+                            CancelClickEvent = CloseForm,
+                            ListOfTables = resAdbFile.Tables
+                        };
+                        this.Controls.Add(_previewADBFile);
                     }
                     else
                     {
@@ -1312,11 +1363,10 @@ namespace GarbeRa.UI.Forms
                 return result;
             }
 
-            // The password dialog always works on openFileDialog.FileName, not on the path
-            // argument. On the replay path these two can differ.
+            // The password dialog works on the path argument.
             using (var authenticateAdbFile = new AuthenticateAdbFile
             {
-                pathFile = this.openFileDialog.FileName
+                pathFile = path
             })
             {
                 if (authenticateAdbFile.ShowDialog(this) != DialogResult.OK)
