@@ -234,6 +234,8 @@ namespace GarbeRa.UI.Forms
                     // The combobox list has one more entry at the front than _listSecondTableData,
                     // so combobox index n maps to table n - 1. Example: the third combobox item
                     // (index 2) is _listSecondTableData[1].
+                    if (targetSelectedIndex > 0)
+                    {
                     _tableSecondaryData = _listSecondTableData[targetSelectedIndex - 1];
                     _columnSecondaryList = _tableSecondaryData.Schemas.OrderBy(key => key.Index).Select
                     (s => new TableColumnInfo
@@ -290,12 +292,13 @@ namespace GarbeRa.UI.Forms
                     // CommandOptions are not cleared and rebuilt empty.
                     isFiredSelectedIndex = true;
                     mivenorJoincbx.SelectedIndex = targetSelectedIndex;
+                    _miveNorTableSecondary.LoadSKey();
+                    _miveNorTableSecondaryOutput.LoadSFieldOutput();
+                    }
                 }
                 int selectedIndexJoinType = this.ConvertJointypeToIndex(CommandOptions.JoinType);
                 _miveNorTablePrimary.LoadPKey();
-                _miveNorTableSecondary.LoadSKey();
                 _miveNorTablePrimaryOutput.LoadPFieldOutput();
-                _miveNorTableSecondaryOutput.LoadSFieldOutput();
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
                 cbRemoveSpace.Checked = !CommandOptions.IsKeepSpace;
                 mivenorCbxJoinType.SelectedIndex = selectedIndexJoinType;
@@ -346,10 +349,13 @@ namespace GarbeRa.UI.Forms
                     // line lets SelectedIndexChanged rebuild the secondary grids.
                     // changeTableColumnKey then rebuilds the key grids with fuzzy column
                     // filtering.
+                    if (targetSelectedIndex > 0)
+                    {
                     _tableSecondaryData = _listSecondTableData[targetSelectedIndex - 1];
 
                     mivenorJoincbx.SelectedIndex = targetSelectedIndex;
                     changeTableColumnKey();
+                    }
                 }
                 _miveNorTablePrimary.LoadPKeyFZ();
                 _miveNorTablePrimaryOutput.LoadPFieldOutputFZ();
