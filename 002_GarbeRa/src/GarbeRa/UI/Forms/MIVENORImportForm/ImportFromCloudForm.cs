@@ -67,7 +67,7 @@ public partial class ImportFromCloudForm : Form
         // remove invisible character(s) that mess up URL input.
         string v = tbUrl.Value.Split(new[] { '\r', '\n' })[0];
         int i = v.Length;
-        while (i > 0 && !char.IsLetterOrDigit(v[i - 1]) && v[i - 1] != '=') i--;
+        while (i > 0 && (char.IsWhiteSpace(v[i - 1]) || char.IsControl(v[i - 1]) || char.GetUnicodeCategory(v[i - 1]) == System.Globalization.UnicodeCategory.Format)) i--;
         // Writing the trimmed value back to the text box may raise TextChangeEvent again; the
         // second pass finds nothing left to trim.
         tbUrl.Value = v.Substring(0, i);
@@ -443,9 +443,11 @@ public partial class ImportFromCloudForm : Form
             if (_currentFilter != null)
             {
                 // The filter list holds the display label used by MIVENORFilterForm, and folders get
-                // Languages.Folder_Label there, so a folder passes only if its Type equals that
-                // label.
-                searchResults = searchResults.Where(file => _currentFilter.Contains(file.Type, StringComparer.OrdinalIgnoreCase)).ToList();
+                // Languages.Folder_Label there, so a folder's Type is mapped to that label before
+                // comparing.
+                searchResults = searchResults.Where(file => _currentFilter.Contains(
+                    file.Type?.Equals("Folder", StringComparison.OrdinalIgnoreCase) == true ? Languages.Folder_Label : file.Type,
+                    StringComparer.OrdinalIgnoreCase)).ToList();
             }
             // Selected items are kept at the top even when they do not match, so searching never
             // drops the user's selection.
