@@ -498,12 +498,15 @@ namespace GarbeRa.UI.Forms
                 // The "04_table" folder sits beside the project file.
                 var tableForderPathProject = Path.Combine(Path.GetDirectoryName(AppSettingUtils.LastProjectPath), "04_table");
                 // The stored path is relative to the table folder. It is made absolute for the
-                // validation and the form, and then turned back into a relative path afterward. If
-                // GetTableModelAndShowValidation returns null, the early return leaves the path
-                // absolute.
+                // validation and the form, and then turned back into a relative path afterward,
+                // also when GetTableModelAndShowValidation returns null.
                 _openingTablePath = Path.Combine(tableForderPathProject, _openingTablePath);
                 var table = await GetTableModelAndShowValidation();
-                if (table == null) return;
+                if (table == null)
+                {
+                    _openingTablePath = _openingTablePath.Replace(tableForderPathProject + "\\", string.Empty);
+                    return;
+                }
                 var form = new MaintainTableForm(_openingTablePath, isTriggerDefineField: true, table.Schemas.Count);
                 form.ShowDialog(this);
                 _openingTablePath = _openingTablePath.Replace(tableForderPathProject + "\\", string.Empty);
@@ -549,9 +552,8 @@ namespace GarbeRa.UI.Forms
                     this.ShowLoading(true);
                     if (!(string.IsNullOrEmpty(_openingTablePath)))
                     {
-                        // As with Calculate, this turns the path into an absolute one, but here it
-                        // is never turned back into a relative path, so _openingTablePath stays
-                        // absolute after the summary.
+                        // As with Calculate, this turns the path into an absolute one, and the
+                        // finally block turns it back into a relative path after the summary.
                         _openingTablePath = Path.Combine(tablePathForder, _openingTablePath);
                         tableModel = await tableService.GetTableByPath(_openingTablePath);
                         if (tableModel == null)
@@ -655,6 +657,10 @@ namespace GarbeRa.UI.Forms
                 finally
                 {
                     this.HideLoading();
+                    if (!string.IsNullOrEmpty(_openingTablePath))
+                    {
+                        _openingTablePath = _openingTablePath.Replace(tablePathForder + "\\", string.Empty);
+                    }
                 }
             }
             else
