@@ -104,10 +104,10 @@ public partial class MainForm : Form
 
 
     /// <summary>
-    /// Called by RemoveObjectDir without await, so it runs alongside the removal of normal nodes
-    /// and its exceptions are not caught by that try block.
+    /// Awaited by RemoveObjectDir before the removal of normal nodes, so its exceptions reach
+    /// that try block.
     /// </summary>
-    private async void DeleteReferenceProject()
+    private async Task DeleteReferenceProject()
     {
 
         var nodesReference = navigatorTreeView.SelectedNodes.Where(n => n.NodeType.IsRootDirectory).ToList();
@@ -203,7 +203,7 @@ public partial class MainForm : Form
             {
                 this.ShowLoading();
                 _tabControlV2.ShowLoadingScriptEditor(true);
-                DeleteReferenceProject();
+                await DeleteReferenceProject();
                 // Reference roots are handled by DeleteReferenceProject; only the other nodes go
                 // to the directory service.
                 var nodesNormal = nodes.Where(n => !n.NodeType.IsRootDirectory).ToList();
@@ -516,15 +516,12 @@ public partial class MainForm : Form
 
     private async void MainForm_Shown(object? sender, EventArgs e)
     {
-        // The append check runs on a pool thread, and the result is set on btnAppendForm from that
-        // thread.
-        await Task.Run(async () =>
+        // The append check runs on a pool thread, and the result is set on btnAppendForm on the
+        // UI thread.
+        if (!string.IsNullOrEmpty(AppSettingUtils.LastProjectPath))
         {
-            if (!string.IsNullOrEmpty(AppSettingUtils.LastProjectPath))
-            {
-                this.btnAppendForm.Enabled = await CheckEnableAppendButton();
-            }
-        });
+            this.btnAppendForm.Enabled = await Task.Run(async () => await CheckEnableAppendButton());
+        }
     }
 
     private void btnPopout_Click(object sender, EventArgs e)
