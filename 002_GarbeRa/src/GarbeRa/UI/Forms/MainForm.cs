@@ -264,6 +264,8 @@ namespace GarbeRa.UI.Forms
             InitAppMainView();
             InitPopOutNovaAI();
             InitCommandPalette();
+            commandPalette.ActionExecuted += ListViewSearch_OnActionExecuted;
+            commandPalette.Enter += MainForm_Enter;
             InitGlobalShortcutHook(); // Giả lập ctrl + P
         }
 #endif
