@@ -654,8 +654,8 @@ namespace GarbeRa.UI.Forms
             try
             {
                 this.ShowLoading(true);
-                // Only rows 0 to 10000 are requested, so the record count and the monetary total
-                // cover that range of rows.
+                // Rows are requested in pages of 10000; the monetary total reads further pages
+                // until a page comes back short.
                 TableReqModel requestModel = new TableReqModel()
                 {
                     Start = 0,
@@ -670,6 +670,19 @@ namespace GarbeRa.UI.Forms
                 }
                 else if (this.cbxSampleType.Text == Languages.Option_KindSampleMoneyUnit && !string.IsNullOrEmpty(this.cbxTargetField.Text))
                 {
+                    while (result?.Body != null && result.Body.Count >= requestModel.End)
+                    {
+                        requestModel.Start = result.Body.Count;
+                        requestModel.End = result.Body.Count + 10000;
+                        var page = await ServiceProvider.GetService<ITableService>().GetTableData(requestModel);
+                        if (page?.Body == null || page.Body.Count == 0)
+                        {
+                            break;
+                        }
+
+                        result.Body.AddRange(page.Body);
+                    }
+
                     // A missing target column gives index -1, and reading a cell with it throws.
                     var indexField = result?.DisplayColumns == null ? -1 : result.DisplayColumns.IndexOf(this.cbxTargetField.Text);
                     if (result?.Body != null && result?.Body.Count > 0)
