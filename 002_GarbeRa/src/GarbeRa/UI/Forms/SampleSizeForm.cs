@@ -146,6 +146,10 @@ namespace GarbeRa.UI.Forms
                 if (ResData == null)
                 {
                     await HandleCalculate();
+                    if (ResData == null)
+                    {
+                        return;
+                    }
                 }
 
                 // Clearing this before Close lets FormClosing skip the confirmation prompt,
@@ -318,8 +322,8 @@ namespace GarbeRa.UI.Forms
             try
             {
                 UIExtension.ShowLoading(this,true);
-                // Only rows 0 to 10000 are requested, so row counts and sums cover at most that
-                // range.
+                // Rows are requested in pages of 10000; the monetary sum reads further pages until
+                // a page comes back short.
                 var tableReq = new TableReqModel
                 {
                     Start = 0,
@@ -335,6 +339,19 @@ namespace GarbeRa.UI.Forms
                 }
                 else if (lblKindValue.Text == Languages.Option_KindSampleMoneyUnit && !string.IsNullOrEmpty(ColumnTarget))
                 {
+                    while (table?.Body != null && table.Body.Count >= tableReq.End)
+                    {
+                        tableReq.Start = table.Body.Count;
+                        tableReq.End = table.Body.Count + 10000;
+                        var page = await ServiceProvider.GetService<ITableService>().GetTableData(tableReq);
+                        if (page?.Body == null || page.Body.Count == 0)
+                        {
+                            break;
+                        }
+
+                        table.Body.AddRange(page.Body);
+                    }
+
                     // The column position comes from DisplayColumns and is used to index both Body
                     // rows and Types, so those must share one column order.
                     var columnIndex = table?.DisplayColumns != null ? (int)table?.DisplayColumns?.IndexOf(ColumnTarget) : -1;
