@@ -149,8 +149,9 @@ public partial class StatisticDataForm : Form
         var indexDefault = -1;
         if (CommandOptions != null)
         {
-            // The index counts only "C"-type schema columns, taken in schema order.
-            indexDefault = _tableData.Schemas.Where(s => FunctionUtils.ConvertDataType(s.Type) == DataTypeToScriptInBackend.C.ToString()).ToList().FindIndex(x => x.DisplayName == CommandOptions.FieldGroupBy);
+            // The index counts only "C"-type schema columns, taken in index order like the
+            // group-by list.
+            indexDefault = _tableData.Schemas.Where(s => FunctionUtils.ConvertDataType(s.Type) == DataTypeToScriptInBackend.C.ToString()).OrderBy(key => key.Index).ToList().FindIndex(x => x.DisplayName == CommandOptions.FieldGroupBy);
         }
 
         this._miveNorTableGroupBy = new MIVENORTableOneKey()
@@ -510,6 +511,7 @@ public partial class StatisticDataForm : Form
 
         if (!this._miveNorTableSubtotal.GetSelectedColumn().Any())
         {
+            this.mivenorStatisticType.Type = StatisticType.INCLUDE;
             this.mivenorStatisticType.Enabled = false;
         }
         else
@@ -527,6 +529,7 @@ public partial class StatisticDataForm : Form
 
         if (!this._miveNorTableSubtotal.GetSelectedColumn().Any())
         {
+            this.mivenorStatisticType.Type = StatisticType.INCLUDE;
             this.mivenorStatisticType.Enabled = false;
         }
         else
