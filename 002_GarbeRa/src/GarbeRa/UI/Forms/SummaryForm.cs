@@ -325,7 +325,7 @@ namespace GarbeRa.UI.Forms
             {
                 return (false, Languages._999_999_989);
             }
-            if (_miveNorTableGroup.GetSelectedColumn().Count == 0)
+            if (!rdSummaryRecord.Checked && _miveNorTableGroup.GetSelectedColumn().Count == 0)
             {
                 return (false, Languages._999_999_988);
 
@@ -364,8 +364,8 @@ namespace GarbeRa.UI.Forms
         {
             try
             {
-                // The output checks are skipped entirely when record mode is chosen.
-                if (!ValidateUserInput().Item1 && !rdSummaryRecord.Checked)
+                // Only the summary key field check is skipped when record mode is chosen.
+                if (!ValidateUserInput().Item1)
                 {
                     MessageUtil.ShowErrorMessage(ValidateUserInput().Item2);
                     return;
@@ -428,6 +428,10 @@ namespace GarbeRa.UI.Forms
                     // this programmatic close.
                     _isCloseByUser = false;
                     this.Close();
+                }
+                else
+                {
+                    this.HideLoading();
                 }
             }
             catch (ServiceException ex)
