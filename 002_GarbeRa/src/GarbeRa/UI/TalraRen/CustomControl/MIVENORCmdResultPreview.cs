@@ -1009,8 +1009,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     List<int> errorRowIndexes = new List<int>();
                     int rowIndex = 0;
                     // Each entry is "a|b|c|name$$status[$$details...]". Rows with fewer than 4
-                    // fields or without "$$" are skipped, but rowIndex still advances, so
-                    // errorRowIndexes keeps input positions rather than grid positions.
+                    // fields or without "$$" are skipped, so errorRowIndexes takes the grid
+                    // position, which is the count of rows already added.
                     foreach (var item in modelData)
                     {
                         string data = "";
@@ -1034,7 +1034,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 // status codes become localized messages.
                                 if (!parsed[3].Contains("$$OK"))
                                 {
-                                    errorRowIndexes.Add(rowIndex);
+                                    errorRowIndexes.Add(dataJson.Count);
                                     if (checkResult == "No_Sheet" && parsedCheckResult.Count() > 2)
                                     {
                                         checkResult = string.Format(Error_Template_0, parsedCheckResult[2]);
@@ -2153,7 +2153,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 }
                 else if (_stratify != null && _stratify.DataToTable != null)
                 {
-                    if (e.ColumnIndex == 1)
+                    if (e.ColumnIndex == 1 && e.RowIndex < dataGridView.RowCount - 1)
                     {
                         List<int> columnIndexes = new List<int>();
                         for (int i = 0; i < _stratify.DataToTable.DisplayColumns.Count; i++)
