@@ -237,6 +237,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
         private void CreateContextMenu()
         {
+            ContextMenuStrip?.Dispose();
             ContextMenuStrip = new();
             var menuSearchStrip = ContextMenuStrip.Items.Add(Languages.ContextMenuSearchLog);
             var menuCopyStrip = ContextMenuStrip.Items.Add(Languages.ContextMenuCopyLog);
@@ -247,9 +248,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             menuRemoveLogSelected.Click += MenuRemoveSelectedLog_Click;
             menuRemoveLogAll.Click += MenuRemoveALL_ClickAsync;
             menuSearchStrip.Click += MenuSearch_Click;
+            NodeMouseDoubleClick -= MIVENORLogView_NodeMouseDoubleClick;
             NodeMouseDoubleClick += MIVENORLogView_NodeMouseDoubleClick;
+            AfterCheck -= MIVENORLogView_AfterCheck;
             AfterCheck += MIVENORLogView_AfterCheck;
+            AfterExpand -= MIVENORLogView_AfterExpand;
             AfterExpand += MIVENORLogView_AfterExpand;
+            KeyPress -= MIVENORLogView_KeyPress;
             KeyPress += MIVENORLogView_KeyPress;
             ContextMenuStrip.Items[1].Enabled = false;
             ContextMenuStrip.Items[2].Enabled = false;
