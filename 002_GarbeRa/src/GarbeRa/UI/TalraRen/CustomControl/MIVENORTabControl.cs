@@ -715,6 +715,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             else
             {
                 _indexActive = SelectedIndex;
+                if (_indexActive < 0) return;
                 SelectedTab = TabPages[_indexActive];
                 if (SelectedTab?.Tag != null)
                 {
@@ -1227,7 +1228,9 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                 }
 
-                TabPages.Remove(TabPages[index]);
+                TabPage removedPage = TabPages[index];
+                TabPages.Remove(removedPage);
+                removedPage.Dispose();
                 TabIds.Remove(node.NodeType.Id);
                 isClosed = true;
             }
@@ -1287,13 +1290,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             }
             else
             {
-                // When the first tab was closed while another tab was active, the selection is
-                // left where it is and only listeners are notified.
+                // When the active first tab was closed, the control has already moved the
+                // selection, so the active index is synced to it and only listeners are notified.
                 if (_indexActive == 0)
                 {
                     if (newCount > 1)
                     {
-                        _indexActive++;
+                        _indexActive = SelectedIndex;
                     }
 
                     if (typeof(Log) !=  SelectedTab.Tag.GetType())
@@ -1532,8 +1535,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                         foreach (TabPage item in TabPages)
                         {
+                            Control[] children = item.Controls.Cast<Control>().ToArray();
                             item.Controls.Clear();
                             TabPages.Remove(item);
+                            foreach (Control child in children)
+                            {
+                                child.Dispose();
+                            }
+                            item.Dispose();
                         }
                         TabIds.Clear();
                         // This lets WndProc drop one message after the bulk removal.
