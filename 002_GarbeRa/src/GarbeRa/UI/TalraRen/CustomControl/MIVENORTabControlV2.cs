@@ -605,7 +605,7 @@ public class MIVENORTabControlV2 : Control
             if (node.NodeType.ObjectType != ObjectType.SCRIPT)
                 continue;
 
-            foreach (var editor in tab.Content.Controls.OfType<MIVENORScriptEditor>())
+            if (tab.Content is MIVENORScriptEditor editor)
             {
                 await editor.SaveScript(Path.GetFileNameWithoutExtension(node.NodeType.Url));
             }
@@ -883,12 +883,9 @@ public class MIVENORTabControlV2 : Control
             int indexTabPage = _tabs.FindIndex(t => t.Id == nodeType.Id);
             if (indexTabPage >= 0)
             {
-                foreach (var control in _tabs[indexTabPage].Content.Controls)
+                if (_tabs[indexTabPage].Content is MIVENORScriptEditor editor)
                 {
-                    if (control is MIVENORScriptEditor editor)
-                    {
-                        await editor.SaveScript(Path.GetFileNameWithoutExtension(nodeType.Url), isRequireConfirm);
-                    }
+                    await editor.SaveScript(Path.GetFileNameWithoutExtension(nodeType.Url), isRequireConfirm);
                 }
 
             }
