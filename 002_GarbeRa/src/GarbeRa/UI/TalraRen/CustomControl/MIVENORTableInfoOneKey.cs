@@ -107,7 +107,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     this.Rows[i].DefaultCellStyle.BackColor = Color.White;
                     this.Rows[i].DefaultCellStyle.SelectionBackColor = Color.White;
                 }
-                if (_selectedIndex != -1)
+                if (_selectedIndex >= 0 && _selectedIndex < this.Rows.Count)
                 {
                     // Marking the chosen row Selected paints it with the selection colour, which
                     // is set to the same tint as its back colour so it looks the same either way.
