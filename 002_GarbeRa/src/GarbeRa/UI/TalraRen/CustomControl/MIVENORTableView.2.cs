@@ -235,8 +235,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 if (dataGridView.Controls["sort" + s] != null)
                 {
                     dataGridView.Controls.RemoveByKey("sort" + s);
-                    // The amount taken off is 30 pixels for a single sort and 15 for several. This
-                    // is the reverse of the amounts added after loading.
+                    // The amount taken off is 30 pixels for a single sort and 15 for several, the
+                    // same amounts that are added back after loading.
                     dataGridView.Columns[s].Width -= _params.Sorts.Count == 1 ? FunctionUtils.GetPixel(30, this, true, null, true) : FunctionUtils.GetPixel(15, this, true, null, true);
                 }
             }
@@ -258,10 +258,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             {
                 int indexCol = dataGridView.Columns.IndexOf(dataGridView.Columns[s.Key.ToString()]);
                 int indexSort = Array.IndexOf(_params.Sorts.Keys.ToArray(), s.Key);
-                // Width is added back to every sorted column after the reload. Note that this uses
-                // 30 pixels for several sorts and 15 for one, which is the opposite of the amounts
-                // removed above. The handler stays detached so these widths are not saved.
-                dataGridView.Columns[indexCol].Width += _params.Sorts.Count != 1 ? FunctionUtils.GetPixel(30, this, true, null, true) : FunctionUtils.GetPixel(15, this, true, null, true);
+                // Width is added back to every sorted column after the reload: 30 pixels for one
+                // sort and 15 for several, the amounts removed above. The handler stays detached
+                // so these widths are not saved.
+                dataGridView.Columns[indexCol].Width += _params.Sorts.Count == 1 ? FunctionUtils.GetPixel(30, this, true, null, true) : FunctionUtils.GetPixel(15, this, true, null, true);
             }
 
             foreach (var s in _params.Sorts)
@@ -287,11 +287,14 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             _columnHeaderMouseClick = e.ColumnIndex;
 
             // Ctrl+click on a header selects that whole column. The current cell is moved to row 0
-            // first, so Rows must not be empty here.
+            // first when the grid has rows.
             if ((ModifierKeys & Keys.Control) == Keys.Control)
             {
                 dataGridView.ClearSelection();
-                dataGridView.CurrentCell = dataGridView.Rows[0].Cells[e.ColumnIndex];
+                if (dataGridView.Rows.Count > 0)
+                {
+                    dataGridView.CurrentCell = dataGridView.Rows[0].Cells[e.ColumnIndex];
+                }
                 dataGridView.SelectionMode = DataGridViewSelectionMode.FullColumnSelect;
                 if (!dataGridView.Columns[e.ColumnIndex].Selected)
                 {
