@@ -119,7 +119,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         // are.
                         if (dataGridView.Columns[selectedColumns[i]].Width > 5 && dataGridView.Columns[selectedColumns[i]].Width - columnHeaderWidth <= FunctionUtils.GetPixel(30, this))
                         {
-                            if (selectedColumns.Count != 1)
+                            if (selectedColumns.Count == 1)
                             {
                                 dataGridView.Columns[selectedColumns[i]].Width += FunctionUtils.GetPixel(30, this);
                             }
