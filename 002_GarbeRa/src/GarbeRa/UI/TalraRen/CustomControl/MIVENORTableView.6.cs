@@ -372,17 +372,18 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             condition += " " + conditionOperator + " ";
                         }
-                        // Escaping writes back into the grid cell's Value, so the displayed text
-                        // changes and a later read sees the escaped form.
-                        if (selectedCells[i].Value.ToString().Contains("\\"))
+                        // Escaping works on a copy of the cell text, so the grid cell's Value is
+                        // left as it is.
+                        value = selectedCells[i].Value.ToString();
+                        if (value.Contains("\\"))
                         {
-                            selectedCells[i].Value = selectedCells[i].Value.ToString().Replace("\\", "\\\\");
+                            value = value.Replace("\\", "\\\\");
                         }
-                        if (selectedCells[i].Value.ToString().Contains("\"") && selectedCells[i].Value.ToString().Contains("'"))
+                        if (value.Contains("\"") && value.Contains("'"))
                         {
-                            selectedCells[i].Value = selectedCells[i].Value.ToString().Replace("\"", "\\\"");
+                            value = value.Replace("\"", "\\\"");
                         }
-                        else if (selectedCells[i].Value.ToString().Contains('"'))
+                        else if (value.Contains('"'))
                         {
                             carot = "'";
                         }
@@ -399,7 +400,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             if (column.Type != "datetime")
                             {
                                 condition = condition + "[" + nameProperty + "]"
-                                  + AppConstant.MappingCondition[type] + carot + selectedCells[i].Value?.ToString() + carot;
+                                  + AppConstant.MappingCondition[type] + carot + value + carot;
                             }
                             else
                             {
@@ -430,9 +431,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     selectedCells = dataGridView.SelectedCells.Cast<DataGridViewCell>().ToList();
                     column = _paramsTable.Schemas.OrderBy(x => x.Index).ToList()[selectedCells[0].ColumnIndex - 1];
                     string maxValue;
-                    // Duration ranges are ordered only by the part before the first colon, e.g.
-                    // "100:00" is greater than "99:59". Cells with the same leading part are not
-                    // told apart further.
+                    // Duration ranges are ordered by the whole value read as a number without
+                    // colons, e.g. "100:00" is greater than "99:59".
                     if (column.DisplayFormat == "Σhh:mm:ss" || column.DisplayFormat == "Σhh:mm" || column.DisplayFormat == "Σhhmm")
                     {
                         bool hasAvailable = false;
@@ -454,9 +454,9 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 continue;
                             }
                             int indexOfSemiColon = timeString.IndexOf(':');
-                            // A value with no colon makes Substring throw, so every non-error
-                            // value must contain a colon.
-                            long timeStringValue = long.Parse(timeString.Substring(0, indexOfSemiColon));
+                            // Minutes and seconds are always two digits, so the digits with the
+                            // colons removed keep the duration order.
+                            long timeStringValue = long.Parse(timeString.Replace(":", ""));
                             if (valueSearchMin > timeStringValue)
                             {
                                 valueSearchMin = timeStringValue;
