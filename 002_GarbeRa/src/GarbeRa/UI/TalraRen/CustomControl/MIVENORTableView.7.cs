@@ -514,7 +514,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 // After LoadData the sort column widths are widened again for the icons that get
                 // redrawn below. The handler is detached first so this resize is not treated as a
                 // user resize.
-                dataGridView.Columns[idx].Width = dataGridView.Columns[idx].Width + (_params.Sorts.Count == 1 ? FunctionUtils.GetPixel(15, this) : FunctionUtils.GetPixel(30, this));
+                dataGridView.Columns[idx].Width = dataGridView.Columns[idx].Width + (_params.Sorts.Count == 1 ? FunctionUtils.GetPixel(30, this) : FunctionUtils.GetPixel(15, this));
 
             }
             foreach (var item in _params.Sorts)
