@@ -312,6 +312,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                 await AutoSizeColumn();
                 this.dataGridView.ColumnWidthChanged += DataGridView_ColumnWidthChanged;
+                this.dataGridView.CellFormatting -= DataGridView_CellFormatting;
                 this.dataGridView.CellFormatting += DataGridView_CellFormatting;
                 this.dataGridView.Columns[0].Frozen = true;
                 await LoadCellColors(_params.Table.Name);
