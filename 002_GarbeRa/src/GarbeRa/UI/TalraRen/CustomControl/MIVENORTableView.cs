@@ -449,6 +449,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     {
       // Colors are keyed by the record id in column 0, not by grid row. A colored cell therefore
       // keeps its color across pages and sorts.
+      if (e.RowIndex < 0)
+      {
+        return;
+      }
       var recordId = Convert.ToInt64(this.dataGridView.Rows[e.RowIndex].Cells[0].Value);
       if (_cellColors.ContainsKey((recordId, e.ColumnIndex)))
       {
