@@ -241,11 +241,12 @@ namespace GarbeRa.UI.TalraRen
                 // The icon is a square of side Height+1 shifted up and left by 1. For an 18 px row
                 // that is 19×19 at (X-1, Y-1), and the text starts at X+20.
                 pictureBoxLocation.Location = new Point(pictureBoxLocation.X - 1, pictureBoxLocation.Y - 1);
-                PictureBox pictureBox = new PictureBox
+                using Image itemImage = imageList.Images[e.Index];
+                using PictureBox pictureBox = new PictureBox
                 {
                     Name = "pictureBox",
                     Size = new Size(1, 1),
-                    Image = imageList.Images[e.Index],
+                    Image = itemImage,
                     SizeMode = PictureBoxSizeMode.StretchImage
                 };
                 e.Graphics.DrawImage(pictureBox.Image, new Rectangle(pictureBoxLocation.Location, new Size(e.Bounds.Height + 1, e.Bounds.Height + 1)));
