@@ -550,7 +550,7 @@ namespace GarbeRa.UI.TalraRen
             _popupForm.Width = this.Width;
 
             // LƯU LẠI selectedIndex hiện tại
-            int selectedIndex = _listBox.SelectedIndex;
+            object selectedItem = _listBox.SelectedItem;
 
             // The flag stops TxtSearch_TextChanged from restarting the debounce timer when the box
             // is cleared here.
@@ -562,9 +562,12 @@ namespace GarbeRa.UI.TalraRen
             FilterAndBindData(string.Empty);
 
             // KHÔI PHỤC selectedIndex
+            int selectedIndex = selectedItem != null ? _listBox.Items.IndexOf(selectedItem) : -1;
             if (selectedIndex >= 0 && selectedIndex < _listBox.Items.Count)
             {
+                _isFiltering = true;
                 _listBox.SelectedIndex = selectedIndex;
+                _isFiltering = false;
             }
 
             // Tính toán layout trước khi hiện để tránh nhấp nháy
