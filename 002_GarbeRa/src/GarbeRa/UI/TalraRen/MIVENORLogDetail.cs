@@ -110,7 +110,7 @@ public partial class MIVENORLogDetail : UserControl
         lblStatus.Text = ListLogDetail?.Last().Status ?? false ? Languages.Common_StatusSuccess : Languages.Common_StatusFalse;
         // An empty RecordNum shows blank, "1" shows as "0", and any other value is shown as
         // stored. long.Parse throws if RecordNum is not numeric.
-        lblRecordNumber.Text = ListLogDetail?.FirstOrDefault()?.RecordNum == null ? string.Empty : long.Parse(ListLogDetail!.FirstOrDefault()!.RecordNum!.ToString()) == 1 ? "0" : ListLogDetail?.FirstOrDefault()?.RecordNum ?? string.Empty;
+        lblRecordNumber.Text = string.IsNullOrEmpty(ListLogDetail?.FirstOrDefault()?.RecordNum) ? string.Empty : long.Parse(ListLogDetail!.FirstOrDefault()!.RecordNum!.ToString()) == 1 ? "0" : ListLogDetail?.FirstOrDefault()?.RecordNum ?? string.Empty;
         if (ListLogDetail?.FirstOrDefault()?.Command == "DOCUMENT")
         {
             lblRecordNumber.Text = ListLogDetail?.FirstOrDefault()?.RecordNum != null ? ListLogDetail?.FirstOrDefault()?.RecordNum : "0";
@@ -630,11 +630,11 @@ public partial class MIVENORLogDetail : UserControl
                     else
                     {
                         {
-                            // int.Parse throws if StatusDetail is not numeric. That can happen
-                            // when CommandOptions was null and AddDetailLogImportFolder did not
-                            // run to replace it.
+                            // The earlier status text stays if StatusDetail is not numeric. That
+                            // can happen when CommandOptions was null and AddDetailLogImportFolder
+                            // did not run to replace it.
                             var detailF = ListLogDetail?.Last().StatusDetail != null ? ListLogDetail?.Last().StatusDetail!.ToString() : "0";
-                            lblStatusDetails.Text = string.Format(Languages.LogStatusDetailFailure, int.Parse(detailF!) == 0 ? 0 : int.Parse(detailF!));
+                            lblStatusDetails.Text = int.TryParse(detailF, out var folderFailed) ? string.Format(Languages.LogStatusDetailFailure, folderFailed) : lblStatusDetails.Text;
                         }
                     }
                 }
@@ -658,7 +658,7 @@ public partial class MIVENORLogDetail : UserControl
                     {
                         {
                             var detailF = ListLogDetail?.Last().StatusDetail != null ? ListLogDetail?.Last().StatusDetail!.ToString() : "0";
-                            lblStatusDetails.Text = string.Format(Languages.LogStatusDetailFailure, int.Parse(detailF!) == 0 ? 0 : int.Parse(detailF!));
+                            lblStatusDetails.Text = int.TryParse(detailF, out var templateFailed) ? string.Format(Languages.LogStatusDetailFailure, templateFailed) : lblStatusDetails.Text;
                         }
                     }
                 }
@@ -870,7 +870,7 @@ public partial class MIVENORLogDetail : UserControl
             case "GROUPEXTRACT":
                 // ステータス詳細の表示
                 lblStatusDetails.Text = string.Format(Languages.LogStatusGroupExtractDetail,
-                    long.Parse(ListLogDetail?.Last().RecordNum!) <= 0
+                    long.Parse(ListLogDetail?.Last().RecordNum ?? "0") <= 0
                         ? "0"
                         : ListLogDetail?.Last().RecordNum ?? "0");
                 break;
@@ -881,7 +881,7 @@ public partial class MIVENORLogDetail : UserControl
                 {
                     // ステータス詳細の表示
                     lblStatusDetails.Text = string.Format(Languages.LogStatusDetail,
-                        long.Parse(ListLogDetail?.Last().RecordNum!) <= 0
+                        long.Parse(ListLogDetail?.Last().RecordNum ?? "0") <= 0
                             ? "0"
                             : ListLogDetail?.Last().RecordNum ?? "0");
                 }
@@ -889,9 +889,9 @@ public partial class MIVENORLogDetail : UserControl
                 {
                     // ステータス詳細の表示
                     lblStatusDetails.Text = string.Format(Languages.LogStatusDetail,
-                        long.Parse(ListLogDetail?.Last().RecordNum!) <= 1
+                        long.Parse(ListLogDetail?.Last().RecordNum ?? "0") <= 1
                             ? "0"
-                            : (long.Parse(ListLogDetail?.Last().RecordNum!) - 1).ToString());
+                            : (long.Parse(ListLogDetail?.Last().RecordNum ?? "0") - 1).ToString());
                 }
 
                 if (!string.IsNullOrWhiteSpace(ListLogDetail?.Last().ModelData))
