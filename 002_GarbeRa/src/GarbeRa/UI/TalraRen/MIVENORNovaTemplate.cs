@@ -145,6 +145,7 @@ namespace GarbeRa.UI.TalraRen
                 // navigation is checked too. _startUri is assigned before Source because the
                 // filter compares against it.
                 webView.CoreWebView2.NavigationStarting += CoreWebView2_NavigationStarting;
+                webView.CoreWebView2.NewWindowRequested += CoreWebView2_NewWindowRequested;
 
                 if (!AGENT_MODEL)
                 {
