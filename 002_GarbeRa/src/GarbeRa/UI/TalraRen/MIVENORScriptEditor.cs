@@ -292,9 +292,10 @@ namespace GarbeRa.UI.TalraRen
                 }
                 if (resultMessage == DialogResult.Yes)
                 {
-                    // The script is taken from the second part only, so any "||||" inside the
-                    // script text would cut it short at that point.
-                    var script= Regex.Unescape(result1).Substring(1, Regex.Unescape(result1).Length - 2).Split("||||")[1];
+                    // The script is everything after the first separator, so any "||||" inside
+                    // the script text is kept.
+                    var unescapedResult = Regex.Unescape(result1).Substring(1, Regex.Unescape(result1).Length - 2);
+                    var script= unescapedResult.Substring(unescapedResult.IndexOf("||||") + 4);
                     script = Regex.Replace(script, @"　(?=([^""]*""[^""]*"")*[^""]*$)", " ");
                     script = Regex.Replace(script, @"＿(?=([^""]*""[^""]*"")*[^""]*$)", "_");
                     await _scriptService!.SaveScriptContent(_scriptPath, script);
@@ -903,6 +904,8 @@ namespace GarbeRa.UI.TalraRen
                 catch (ServiceException se)
                 {
                     MessageUtil.ShowErrorMessage(se.GetMessage());
+                    _eventBusService!.PostEvent(_scriptPath, "TriggerCloseTab");
+                    return;
                 }
                 catch (InvalidDataException ex)
                 {
