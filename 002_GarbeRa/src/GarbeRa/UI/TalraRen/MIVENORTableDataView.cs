@@ -76,6 +76,7 @@ namespace GarbeRa.UI.TalraRen
 
             // Remove _tableView from this control.
             Controls.Remove(_tableView);
+            _tableView?.Dispose();
             // Removing a handler that is not attached does nothing in C#, so the repeated
             // detaching in this class is harmless. Every programmatic Text change below happens
             // while it is detached.
@@ -280,6 +281,7 @@ namespace GarbeRa.UI.TalraRen
                 txtFilter.Text = calculateForm.Formula;
                 await SetCondition(txtFilter.Text);
                 txtFilter.SelectedIndexChanged -= TxtFilter_SelectedIndexChanged;
+                txtFilter.SelectedIndexChanged += TxtFilter_SelectedIndexChanged;
             }
             _isFilterFromCalForm = false;
         }
