@@ -395,13 +395,16 @@ namespace GarbeRa.UI.TalraRen
             // VericalField list is read only when both flags are false.
             if (CommandCrossTabOptions.AllFieldsVertical == false && CommandCrossTabOptions.IsOnRecord == false)
             {
-                foreach (string field in CommandCrossTabOptions.VericalField)
+                if (CommandCrossTabOptions.VericalField != null)
                 {
-                    var model = new GarbeRa.Services.Models.TableColumnInfo();
-                    model.FieldName = field;
-                    selectedFields.Add(model);
+                    foreach (string field in CommandCrossTabOptions.VericalField)
+                    {
+                        var model = new GarbeRa.Services.Models.TableColumnInfo();
+                        model.FieldName = field;
+                        selectedFields.Add(model);
+                    }
+                    SelectFields(selectedFields);
                 }
-                SelectFields(selectedFields);
             }
             else
             {
