@@ -27,8 +27,8 @@ namespace GarbeRa.UI.TalraRen
                 // A null source becomes an empty list, so filtering shows no columns instead of
                 // throwing.
                 _dataOrigin = value ?? new List<TableColumnInfo>();
-                // Before the handle exists, ApplyFilter returns early. The data is kept but
-                // nothing shows until the next filter run.
+                // Before the handle exists, ApplyFilter returns early. The data is kept and Load
+                // runs the filter again.
                 ApplyFilter();
             }
         }
@@ -72,6 +72,7 @@ namespace GarbeRa.UI.TalraRen
         private void MIVENORTableInfoButtonFilter_Load(object sender, EventArgs e)
         {
             textBoxSearch.TextChanged += Debounce;
+            ApplyFilter();
         }
 
         private void Debounce(object sender, EventArgs e)
