@@ -150,9 +150,9 @@ namespace GarbeRa.UI.TalraRen
 
         private void BtnFilterType_Click(object sender, EventArgs e)
         {
-            // Offers only the data types of the rows now shown, so types hidden by the search box
-            // are not listed.
-            using (var filterForm = new MIVENORFilterForm(Columnlist.Select(m => m.DataType).ToList(), _lastChosenFilter))
+            // Offers the data types of all rows kept at load, so types excluded by an earlier filter
+            // can be chosen again.
+            using (var filterForm = new MIVENORFilterForm(_originalColumnList.Select(m => m.DataType).ToList(), _lastChosenFilter))
             {
                 if (filterForm.ShowDialog(this) == DialogResult.OK)
                 {
