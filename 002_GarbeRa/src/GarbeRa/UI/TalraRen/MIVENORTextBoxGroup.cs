@@ -94,7 +94,7 @@ namespace GarbeRa.UI.TalraRen
         }
         private void GroupTextBox_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, Color.Red, ButtonBorderStyle.Solid);
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor, ButtonBorderStyle.Solid);
         }
         protected override void Dispose(bool disposing)
         {
