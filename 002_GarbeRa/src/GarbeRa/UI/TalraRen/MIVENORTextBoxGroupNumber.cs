@@ -97,7 +97,7 @@ namespace GarbeRa.UI.TalraRen
         }
         private void GroupTextBox_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, System.Drawing.Color.Red, ButtonBorderStyle.Solid);
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor, ButtonBorderStyle.Solid);
         }
         protected override void Dispose(bool disposing)
         {
