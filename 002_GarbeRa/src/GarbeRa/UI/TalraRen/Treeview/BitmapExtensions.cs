@@ -25,9 +25,9 @@ namespace GarbeRa.UI.TalraRen.Treeview
         }
 
         /// <summary>
-        /// Only exact matches are recoloured and everything else becomes transparent. Color
-        /// equality also compares names, so Color.Red never matches the unnamed red that GetPixel
-        /// returns.
+        /// Only exact matches are recoloured and everything else becomes transparent. Colors
+        /// are compared by ARGB value, so a named color such as Color.Red matches the unnamed red
+        /// that GetPixel returns.
         /// </summary>
         internal static Bitmap ChangeColor(this Bitmap bitmap, Color oldColor, Color newColor)
         {
@@ -36,7 +36,7 @@ namespace GarbeRa.UI.TalraRen.Treeview
             {
                 for (int j = 0; j < bitmap.Height; ++j)
                 {
-                    if (bitmap.GetPixel(i, j) == oldColor)
+                    if (bitmap.GetPixel(i, j).ToArgb() == oldColor.ToArgb())
                     {
                         changedBitmap.SetPixel(i, j, newColor);
                     }
