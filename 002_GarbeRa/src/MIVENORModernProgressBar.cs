@@ -36,7 +36,7 @@ public class MIVENORModernProgressBar : UserControl
 
     protected override void OnPaint(PaintEventArgs e)
     {
-        var clipRectangle = e.ClipRectangle;
+        var clipRectangle = ClientRectangle;
         var processBarColor = ColorTranslator.FromHtml("#586785");
 
         // Calculate the progress width based on Value
