@@ -168,7 +168,7 @@ namespace Services
                 var executeScriptReqModel = new ExecuteScriptReqModel()
                 {
                     Command = $"DO {_currentScriptName}.scp",
-                    ProjectPath = _paramBatch[1],
+                    ProjectPath = Path.GetDirectoryName(_pathProject),
                     IsScript = true,
                     ScriptName = _currentScriptName ?? ""
                 };
@@ -219,7 +219,7 @@ namespace Services
                 var executeScriptReqModel = new ExecuteScriptReqModel()
                 {
                     Command = $"DO {_currentScriptName}.scp",
-                    ProjectPath = _paramBatch[1],
+                    ProjectPath = Path.GetDirectoryName(_pathProject),
                     IsScript = true,
                     ScriptName = _currentScriptName ?? ""
                 };
