@@ -332,7 +332,7 @@ namespace TalraRen.Chart
                             MessageUtil.ShowErrorMessage(GarbeRa.UI.Properties.Languages._020020_230);
                             break;
                         case "closeForm":
-                            HandleCloseForm(action);
+                            await HandleCloseForm(action);
                             break;
                         case "saveSvg":
                             await SaveSvg(action[1], action[2]);
@@ -386,7 +386,7 @@ namespace TalraRen.Chart
             }
             finally
             {
-                ((Form)ParentForm).HideLoading();
+                ((Form)ParentForm)?.HideLoading();
                 _semaphore.Release();
             }
         }
@@ -514,7 +514,7 @@ namespace TalraRen.Chart
                 && !relative.StartsWith(".." + Path.AltDirectorySeparatorChar);
         }
 
-        private void HandleCloseForm(string[] action)
+        private async Task HandleCloseForm(string[] action)
         {
             if (!string.IsNullOrEmpty(action[1]) || !string.IsNullOrEmpty(action[4]))
             {
@@ -531,7 +531,7 @@ namespace TalraRen.Chart
                         try
                         {
                             _isNeedToRefreshDataChart = false;
-                            HandleSaveAll(action);
+                            await HandleSaveAll(action);
                         }
                         catch
                         {
@@ -1179,6 +1179,7 @@ namespace TalraRen.Chart
             using (var imageStream = new MemoryStream(imageBytes))
             {
                 imagePart.FeedData(imageStream);
+                imageStream.Position = 0;
 
                 // Lấy kích thước ảnh (pixel)
                 using var img = Image.FromStream(imageStream);
