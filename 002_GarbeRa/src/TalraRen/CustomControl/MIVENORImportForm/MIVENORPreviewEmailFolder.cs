@@ -416,6 +416,7 @@ public partial class MIVENORPreviewEmailFolder : UserControl
         catch (ServiceException e)
         {
             _flagLoadFirstTime = false;
+            _flagLoadChangeFile = false;
             mivenorTxtStartLine.Invoke((MethodInvoker)(() =>
             {
                 mivenorTxtStartLine.Enabled = true;
@@ -490,6 +491,7 @@ public partial class MIVENORPreviewEmailFolder : UserControl
         catch (Exception ex)
         {
             _flagLoadFirstTime = false;
+            _flagLoadChangeFile = false;
             // Socket failures and the two "stop" messages are swallowed, leaving only Next
             // disabled. Any other exception closes the parent folder form and is rethrown.
             if ((ex.InnerException?.Source != "System.Net.Sockets") && (ex.Message != "stop api cpp") && (ex.Message != "stop command cpp"))
@@ -502,6 +504,8 @@ public partial class MIVENORPreviewEmailFolder : UserControl
                 }
                 throw;
             }
+            Model.FilePath = null;
+            UIExtension.HideLoading(ParentForm);
             btnNext.Invoke((MethodInvoker)(() =>
             {
                 btnNext.Enabled = false;
