@@ -460,8 +460,9 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                                     // When a sheet name was supplied, that sheet is selected and
                                     // the flag is set, so the resulting selection event does not
                                     // reload the data.
-                                    lbxSheetName.SelectedIndex = previewSheetExcelResModel.SheetNames.IndexOf(Model.SheetName);
                                     _isShowByLogDetail = true;
+                                    lbxSheetName.SelectedIndex = previewSheetExcelResModel.SheetNames.IndexOf(Model.SheetName);
+                                    _previousSeletedIndex = lbxSheetName.SelectedIndex;
                                 }
                                 else
                                 {
