@@ -553,10 +553,11 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                                 lbxSheetName.DataSource = previewSheetExcelResModel.SheetNames;
                                 if (!string.IsNullOrEmpty(Model.SheetName))
                                 {
-                                    lbxSheetName.SelectedIndex = previewSheetExcelResModel.SheetNames.IndexOf(Model.SheetName);
-                                    // Set so the SelectedIndexChanged raised by the line above
+                                    // Set so the SelectedIndexChanged raised by the line below
                                     // does not trigger a second reload.
                                     IsShowByLogDetail = true;
+                                    lbxSheetName.SelectedIndex = previewSheetExcelResModel.SheetNames.IndexOf(Model.SheetName);
+                                    _previousSeletedIndex = lbxSheetName.SelectedIndex;
                                 }
                                 else
                                 {
@@ -584,6 +585,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 // Cleared on failure too, so a failed first load does not leave the control stuck
                 // in first-load mode.
                 _flagLoadFirstTime = false;
+                _flagLoadChangeFile = false;
                 // Error codes in EXCEPTION_CLOSE_FORM_IMPORT are rethrown so the caller can close
                 // the parent form. All other service errors are shown here and leave Next
                 // disabled.
@@ -658,6 +660,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
             catch (System.Exception ex)
             {
                 _flagLoadFirstTime = false;
+                _flagLoadChangeFile = false;
                 // Other exceptions close the parent import form and are rethrown. Socket failures
                 // and the two named stop messages only disable Next, and the form stays open.
                 if (ex.InnerException?.Source != "System.Net.Sockets" && ex.Message != "stop api cpp" && ex.Message != "stop command cpp")
@@ -671,6 +674,8 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                     }
                     throw;
                 }
+                Model.FilePath = null;
+                this.ParentForm.HideLoading();
                 btnNext.Invoke(new System.Action(() =>
                 {
                     btnNext.Enabled = false;
