@@ -466,14 +466,17 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 }
                 // The line-break option list depends on the quote. With no quote (index 2), only
                 // the "none" list is offered.
-                if (mivenorCbxQuotationMark.SelectedIndex == 2)
+                mivenorCbxLineBreakDelete.Invoke(new Action(() =>
                 {
-                    mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionNone;
-                }
-                else
-                {
-                    mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionLineBreak;
-                }
+                    if (mivenorCbxQuotationMark.SelectedIndex == 2)
+                    {
+                        mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionNone;
+                    }
+                    else
+                    {
+                        mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionLineBreak;
+                    }
+                }));
                 // The custom text boxes and their hint texts are shown only for the custom slots:
                 // 5 for the delimiter, 3 for the quote.
                 mivenorTxtStartLine.Invoke(new Action(() =>
@@ -488,7 +491,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
 
                 // Runs after visibility is updated, because the layout depends on which custom
                 // boxes are shown.
-                SetPositionItem();
+                this.Invoke(new Action(SetPositionItem));
                 this.ParentForm.HideLoading();
             }
             catch (InvalidOperationException)
@@ -560,7 +563,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                         }));
                     }
                 }
-                else
+                else if (this.IsHandleCreated)
                 {
                     btnNext.Invoke(new Action(() => btnNext.Enabled = false));
                 }
