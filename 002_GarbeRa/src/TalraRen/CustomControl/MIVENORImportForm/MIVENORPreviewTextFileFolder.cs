@@ -711,19 +711,25 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                     }));
 
 
-                    if (!mivenorTableCsvFileData.Visible) btnNext.Enabled = false;
+                    btnNext.Invoke(new Action(() =>
+                    {
+                        if (!mivenorTableCsvFileData.Visible) btnNext.Enabled = false;
+                    }));
                 }
 
                 // With no quote character (index 2), the line-break option list switches to the
                 // "none" set.
-                if (mivenorCbxQuotationMark.SelectedIndex == 2)
+                mivenorCbxLineBreakDelete.Invoke(new Action(() =>
                 {
-                    mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionNone;
-                }
-                else
-                {
-                    mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionLineBreak;
-                }
+                    if (mivenorCbxQuotationMark.SelectedIndex == 2)
+                    {
+                        mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionNone;
+                    }
+                    else
+                    {
+                        mivenorCbxLineBreakDelete.DataSource = AppConstant.OpptionLineBreak;
+                    }
+                }));
                 mivenorTxtStartLine.Invoke(new Action(() =>
                 {
                     mivenorTxtStartLine.Enabled = true;
@@ -731,7 +737,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 }));
                 // Layout runs after visibility has been set, because positions depend on which
                 // custom boxes are shown.
-                SetPositionItem();
+                Invoke(new Action(SetPositionItem));
                 UIExtension.HideLoading(ParentForm);
 
             }
@@ -808,7 +814,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                     }
                     throw;
                 }
-                else
+                else if (IsHandleCreated)
                 {
                     btnNext.Invoke(new Action(() =>
                    {
