@@ -31,6 +31,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
         private Dictionary<string, string> MappingColumnName = new Dictionary<string, string>();
         private TreeNode _rootNode = new TreeNode();
         private bool IsBatchUpdating = false;
+        private bool IsCascading = false;
         private const int MAXLENGTH = 200;
         private float AVERAGE_CHAR_WIDTH_PIXELS = 5.5f;
         private List<XMLTreeNode> _listXMLTreeNode { get; set; }
@@ -256,9 +257,27 @@ namespace TalraRen.CustomControl.MIVENORImportForm
                 if (node.Nodes.Count > 0)
                 {
 
-                    foreach (TreeNode childNode in node.Nodes)
+                    // Nested branches cascade their own children, but only the outermost check
+                    // starts a preview load.
+                    bool isOuter = !IsCascading;
+                    IsCascading = true;
+                    try
                     {
-                        childNode.Checked = isChecked;
+                        foreach (TreeNode childNode in node.Nodes)
+                        {
+                            childNode.Checked = isChecked;
+                        }
+                    }
+                    finally
+                    {
+                        if (isOuter)
+                        {
+                            IsCascading = false;
+                        }
+                    }
+                    if (!isOuter)
+                    {
+                        return;
                     }
                     UIExtension.ShowLoading(ParentForm, true);
                     // The loading overlay is hidden inside LoadDataTreeView on both success and
