@@ -241,8 +241,8 @@ namespace TalraRen.CustomControl.MIVENORImportForm
         {
             linkLabel1.Visible = false;
             HandleScollFileNameLabel();
-            cbxAllchar.Checked = AllChar;
             mivenorMainTainTable.ChangeDataType += SetCheckedAllChar;
+            cbxAllchar.Checked = AllChar;
 
             if (IsADB)
             {
@@ -304,6 +304,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
         {
             // Column 0 is skipped. Each visible data column is appended to ListIndexIgnore as its
             // data index (grid index minus one).
+            ListIndexIgnore.Clear();
             for (int i = 1; i < mivenorMainTainTable.Columns.Count; i++)
             {
                 if (mivenorMainTainTable.Columns[i].Visible)
@@ -381,6 +382,7 @@ namespace TalraRen.CustomControl.MIVENORImportForm
 
                     // Whichever branch ran, ListIndexIgnore ends up listing the data indexes of
                     // the columns that are visible.
+                    ListIndexIgnore = new List<int>();
                     for (int i = 1; i < mivenorMainTainTable.Columns.Count; i++)
                     {
                         if (mivenorMainTainTable.Columns[i].Visible)
