@@ -251,7 +251,7 @@ namespace CSRegFreeComServer
             if (IsAllowed(2))
             {
                 columnNames.Add(_columnNames[2]);
-                values.Add(string.Join("; ", message.Recipients.Where(r => !string.IsNullOrEmpty(r.Email)).Select(r => r.Email)));
+                values.Add(string.Join("; ", message.Recipients.Where(r => r.Type.ToString() == "To" && !string.IsNullOrEmpty(r.Email)).Select(r => r.Email)));
             }
 
             if (IsAllowed(3))
