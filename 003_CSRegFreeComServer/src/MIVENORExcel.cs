@@ -607,7 +607,7 @@ namespace CSRegFreeComServer
                             // A date format applies only when _list_type has an entry at that
                             // position. Column_Document cells are written as text whichever format
                             // is passed.
-                            if (cell_index < _list_type.Count && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
+                            if (cell_index < _list_type.Count && _list_type[cell_index].NumberFormat != null && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
                             {
                                 WriteCell(_openXmlWriter, cell, datetimeFormatPatterns[_list_type[cell_index].NumberFormat]);
                             }
@@ -901,7 +901,7 @@ namespace CSRegFreeComServer
                             {
                                 cell.Type = CellTypes.Header_Column;
                             }
-                            if (cell_index < _list_type.Count && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
+                            if (cell_index < _list_type.Count && _list_type[cell_index].NumberFormat != null && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
                             {
                                 WriteCell(_openXmlWriter, cell, datetimeFormatPatterns[_list_type[cell_index].NumberFormat]);
                             }
@@ -1205,7 +1205,7 @@ namespace CSRegFreeComServer
                                     cell.Type = CellTypes.String;
                                     WriteCell(_openXmlWriter, cell, "");
                                 }
-                                else if (datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
+                                else if (_list_type[cell_index].NumberFormat != null && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
                                 {
                                     WriteCell(_openXmlWriter, cell, datetimeFormatPatterns[_list_type[cell_index].NumberFormat]);
                                 }
@@ -1360,7 +1360,7 @@ namespace CSRegFreeComServer
                                         }
                                     }
 
-                                    if (datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
+                                    if (_list_type[cell_index].NumberFormat != null && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
                                     {
                                         WriteCell(_openXmlWriter, cell, datetimeFormatPatterns[_list_type[cell_index].NumberFormat]);
                                     }
@@ -1427,7 +1427,7 @@ namespace CSRegFreeComServer
                                         StyleIndex = _style_column[cell_index].StyleIndex,
                                     };
                                 }
-                                if (datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
+                                if (_list_type[cell_index].NumberFormat != null && datetimeFormatPatterns.ContainsKey(_list_type[cell_index].NumberFormat))
                                 {
                                     WriteCell(_openXmlWriter, cell, datetimeFormatPatterns[_list_type[cell_index].NumberFormat]);
                                 }
