@@ -55,9 +55,8 @@ namespace CSRegFreeComServer
                 double serial = (dt - epoch).TotalDays;
 
                 // Shifts the result to the serial scale used here; for example, 2024-01-01 is
-                // 45292 days from the epoch and returns 45290.
-                if (serial >= 60) serial -= 2;
-                else if (serial >= 1) serial -= 1;
+                // 45292 days from the epoch and returns 45292. Dates before 1900-03-01 return one less.
+                if (serial >= 1 && serial < 61) serial -= 1;
 
                 return JsonConvert.SerializeObject(new ExcelDetectorResult
                 {
