@@ -110,6 +110,33 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task TextSplitForm_SearchHidingTheChosenField_ThenADragOverTheFields_KeepsTheFormWorking()
+        {
+            var project = await TestProject.Create();
+            var table = await project.ImportCsv("People.hdf5", "Name,City\nalice,Oslo\nbob,Rome\n",
+                new FieldInfor { FieldName = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "City", FieldType = "C" });
+
+            OnFormsThread(() =>
+            {
+                var form = new Forms.TextSplitForm { TableObj = table, DisableButtonEvent = () => { } };
+                form.Show();
+                Until(() => form.Controls.Find("mivenorTableInfo", true).OfType<MIVENORTableInfoOneKey>().Any());
+                var fields = form.Controls.Find("mivenorTableInfo", true).OfType<MIVENORTableInfoOneKey>().Single();
+
+                // City chosen, then a search for Name, which leaves City out of the list.
+                fields.SelectedIndex = 1;
+                form.Controls.Find("inputSearchField", true)[0].Text = "Name";
+                // The mouse dragged over the field list with the left button held.
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(fields, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 5, 5, 0) });
+
+                Assert.Equal(1, fields.Rows.Count);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
         public async Task VerifyAndSequenceForms_OpenedOnScreenOutput_RunToScreenWithoutAnOutputName()
         {
             var (project, table) = await NewProjectWithSales();

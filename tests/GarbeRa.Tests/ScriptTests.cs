@@ -231,6 +231,33 @@ namespace GarbeRa.Tests
             Assert.Contains("//O* sales_ex", exported);
         }
 
+        [Fact]
+        public async Task LogView_DoubleClickOnARunCommand_OpensItOnce()
+        {
+            string script = await NewProjectWithScript("OPEN \"sales\"\nEXTRACT ALLFIELDS TO \"sales_ex\"\n");
+            await Run(script);
+            int opened = 0;
+
+            OnFormsThread(async () =>
+            {
+                var scripting = new ScriptingForm();
+                scripting.Show();
+                var logView = (MIVENORLogView)scripting.Controls.Find("panelLogTree", true).Single().Controls[0];
+                await Until(() => logView.Nodes.Count > 0);
+                logView.LogTreeClickEvent = logs => opened++;
+
+                // The user double-clicks the OPEN the run logged, right of its check box.
+                var open = logView.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Last(n => n.Text.StartsWith("OPEN sales"));
+                logView.SelectedNode = open;
+                typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(logView, new object[] { new TreeNodeMouseClickEventArgs(open, MouseButtons.Left, 2, 200, open.Bounds.Y) });
+
+                scripting.Dispose();
+            });
+
+            Assert.Equal(1, opened);
+        }
+
         /// <summary>
         /// The editor raises the Windows cursor counter before its save dialog and in its run paths; under
         /// Mono, which has no user32 ShowCursor, that step is passed over rather than ending the save.
