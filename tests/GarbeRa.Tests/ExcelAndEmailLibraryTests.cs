@@ -59,6 +59,37 @@ namespace GarbeRa.Tests
             Assert.Contains("First line", row[columns.IndexOf("Body")]);
         }
 
+        [Fact]
+        public void WriteSimple_ColumnTypeWithoutNumberFormat_WritesTheSheet()
+        {
+            var file = Path.Combine(TestFolders.New(), "plain.xlsx");
+            var rows = new List<List<string>> { new List<string> { "Name" }, new List<string> { "Ann" } };
+            var writer = new MIVENORExcel();
+            writer.Initialize("[{\"Type\":2}]", rows.Count, "S", file);
+            var res = JObject.Parse(writer.WriteSimple(file, "S", JsonConvert.SerializeObject(rows)));
+            Assert.True(res["isSuccess"].Value<bool>(), res.ToString());
+        }
+
+        [Fact]
+        public void StringToSerialNumber_GivesTheSpreadsheetSerialOfADate()
+        {
+            var res = JObject.Parse(new MIVENORExcelDetector().StringToSerialNumber("2024-01-01", "yyyy-mm-dd", 14));
+            Assert.True(res["Success"].Value<bool>());
+            Assert.Equal(45292, res["SerialNumber"].Value<double>());
+        }
+
+        [Fact]
+        public void GetDataEmail_ToColumnListsOnlyTheToRecipients()
+        {
+            var file = Path.Combine(TestFolders.New(), "cc.msg");
+            WriteMsg(file, "Hello", "Body", "alice@example.com", ("bob@example.com", 1), ("carol@example.com", 2));
+
+            var res = JObject.Parse(new MIVENOREmail().GetDataEmail(file, 0, 100, "", true));
+            Assert.True(res["isSuccess"].Value<bool>(), res.ToString());
+            var columns = res["dataPreviewEmail"]["column_name"].ToObject<List<string>>();
+            Assert.Equal("bob@example.com", res["dataPreviewEmail"]["body"][0].ToObject<List<string>>()[columns.IndexOf("To")]);
+        }
+
         private static void Property(Storage storage, string id, string value)
         {
             using (var stream = storage.CreateStream("__substg1.0_" + id + "001F"))
@@ -69,7 +100,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>Writes the smallest Outlook .msg compound file that a reader accepts.</summary>
-        internal static void WriteMsg(string path, string subject, string body, string from)
+        internal static void WriteMsg(string path, string subject, string body, string from, params (string Email, int Type)[] recipients)
         {
             using (var root = RootStorage.Create(path))
             {
@@ -85,6 +116,16 @@ namespace GarbeRa.Tests
                 writer.Write(new byte[8]); writer.Write(1); writer.Write(0); writer.Write(1); writer.Write(0); writer.Write(new byte[8]);
                 using (var stream = root.CreateStream("__properties_version1.0")) stream.Write(props.ToArray(), 0, (int)props.Length);
                 root.CreateStorage("__nameid_version1.0");
+                // Each recipient: its SMTP address and its PR_RECIPIENT_TYPE (1 To, 2 CC, 3 BCC).
+                for (int i = 0; i < recipients.Length; i++)
+                {
+                    var recip = root.CreateStorage("__recip_version1.0_#" + i.ToString("X8"));
+                    Property(recip, "39FE", recipients[i].Email);
+                    var recipProps = new MemoryStream();
+                    var recipWriter = new BinaryWriter(recipProps);
+                    recipWriter.Write(new byte[8]); recipWriter.Write(0x0C150003u); recipWriter.Write(6); recipWriter.Write(recipients[i].Type); recipWriter.Write(0);
+                    using (var stream = recip.CreateStream("__properties_version1.0")) stream.Write(recipProps.ToArray(), 0, (int)recipProps.Length);
+                }
             }
         }
     }
