@@ -428,13 +428,14 @@ namespace Forms
             }
             catch (Exception ex)
             {
-                // An exception whose inner source is System.Net.Sockets is not rethrown here. All
-                // others hide the loading indicator and propagate.
+                // Every exception hides the loading indicator. One whose inner source is
+                // System.Net.Sockets is shown as a message; all others propagate.
+                this.HideLoading();
                 if (ex.InnerException?.Source != "System.Net.Sockets")
                 {
-                    this.HideLoading();
                     throw;
                 };
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
             }
         }
         /// <summary>

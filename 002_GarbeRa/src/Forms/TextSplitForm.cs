@@ -297,13 +297,14 @@ namespace Forms
             }
             catch (Exception ex)
             {
-                // A failure whose inner exception comes from System.Net.Sockets is swallowed and
-                // the loading overlay stays shown; every other exception hides it and is rethrown.
+                // Every failure hides the loading overlay. A failure whose inner exception comes
+                // from System.Net.Sockets is shown as a message; every other one is rethrown.
+                this.HideLoading();
                 if (ex.InnerException?.Source != "System.Net.Sockets")
                 {
-                    this.HideLoading();
                     throw;
                 }
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
             }
         }
 

@@ -91,8 +91,8 @@ namespace GarbeRa.UI.Forms
             }
             catch (Exception ex)
             {
-                if (ex.InnerException?.Source == "System.Net.Sockets") return;
                 this.HideLoading();
+                if (ex.InnerException?.Source == "System.Net.Sockets") { MessageUtil.ShowErrorMessage(ex.InnerException.Message); return; }
                 throw;
             }
         }

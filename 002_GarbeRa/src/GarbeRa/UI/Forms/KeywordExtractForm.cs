@@ -242,6 +242,10 @@ public partial class KeywordExtractForm : Form
                 _isCloseByUser = false;
                 this.Close();
             }
+            else
+            {
+                this.HideLoading();
+            }
         }
         catch (ServiceException ex)
         {
@@ -252,8 +256,8 @@ public partial class KeywordExtractForm : Form
         }
         catch (Exception ex)
         {
-            if (ex.InnerException?.Source == "System.Net.Sockets") return;
-            else this.HideLoading();
+            this.HideLoading();
+            if (ex.InnerException?.Source == "System.Net.Sockets") { MessageUtil.ShowErrorMessage(ex.InnerException.Message); return; }
             throw;
         }
     }

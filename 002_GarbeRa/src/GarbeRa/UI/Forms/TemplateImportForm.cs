@@ -210,6 +210,10 @@ namespace GarbeRa.UI.Forms
                     _isCloseByUser = false;
                     Close();
                 }
+                else
+                {
+                    this.HideLoading();
+                }
             }
             catch (ServiceException ex)
             {
@@ -220,8 +224,8 @@ namespace GarbeRa.UI.Forms
             }
             catch (Exception ex)
             {
-                if (ex.InnerException?.Source == "System.Net.Sockets") return;
                 this.HideLoading();
+                if (ex.InnerException?.Source == "System.Net.Sockets") { MessageUtil.ShowErrorMessage(ex.InnerException.Message); return; }
                 throw;
             }
         }
