@@ -137,6 +137,54 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task AppendForm_OutputNamedAsAnInputTableWithItsExtension_ShowsItsMessage()
+        {
+            var (project, _) = await NewProjectWithSales();
+            await project.ImportCsv("Sales2.hdf5", SalesCsv,
+                new FieldInfor { FieldName = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "Amount", FieldType = "F", DecimalPointDigit = 1 });
+            string message = null;
+
+            OnFormsThread(() =>
+            {
+                // Sales and Sales2 ticked, the output named "Sales.hdf5".
+                var form = new AppendForm { CommandOptions = new CommandOptionsAppendModel { TableNameList = new List<string> { "Sales", "Sales2" } } };
+                form.Show();
+                Until(() => Control(form, "tableLayoutPanelRight").Controls.Count == 2);
+                ((MIVENORFileSelect)Control(form, "mivenorFileSelect")).FilePath = "Sales.hdf5";
+                message = ConfirmAndReadMessage(form);
+
+                Assert.True(form.Visible);
+                form.Dispose();
+            });
+
+            Assert.Equal(Languages._02005_013, message);
+            Assert.DoesNotContain(await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch()), row => row.Command == "APPEND");
+        }
+
+        [Fact]
+        public async Task HistogramForm_EqualIntervalNotANumber_ShowsItsMessageAndRunsNothing()
+        {
+            var (project, table) = await NewProjectWithSales();
+            string message = null;
+
+            OnFormsThread(() =>
+            {
+                // Amount to the screen, at equal intervals of "abc".
+                var form = new Forms.HistogramForm { TableObj = table, CommandOptions = new CommandOptionsHistogramModel { HistogramField = "Amount", Interval = "abc", ToScreen = true, FilterCondition = "" } };
+                form.Show();
+                Control(form, "mivenorTextEqualInterval");
+                message = ConfirmAndReadMessage(form);
+
+                Assert.True(form.Visible);
+                form.Dispose();
+            });
+
+            Assert.Equal(string.Format(Languages._999_999_10054, "abc"), message);
+            await AssertNothingRan(project, "HISTOGRAM");
+        }
+
+        [Fact]
         public async Task VerifyAndSequenceForms_OpenedOnScreenOutput_RunToScreenWithoutAnOutputName()
         {
             var (project, table) = await NewProjectWithSales();
