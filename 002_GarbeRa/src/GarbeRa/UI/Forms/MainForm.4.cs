@@ -739,7 +739,7 @@ namespace GarbeRa.UI.Forms
             //  v1.0.15 Add fix bug SC-141
             if (navigatorTreeView.SelectedNodes.Count > 0 && MessageUtil.ShowConfirmMessage(string.Format(Languages.Common_ConfirmDelete), "GARBERA") == DialogResult.Yes)
             {
-                DeleteReferenceProject();
+                await DeleteReferenceProject();
                 // Removing a reference project can change whether appending is possible, so the
                 // button is checked again.
                 btnAppendForm.Enabled = await CheckEnableAppendButton();
