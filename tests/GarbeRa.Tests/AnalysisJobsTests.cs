@@ -368,6 +368,36 @@ namespace GarbeRa.Tests
             await AssertTableInProject("Dups");
         }
 
+        /// <summary>
+        /// Sample (24) by monetary unit: the population its Calculate button fills in is the total
+        /// of the target field over every row of the table, also past the first 10000.
+        /// </summary>
+        [Fact]
+        public async Task SampleByMonetaryUnit_Calculate_TotalsTheTargetFieldOverAllRows()
+        {
+            project = await TestProject.Create();
+            var big = await project.ImportCsv("Big.hdf5", "Name,Amount\r\n" + string.Concat(Enumerable.Range(0, 10050).Select(i => "r" + i + ",2\r\n")),
+                new FieldInfor { FieldName = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "Amount", FieldType = "N" });
+            string population = null;
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new GarbeRa.UI.Forms.SampleForm { TableObj = big };
+                Control Find(string name) => form.Controls.Find(name, true)[0];
+                form.Show();
+                FormChecksTests.Until(() => ((ComboBox)Find("cbxSampleType")).Items.Count > 1);
+                ((ComboBox)Find("cbxSampleType")).SelectedIndex = 1;
+                ((ComboBox)Find("cbxTargetField")).SelectedIndex = 0;
+                ((Button)Find("calculateBtn")).PerformClick();
+                FormChecksTests.Until(() => Find("txtPopulation").Text != "");
+                population = Find("txtPopulation").Text;
+                form.Dispose();
+            });
+
+            Assert.Equal("20100", population);
+        }
+
         [Fact]
         public async Task FuzzyDuplicates_SendsDistanceAndLimits_AndRegistersOutputTable()
         {

@@ -214,6 +214,67 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task SummaryForm_RecordModeWithEmptyOutputAndDoubleDotName_ShowItsMessagesAndRunNothing()
+        {
+            var (project, table) = await NewProjectWithSales();
+            var messages = new List<string>();
+
+            OnFormsThread(() =>
+            {
+                var form = new SummaryForm { TableObj = table };
+                form.DisableButtonEvent += () => { };
+                form.Show();
+                var output = (MIVENORFileSelect)Control(form, "mivenorFileSelect");
+                ((RadioButton)Control(form, "rdSummaryRecord")).Checked = true;
+                ((MIVENOROutputType)Control(form, "mivenorOutputDirection")).Type = OutputType.TABLE;
+
+                // Summary of records, the output table left empty.
+                messages.Add(ConfirmAndReadMessage(form));
+                // An output name with "..".
+                output.FilePath = "Q1..Q2.hdf5";
+                messages.Add(ConfirmAndReadMessage(form));
+
+                Assert.True(form.Visible);
+                form.Dispose();
+            });
+
+            Assert.Equal(new[] { Languages._999_999_989, string.Format(Languages._020020_020, ".") }, messages);
+            await AssertNothingRan(project, "SUMMARIZE");
+        }
+
+        [Fact]
+        public async Task FuzzydupForm_DifferenceBoxTypedThenUnticked_RunsWithoutIt()
+        {
+            var (project, table) = await NewProjectWithSales();
+            var messages = new List<string>();
+
+            OnFormsThread(() =>
+            {
+                var form = new FuzzydupForm { TableObj = table };
+                form.DisableButtonEvent += () => { };
+                form.Show();
+                var key = (MIVENORTableInfoOneKey)Control(Control(form, "panelFuzzydup"), "mivenorTableInfo");
+                key.SelectedIndex = 0;
+                Control(form, "txtLevdistance").Text = "1";
+                ((MIVENORFileSelect)Control(form, "mivenorFileSelect")).FilePath = "FDup";
+                // A difference percentage typed, then its box unticked again.
+                var difference = (CheckBox)Control(form, "cbPercentOfDiff");
+                difference.Checked = true;
+                Control(form, "txtDiffp").Text = "5%";
+                difference.Checked = false;
+                using (CatchMessageBox(messages.Add))
+                {
+                    ((Button)Control(form, "btnConfirm")).PerformClick();
+                    Until(() => form.IsDisposed || messages.Count > 0);
+                }
+                form.Dispose();
+            });
+
+            Assert.Empty(messages);
+            Assert.Contains(await ServiceProvider.GetService<ILogService>().GetList(new ParamLogSearch()), row => row.Command == "FUZZYDUP" && !row.Body.Contains("DIFFPCT"));
+        }
+
+        [Fact]
         public void LicenceCheck_FirstLoginWithoutALicenceServer_IsRefusedWithTheNetworkMessage()
         {
             TestServices.EnsureRegistered();
@@ -248,7 +309,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>The named control of the form, once its Load has made it.</summary>
-        private static Control Control(Form form, string name)
+        private static Control Control(Control form, string name)
         {
             Until(() => form.Controls.Find(name, true).Length > 0);
             return form.Controls.Find(name, true)[0];
