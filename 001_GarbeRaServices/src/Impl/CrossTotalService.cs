@@ -107,8 +107,7 @@ namespace GarbeRa.Services.Impl
                 string[] fileArray = Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath)!, "*.hdf5", SearchOption.AllDirectories);
                 if (fileArray.Length > 0 || File.Exists(model.TableObject.FileFullPath))
                 {
-                    // Loops until the delete succeeds or the file is gone, so a locked file keeps
-                    // this call spinning.
+                    // The delete is attempted once; a locked file is left in place.
                     while (true)
                     {
                         try
@@ -118,7 +117,7 @@ namespace GarbeRa.Services.Impl
                         }
                         catch
                         {
-                            continue;
+                            break;
                         }
                         break;
                     }

@@ -197,8 +197,8 @@ public class SampleEvaluationService : ISampleEvaluationService, IBaseService
     }
 
     /// <summary>
-    /// Deletes the table file the parsed EVALUATE command left behind, retrying while the file is
-    /// still locked.
+    /// Deletes the table file the parsed EVALUATE command left behind; a file that is still locked
+    /// is left in place.
     /// </summary>
     public void RemoveFileTemporary(ParsedScriptSampleEvaluation model)
     {
@@ -220,7 +220,7 @@ public class SampleEvaluationService : ISampleEvaluationService, IBaseService
                 }
                 catch
                 {
-                    // Skip
+                    break;
                 }
             }
         }
