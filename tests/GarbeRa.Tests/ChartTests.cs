@@ -105,6 +105,36 @@ namespace GarbeRa.Tests
             Assert.Equal("sales>customers", string.Join(",", config.GetProperty("relationship").EnumerateArray().Select(r => r.GetProperty("from_table").GetString() + ">" + r.GetProperty("to_table").GetString())));
         }
 
+        /// <summary>
+        /// A new chart's first save from the chart window before it has a file (no path yet): the
+        /// relation goes to the chart the CREATE DATA CHART names.
+        /// </summary>
+        [Fact]
+        public async Task SaveDiagram_NewChartWithoutPath_KeepsTheRelationInTheNewChart()
+        {
+            var project = await NewProjectWithTables();
+            string chart = Path.Combine(project.Folder, "06_chart", "Relationship1.duckdb");
+            string token = AppSettingUtils.AccessToken;
+            AppSettingUtils.AccessToken = MIVENOREncryption.EncryptToString("token");
+            AppSettingUtils.IsUseChart = MIVENOREncryption.EncryptToString(MIVENOREncryption.EncryptDataWithToken("True", "token"));
+            try
+            {
+                await Service<IChartService>().SaveDiagram(new DiagramModel
+                {
+                    DiagramUpdateModel = new DiagramUpdateModel { AddTable = new System.Collections.Generic.List<string> { "sales", "customers" } },
+                    EdegRelationship = new System.Collections.Generic.List<EdegRelationship> { new EdegRelationship { FromTable = "sales", ToTable = "customers", FromField = "Customer", ToField = "CustId", Type = 1 } }
+                });
+            }
+            finally
+            {
+                AppSettingUtils.IsUseChart = string.Empty;
+                AppSettingUtils.AccessToken = token;
+            }
+
+            var config = JsonDocument.Parse(await Service<IChartService>().GetChartConfig(chart)).RootElement;
+            Assert.Equal("sales>customers", string.Join(",", config.GetProperty("relationship").EnumerateArray().Select(r => r.GetProperty("from_table").GetString() + ">" + r.GetProperty("to_table").GetString())));
+        }
+
         [Fact]
         public async Task ChartCommands_WithoutTheChartFlag_AreRefusedFromTheChartWindowAndTheScriptEditor()
         {

@@ -180,6 +180,22 @@ namespace GarbeRa.Tests
             Assert.Equal("Drive.NetworkSocketError", error.Message);
         }
 
+        /// <summary>A Google Drive folder holding more files than one page of the listing (100): all of them are listed.</summary>
+        [Fact]
+        public async Task GoogleDriveLink_FolderOfMoreThanAPage_ListsEveryFile()
+        {
+            project = await TestProject.Create();
+            var files = Enumerable.Range(1, 120).Select(i => ($"Big/f{i:000}.csv", SalesCsv)).ToArray();
+            DriveFolder("GARBERA_GOOGLE_DRIVE_FOLDER", files);
+            await new MIVENORGoogleDataStore().StoreAsync(Email, new GoogleUserModel { AccessToken = "access", RefreshToken = "refresh", TokenType = "Bearer", ExpiresInSeconds = 3600, IssuedUtc = DateTime.UtcNow });
+            var google = Service<IGoogleDriveService>();
+
+            var root = await google.Auth("https://drive.google.com/drive/folders/root", Email, CancellationToken.None);
+            var big = await google.GetChildrenFolderAndFile(root.Single(f => f.Name == "Big"));
+
+            Assert.Equal(files.Select(f => Path.GetFileName(f.Item1)), big.Select(f => f.Name));
+        }
+
         [Fact]
         public async Task GoogleDriveLink_SavedAccount_ListsTheFolder_DownloadsAFile_ThatImportsIntoTheProject()
         {
