@@ -70,6 +70,22 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task Feedback_IsSentWithTheWireNamesThePageUses()
+        {
+            using var server = new NovaStandInServer(FreeUrl());
+            server.Start();
+            var nova = NewProjectNova(server.Url);
+            string roomId = await nova.RefeshUID();
+            var reply = (await nova.GetResponseFromNovaAsync(roomId, "How many rows?", null, null, "nova-standin", null)).Text;
+
+            var liked = await nova.SendFeedBackAsync(roomId, new MessageReactionPayload { Reaction = ReactionType.Like, Index = 1 }, reply.Uuid);
+            var commented = await nova.SendFeedBackAsync(roomId, new MessageReactionPayload { Reaction = ReactionType.Comment, Comment = "ok" }, reply.Uuid);
+
+            Assert.Equal("like", liked.Data["reaction"].GetString());
+            Assert.Equal("comment", commented.Data["reaction"].GetString());
+        }
+
+        [Fact]
         public async Task FailedNovaCall_GivesItsMessage()
         {
             using var server = new NovaStandInServer(FreeUrl());

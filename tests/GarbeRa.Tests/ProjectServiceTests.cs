@@ -39,6 +39,23 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task OpeningAnSQLiteFileThatIsNoProjectDatabase_IsRefused()
+        {
+            TestServices.EnsureRegistered();
+            string file = Path.Combine(TestFolders.New(), "Other.mivenor");
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                using var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE Notes (Id INTEGER)";
+                command.ExecuteNonQuery();
+            }
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+
+            await Assert.ThrowsAnyAsync<System.Exception>(() => ServiceProvider.GetService<IProjectDirectoryService>().CheckFileStructureMivenor(file));
+        }
+
+        [Fact]
         public async Task CreateLog_IsFoundAgainByGetLogByCommand_WithTheOpenBeforeIt()
         {
             await TestProject.Create();

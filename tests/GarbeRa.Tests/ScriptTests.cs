@@ -136,6 +136,17 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task DefineFieldWithTwoSpacesInItsKeyword_KeepsItsValueLines()
+        {
+            string script = await NewProjectWithScript("OPEN \"sales\"\nDEFINE  FIELD Big N COMPUTED\n0\n1 IF Amount > 5\n");
+
+            await Run(script);
+
+            Assert.DoesNotContain(progress, p => !p.Status);
+            Assert.True(progress.Last().IsLastCommand);
+        }
+
+        [Fact]
         public async Task StepByStep_RunsOneCommandAndPointsAtTheNextLine()
         {
             string script = await NewProjectWithScript("OPEN \"sales\"\n\nEXTRACT ALLFIELDS TO \"sales_ex\"\n");
