@@ -425,6 +425,25 @@ namespace GarbeRa.Tests
             await AssertTableInProject("GExt");
         }
 
+        /// <summary>A group extract that failed is logged with no record count; the detail of its log entry still loads.</summary>
+        [Fact]
+        public void GroupExtract_DetailOfItsFailedLogEntry_Opens()
+        {
+            TestServices.EnsureRegistered();
+            var failed = new Log { Command = "GROUPEXTRACT", Body = "GROUPEXTRACT ON Code OTHER FIELDS Name TO \"GExt\"", Status = false, StatusDetail = "020020-024", StatusParam = "[\"Code\"]", CreatedAt = System.DateTime.UtcNow };
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new Form();
+                var detail = new MIVENORLogDetail { Dock = DockStyle.Fill, ListLogDetail = new List<Log> { failed } };
+                form.Controls.Add(detail);
+                form.Show();
+                // Load ran to its end: the command label has its Copy menu.
+                Assert.NotNull(detail.Controls.Find("lblCmd", true)[0].ContextMenuStrip);
+                form.Dispose();
+            });
+        }
+
         /// <summary>Extract Excel information has no database step: its list of workbooks comes back for the screen.</summary>
         [Fact]
         public async Task ExtractExcelInformation_SendsFolder_AndGivesBackScreenData()
