@@ -97,8 +97,7 @@ namespace GarbeRa.Services.Impl
 					var dirPath = Path.GetDirectoryName(model.TableObject.FileFullPath);
 					var hdf5Files = Directory.GetFiles(dirPath, "*.hdf5", SearchOption.AllDirectories);
 					var DravetoFileExists = File.Exists(model.TableObject.FileFullPath);
-					// The delete is retried without limit until it succeeds or the file is gone,
-					// so a file that stays locked blocks this thread.
+					// The delete is tried once; a file that stays locked is left in place.
 					if (hdf5Files.Length > 0 || DravetoFileExists)
 					{
 						while (true)
@@ -108,7 +107,7 @@ namespace GarbeRa.Services.Impl
 								if (File.Exists(model.TableObject.FileFullPath)) File.Delete(model.TableObject.FileFullPath);
 								break;
 							}
-							catch { }
+							catch { break; }
 						}
 					}
 				};

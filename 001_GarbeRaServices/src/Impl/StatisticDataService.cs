@@ -147,8 +147,8 @@ public class StatisticDataService : IStatisticDataService, IBaseService
         if (Directory.GetFiles(Path.GetDirectoryName(model.TableObject.FileFullPath), "*.hdf5"
                 , SearchOption.AllDirectories).Any() || File.Exists(model.TableObject.FileFullPath))
         {
-            // The delete is retried until it succeeds or the file is gone, because the file can
-            // still be locked just after the AGE run finishes.
+            // The delete is attempted once; a file still locked just after the AGE run finishes
+            // is left in place.
             while (true)
             {
                 try
@@ -163,7 +163,7 @@ public class StatisticDataService : IStatisticDataService, IBaseService
                 }
                 catch
                 {
-                    // Skip
+                    break;
                 }
             }
         }
