@@ -83,10 +83,17 @@ internal class BoxDriveService : IBoxDriveService, IBaseService
         var client = new BoxClient(_oauthBox);
 
         FolderFull folder = await client.Folders.GetFolderByIdAsync(mivenorFolder.Id, null, null, cancellationToken);
+        // The folder comes with the first page of its items; the rest are read a page at a time.
+        var entries = new List<FileFullOrFolderMiniOrWebLink>(folder.ItemCollection.Entries);
+        while (entries.Count < folder.ItemCollection.TotalCount)
+        {
+            var page = await client.Folders.GetFolderItemsAsync(mivenorFolder.Id, new GetFolderItemsQueryParams { Offset = entries.Count }, null, cancellationToken);
+            entries.AddRange(page.Entries);
+        }
 
         // Child files are fetched in parallel, one request each, so a large folder issues many
         // calls at once.
-        var result = (await Task.WhenAll(folder.ItemCollection.Entries.Select(async item =>
+        var result = (await Task.WhenAll(entries.Select(async item =>
         {
             if (item.FolderMini != null)
             {

@@ -21,6 +21,13 @@ namespace Box.Sdk.Gen.Managers
         public string Boxapi { get; }
     }
 
+    public class GetFolderItemsQueryParams
+    {
+        public long? Offset { get; set; }
+
+        public long? Limit { get; set; }
+    }
+
     public class SharedLinksAppItemsManager
     {
         private readonly BoxClient _client;
@@ -71,7 +78,20 @@ namespace Box.Sdk.Gen.Managers
             _client = client;
         }
 
+        /// <summary>The folder with the first page (100 entries) of its items and their total count, as Box gives it.</summary>
         public async Task<FolderFull> GetFolderByIdAsync(string folderId, object queryParams = null, object headers = null, CancellationToken cancellationToken = default)
+        {
+            string fullPath = BoxClient.ToFullPath(folderId);
+            return new FolderFull
+            {
+                Id = BoxClient.ToId(fullPath),
+                Name = Path.GetFileName(fullPath),
+                ItemCollection = await GetFolderItemsAsync(folderId, null, null, cancellationToken).ConfigureAwait(false),
+            };
+        }
+
+        /// <summary>One page of a folder's items: folders first, then files, each by name, from the offset on.</summary>
+        public async Task<Items> GetFolderItemsAsync(string folderId, GetFolderItemsQueryParams queryParams = null, object headers = null, CancellationToken cancellationToken = default)
         {
             await _client.EnsureSignedInAsync().ConfigureAwait(false);
             cancellationToken.ThrowIfCancellationRequested();
@@ -87,13 +107,9 @@ namespace Box.Sdk.Gen.Managers
                 .Concat(Directory.GetFiles(fullPath).OrderBy(p => p, StringComparer.OrdinalIgnoreCase)
                     .Select(p => new FileFullOrFolderMiniOrWebLink { FileFull = FilesManager.Describe(p) }))
                 .ToList();
+            long offset = queryParams?.Offset ?? 0, limit = queryParams?.Limit ?? 100;
 
-            return new FolderFull
-            {
-                Id = BoxClient.ToId(fullPath),
-                Name = Path.GetFileName(fullPath),
-                ItemCollection = new Items { Entries = entries },
-            };
+            return new Items { Entries = entries.Skip((int)offset).Take((int)limit).ToList(), TotalCount = entries.Count };
         }
     }
 

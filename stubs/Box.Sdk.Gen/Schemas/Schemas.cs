@@ -53,6 +53,8 @@ namespace Box.Sdk.Gen.Schemas
     public class Items
     {
         public IReadOnlyList<FileFullOrFolderMiniOrWebLink> Entries { get; set; }
+
+        public long? TotalCount { get; set; }
     }
 
     /// <summary>One entry of a folder: exactly one of the properties is set.</summary>
