@@ -182,18 +182,24 @@ namespace GarbeRa.Tests
 
         /// <summary>A Google Drive folder holding more files than one page of the listing (100): all of them are listed.</summary>
         [Fact]
-        public async Task GoogleDriveLink_FolderOfMoreThanAPage_ListsEveryFile()
+        public async Task GoogleDriveAndBoxLinks_FolderOfMoreThanAPage_ListsEveryFile()
         {
             project = await TestProject.Create();
             var files = Enumerable.Range(1, 120).Select(i => ($"Big/f{i:000}.csv", SalesCsv)).ToArray();
             DriveFolder("GARBERA_GOOGLE_DRIVE_FOLDER", files);
+            DriveFolder("GARBERA_BOX_DRIVE_FOLDER", files.Select(f => ("Shared/" + f.Item1, f.Item2)).ToArray());
             await new MIVENORGoogleDataStore().StoreAsync(Email, new GoogleUserModel { AccessToken = "access", RefreshToken = "refresh", TokenType = "Bearer", ExpiresInSeconds = 3600, IssuedUtc = DateTime.UtcNow });
+            SaveBoxAccount();
             var google = Service<IGoogleDriveService>();
+            var box = Service<ITGDDriveService>();
 
             var root = await google.Auth("https://drive.google.com/drive/folders/root", Email, CancellationToken.None);
             var big = await google.GetChildrenFolderAndFile(root.Single(f => f.Name == "Big"));
+            var shared = await box.Auth(BoxLink, Email, CancellationToken.None);
+            var boxBig = await box.GetChildrenFolderAndFile(shared.Single(f => f.Name == "Big"), CancellationToken.None);
 
             Assert.Equal(files.Select(f => Path.GetFileName(f.Item1)), big.Select(f => f.Name));
+            Assert.Equal(files.Select(f => Path.GetFileName(f.Item1)), boxBig.Select(f => f.Name));
         }
 
         [Fact]
