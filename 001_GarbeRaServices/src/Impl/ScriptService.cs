@@ -71,7 +71,7 @@ namespace GarbeRa.Services.Impl
         private const string OUTPUT_COMMAND_SCREEN = "Screen";
         private const string OUTPUT_COMMAND_TABLE = "Table";
         private const string OUTPUT_COMMAND_GRAPH = "Graph";
-#if false // duplicate of ScriptService.TABLE_FORDER_IN_PROJECT in ScriptService.10.cs
+#if false // duplicate of ScriptService.TABLE_FORDER_IN_PROJECT in ScriptService.CommandTypesAndKeywords.cs
         private const string TABLE_FORDER_IN_PROJECT = "04_table";
 #endif
         private const string CHART_FORDER_IN_PROJECT = "06_chart";
@@ -79,7 +79,7 @@ namespace GarbeRa.Services.Impl
 
         /// <summary>
         /// Chart commands (CREATE CHART, CREATE DATA CHART, DEFINE RELATION CHART, REFRESH DATA
-        /// CHART) run through the engine in ExecuteMultipleScripts (ScriptService.11.cs), which runs
+        /// CHART) run through the engine in ExecuteMultipleScripts (ScriptService.ExecuteMultipleScripts.cs), which runs
         /// one command: each line of the text (a CREATE DATA CHART and its DEFINE RELATION) runs in
         /// turn, and a failing one throws. The last line's result is returned.
         /// </summary>
@@ -94,7 +94,7 @@ namespace GarbeRa.Services.Impl
             return result;
         }
 
-#if false // another form of ExecuteChartUIScript, written for a call-center runtime (OPT, SaferModeUtil, AssemblyUtils) this project does not hold; the built one runs ExecuteMultipleScripts in ScriptService.11.cs
+#if false // another form of ExecuteChartUIScript, written for a call-center runtime (OPT, SaferModeUtil, AssemblyUtils) this project does not hold; the built one runs ExecuteMultipleScripts in ScriptService.ExecuteMultipleScripts.cs
         public async Task<string> ExecuteChartUIScript(ExecuteScriptReqModel model, CallbackDelegate callbackExecute)
         {
             // The callback flag must be set before the IsCallCenter check below, because that

@@ -267,7 +267,7 @@ namespace GarbeRa.Services.Impl
         private string _lastExecutedScriptName = string.Empty;
 
 
-#if false // duplicate of ScriptService.ExecuteScript in ScriptService.12.cs (the fuller one, run by the engine)
+#if false // duplicate of ScriptService.ExecuteScript in ScriptService.ExecuteScript.cs (the fuller one, run by the engine)
         /// <summary>
         /// Runs every command from the given script files in order. It writes one log record,
         /// reports progress after each command, and stops early when step mode reaches the next
