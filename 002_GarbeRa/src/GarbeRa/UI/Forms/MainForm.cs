@@ -253,7 +253,7 @@ namespace GarbeRa.UI.Forms
         private System.Windows.Forms.Button btnAddReference;
         private System.Windows.Forms.Button btnReferenceManager;
 
-        // Duplicate of the constructor MainForm() in MainForm.2.cs (the fuller copy); kept out of the build.
+        // Duplicate of the constructor MainForm() in MainForm.Constructor.cs (the fuller copy); kept out of the build.
 #if false
         public MainForm()
         {
@@ -269,7 +269,7 @@ namespace GarbeRa.UI.Forms
             InitGlobalShortcutHook(); // Giả lập ctrl + P
         }
 #endif
-        // Duplicate of ShowCommandPalette() in MainForm.7.cs; kept out of the build.
+        // Duplicate of ShowCommandPalette() in MainForm.QuickExecuteAndPalette.cs; kept out of the build.
 #if false
         private void OpenCommandPalette()
         {
@@ -284,7 +284,7 @@ namespace GarbeRa.UI.Forms
 #endif
 
         #region Open Command Palette
-        // Duplicate of InitializeGlobalShortcuts() in MainForm.7.cs; kept out of the build.
+        // Duplicate of InitializeGlobalShortcuts() in MainForm.QuickExecuteAndPalette.cs; kept out of the build.
 #if false
         private void InitGlobalShortcutHook()
         {
@@ -296,7 +296,7 @@ namespace GarbeRa.UI.Forms
             globalShortcutFilter.ManualTriggerKeyDown += GlobalShortcutFilter_PKeyDown; ;
         }
 #endif
-        // Duplicate of the palette shortcut callback ShowCommandPalette() in MainForm.7.cs; kept out of the build.
+        // Duplicate of the palette shortcut callback ShowCommandPalette() in MainForm.QuickExecuteAndPalette.cs; kept out of the build.
 #if false
         private void GlobalShortcutFilter_PKeyDown(object? sender, EventArgs e)
         {
@@ -324,7 +324,7 @@ namespace GarbeRa.UI.Forms
 #endif
         #endregion
 
-        // Duplicate of the palette shortcut ProcessCmdKey() in MainForm.7.cs; kept out of the build.
+        // Duplicate of the palette shortcut ProcessCmdKey() in MainForm.QuickExecuteAndPalette.cs; kept out of the build.
 #if false
         /// <summary>
         /// Ctrl+P is also caught here because the message filter may not fire while focus sits in a
@@ -353,7 +353,7 @@ namespace GarbeRa.UI.Forms
         }
 #endif
 
-        // Duplicate of InitializeSearchNavigation() in MainForm.7.cs; kept out of the build.
+        // Duplicate of InitializeSearchNavigation() in MainForm.QuickExecuteAndPalette.cs; kept out of the build.
 #if false
         private void InitCommandPalette()
         {
@@ -364,7 +364,7 @@ namespace GarbeRa.UI.Forms
             commandPalette.Owner = this;
         }
 #endif
-        // Duplicate of the Nova popout set-up in btnPopout_Click() of MainForm.5.cs; kept out of the build.
+        // Duplicate of the Nova popout set-up in btnPopout_Click() of MainForm.TreeMenuAndWindow.cs; kept out of the build.
 #if false
         private void InitPopOutNovaAI()
         {
@@ -386,7 +386,7 @@ namespace GarbeRa.UI.Forms
             NovaHelper.ExecuteInitNovaWithFile(this._tabControlV2.CurrentTableInf.Path, _tabControlV2.CurrentTableInf.UpdateDate);
         }
 #endif
-        // Duplicate of the _tabControlV2 set-up in MainForm() of MainForm.2.cs; kept out of the build.
+        // Duplicate of the _tabControlV2 set-up in MainForm() of MainForm.Constructor.cs; kept out of the build.
 #if false
         private void InitAppMainView()
         {
