@@ -18,7 +18,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// The analysis jobs (JOBS.md 18–48) as the main window runs them, begun behind the licence
+    /// The analysis jobs as the main window runs them, begun behind the licence
     /// check: each builds the model its form's OK handler builds, runs it through the job's
     /// service, and checks the command text the service sent (as the progress callback sees it)
     /// and the table its handler registered in the project database, or the screen result.
@@ -181,7 +181,7 @@ namespace GarbeRa.Tests
             await AssertTableInProject("Cross");
         }
 
-        /// <summary>Age (28) and Statistics (47): one form and one service; the intervals go out sorted and without repeats.</summary>
+        /// <summary>Age and Statistics: one form and one service; the intervals go out sorted and without repeats.</summary>
         [Fact]
         public async Task AgeWithStatistics_SendsSortedIntervals_AndRegistersOutputTable()
         {
@@ -257,7 +257,7 @@ namespace GarbeRa.Tests
             await AssertTableInProject("Verified");
         }
 
-        /// <summary>Command log (52): Verify and Sequence run to a table reopen from their log entries with their fields ticked and their error limit.</summary>
+        /// <summary>Command log: Verify and Sequence run to a table reopen from their log entries with their fields ticked and their error limit.</summary>
         [Fact]
         public async Task VerifyAndSequence_ReopenedFromTheLog_ComeBackWithTheirFieldsAndErrorLimit()
         {
@@ -286,7 +286,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>
-        /// Join (20), Append (22), Sample (24) and Benford (34) reopened from the log (52) come back
+        /// Join, Append, Sample and Benford reopened from the log come back
         /// with the join type, append options, sample boxes and output type they ran with.
         /// </summary>
         [Fact]
@@ -319,7 +319,7 @@ namespace GarbeRa.Tests
             });
         }
 
-        /// <summary>Export (48): the detail of its log entry (52) shows the rows exported.</summary>
+        /// <summary>Export: the detail of its log entry shows the rows exported.</summary>
         [Fact]
         public async Task Export_DetailOfItsLogEntry_ShowsTheRowsExported()
         {
@@ -339,7 +339,7 @@ namespace GarbeRa.Tests
             });
         }
 
-        /// <summary>Document (36): a script written out as a workbook, then its preview and an insert into it.</summary>
+        /// <summary>Document: a script written out as a workbook, then its preview and an insert into it.</summary>
         [Fact]
         public async Task Document_WritesWorkbookOfScript_PreviewsAndInsertsCommands()
         {
@@ -369,7 +369,7 @@ namespace GarbeRa.Tests
         }
 
         /// <summary>
-        /// Sample (24) by monetary unit: the population its Calculate button fills in is the total
+        /// Sample by monetary unit: the population its Calculate button fills in is the total
         /// of the target field over every row of the table, also past the first 10000.
         /// </summary>
         [Fact]

@@ -13,7 +13,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// The chart jobs (JOBS.md 49) as the chart window runs them through IChartService, begun
+    /// The chart jobs as the chart window runs them through IChartService, begun
     /// behind the chart feature flag that the licence server grants. The flag check stays in
     /// force: without it the chart commands are refused, from the chart window and from the
     /// script editor alike.

@@ -17,7 +17,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// Import from a cloud drive (JOBS.md 13), begun behind the licence check. The drives are the
+    /// Import from a cloud drive, begun behind the licence check. The drives are the
     /// stand-ins of stubs/Google.Apis.Drive.v3 and stubs/Box.Sdk.Gen, which browse and download a
     /// local folder named by GARBERA_GOOGLE_DRIVE_FOLDER / GARBERA_BOX_DRIVE_FOLDER; the account is
     /// one signed in before, kept where the drive services keep it. Box goes the cloud import

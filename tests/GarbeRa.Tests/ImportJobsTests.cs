@@ -24,7 +24,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// The import jobs (JOBS.md 7–12, 14) as the import forms run them, begun behind the licence
+    /// The import jobs as the import forms run them, begun behind the licence
     /// check: a file made here is previewed through the job's service, its fields are set as the
     /// preview leaves them and pass the form's name checks, the import runs through IImportService
     /// (or the template service), and the test reads the table the project database then holds

@@ -19,7 +19,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// Nova chat (job 53) through NovaService against the Nova stand-in server, begun behind the
+    /// Nova chat through NovaService against the Nova stand-in server, begun behind the
     /// licence check: the services are registered and the HTTP client set up as the start does.
     /// </summary>
     public class NovaServiceTests

@@ -22,7 +22,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// Scripts, batches and the command log (JOBS.md 50–52), begun behind the licence check: a
+    /// Scripts, batches and the command log, begun behind the licence check: a
     /// script made in the project's script folder is run as the script editor runs it
     /// (IScriptService.ExecuteScript with its progress callback), the command log is read back and
     /// exported as ScriptingForm does, and the batch console is started as the program's start

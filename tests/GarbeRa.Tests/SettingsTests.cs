@@ -13,7 +13,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// Settings (JOBS.md 6), begun behind the licence check: the chart default settings form as the
+    /// Settings, begun behind the licence check: the chart default settings form as the
     /// main window's menu shows it, and the start's proxy step with a proxy that asks for credentials.
     /// </summary>
     public class SettingsTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace GarbeRa.Tests
 {
     /// <summary>
-    /// The table jobs (JOBS.md 15–16) through ITableService and the script service as the table
+    /// The table jobs through ITableService and the script service as the table
     /// view, the maintain-table form and the new-field form call them, begun behind the licence
     /// check; each checks the table's fields in the project database afterwards.
     /// </summary>
