@@ -327,11 +327,11 @@ namespace GarbeRa.UI.Forms
             TabPage selectedTab = RibonMenu.SelectedTab;
             if (selectedTab != null)
             {
-                if (previousTabIndex != null && previousTabIndex != selectedTab)
+                if (_previousRibbonTab != null && _previousRibbonTab != selectedTab)
                 {
-                    UpdateScrollButtonVisibility(previousTabIndex, true);
+                    UpdateScrollButtonVisibility(_previousRibbonTab, true);
                 }
-                previousTabIndex = selectedTab;
+                _previousRibbonTab = selectedTab;
                 panelScrollRight.Parent?.Controls.Remove(panelScrollRight);
                 panelScrollLeft.Parent?.Controls.Remove(panelScrollLeft);
                 selectedTab.Controls.Add(panelScrollRight);
@@ -719,7 +719,7 @@ namespace GarbeRa.UI.Forms
         private void UpdateScrollButtonVisibility(Control tab, bool reset = false)
         {
             if (tab == null) return;
-            if (AreButtonsFullyVisible(tab) && scrollTabNum != 0 && (previousTabIndex == null || previousTabIndex == tab) || reset)
+            if (AreButtonsFullyVisible(tab) && scrollTabNum != 0 && (_previousRibbonTab == null || _previousRibbonTab == tab) || reset)
             {
                 foreach (Control ctrl in tab.Controls)
                 {

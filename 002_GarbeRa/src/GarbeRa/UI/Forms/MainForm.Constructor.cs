@@ -22,7 +22,7 @@ public partial class MainForm : Form
     /// </summary>
     private List<string> _openTableFull = [];
     private bool _isCloseApp = true;
-    private int TOOLBAR_CONTENT_HEIGHT = 40;
+    private int _toolbarContentHeight = 40;
     public List<VersionListModel> VersionListModel { get; set; } = [];
 
     public List<UserInfoReadMessageListModel> UserInfoReadMessageListModel { get; set; } = [];
@@ -42,9 +42,9 @@ public partial class MainForm : Form
         SetMultipleLanguages();
 
         // The toolbar height is given in logical pixels and converted to device pixels for the
-        // form's DPI. Code that reads TOOLBAR_CONTENT_HEIGHT later gets the scaled value, so it
+        // form's DPI. Code that reads _toolbarContentHeight later gets the scaled value, so it
         // must not be scaled again.
-        TOOLBAR_CONTENT_HEIGHT = FunctionUtils.GetPixel(TOOLBAR_CONTENT_HEIGHT, this);
+        _toolbarContentHeight = FunctionUtils.GetPixel(_toolbarContentHeight, this);
         panelNavigationHeader.Height = FunctionUtils.GetPixel(30, this);
         splitContainer1.SplitterDistance = AppSettingUtils.LastSplitterContainerDistance;
 

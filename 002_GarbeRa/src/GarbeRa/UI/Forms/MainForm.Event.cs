@@ -579,11 +579,11 @@ namespace GarbeRa.UI.Forms
 
         private async void MainForm_Load(object? sender, EventArgs e)
         {          
-            // The toolbar starts collapsed by TOOLBAR_CONTENT_HEIGHT when the saved setting says
+            // The toolbar starts collapsed by _toolbarContentHeight when the saved setting says
             // so.
             if (!AppSettingUtils.ToolbarExpanded)
             {
-                this.panelToolbar.Size = new Size(this.panelToolbar.Width, this.panelToolbar.Height - TOOLBAR_CONTENT_HEIGHT);
+                this.panelToolbar.Size = new Size(this.panelToolbar.Width, this.panelToolbar.Height - _toolbarContentHeight);
                 this.btnExpandMore.Visible = true;
                 this.btnExpandLess.Visible = false;
             }

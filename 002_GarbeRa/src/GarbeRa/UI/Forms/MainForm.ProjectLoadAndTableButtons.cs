@@ -330,7 +330,7 @@ namespace GarbeRa.UI.Forms
         {
             // Expand and collapse each shift the height by the same constant, so they must
             // alternate. The button visibility swap below keeps them from running twice in a row.
-            panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height + TOOLBAR_CONTENT_HEIGHT);
+            panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height + _toolbarContentHeight);
 
             this.btnExpandMore.Visible = false;
             this.btnExpandLess.Visible = true;
@@ -340,7 +340,7 @@ namespace GarbeRa.UI.Forms
 
         private void BtnExpandLess_Click(object sender, EventArgs e)
         {
-            panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height - TOOLBAR_CONTENT_HEIGHT);
+            panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height - _toolbarContentHeight);
 
             this.btnExpandMore.Visible = true;
             this.btnExpandLess.Visible = false;
@@ -458,10 +458,10 @@ namespace GarbeRa.UI.Forms
             form.DisableButtonEvent += DisableButton;
             // A filter condition from the open table tab, if there is one, is passed into the
             // form.
-            string tableOpeningKoa = _tabControlV2.CheckTabOpenTable(_openingTablePath);
-            if (!string.IsNullOrEmpty(tableOpeningKoa))
+            string openTabFilterCondition = _tabControlV2.CheckTabOpenTable(_openingTablePath);
+            if (!string.IsNullOrEmpty(openTabFilterCondition))
             {
-                form.FilterConditon = tableOpeningKoa;
+                form.FilterConditon = openTabFilterCondition;
             }
             form.ShowDialog(this);
         }
@@ -474,10 +474,10 @@ namespace GarbeRa.UI.Forms
             var form = new JoinForm();
             form.TableObj = table;
             form.DisableButtonEvent += DisableButton;
-            string tableOpeningKoa = _tabControlV2.CheckTabOpenTable(_openingTablePath);
-            if (!string.IsNullOrEmpty(tableOpeningKoa))
+            string openTabFilterCondition = _tabControlV2.CheckTabOpenTable(_openingTablePath);
+            if (!string.IsNullOrEmpty(openTabFilterCondition))
             {
-                form.FilterConditon = tableOpeningKoa;
+                form.FilterConditon = openTabFilterCondition;
             }
             form.ShowDialog(this);
         }
@@ -521,10 +521,10 @@ namespace GarbeRa.UI.Forms
             var form = new global::Forms.SortForm();
             form.TableObj = table;
             form.DisableButtonEvent += DisableButton;
-            string tableOpeningKoa = _tabControlV2.CheckTabOpenTable(_openingTablePath);
-            if (!string.IsNullOrEmpty(tableOpeningKoa))
+            string openTabFilterCondition = _tabControlV2.CheckTabOpenTable(_openingTablePath);
+            if (!string.IsNullOrEmpty(openTabFilterCondition))
             {
-                form.FilterConditon = tableOpeningKoa;
+                form.FilterConditon = openTabFilterCondition;
             }
             form.ShowDialog(this);
         }

@@ -322,7 +322,7 @@ namespace GarbeRa.UI.Forms
                         break;
 
                     case COMMAND_TYPE_CPP.CROSS_TAB:
-                        var vertifieldCrossTotal = new List<TableColumnInfo>();
+                        var verticalFields = new List<TableColumnInfo>();
                         var horizontalFields = "";
                         var columnIdxesToSchema = tableData.Schemas.ToDictionary(c => c.Index);
 
@@ -339,7 +339,7 @@ namespace GarbeRa.UI.Forms
                         {
                             if (columnIdxesToSchema.TryGetValue(columnSelected[i] - 1, out var column))
                             {
-                                vertifieldCrossTotal.Add(new TableColumnInfo
+                                verticalFields.Add(new TableColumnInfo
                                 {
                                     FieldName = $"[{column.DisplayName}]",
                                     DataType = FunctionUtils.ConvertDataType(column.Type),
@@ -350,7 +350,7 @@ namespace GarbeRa.UI.Forms
 
                         var crossTotalModel = new CrossTotalModel()
                         {
-                            VerticaFields = vertifieldCrossTotal,
+                            VerticaFields = verticalFields,
                             HorizontalField = horizontalFields,
                             IsExportString = false,
                             IfStatement = !string.IsNullOrEmpty(filter) ? filter.Trim() : "",

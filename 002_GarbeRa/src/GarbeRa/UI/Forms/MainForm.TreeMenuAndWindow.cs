@@ -319,7 +319,7 @@ public partial class MainForm : Form
         {
             return;
         }
-        panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height + TOOLBAR_CONTENT_HEIGHT);
+        panelToolbar.Size = new Size(panelToolbar.Width, panelToolbar.Height + _toolbarContentHeight);
         btnExpandMore.Visible = false;
         btnExpandLess.Visible = true;
         AppSettingUtils.ToolbarExpanded = true;

@@ -27,10 +27,9 @@ namespace GarbeRa.UI.Forms
     public partial class MainForm : Form
     {
         /// <summary>
-        /// Despite its name, this holds the previously selected ribbon TabPage, not an index. It is
-        /// null until the first tab change.
+        /// Holds the previously selected ribbon TabPage. It is null until the first tab change.
         /// </summary>
-        private TabPage previousTabIndex = null;
+        private TabPage _previousRibbonTab = null;
         /// <summary>
         /// Must stay equal to the third entry of ROOT_FOLDERS_NAMES. Changing only one of them
         /// breaks the lookup of the source folder.
