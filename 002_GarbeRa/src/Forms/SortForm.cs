@@ -168,13 +168,13 @@ namespace Forms
                 var filePath = CommandOptions.TableObject != null ? CommandOptions.TableObject.FileFullPath : string.Empty;
                 // The stored output path is shown relative to "04_table"; the +1 also skips the
                 // separator after that folder name, so ".../04_table/a/b.hdf5" becomes "a/b.hdf5".
-                var rootprcsInd = filePath.IndexOf("04_table");
-                var theresult = rootprcsInd == -1 ? filePath : filePath.Substring(rootprcsInd + "04_table".Length + 1);
+                var tableFolderIndex = filePath.IndexOf("04_table");
+                var relativePath = tableFolderIndex == -1 ? filePath : filePath.Substring(tableFolderIndex + "04_table".Length + 1);
 
                 _miveNorTableGroupSort.LoadFieldSortField();
                 _miveNorTableOther.LoadFieldOtherFieldSort();
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
-                mivenorFileSelect.FilePath = theresult;
+                mivenorFileSelect.FilePath = relativePath;
             }
             // A FilterConditon set on the form overrides the condition taken from CommandOptions.
             if (!string.IsNullOrEmpty(this.FilterConditon))

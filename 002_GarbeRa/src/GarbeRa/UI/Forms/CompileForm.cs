@@ -243,16 +243,16 @@ namespace GarbeRa.UI.Forms
 
                 this.mivenorTxtCondition.Value = CommandOptions.FilterCondition;
 
-                string pathOgri =
+                string originalPath =
                         CommandOptions.TableObject != null
                     ? CommandOptions.TableObject.FileFullPath
                     : string.Empty;
 
-                int index = pathOgri.IndexOf("04_table");
+                int index = originalPath.IndexOf("04_table");
                 // This removes everything up to and including "04_table" and the separator after
                 // it (+1). Example: "C:\p\04_table\sub\out.hdf5" becomes "sub\out.hdf5". A path
                 // without "04_table" is kept as is.
-                string path = index == -1 ? pathOgri : pathOgri.Substring(index + "04_table".Length + 1);
+                string path = index == -1 ? originalPath : originalPath.Substring(index + "04_table".Length + 1);
 
                 this.mivenorFileSelect.FilePath = path;
             }
