@@ -18,10 +18,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             var nameProperty = string.Empty;
             var condition = string.Empty;
 
-            string addCarot = typeColumn == AppConstant.TypeColumn.Int || typeColumn == AppConstant.TypeColumn.Float
+            string defaultQuote = typeColumn == AppConstant.TypeColumn.Int || typeColumn == AppConstant.TypeColumn.Float
                 ? ""
                 : "\"";
-            string carot = addCarot;
+            string quote = defaultQuote;
             string addBacktick = "`";
 
             var column = new Schema();
@@ -77,11 +77,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         }
                         else if (value.ToString().Contains('"'))
                         {
-                            carot = "'";
+                            quote = "'";
                         }
                         else
                         {
-                            carot = "\"";
+                            quote = "\"";
                         }
                     }
 
@@ -89,13 +89,13 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     // otherwise the error token would be wrapped as a string literal.
                     if (selectedCell.Value.Equals(AppConstant.VALUE_CELL_ERROR_STRING))
                     {
-                        carot = "";
+                        quote = "";
                     }
 
                     nameProperty = column.DisplayName;
                     // The result has the form [Display Name] op "value", with quotes only around
                     // string and datetime values.
-                    condition = $"[{nameProperty}] {AppConstant.MappingCondition[type]} {carot}" + value + carot;
+                    condition = $"[{nameProperty}] {AppConstant.MappingCondition[type]} {quote}" + value + quote;
                     ApplyFilteringCondition(condition, typeFiltering, _params.FilterCondition);
                     break;
                 case AppConstant.TypeCondition.Equal:
@@ -116,7 +116,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     {
                         // The delimiter starts empty for each cell. Numeric cells stay unquoted
                         // unless a rule below sets a quote.
-                        carot = "";
+                        quote = "";
                         if (selectedCells[i].ColumnIndex == 0)
                         {
                             continue;
@@ -143,7 +143,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             // For a selection that mixes column types, quoting follows each cell's
                             // own column and not the single typeColumn argument.
-                            carot = column.Type == "int64" || column.Type == "float64" ? "" : "\"";
+                            quote = column.Type == "int64" || column.Type == "float64" ? "" : "\"";
                         }
 
                         if (column.Type == "str" || column.Type == "datetime")
@@ -155,19 +155,19 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             if (value.Contains("'") && value.Contains('"'))
                             {
                                 value = value.Replace("\"", "\\\"");
-                                carot = "\"";
+                                quote = "\"";
                             }
                             else if (value.Contains('"'))
                             {
-                                carot = "'";
+                                quote = "'";
                             }
                             else
                             {
-                                carot = "\"";
+                                quote = "\"";
                             }
                             if (selectedCells[i].Value.Equals(AppConstant.VALUE_CELL_ERROR_STRING))
                             {
-                                carot = "";
+                                quote = "";
                             }
                         }
 
@@ -196,7 +196,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         // converted.
                         if (column.Type != "datetime")
                         {
-                            condition += carot + value + carot;
+                            condition += quote + value + quote;
                         }
                         else
                         {
@@ -365,7 +365,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     for (var i = 0; i < selectedCells.Count; i++)
                     {
                         // Every value starts double-quoted here, whatever the column type.
-                        carot = "\"";
+                        quote = "\"";
                         column = _paramsTable.Schemas.OrderBy(x => x.Index).ToList()[selectedCells[i].ColumnIndex - 1];
                         var displayFormat = column.DisplayFormat;
                         if (i > 0)
@@ -385,7 +385,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         }
                         else if (value.Contains('"'))
                         {
-                            carot = "'";
+                            quote = "'";
                         }
                         nameProperty = _paramsTable.Schemas.First(x => x.Index == selectedCells[i].ColumnIndex - 1).DisplayName;
                         if (selectedCells[i].Value.Equals(AppConstant.VALUE_CELL_ERROR_STRING))
@@ -400,7 +400,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             if (column.Type != "datetime")
                             {
                                 condition = condition + "[" + nameProperty + "]"
-                                  + AppConstant.MappingCondition[type] + carot + value + carot;
+                                  + AppConstant.MappingCondition[type] + quote + value + quote;
                             }
                             else
                             {
@@ -608,7 +608,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             // There is no error-token branch before escaping here; the error check
                             // further down compares the value after escaping.
-                            carot = "\"";
+                            quote = "\"";
                             column = _paramsTable.Schemas.OrderBy(x => x.Index).ToList()[selectedCellsByRow[row][l2].ColumnIndex - 1];
                             var displayFormat = column.DisplayFormat;
                             if (column.Type == "int64")
@@ -625,7 +625,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }
                             if (typeColumn == AppConstant.TypeColumn.Random)
                             {
-                                carot = column.Type == "int64" || column.Type == "float64" ? "" : "\"";
+                                quote = column.Type == "int64" || column.Type == "float64" ? "" : "\"";
                             }
 
                             if (column.Type == "str" || column.Type == "datetime")
@@ -637,11 +637,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 if (value.Contains('\"') && value.Contains("'"))
                                 {
                                     value = value.Replace("\"", "\\\"");
-                                    carot = "\"";
+                                    quote = "\"";
                                 }
                                 else if (value.Contains('"'))
                                 {
-                                    carot = "'";
+                                    quote = "'";
                                 }
                             }
 
@@ -665,7 +665,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             {
                                 if (column.Type != "datetime")
                                 {
-                                    condition += $"[{nameProperty}] {AppConstant.MappingCondition[type]} {carot}{value}{carot}";
+                                    condition += $"[{nameProperty}] {AppConstant.MappingCondition[type]} {quote}{value}{quote}";
                                 }
                                 else
                                 {

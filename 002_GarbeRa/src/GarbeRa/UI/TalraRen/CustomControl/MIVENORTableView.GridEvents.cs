@@ -284,7 +284,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         {
             _isFirstLoad = false;
             // The clicked header index is kept for later use by the context menus.
-            _columnHeaderMouseClick = e.ColumnIndex;
+            _clickedHeaderColumnIndex = e.ColumnIndex;
 
             // Ctrl+click on a header selects that whole column. The current cell is moved to row 0
             // first when the grid has rows.

@@ -77,7 +77,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 // A marker that scrolls under the frozen columns is hidden. With
                                 // no freeze, a fixed 42-pixel left band is used instead. Markers
                                 // at X of 2 or less stay visible.
-                                if (dataGridView.Controls["sort" + item.Key].Location.X < (CaculateFreezeeColumnWith() == 0 ? 42 : CaculateFreezeeColumnWith()))
+                                if (dataGridView.Controls["sort" + item.Key].Location.X < (CalculateFrozenColumnsWidth() == 0 ? 42 : CalculateFrozenColumnsWidth()))
                                 {
                                     dataGridView.Controls["sort" + item.Key].Visible = false;
                                     continue;
@@ -92,7 +92,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             }
         }
 
-        private int CaculateFreezeeColumnWith()
+        private int CalculateFrozenColumnsWidth()
         {
             int totalWith = 0;
             if (_cellSelectedFreezee.FreezeTableViewType != FreezeTableViewType.Cancel)
@@ -176,16 +176,16 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     // cell's column schema.
                     if ((ModifierKeys & Keys.Control) == Keys.Control)
                     {
-                        calculatorRowsSelect(dataGridView.SelectedCells, 0);
+                        CalculateSelectionStatistics(dataGridView.SelectedCells, 0);
                         return;
                     }
 
-                    calculatorRowsSelect(dataGridView.SelectedCells, dataGridView.SelectedCells.Count - 1);
+                    CalculateSelectionStatistics(dataGridView.SelectedCells, dataGridView.SelectedCells.Count - 1);
                 }
             }
         }
 
-        private void calculatorRowsSelect(DataGridViewSelectedCellCollection selectedCells, int indexFirstSelct)
+        private void CalculateSelectionStatistics(DataGridViewSelectedCellCollection selectedCells, int schemaCellIndex)
         {
             try
             {
@@ -197,7 +197,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                 // Grid columns are shifted by one against schema indexes (schema Index =
                 // ColumnIndex - 1), because grid column 0 is skipped in the sums and counts.
-                var schema = _paramsTable.Schemas.FirstOrDefault(x => x.Index == selectedCells[indexFirstSelct].ColumnIndex - 1);
+                var schema = _paramsTable.Schemas.FirstOrDefault(x => x.Index == selectedCells[schemaCellIndex].ColumnIndex - 1);
                 decimal sum = decimal.Zero;
                 decimal avg = decimal.Zero;
                 long count = 0, countNull = 0;
@@ -258,10 +258,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     {
                         if (schema.DisplayFormat == "hh:mm:ss")
                         {
-                            // Date sums are in days. secToTime turns them into elapsed hours,
+                            // Date sums are in days. FormatDaysAsTime turns them into elapsed hours,
                             // which can go past 24, e.g. 1.5 days gives 36:00:00.
-                            lblSum.Text = $"{Languages.Label_Total}: {secToTime(sum)}";
-                            lblAverage.Text = $"{Languages.Label_Average}: {secToTime(avg)}";
+                            lblSum.Text = $"{Languages.Label_Total}: {FormatDaysAsTime(sum)}";
+                            lblAverage.Text = $"{Languages.Label_Average}: {FormatDaysAsTime(avg)}";
                         }
 
                         else
@@ -329,11 +329,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     _params?.ColumnName?.Add(col.HeaderText);
                 }
 
-                var sumAvgAgreRs = await tableService.GetDataColumn(_params);
+                var columnAggregate = await tableService.GetDataColumn(_params);
 
-                if (sumAvgAgreRs != null)
+                if (columnAggregate != null)
                 {
-                    if (sumAvgAgreRs.Sum == AppConstant.VALUE_CELL_ERROR_STRING)
+                    if (columnAggregate.Sum == AppConstant.VALUE_CELL_ERROR_STRING)
                     {
                         lblSum.Text = $"{Languages.Label_Total}: {AppConstant.VALUE_FILTER_ERROR}";
                     }
@@ -341,22 +341,22 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     {
                         // The service returns its numbers as invariant-culture strings, so parsing
                         // must not use the user's culture.
-                        sum = Convert.ToDecimal(sumAvgAgreRs.Sum, CultureInfo.InvariantCulture);
+                        sum = Convert.ToDecimal(columnAggregate.Sum, CultureInfo.InvariantCulture);
                         lblSum.Text = sum == decimal.Zero ? string.Empty : $"{Languages.Label_Total}: {sum.ToString("#,##0.######")}";
                     }
 
-                    if (sumAvgAgreRs.Avagare == AppConstant.VALUE_CELL_ERROR_STRING)
+                    if (columnAggregate.Avagare == AppConstant.VALUE_CELL_ERROR_STRING)
                     {
                         lblAverage.Text = $"{Languages.Label_Average}: {AppConstant.VALUE_FILTER_ERROR}";
                     }
                     else
                     {
-                        avg = Convert.ToDecimal(sumAvgAgreRs.Avagare, CultureInfo.InvariantCulture);
+                        avg = Convert.ToDecimal(columnAggregate.Avagare, CultureInfo.InvariantCulture);
                         lblAverage.Text = avg == decimal.Zero ? string.Empty : $"{Languages.Label_Average}: {avg.ToString("#,##0.######")}";
                     }
 
 
-                    count = sumAvgAgreRs.CountAll;
+                    count = columnAggregate.CountAll;
                 }
 
                 lblCount.Text = $@"{Languages.Label_Count}: {count:N0}";
@@ -384,7 +384,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             label.Text = text;
         }
 
-        private string secToTime(decimal days)
+        private string FormatDaysAsTime(decimal days)
         {
             long secondsPerDay = 86400;
             // The fraction is truncated to whole seconds. Example: 0.5 days is 43200 seconds,

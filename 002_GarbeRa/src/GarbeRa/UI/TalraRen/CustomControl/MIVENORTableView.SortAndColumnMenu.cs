@@ -86,10 +86,10 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 _listSort.Clear();
 
                 // 条件付りセッティング
-                var tdv = Parent as MIVENORTableDataView;
+                var tableDataView = Parent as MIVENORTableDataView;
                 // The current filter is copied so the reload keeps the rows filtered while the
                 // order changes.
-                _params.FilterCondition = tdv.Filter;
+                _params.FilterCondition = tableDataView.Filter;
                 foreach (int column in selectedColumns)
                 {
                     string col = _paramsTable.Schemas.First(x => x.Index == column - 1).DisplayName;
@@ -270,7 +270,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         private void PictBox_Click(object sender, EventArgs e)
         {
             int index = int.Parse(((sender as PictureBox).Tag.ToString()).Split("_").Last());
-            _columnHeaderMouseClick = index;
+            _clickedHeaderColumnIndex = index;
 
             // Index 0 selects every column.
             if (index == 0)
@@ -363,7 +363,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             var cell = dataGridView.SelectedCells.Cast<DataGridViewCell>().FirstOrDefault();
             // Falls back to the column from the last header click when no cell is selected; the +1
             // undoes the - 1 stored there.
-            var maintainTable = new MaintainTableForm(_pathTable, true, cell is null ? _columnHeaderMouseClick + 1 : cell.ColumnIndex);
+            var maintainTable = new MaintainTableForm(_pathTable, true, cell is null ? _clickedHeaderColumnIndex + 1 : cell.ColumnIndex);
             maintainTable.ShowDialog(this);
         }
 

@@ -22,7 +22,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
     private long _totalItem = 0;
     private long _totalItemOrigin = 0;
     private int _currentPage = 1;
-    private int _columnHeaderMouseClick = 0;
+    private int _clickedHeaderColumnIndex = 0;
     private string _pathTable;
     private bool _ignoreSizeChangedEvent = false;
     private GarbeRa.Services.Database.Models.Table _paramsTable;
