@@ -114,8 +114,8 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             // Column 0 holds the row number; the last row's value is used as the
                             // widest one, plus a 5 unit margin.
-                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
-                            dataGridView.Columns[0].Width = System.Math.Max((int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
+                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
+                            dataGridView.Columns[0].Width = System.Math.Max(FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
                         }
                         else
                         {
@@ -129,7 +129,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         int maxWidthCell = 0;
                         // The header width gets a 25 unit margin, which leaves room beside the
                         // header text.
-                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
+                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText, dataGridView.Font).Width + FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
                         for (int j = 0; j < rowSample; j++)
                         {
                             // Only values longer than 64 characters change maxWidthCell, and the
@@ -224,9 +224,9 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         dataGridView.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                         if (dataGridView.Rows.Count != 0)
                         {
-                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
+                            var number_width = (int)g.MeasureString(dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[0].Value.ToString(), dataGridView.Font).Width + FunctionUtils.GetPixel(5, dataGridView, YAxis: true);
 
-                            dataGridView.Columns[0].Width = System.Math.Max((int)FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
+                            dataGridView.Columns[0].Width = System.Math.Max(FunctionUtils.GetPixel(number_width, dataGridView, YAxis: true), dataGridView.Columns[0].MinimumWidth); // Windows raises a width below MinimumWidth to it; Mono throws
                         }
                         else
                         {
@@ -242,7 +242,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         Graphics g = dataGridView.CreateGraphics();
                         dataGridView.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
                         int maxWidthCell = 0;
-                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText.ToString(), dataGridView.Font).Width + (int)FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
+                        int maxWidthHeader = (int)g.MeasureString(dataGridView.Columns[i].HeaderText, dataGridView.Font).Width + FunctionUtils.GetPixel(25, dataGridView, YAxis: true);
                         for (int j = 0; j < rowSample; j++)
                         {
                             if (dataGridView.Rows[j].Cells[i].Value.ToString().Length > 64)

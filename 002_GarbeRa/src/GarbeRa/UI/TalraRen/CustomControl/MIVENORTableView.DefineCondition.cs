@@ -711,7 +711,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     // A colour is keyed by the row id from grid column 0 and the column index, not
                     // by the visible row position, so the key stays the same when the grid is
                     // sorted or filtered.
-                    var cellPositions = selectedColumns.Select(cell => ((long)Convert.ToInt64(dataGridView.Rows[cell.RowIndex].Cells[0].Value), cell.ColumnIndex))
+                    var cellPositions = selectedColumns.Select(cell => (Convert.ToInt64(dataGridView.Rows[cell.RowIndex].Cells[0].Value), cell.ColumnIndex))
                                         .Distinct()
                                         .ToList();
                     // Selected cells that have no colour are ignored. If none has a colour, no row
@@ -726,7 +726,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                                   .Select(kvp => kvp.Key)
                                                   .Distinct()
                                                   .ToList();
-                    var rowIndexes = matchingKeys.Select(k => (long)k.Item1)
+                    var rowIndexes = matchingKeys.Select(k => k.Item1)
                                                  .Distinct()
                                                  .ToList();
                     if (rowIndexes.Count <= 0)

@@ -147,7 +147,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 if (indexCol == e.Column.Index)
                 {
                     var headerFont = dataGridView.ColumnHeadersDefaultCellStyle.Font ?? dataGridView.Font;
-                    int headerTextWidth = (int)g.MeasureString(dataGridView.Columns[e.Column.Index].HeaderText.ToString(), headerFont).Width;
+                    int headerTextWidth = (int)g.MeasureString(dataGridView.Columns[e.Column.Index].HeaderText, headerFont).Width;
 
                     // If less than 25 pixels is left beside the header text, there is no room for
                     // the sort marker, so it is removed and not drawn again.

@@ -112,7 +112,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     if (columnIndex >= 0 && columnIndex < dataGridView.Columns.Count)
                     {
                         var font = dataGridView.ColumnHeadersDefaultCellStyle.Font ?? dataGridView.Font;
-                        int columnHeaderWidth = (int)graphics.MeasureString(dataGridView.Columns[selectedColumns[i]].HeaderText.ToString(), font).Width;
+                        int columnHeaderWidth = (int)graphics.MeasureString(dataGridView.Columns[selectedColumns[i]].HeaderText, font).Width;
 
                         // Only a column with 30 scaled pixels or less beside its header text is
                         // widened. Columns at width 5 or below, which are hidden, stay as they
@@ -460,7 +460,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
             {
                 int columnIndex = dataGridView.Columns.IndexOf(dataGridView.Columns[item.Key.ToString()]);
                 var font = dataGridView.ColumnHeadersDefaultCellStyle.Font ?? dataGridView.Font;
-                int columnHeaderWidth = (int)graphics.MeasureString(dataGridView.Columns[columnIndex].HeaderText.ToString(), font).Width;
+                int columnHeaderWidth = (int)graphics.MeasureString(dataGridView.Columns[columnIndex].HeaderText, font).Width;
                 int columnNameIndex = Array.IndexOf(_params.Sorts.Keys.ToArray(), item.Key);
                 // An icon is redrawn only when more than 20 scaled pixels are left beside the
                 // header text.
