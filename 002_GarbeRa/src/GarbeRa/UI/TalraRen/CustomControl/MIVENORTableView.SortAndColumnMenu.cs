@@ -26,9 +26,6 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         {
             try
             {
-                // Get scroll value before sorting
-                _ = _scrollValue;
-
                 var menuItem = (ToolStripMenuItem)sender;
                 bool isSortAsc = menuItem.Text == Languages.Common_OrderAscending;
 
