@@ -358,8 +358,7 @@ namespace TalraRen.CustomControl
             if (string.IsNullOrEmpty(tableName))
                 return null;
 
-            Table tableData = await this._tableService.GetTableByTableName(tableName);
-            return tableData;
+            return await this._tableService.GetTableByTableName(tableName);
         }
         #endregion
 
