@@ -175,7 +175,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             }
                             // A hidden column is shown as a 5 unit sliver; its real width is kept
                             // in _columnWidthsHidden so it can be restored.
-                            dataGridView.Columns[i].Width = 5;
+                            dataGridView.Columns[i].Width = COLUMN_WIDTH_HIDDEN;
                         }
                         else
                         {
@@ -202,7 +202,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             // Grid column i maps to the schema with Index i - 1, since column 0 is
                             // the row number. A hidden width of 5 or less is saved as 0.
                             // FirstOrDefault here assumes a schema exists for every data column.
-                            _paramsTable.Schemas.Where(s => s.Index == i - 1).FirstOrDefault().WidthField = _columnWidthsHidden[i] > 5 ? _columnWidthsHidden[i] : 0;
+                            _paramsTable.Schemas.Where(s => s.Index == i - 1).FirstOrDefault().WidthField = _columnWidthsHidden[i] > COLUMN_WIDTH_HIDDEN ? _columnWidthsHidden[i] : 0;
                         }
                         else
                         {

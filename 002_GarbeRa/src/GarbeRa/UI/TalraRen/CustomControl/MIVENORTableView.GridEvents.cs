@@ -109,7 +109,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                 _paramsTable.Schemas.Where(s => s.Index == e.Column.Index - 1).FirstOrDefault()!.WidthField = e.Column.Width;
                 // A width of 5 pixels or less still counts as hidden, so the invisible flag is
                 // only cleared for wider columns. Its entry in _columnsHidden is still removed.
-                if (e.Column.Width > 5)
+                if (e.Column.Width > COLUMN_WIDTH_HIDDEN)
                 {
                     schemaColumns.Add(e.Column.Index - 1);
                 }

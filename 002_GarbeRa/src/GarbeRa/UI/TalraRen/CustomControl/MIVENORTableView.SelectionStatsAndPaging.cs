@@ -303,7 +303,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                 // Above one million source rows the user must confirm before the server-side
                 // aggregate runs.
-                if (_totalItemOrigin > 1000000)
+                if (_totalItemOrigin > TOTAL_ITEM_ORIGIN)
                 {
                     if (MessageUtil.ShowConfirmMessage(Languages.Message_Calculate_AVG) == DialogResult.No)
                     {
@@ -545,7 +545,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
 
                     if (column != null)
                     {
-                        column.Width = 5;
+                        column.Width = COLUMN_WIDTH_HIDDEN;
                         int displayIndex = column.DisplayIndex;
                         _columnsHidden.Add(displayIndex);
                         // The original auto-size width is kept, keyed by display index, and the

@@ -114,7 +114,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         // Only a column with 30 scaled pixels or less beside its header text is
                         // widened. Columns at width 5 or below, which are hidden, stay as they
                         // are.
-                        if (dataGridView.Columns[selectedColumns[i]].Width > 5 && dataGridView.Columns[selectedColumns[i]].Width - columnHeaderWidth <= FunctionUtils.GetPixel(30, this))
+                        if (dataGridView.Columns[selectedColumns[i]].Width > COLUMN_WIDTH_HIDDEN && dataGridView.Columns[selectedColumns[i]].Width - columnHeaderWidth <= FunctionUtils.GetPixel(30, this))
                         {
                             if (selectedColumns.Count == 1)
                             {
@@ -372,7 +372,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         {
             bool isHide = ((ToolStripMenuItem)sender).Text == Languages.Common_HideColumn;
             // Width 5 is the marker of a hidden column; the restore branch checks for it.
-            int widthDefault = 5;
+            int widthDefault = COLUMN_WIDTH_HIDDEN;
 
             _ignoreSizeChangedEvent = true;
             List<int> columnIndexes = new();
