@@ -795,19 +795,19 @@ namespace GarbeRa.Services.Impl
                         // HANDLE GETTING FIELD WITHOUT PANNEL CONFIG (TEST IN SCRIPT, API)
                         if (importModel.Fields.Count == 0)
                         {
-                            foreach (var sCh in execData.ParsedModel.Table.Schemas)
+                            foreach (var schema in execData.ParsedModel.Table.Schemas)
                             {
                                 importModel.Fields.Add(new Fields
                                 {
-                                    Name = sCh.ScriptName,
-                                    Type = sCh.Type == "str" ? COLUMN_TYPE_C :
-                                        sCh.Type == "int64" ? COLUMN_TYPE_N :
-                                        sCh.Type == "float64" ? COLUMN_TYPE_F :
-                                        sCh.Type == "datetime" ? COLUMN_TYPE_D : COLUMN_TYPE_C,
-                                    DisplayName = sCh.DisplayName,
-                                    IsSeparator = sCh.DisplayFormat,
-                                    Format = sCh.DisplayFormat,
-                                    Decimal = sCh.DecimalPointDigits ?? 0,
+                                    Name = schema.ScriptName,
+                                    Type = schema.Type == "str" ? COLUMN_TYPE_C :
+                                        schema.Type == "int64" ? COLUMN_TYPE_N :
+                                        schema.Type == "float64" ? COLUMN_TYPE_F :
+                                        schema.Type == "datetime" ? COLUMN_TYPE_D : COLUMN_TYPE_C,
+                                    DisplayName = schema.DisplayName,
+                                    IsSeparator = schema.DisplayFormat,
+                                    Format = schema.DisplayFormat,
+                                    Decimal = schema.DecimalPointDigits ?? 0,
                                 });
                             }
                         }
@@ -895,15 +895,15 @@ namespace GarbeRa.Services.Impl
                     // Remove .hdf5
                     if (execData.ParsedModel.TableObject != null && execData.ParsedModel.TableObject.FileFullPath != null)
                     {
-                        var temString = execData.ParsedModel.TableObject.FileFullPath;
+                        var tableFilePath = execData.ParsedModel.TableObject.FileFullPath;
                         // Table names are shown in logs without ".hdf5". Example: "sales.hdf5" in
                         // the body becomes "sales". The suffix is added first so that exactly 5
                         // characters come off.
-                        if (!temString.EndsWith(".hdf5", StringComparison.OrdinalIgnoreCase))
+                        if (!tableFilePath.EndsWith(".hdf5", StringComparison.OrdinalIgnoreCase))
                         {
-                            temString += ".hdf5";
+                            tableFilePath += ".hdf5";
                         }
-                        log.Body = log.Body.Replace(temString.Replace(pathTableNow + "\\", ""), temString.Replace(pathTableNow + "\\", "").Substring(0, temString.Replace(pathTableNow + "\\", "").Length - 5));
+                        log.Body = log.Body.Replace(tableFilePath.Replace(pathTableNow + "\\", ""), tableFilePath.Replace(pathTableNow + "\\", "").Substring(0, tableFilePath.Replace(pathTableNow + "\\", "").Length - 5));
                     }
 
                     if (execData.TableObj != null && !string.IsNullOrEmpty(execData.TableObj.FileFullPath))
