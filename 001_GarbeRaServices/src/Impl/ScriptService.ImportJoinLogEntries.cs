@@ -10,7 +10,7 @@ namespace GarbeRa.Services.Impl;
 
 public partial class ScriptService : IScriptService
 {
-    private LogCommandModel GetLogImportFolderCommand(LogCommandModel command, string parseScript, BaseExecScript? dataBaseExute)
+    private LogCommandModel GetLogImportFolderCommand(LogCommandModel command, string parseScript, BaseExecScript? execResult)
     {
         var parsedScript =
             JsonSerializer.Deserialize<ParsedScriptImport>(parseScript);
@@ -20,7 +20,7 @@ public partial class ScriptService : IScriptService
         var importPath = new List<string>();
         // Nothing is logged when there is neither a base file nor any target schema. The command
         // is then returned as it came in, with no parameters or counts set.
-        if(string.IsNullOrEmpty(parsedScript?.BaseFile) && !(dataBaseExute?.ParsedModel?.Table?.Schemas?.Count > 0)) return command;
+        if(string.IsNullOrEmpty(parsedScript?.BaseFile) && !(execResult?.ParsedModel?.Table?.Schemas?.Count > 0)) return command;
        
         // This chooses the parameter shape from the base file. Anything that maps to neither Excel
         // nor CSV falls through to the email parameters.
@@ -34,9 +34,9 @@ public partial class ScriptService : IScriptService
             };
             // Target field types come from the executed table's schemas, not from the parsed
             // script. A missing precision is written as "0".
-            if (dataBaseExute?.ParsedModel?.Table?.Schemas?.Count > 0)
+            if (execResult?.ParsedModel?.Table?.Schemas?.Count > 0)
             {
-                foreach (var schema in dataBaseExute.ParsedModel.Table.Schemas)
+                foreach (var schema in execResult.ParsedModel.Table.Schemas)
                 {
                     command.TargetTableInfo.FieldsTable.Add(new FieldTable
                     {
@@ -48,12 +48,12 @@ public partial class ScriptService : IScriptService
                 }
             }
 
-            if (dataBaseExute?.ModelData?.Count > 0)
+            if (execResult?.ModelData?.Count > 0)
             {
                 // The total is the number of result entries, so the imported and not-imported
                 // counts always add up to it.
-                totalFile = dataBaseExute.ModelData.Count;
-                foreach (var item in dataBaseExute.ModelData!)
+                totalFile = execResult.ModelData.Count;
+                foreach (var item in execResult.ModelData!)
                 {
                     // The full entry, status suffix included, is kept as the listed path.
                     importPath.Add(item.ToString() ?? string.Empty);
@@ -130,12 +130,12 @@ public partial class ScriptService : IScriptService
 
         // The output record count is the row count of the executed step, and it is null when no
         // result was recorded.
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
 
-    private LogCommandModel GetLogTemplateImportCommand(LogCommandModel command, string parseScript, BaseExecScript? dataBaseExute)
+    private LogCommandModel GetLogTemplateImportCommand(LogCommandModel command, string parseScript, BaseExecScript? execResult)
     {
         var parsedScript =
             JsonSerializer.Deserialize<ParsedScriptImport>(parseScript);
@@ -145,7 +145,7 @@ public partial class ScriptService : IScriptService
         var importPath = new List<string>();
         // A template import is skipped only when there is neither a template path nor any executed
         // table.
-        if(string.IsNullOrEmpty(parsedScript?.ParsedModel?.TemplatePath) && !(dataBaseExute?.ParsedModel?.Tables?.Count > 0)) return command;
+        if(string.IsNullOrEmpty(parsedScript?.ParsedModel?.TemplatePath) && !(execResult?.ParsedModel?.Tables?.Count > 0)) return command;
        
         // Template imports are always logged with the Excel parameter shape.
         var fileTypeMapping = TypeOfFileImport.EXCEL;
@@ -155,9 +155,9 @@ public partial class ScriptService : IScriptService
             // under TargetTablesInfo.
             var tableInfo = new TargetTablesInfo();
             tableInfo.TablesInfor = new List<TargetTableInfo>();
-            if (dataBaseExute?.ParsedModel?.Tables?.Count > 0)
+            if (execResult?.ParsedModel?.Tables?.Count > 0)
             {
-                foreach (var table in dataBaseExute?.ParsedModel?.Tables)
+                foreach (var table in execResult?.ParsedModel?.Tables)
                 {
                     var infor = new TargetTableInfo
                     {
@@ -177,11 +177,11 @@ public partial class ScriptService : IScriptService
                 }
             }
             command.TargetTablesInfo = tableInfo;
-            if (dataBaseExute?.ModelData?.Count > 0)
+            if (execResult?.ModelData?.Count > 0)
             {
                 // Counting follows the same "$$" status rule as folder imports.
-                totalFile = dataBaseExute.ModelData.Count;
-                foreach (var item in dataBaseExute.ModelData!)
+                totalFile = execResult.ModelData.Count;
+                foreach (var item in execResult.ModelData!)
                 {
                     importPath.Add(item.ToString() ?? string.Empty);
                     if (item.ToString()!.Split("$$")[1] == "OK")
@@ -236,22 +236,22 @@ public partial class ScriptService : IScriptService
                 break;
         }
 
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
     
-    private LogCommandModel GetLogExtractCommand(LogCommandModel command, string parseScript, BaseExecScript? dataBaseExute)
+    private LogCommandModel GetLogExtractCommand(LogCommandModel command, string parseScript, BaseExecScript? execResult)
     {
         var parsedScript =
             JsonSerializer.Deserialize<ParsedScriptExtract>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         
         
         command.ParameterCommand = new ExtractParameterCommand
         {
-            ExtractFields = parsedScript?.ExtractFields ?? (dataBaseExute?.TableObj?.Schemas?.Count > 0 ? (dataBaseExute?.TableObj?.Schemas).Select(s => s.DisplayName).ToList() : new List<string>()),
+            ExtractFields = parsedScript?.ExtractFields ?? (execResult?.TableObj?.Schemas?.Count > 0 ? (execResult?.TableObj?.Schemas).Select(s => s.DisplayName).ToList() : new List<string>()),
             IsUseIfFilter = !string.IsNullOrEmpty(parsedScript?.FilterCondition),
             IfCondition = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript.FilterCondition,
             TargetFieldsInfo = GetNumberOfFieldTypes(parsedScript?.AllFieldsOnType)
@@ -259,21 +259,21 @@ public partial class ScriptService : IScriptService
         // Without a filter, the handled count equals the output count. With a filter, it is the
         // count recorded before filtering. For example, a filter keeping 40 of 100 rows logs 100
         // handled and 40 output. In both counts, a row count of exactly 1 is logged as 0.
-        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount: parsedScript?.RowCountBeforeFilter;
+        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount: parsedScript?.RowCountBeforeFilter;
         // A row count of 1 is logged as 0 here as well, so this stays consistent with the handled
         // count above.
-        command.CountRecordOutput = dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount == 1 ? 0 : execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
 
-    private LogCommandModel GetLogJoinCommand(LogCommandModel command, string parseScript, BaseExecScript? dataBaseExute)
+    private LogCommandModel GetLogJoinCommand(LogCommandModel command, string parseScript, BaseExecScript? execResult)
     {
         var parsedScript =
             JsonSerializer.Deserialize<ParsedScriptJoin>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
         command.SourceSecondTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceSecondaryTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         
         // The "all output fields" flag expands to every primary source field name. It does so only
         // when the source schema has entries. Otherwise the explicit list is used, or an empty
@@ -310,20 +310,20 @@ public partial class ScriptService : IScriptService
        
         // With a filter, each table reports its own pre-filter count. Without one, both tables
         // report the output row count, with 1 logged as 0.
-        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount: parsedScript?.RowCountBeforeFilter;
-        command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount: parsedScript?.RowCountSecondaryTableBeforeFilter;
-        command.CountRecordOutput = dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount;
+        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount: parsedScript?.RowCountBeforeFilter;
+        command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount: parsedScript?.RowCountSecondaryTableBeforeFilter;
+        command.CountRecordOutput = execResult?.RowCount == 1 ? 0 : execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
     
-    private LogCommandModel GetLogCompileCommand(LogCommandModel command, string parseScript, BaseExecScript? dataBaseExute)
+    private LogCommandModel GetLogCompileCommand(LogCommandModel command, string parseScript, BaseExecScript? execResult)
     {
         var parsedScript =
             JsonSerializer.Deserialize<ParsedScriptCompile>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
         command.SourceSecondTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceSecondaryTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         
         // The compile field lists follow the same rule. Either the all-fields flag picks every
         // source field name when a schema exists, or the script's list is used.
@@ -338,7 +338,7 @@ public partial class ScriptService : IScriptService
         // The save path is the file of the executed target table, or empty when there is none.
         command.ParameterCommand = new CompileParameterCommand
         {
-            SavePath = dataBaseExute?.TableObj?.FileFullPath ?? string.Empty,
+            SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
             IsUseIfFilter = !string.IsNullOrEmpty(parsedScript?.FilterCondition) ? true : null,
             IfCondition = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript.FilterCondition,
             KeyOfPrimaryFieldName = primaryFields,
@@ -349,9 +349,9 @@ public partial class ScriptService : IScriptService
        
         // The handled counts come from the script's pre-filter counts only when a filter condition
         // is present.
-        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount: parsedScript?.RowCountBeforeFilter;
-        command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount: parsedScript?.RowCountSecondaryTableBeforeFilter;
-        command.CountRecordOutput = dataBaseExute?.RowCount == 0 ? 0 : dataBaseExute?.RowCount;
+        command.CountRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount: parsedScript?.RowCountBeforeFilter;
+        command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parsedScript?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount: parsedScript?.RowCountSecondaryTableBeforeFilter;
+        command.CountRecordOutput = execResult?.RowCount == 0 ? 0 : execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }

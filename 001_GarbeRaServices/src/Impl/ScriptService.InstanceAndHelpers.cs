@@ -20,10 +20,10 @@ namespace GarbeRa.Services.Impl
     public partial class ScriptService : IScriptService, IBaseService
     {
         // Query log from extract excel script
-        private LogCommandModel GetLogExtractExcelInfoCommand(LogCommandModel command, string parseScript, string dataExecute)
+        private LogCommandModel GetLogExtractExcelInfoCommand(LogCommandModel command, string parseScript, string execResponse)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsExtractExcelInfoModel>(parseScript);
-            var dataResult = string.IsNullOrEmpty(dataExecute) ? null : JsonSerializer.Deserialize<ExtractExcelInformationExecResModel>(dataExecute);
+            var dataResult = string.IsNullOrEmpty(execResponse) ? null : JsonSerializer.Deserialize<ExtractExcelInformationExecResModel>(execResponse);
             // Parse JSON 
             var parameterCommand = new ExtractExcelInfoParameterCommand
             {
@@ -41,15 +41,15 @@ namespace GarbeRa.Services.Impl
         /// Builds the STRATIFY log entry. A graph output wins over screen, and screen wins over
         /// table when more than one flag is set.
         /// </summary>
-        private LogCommandModel GetLogStratifyCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogStratifyCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsStratifyModel>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parsedModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             // Parse JSON 
             var parameterCommand = new StratifyParameterCommand
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parsedModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parsedModel?.FilterCondition) ? null : parsedModel.FilterCondition,
                 StratifyField = parsedModel?.StratifyField,
@@ -63,7 +63,7 @@ namespace GarbeRa.Services.Impl
             // CountRecordHandle is the row count before the filter was applied. CountRecordOutput
             // is the row count the execution returned.
             command.CountRecordHandle = parsedModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             if (parsedModel.ToGraph)
             {
                 command.Output = OUTPUT_COMMAND_GRAPH;
@@ -83,15 +83,15 @@ namespace GarbeRa.Services.Impl
         /// <summary>
         /// Builds the TEXTSPLIT log entry. The output type is always table.
         /// </summary>
-        private LogCommandModel GetLogTextSplitCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogTextSplitCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsTextSplitModel>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parsedModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             // Parse JSON 
             var parameterCommand = new TextSplitParameterCommand
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parsedModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parsedModel?.FilterCondition) ? null : parsedModel.FilterCondition,
                 SplitField = parsedModel?.SplitField,
@@ -101,7 +101,7 @@ namespace GarbeRa.Services.Impl
             };
             command.ParameterCommand = parameterCommand;
             command.CountRecordHandle = parsedModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
 
             return command;
@@ -109,15 +109,15 @@ namespace GarbeRa.Services.Impl
         /// <summary>
         /// Builds the DEFINEVSTACK log entry. The output type is always table.
         /// </summary>
-        private LogCommandModel GetLogVStackCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogVStackCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsVStackModel>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parsedModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             // Parse JSON 
             var parameterCommand = new VStackParameterCommand
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parsedModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parsedModel?.FilterCondition) ? null : parsedModel.FilterCondition,
                 FixedFields = parsedModel?.FixedField,
@@ -128,7 +128,7 @@ namespace GarbeRa.Services.Impl
             };
             command.ParameterCommand = parameterCommand;
             command.CountRecordHandle = parsedModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
 
             return command;
@@ -138,13 +138,13 @@ namespace GarbeRa.Services.Impl
         /// Builds the IMPORTCHART log entry. The save path is the output folder of the execution
         /// result, or empty when there is none.
         /// </summary>
-        private LogCommandModel GetLogCreateDataChartCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogCreateDataChartCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsImportTableToChartModel>(parseScript);
             // Parse JSON 
             var parameterCommand = new CreateDataRefreshParameterCommand
             {
-                SavePath = dataBaseExecute?.ParsedModel?.OutputDir ?? string.Empty,
+                SavePath = execResult?.ParsedModel?.OutputDir ?? string.Empty,
                 AddTables = parsedModel?.AddTables,
                 DeleteTables = parsedModel?.DeleteTables,
             };
@@ -154,13 +154,13 @@ namespace GarbeRa.Services.Impl
             return command;
         }
 
-        private LogCommandModel GetLogDefineRelationChartCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogDefineRelationChartCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<DefineRelationChartModel>(parseScript);
             // Parse JSON 
             var parameterCommand = new DefineRelationChartParameterCommand
             {
-                SavePath = dataBaseExecute?.ParsedModel?.OutputDir ?? string.Empty,
+                SavePath = execResult?.ParsedModel?.OutputDir ?? string.Empty,
                 Relationship = parsedModel?.Relationship,
             };
             command.ParameterCommand = parameterCommand;
@@ -172,7 +172,7 @@ namespace GarbeRa.Services.Impl
         /// <summary>
         /// Builds the CHART log entry by copying all chart settings. No execution result is used.
         /// </summary>
-        private LogCommandModel GetLogCreateChartCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogCreateChartCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedModel = JsonSerializer.Deserialize<CommandOptionsChartModel>(parseScript);
             // Parse JSON 
@@ -490,33 +490,33 @@ namespace GarbeRa.Services.Impl
                             // The log details are read only when the command returned exactly one
                             // result. Otherwise an empty BaseExecScript is used, which leaves the
                             // counts null and the save path empty.
-                            var dataExecute = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
+                            var execResult = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
                             await _logService.UpdateLogv2(log,
-                                GetLogStratifyCommand(log.CommandLog, log.CommandOptions, dataExecute?.DataExecute ?? new BaseExecScript()));
+                                GetLogStratifyCommand(log.CommandLog, log.CommandOptions, execResult?.DataExecute ?? new BaseExecScript()));
                         }
                         else if (commandInScript.FirstToken == "TEXTSPLIT")
                         {
-                            var dataExecute = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
+                            var execResult = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
                             await _logService.UpdateLogv2(log,
-                                GetLogTextSplitCommand(log.CommandLog, log.CommandOptions, dataExecute?.DataExecute ?? new BaseExecScript()));
+                                GetLogTextSplitCommand(log.CommandLog, log.CommandOptions, execResult?.DataExecute ?? new BaseExecScript()));
                         }
                         else if (commandInScript.FirstToken == "DEFINEVSTACK")
                         {
-                            var dataExecute = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
+                            var execResult = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
                             await _logService.UpdateLogv2(log,
-                                GetLogVStackCommand(log.CommandLog, log.CommandOptions, dataExecute?.DataExecute ?? new BaseExecScript()));
+                                GetLogVStackCommand(log.CommandLog, log.CommandOptions, execResult?.DataExecute ?? new BaseExecScript()));
                         }
                         else if (commandInScript.FirstToken == "IMPORTCHART")
                         {
-                            var dataExecute = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
+                            var execResult = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
                             await _logService.UpdateLogv2(log,
-                                GetLogCreateDataChartCommand(log.CommandLog, log.CommandOptions, dataExecute?.DataExecute ?? new BaseExecScript()));
+                                GetLogCreateDataChartCommand(log.CommandLog, log.CommandOptions, execResult?.DataExecute ?? new BaseExecScript()));
                         }
                         else if (commandInScript.FirstToken == "DEFINERELATION")
                         {
-                            var dataExecute = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
+                            var execResult = result.Count == 1 ? JsonSerializer.Deserialize<ExecResultModel>(result[0].CmdResult) : null;
                             await _logService.UpdateLogv2(log,
-                                GetLogDefineRelationChartCommand(log.CommandLog, log.CommandOptions, dataExecute?.DataExecute ?? new BaseExecScript()));
+                                GetLogDefineRelationChartCommand(log.CommandLog, log.CommandOptions, execResult?.DataExecute ?? new BaseExecScript()));
                         }
                         else if (commandInScript.FirstToken == "CHART")
                         {

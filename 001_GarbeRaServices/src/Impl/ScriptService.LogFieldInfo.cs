@@ -22,11 +22,11 @@ namespace GarbeRa.Services.Impl
 
     public partial class ScriptService : IScriptService
     {
-        private LogCommandModel GetLogVerifyCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+        private LogCommandModel GetLogVerifyCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptVerify>(parseScript);
             command.SourceTableSchemaInfo = this.GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = this.GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = this.GetTargetTableInfo(execResult?.TableObj);
              
             // When all fields are checked and the source schema has columns, the key list is every
             // schema field name. Otherwise it is the parsed FieldCheck list, or an empty list when
@@ -46,23 +46,23 @@ namespace GarbeRa.Services.Impl
             // With no filter, a row count of exactly 1 is logged as 0 records handled and any
             // other count is passed through. With a filter, the count recorded before filtering is
             // used instead, so the handled count can exceed the output count.
-            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount) : parseScriptModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (execResult?.RowCount == 1 ? 0 : execResult?.RowCount) : parseScriptModel?.RowCountBeforeFilter;
+            command.CountRecordOutput = execResult?.RowCount;
             // The output is the screen only when the parsed script asks for it. A null script
             // falls back to table output.
             command.Output = parseScriptModel != null ? (parseScriptModel.ToScreen ? ScriptService.OUTPUT_COMMAND_SCREEN : OUTPUT_COMMAND_TABLE) : OUTPUT_COMMAND_TABLE;
             return command;
         }
 
-        private LogCommandModel GetLogFuzzydupCommand(LogCommandModel command, string parseScript ,BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogFuzzydupCommand(LogCommandModel command, string parseScript ,BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<CommandOptionsFuzzydupModel>(parseScript);
             command.SourceTableSchemaInfo = this.GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = this.GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = this.GetTargetTableInfo(execResult?.TableObj);
             
             command.ParameterCommand = new FuzzydupParameterCommand
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? String.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? String.Empty,
                 FieldName = parseScriptModel?.FieldName,
                 FuzzydupOtherFields = parseScriptModel != null && parseScriptModel.AllFieldsOther && command.SourceTableSchemaInfo?.Count > 0
                                       ? command.SourceTableSchemaInfo.Where(e => parseScriptModel.ExcludeOtherFields == null || (parseScriptModel.ExcludeOtherFields != null && !parseScriptModel.ExcludeOtherFields.Contains(e.FieldName)))
@@ -74,14 +74,14 @@ namespace GarbeRa.Services.Impl
                 Levdistance = parseScriptModel.Levdistance,
                 Diffpct = parseScriptModel.Diffpct,
                 ResultSize = parseScriptModel.ResultSize,
-                TargetFieldsInfo = this.GetNumberOfFieldTypes(dataBaseExecute?.TableObj?.Schemas?.Select(e => e.Type).ToList()),
+                TargetFieldsInfo = this.GetNumberOfFieldTypes(execResult?.TableObj?.Schemas?.Select(e => e.Type).ToList()),
             };
-            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (dataBaseExecute?.RowCount == 1 ? 0 : dataBaseExecute?.RowCount) : parseScriptModel?.RowCountBeforeFilter;
+            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (execResult?.RowCount == 1 ? 0 : execResult?.RowCount) : parseScriptModel?.RowCountBeforeFilter;
             // The secondary table uses the same no-filter rule as the primary. A row count of 1
             // becomes 0, otherwise the output row count is copied. With a filter, the secondary
             // pre-filter count is used.
-            command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (dataBaseExecute?.RowCount == 1 ? 0 : dataBaseExecute?.RowCount) : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? (execResult?.RowCount == 1 ? 0 : execResult?.RowCount) : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
             return command;
         }

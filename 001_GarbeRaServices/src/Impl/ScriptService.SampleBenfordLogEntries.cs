@@ -22,11 +22,11 @@ namespace GarbeRa.Services.Impl
         /// tolerates a null model except where noted, falling back to empty strings or null counts.
         /// </summary>
         private LogCommandModel GetLogSampleCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptSampleEvaluation>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             var paramCommand = new SampleParameterCommand()
             {
                 SampleType = parseScriptModel != null && parseScriptModel.IsTypeRecord ? "RECORD" : "MONETARY",
@@ -56,7 +56,7 @@ namespace GarbeRa.Services.Impl
             // Handled count is the row count before any filter, taken from the script, while the
             // output count comes from the executed result.
             command.CountRecordHandle = parseScriptModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = parseScriptModel is { ToScreen: true }
                 ? OUTPUT_COMMAND_SCREEN
                 : OUTPUT_COMMAND_TABLE;
@@ -67,11 +67,11 @@ namespace GarbeRa.Services.Impl
         /// Builds the group summary entry; unlike most siblings it always reports table output.
         /// </summary>
         private LogCommandModel GetLogGroupSumCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptGroupSum>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             // Each "all fields" flag swaps the chosen list for every display name in the source
             // schema, so a set flag needs a non-null SourceTableObject with Schemas.
             var keyNames = parseScriptModel is { AllFieldsOn: true }
@@ -85,7 +85,7 @@ namespace GarbeRa.Services.Impl
                 : parseScriptModel?.OtherFieldNames ?? new List<string>();
             var paramCommand = new GroupSumParameterCommand()
             {
-                SavePath = dataBaseExute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parseScriptModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
                     ? null
@@ -104,7 +104,7 @@ namespace GarbeRa.Services.Impl
             };
             command.ParameterCommand = paramCommand;
             command.CountRecordHandle = parseScriptModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
             return command;
         }
@@ -115,11 +115,11 @@ namespace GarbeRa.Services.Impl
         /// empty.
         /// </summary>
         private LogCommandModel GetLogComplementCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptComplement>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             var onFields = parseScriptModel is { AllFieldsOn: true } && command.SourceTableSchemaInfo?.Count > 0
                 ? command.SourceTableSchemaInfo.Select(e => e.FieldName).ToList()
                 : parseScriptModel?.OnFields ?? new List<string>();
@@ -144,12 +144,12 @@ namespace GarbeRa.Services.Impl
             // filtering are used. For example, no filter and RowCount 1 gives 0, RowCount 5 gives
             // 5.
             command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountBeforeFilter;
             command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
             return command;
         }
@@ -159,11 +159,11 @@ namespace GarbeRa.Services.Impl
         /// rules as the complement entry.
         /// </summary>
         private LogCommandModel GetLogKeywordExtractCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptKeywordExtract>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             var onFields = parseScriptModel is { AllFieldsOn: true } && command.SourceTableSchemaInfo?.Count > 0
                 ? command.SourceTableSchemaInfo.Select(e => e.FieldName).ToList()
                 : parseScriptModel?.OnFields ?? new List<string>();
@@ -187,12 +187,12 @@ namespace GarbeRa.Services.Impl
             };
             command.ParameterCommand = paramCommand;
             command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountBeforeFilter;
             command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_TABLE;
             return command;
         }
@@ -202,26 +202,26 @@ namespace GarbeRa.Services.Impl
         /// the script.
         /// </summary>
         private LogCommandModel GetLogGapsCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExecute)
+            BaseExecScript execResult)
         {
 
             var parseScriptModel = JsonSerializer.Deserialize<CommandOptionsGapsModel>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
 
             var paramCommand = new GapsParameterCommand()
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parseScriptModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? null : parseScriptModel.FilterCondition,
                 FieldName = parseScriptModel?.DisplayName,
                 IsMissing = parseScriptModel.IsMissing,
                 Limit = !parseScriptModel.IsMissing ? null : parseScriptModel?.Limit,
-                TargetFieldsInfo = GetNumberOfFieldTypes(dataBaseExecute?.TableObj?.Schemas?.Select(e => e.Type).ToList()),
+                TargetFieldsInfo = GetNumberOfFieldTypes(execResult?.TableObj?.Schemas?.Select(e => e.Type).ToList()),
             };
             command.ParameterCommand = paramCommand;
-            command.CountRecordHandle = dataBaseExecute?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordHandle = execResult?.RowCountBeforeFilter;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = parseScriptModel is { ToScreen: true }
                 ? OUTPUT_COMMAND_SCREEN
                 : OUTPUT_COMMAND_TABLE;
@@ -233,7 +233,7 @@ namespace GarbeRa.Services.Impl
         /// the same row count.
         /// </summary>
         private LogCommandModel GetLogDocumentCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptDocument>(parseScript);
             var paramCommand = new DocumentParameterCommand()
@@ -242,8 +242,8 @@ namespace GarbeRa.Services.Impl
                 ScriptName = parseScriptModel?.ScriptName,
             };
             command.ParameterCommand = paramCommand;
-            command.CountRecordHandle = dataBaseExute?.RowCount;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordHandle = execResult?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = OUTPUT_COMMAND_SCREEN;
             return command;
         }
@@ -253,11 +253,11 @@ namespace GarbeRa.Services.Impl
         /// may be empty, in which case the result model stays null.
         /// </summary>
         private LogCommandModel GetLogFolderExportCommand(LogCommandModel command, string parseScript,
-            string dataBaseExute)
+            string execResponse)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptExport>(parseScript);
-            FolderExportExecResModel? execResModel = !string.IsNullOrEmpty(dataBaseExute)
-                ? JsonSerializer.Deserialize<FolderExportExecResModel>(dataBaseExute) : null;
+            FolderExportExecResModel? execResModel = !string.IsNullOrEmpty(execResponse)
+                ? JsonSerializer.Deserialize<FolderExportExecResModel>(execResponse) : null;
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
             command.TargetExportFileInfo = execResModel?.FolderExportPath ?? string.Empty;
             var paramCommand = new FolderExportParameterCommand()
@@ -289,11 +289,11 @@ namespace GarbeRa.Services.Impl
         /// count.
         /// </summary>
         private LogCommandModel GetLogBenfordCommand(LogCommandModel command, string parseScript,
-            BaseExecScript dataBaseExecute)
+            BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<CommandOptionsBenfordModel>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             var paramCommand = new BenfordParameterCommand()
             {
                 IsUseIfFilter = !string.IsNullOrEmpty(parseScriptModel?.FilterCondition),
@@ -303,8 +303,8 @@ namespace GarbeRa.Services.Impl
                 Leading = parseScriptModel.Leading
             };
             command.ParameterCommand = paramCommand;
-            command.CountRecordHandle = dataBaseExecute?.RowCount;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordHandle = execResult?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = parseScriptModel is { ToScreen: true }
                 ? OUTPUT_COMMAND_SCREEN
                 : OUTPUT_COMMAND_TABLE;
@@ -316,11 +316,11 @@ namespace GarbeRa.Services.Impl
         /// used except those in the matching exclude list, and a null exclude list keeps all of
         /// them.
         /// </summary>
-        private LogCommandModel GetLogDuplicatesCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+        private LogCommandModel GetLogDuplicatesCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptDuplicates>(parseScript);
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
             var onFields = parseScriptModel is { AllFieldsOn: true } && command.SourceTableSchemaInfo?.Count > 0
                 ? command.SourceTableSchemaInfo
                           .Where(e => parseScriptModel.ExcludeFielsdOn == null ||
@@ -351,12 +351,12 @@ namespace GarbeRa.Services.Impl
             // Same count rule as the complement entry: with no filter a one-row output is logged
             // as zero handled.
             command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountBeforeFilter;
             command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition)
-                ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount
+                ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount
                 : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
-            command.CountRecordOutput = dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             command.Output = parseScriptModel is { ToScreen: true }
                 ? OUTPUT_COMMAND_SCREEN
                 : OUTPUT_COMMAND_TABLE;

@@ -76,12 +76,12 @@ namespace GarbeRa.Services.Impl
         /// Builds the log entry for a sort command from the parsed script JSON and the execution
         /// result, filling the passed command in place and returning it.
         /// </summary>
-        private LogCommandModel GetLogSequenceCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogSequenceCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptSequence>(parseScript);
 
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject); // Bảng dữ liệu nguồn
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj); // bảng dữ liệu đích
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj); // bảng dữ liệu đích
 
             var parameterCommand = new SequenceParameterCommand
             {
@@ -95,7 +95,7 @@ namespace GarbeRa.Services.Impl
 
             command.ParameterCommand = parameterCommand;
             command.CountRecordHandle = parseScriptModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             // A missing model falls back to table output, the same as a model whose ToScreen flag
             // is false.
             command.Output = parseScriptModel != null ? (parseScriptModel.ToScreen ? OUTPUT_COMMAND_SCREEN : OUTPUT_COMMAND_TABLE) : OUTPUT_COMMAND_TABLE;
@@ -103,12 +103,12 @@ namespace GarbeRa.Services.Impl
             return command;
         }
 
-        private LogCommandModel GetLogDeviationCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+        private LogCommandModel GetLogDeviationCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptDeviation>(parseScript);
 
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject); // Bảng dữ liệu nguồn
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);// bảng dữ liệu đích
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);// bảng dữ liệu đích
 
             var parameterCommand = new DeviationParameterCommand
             {
@@ -119,7 +119,7 @@ namespace GarbeRa.Services.Impl
                 IsSmirnovGrubbs = parseScriptModel?.InSmirnovGrubbs == true ? new List<int>() { 2 } : new List<int>(),
                 IsOutLiers = parseScriptModel?.IsOutliers == true ? new List<int>() { 3 } : new List<int>(),
                 IsLogarithm = parseScriptModel?.IsLogarithm == true ? new List<int>() { 4 } : new List<int>(),
-                SavePath = dataBaseExute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parseScriptModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? null : parseScriptModel.FilterCondition,
                 NumberOfExportFieldsInfo = GetDeviaitonFieldTypesInfo(parseScriptModel, TYPEOFDEVIATIONFIELD.KEY),
@@ -133,7 +133,7 @@ namespace GarbeRa.Services.Impl
             // Deviation output is always the table, so the middle branch is taken whenever
             // RowCount is not 1; a RowCount of exactly 1 is logged as zero output records, and the
             // RowCount - 1 branch is never reached while Output is fixed to table.
-            command.CountRecordOutput = dataBaseExute?.RowCount == 1 ? 0 : ((command.Output == OUTPUT_COMMAND_TABLE) ? dataBaseExute?.RowCount : (dataBaseExute == null ? null : dataBaseExute.RowCount - 1));
+            command.CountRecordOutput = execResult?.RowCount == 1 ? 0 : ((command.Output == OUTPUT_COMMAND_TABLE) ? execResult?.RowCount : (execResult == null ? null : execResult.RowCount - 1));
 
             return command;
         }
@@ -295,13 +295,13 @@ namespace GarbeRa.Services.Impl
 
         }
 
-        private LogCommandModel GetLogFuzzyJoinCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+        private LogCommandModel GetLogFuzzyJoinCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parseScriptModel = JsonSerializer.Deserialize<ParsedScriptFuzzyJoin>(parseScript);
 
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
             command.SourceSecondTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceSecondaryTableObject);
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
 
             // The all-fields flag only takes effect when the source schema has fields; otherwise
             // the explicit export list, or an empty list, is logged.
@@ -339,30 +339,30 @@ namespace GarbeRa.Services.Impl
             // With no filter, the handled count is taken from the executed result (1 becomes 0)
             // rather than from the parsed script; with a filter, the pre-filter count from the
             // script is used. Example: no filter and RowCount 40 gives 40, RowCount 1 gives 0.
-            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount : parseScriptModel?.RowCountBeforeFilter;
+            command.CountRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount : parseScriptModel?.RowCountBeforeFilter;
             // The secondary table follows the same rule as the primary: with no filter it gets the
             // executed row count, not a count of its own; only a filtered run uses
             // RowCountSecondaryTableBeforeFilter.
-            command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
+            command.CountSecondaryTableRecordHandle = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? execResult?.RowCount == 1 ? 0 : execResult?.RowCount : parseScriptModel?.RowCountSecondaryTableBeforeFilter;
             // A single returned row is logged as zero output records, matching the handled counts
             // above.
-            command.CountRecordOutput = dataBaseExute?.RowCount == 1 ? 0 : dataBaseExute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount == 1 ? 0 : execResult?.RowCount;
 
             command.Output = OUTPUT_COMMAND_TABLE;
 
             return command;
         }
 
-        private LogCommandModel GetLogHistogramCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExecute)
+        private LogCommandModel GetLogHistogramCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             CommandOptionsHistogramModel parseScriptModel = JsonSerializer.Deserialize<CommandOptionsHistogramModel>(parseScript);
 
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject); // Bảng dữ liệu nguồn
-            command.TargetTableInfo = GetTargetTableInfo(dataBaseExecute?.TableObj);// bảng dữ liệu đích
+            command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);// bảng dữ liệu đích
 
             var parameterCommand = new HistogramParameterCommand
             {
-                SavePath = dataBaseExecute?.TableObj?.FileFullPath ?? string.Empty,
+                SavePath = execResult?.TableObj?.FileFullPath ?? string.Empty,
                 IsUseIfFilter = !string.IsNullOrEmpty(parseScriptModel?.FilterCondition),
                 IfCondition = string.IsNullOrEmpty(parseScriptModel?.FilterCondition) ? null : parseScriptModel.FilterCondition,
                 HistogramField = parseScriptModel?.HistogramField,
@@ -374,7 +374,7 @@ namespace GarbeRa.Services.Impl
 
             command.ParameterCommand = parameterCommand;
             command.CountRecordHandle = parseScriptModel?.RowCountBeforeFilter;
-            command.CountRecordOutput = dataBaseExecute?.RowCount;
+            command.CountRecordOutput = execResult?.RowCount;
             // Graph output takes precedence over screen output, and table output applies when
             // neither flag is set. parseScriptModel is dereferenced without a null check here and
             // in the Min to Free fields above.
@@ -394,12 +394,12 @@ namespace GarbeRa.Services.Impl
             return command;
         }
 
-        private LogCommandModel GetLogGroupExtractCommand(LogCommandModel command, string parseScript, string dataExecute)
+        private LogCommandModel GetLogGroupExtractCommand(LogCommandModel command, string parseScript, string execResponse)
         {
             CommandOptionsGroupExtractModel parseScriptModel = JsonSerializer.Deserialize<CommandOptionsGroupExtractModel>(parseScript);
             // An empty or null execution result leaves dataExecuteModel null, so the target tables
             // and output table count are logged as null.
-            GroupExtractExecResModel? dataExecuteModel = !String.IsNullOrEmpty(dataExecute) ? JsonSerializer.Deserialize<GroupExtractExecResModel>(dataExecute) : null;
+            GroupExtractExecResModel? dataExecuteModel = !String.IsNullOrEmpty(execResponse) ? JsonSerializer.Deserialize<GroupExtractExecResModel>(execResponse) : null;
 
             command.SourceTableSchemaInfo = GetSourceTableInfo(parseScriptModel?.SourceTableObject);
             command.TargetListTableInfo = GetTargetTableGroupExtractInfo(dataExecuteModel?.TablesObject);

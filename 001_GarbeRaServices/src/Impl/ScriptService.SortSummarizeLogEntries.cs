@@ -18,20 +18,20 @@ public partial class ScriptService : IScriptService
     /// Append logs a target table but no source table. Handled and output counts are both the
     /// executed row count, since appending does not filter.
     /// </summary>
-    private LogCommandModel GetLogAppendCommand(LogCommandModel command, String parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogAppendCommand(LogCommandModel command, String parseScript, BaseExecScript execResult)
     {
         ParsedScriptAppend parsedScript = JsonSerializer.Deserialize<ParsedScriptAppend>(parseScript);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         var settingAppend = new AppendParameterCommand()
         {
             SelectedTableName = parsedScript?.TableNameList ?? new List<String>(),
             NumberOfSelectedTableName = parsedScript?.TableNameList?.Count ?? 0,
             AppendType = GetAppendOption(parsedScript),
-            TargetFieldsInfo = GetNumberOfFieldTypes(dataBaseExute?.TableObj?.Schemas?.Select(e => e.Type)?.ToList()),
+            TargetFieldsInfo = GetNumberOfFieldTypes(execResult?.TableObj?.Schemas?.Select(e => e.Type)?.ToList()),
         };
         command.ParameterCommand = settingAppend;
-        command.CountRecordHandle = dataBaseExute?.RowCount;
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordHandle = execResult?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
@@ -40,7 +40,7 @@ public partial class ScriptService : IScriptService
     /// The source schema is taken from the saved script's table object. The parameters describe the
     /// single defined field as it appears in the run result.
     /// </summary>
-    private LogCommandModel GetLogDefineCommand(LogCommandModel command, String parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogDefineCommand(LogCommandModel command, String parseScript, BaseExecScript execResult)
     {
         var parsedScript = JsonSerializer.Deserialize<ParsedScriptDefineField>(parseScript);
 
@@ -74,26 +74,26 @@ public partial class ScriptService : IScriptService
         }
         var settingDefineField = new DefineFieldParameterCommand()
         {
-            FieldName = dataBaseExute?.TargetSchema?.DisplayName ?? String.Empty,
-            FieldType = dataBaseExute?.TargetSchema?.Type ?? String.Empty,
-            FieldFormat = dataBaseExute?.TargetSchema?.DisplayFormat ?? String.Empty,
-            FieldDefaultValue = dataBaseExute?.TargetSchema?.DefaultValue ?? String.Empty,
-            FieldComputed = dataBaseExute?.TargetSchema?.Computeds?.Count > 0 ? 
-                            dataBaseExute?.TargetSchema?.Computeds?.ToList() : null,
-            NumberOfFieldComputed = dataBaseExute?.TargetSchema?.Computeds?.ToList()?.Count() ?? 0
+            FieldName = execResult?.TargetSchema?.DisplayName ?? String.Empty,
+            FieldType = execResult?.TargetSchema?.Type ?? String.Empty,
+            FieldFormat = execResult?.TargetSchema?.DisplayFormat ?? String.Empty,
+            FieldDefaultValue = execResult?.TargetSchema?.DefaultValue ?? String.Empty,
+            FieldComputed = execResult?.TargetSchema?.Computeds?.Count > 0 ? 
+                            execResult?.TargetSchema?.Computeds?.ToList() : null,
+            NumberOfFieldComputed = execResult?.TargetSchema?.Computeds?.ToList()?.Count() ?? 0
         };
         command.ParameterCommand = settingDefineField;
-        command.CountRecordHandle = dataBaseExute?.RowCount;
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordHandle = execResult?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
 
-    private LogCommandModel GetLogSortCommand(LogCommandModel command, String parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogSortCommand(LogCommandModel command, String parseScript, BaseExecScript execResult)
     {
         ParsedScriptSort parsedScript = JsonSerializer.Deserialize<ParsedScriptSort>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         var settingSortField = new SortParameterCommand()
         {
             TargetSortFields = GetTargetSortFieldsInfo(parsedScript),
@@ -111,17 +111,17 @@ public partial class ScriptService : IScriptService
         // is the filtered result. Example: 500 rows before the filter and 120 after logs handled
         // 500 and output 120. Without a filter, both counts are the executed row count.
         command.CountRecordHandle = String.IsNullOrEmpty(parsedScript?.FilterCondition) ? 
-                                    dataBaseExute?.RowCount : parsedScript?.RowCountBeforeFilter;
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+                                    execResult?.RowCount : parsedScript?.RowCountBeforeFilter;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = OUTPUT_COMMAND_TABLE;
         return command;
     }
 
-    private LogCommandModel GetLogSummarizeCommand(LogCommandModel command, String parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogSummarizeCommand(LogCommandModel command, String parseScript, BaseExecScript execResult)
     {
         ParsedScriptSummarize parsedScript = JsonSerializer.Deserialize<ParsedScriptSummarize>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         var settingSummarize = new SummarizeParameterCommand()
         {
             SummarizeKeyFieldNames = parsedScript != null && parsedScript.IsAllFieldOn ?
@@ -134,7 +134,7 @@ public partial class ScriptService : IScriptService
                                      parsedScript?.SourceTableObject?.Schemas?.Select(e => e.DisplayName)?.ToList() : 
                                      parsedScript?.OtherFieldNames ?? new(),
             SummarizeType = GetSummarizeOption(parsedScript),
-            SavePath = dataBaseExute?.TableObj?.FileFullPath ?? String.Empty,
+            SavePath = execResult?.TableObj?.FileFullPath ?? String.Empty,
             IsUseIfFilter = !String.IsNullOrEmpty(parsedScript?.FilterCondition),
             IfCondition = String.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript?.FilterCondition,
             NumberOfExportFieldsInfo = GetSummarizeFieldTypesInfo(parsedScript, TYPEOFSUMMARIZEFIELD.KEY),
@@ -152,16 +152,16 @@ public partial class ScriptService : IScriptService
         // Summarize result counting: a single result row counts as 0 output records. Otherwise the
         // table target counts every row, and the screen target drops one row. Example: 10 rows to
         // screen logs 9, and 10 rows to a table logs 10.
-        command.CountRecordOutput = dataBaseExute?.RowCount == 1 ? 0 : 
-                                    command.Output == OUTPUT_COMMAND_TABLE ? dataBaseExute?.RowCount : dataBaseExute?.RowCount - 1;
+        command.CountRecordOutput = execResult?.RowCount == 1 ? 0 : 
+                                    command.Output == OUTPUT_COMMAND_TABLE ? execResult?.RowCount : execResult?.RowCount - 1;
         return command;
     }
 
-    private LogCommandModel GetLogCrossTabCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogCrossTabCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
     {
         ParsedScriptCrosstab parsedScript = JsonSerializer.Deserialize<ParsedScriptCrosstab>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         var settingCrosstab = new CrossTabParameterCommand()
         {
             HorizontalAxisFieldName = parsedScript != null && parsedScript.IsAllFIeld ? 
@@ -172,7 +172,7 @@ public partial class ScriptService : IScriptService
                                  parsedScript?.SourceTableObject?.Schemas?.Where(s => s.Category == "N" || s.Category == "F")?
                                  .Select(e => e.DisplayName)?.ToList() : 
                                  parsedScript?.SubtotalFieldNames ?? new(),
-            SavePath = dataBaseExute?.TableObj?.FileFullPath ?? String.Empty,
+            SavePath = execResult?.TableObj?.FileFullPath ?? String.Empty,
             IsUseIfFilter = !String.IsNullOrEmpty(parsedScript?.FilterCondition),
             IfCondition = String.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript?.FilterCondition,
             NumberOfVerticalAxisFieldsInfo = GetCrossTabFieldTypesInfo(parsedScript, TYPEOFCROSSTABFIELD.VERTICAL),
@@ -183,20 +183,20 @@ public partial class ScriptService : IScriptService
         };
         command.ParameterCommand = settingCrosstab;
         command.CountRecordHandle = parsedScript?.RowCountBeforeFilter;
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         // Crosstab and aging go to a table unless ToScreen is exactly true, so a null script also
         // logs a table output.
         command.Output = parsedScript?.ToScreen == true ? OUTPUT_COMMAND_SCREEN : OUTPUT_COMMAND_TABLE;
         return command;
     }
 
-    private LogCommandModel GetLogExportCommand(LogCommandModel command, String parseScript, string dataBaseExute)
+    private LogCommandModel GetLogExportCommand(LogCommandModel command, String parseScript, string execResponse)
     {
         ParsedScriptExport parsedScript = JsonSerializer.Deserialize<ParsedScriptExport>(parseScript);
         // The run result for export arrives as a JSON string rather than a BaseExecScript. A null
         // or empty string leaves the model null, so every field read from it below falls back to
         // empty or null.
-        ExportExecResModel execResModel = !String.IsNullOrEmpty(dataBaseExute) ? JsonSerializer.Deserialize<ExportExecResModel>(dataBaseExute) : null;
+        ExportExecResModel execResModel = !String.IsNullOrEmpty(execResponse) ? JsonSerializer.Deserialize<ExportExecResModel>(execResponse) : null;
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
         // An empty or missing path list falls back to empty. Only the first path is recorded
         // even when several are exported.
@@ -223,11 +223,11 @@ public partial class ScriptService : IScriptService
         return command;
     }
 
-    private LogCommandModel GetLogAgeCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+    private LogCommandModel GetLogAgeCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
     {
         ParsedScriptAge parsedScript = JsonSerializer.Deserialize<ParsedScriptAge>(parseScript);
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
-        command.TargetTableInfo = GetTargetTableInfo(dataBaseExute?.TableObj);
+        command.TargetTableInfo = GetTargetTableInfo(execResult?.TableObj);
         var settingAge = new AgeParameterCommand()
         {
             TargetFieldNames = parsedScript?.TargetFieldAgeNames?.FirstOrDefault() ?? String.Empty,
@@ -238,7 +238,7 @@ public partial class ScriptService : IScriptService
                                 parsedScript?.TargetStatisticsFieldNames ?? new(),
             GroupFieldName = parsedScript?.TargetStatisticsFieldNames ?? new(),
             IncludeStatistics = parsedScript != null && parsedScript.IsStatistics ? parsedScript.IsStatistics : false,
-            SavePath = dataBaseExute?.TableObj?.FileFullPath ?? String.Empty,
+            SavePath = execResult?.TableObj?.FileFullPath ?? String.Empty,
             IsUseIfFilter = !String.IsNullOrEmpty(parsedScript?.FilterCondition),
             IfCondition = String.IsNullOrEmpty(parsedScript?.FilterCondition) ? null : parsedScript?.FilterCondition,
             NumberOfSubTotalFields = parsedScript != null && parsedScript.IsAllFieldsSubtotal ? 
@@ -248,7 +248,7 @@ public partial class ScriptService : IScriptService
         };
         command.ParameterCommand = settingAge;
         command.CountRecordHandle = parsedScript?.RowCountBeforeFilter;
-        command.CountRecordOutput = dataBaseExute?.RowCount;
+        command.CountRecordOutput = execResult?.RowCount;
         command.Output = parsedScript?.ToScreen == true ? OUTPUT_COMMAND_SCREEN : OUTPUT_COMMAND_TABLE;
         return command;
     }
@@ -257,10 +257,10 @@ public partial class ScriptService : IScriptService
     /// Sample evaluation logs the source table and the settings only. It sets no target table and
     /// no output count, and the output is always the screen.
     /// </summary>
-    private LogCommandModel GetLogEvaluateCommand(LogCommandModel command, string parseScript, string dataBaseExute)
+    private LogCommandModel GetLogEvaluateCommand(LogCommandModel command, string parseScript, string execResponse)
     {
         ParsedScriptEvaluate parsedScript = JsonSerializer.Deserialize<ParsedScriptEvaluate>(parseScript);
-        SampleEvaluationExecResModel execResModel = !String.IsNullOrEmpty(dataBaseExute) ? JsonSerializer.Deserialize<SampleEvaluationExecResModel>(dataBaseExute) : null;
+        SampleEvaluationExecResModel execResModel = !String.IsNullOrEmpty(execResponse) ? JsonSerializer.Deserialize<SampleEvaluationExecResModel>(execResponse) : null;
         command.SourceTableSchemaInfo = GetSourceTableInfo(parsedScript?.SourceTableObject);
         var settingEvaluation = new EvaluationParameterCommand()
         {

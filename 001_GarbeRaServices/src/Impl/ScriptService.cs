@@ -327,15 +327,15 @@ namespace GarbeRa.Services.Impl
         /// This builds one log entry per executed command. It returns null when there is no parsed
         /// script or when the parsed script deserializes to null.
         /// </summary>
-        private LogCommandModel HandleLogCommand(string parseScript, string excuteScript, string startExecute, string endExecute)
+        private LogCommandModel HandleLogCommand(string parseScript, string execResponse, string startExecute, string endExecute)
         {
             if (!string.IsNullOrEmpty(parseScript))
             {
                 var parsedScript = JsonSerializer.Deserialize<BaseParsedScript>(parseScript);
                 // The execution result can be deeply nested, so the JSON depth limit is raised to
                 // 128. An empty result leaves it null, and every handler has to accept that.
-                var dataBaseExute = !string.IsNullOrEmpty(excuteScript)
-                    ? JsonSerializer.Deserialize<BaseExecScript>(excuteScript, new JsonSerializerOptions { MaxDepth = 128 })
+                var execResult = !string.IsNullOrEmpty(execResponse)
+                    ? JsonSerializer.Deserialize<BaseExecScript>(execResponse, new JsonSerializerOptions { MaxDepth = 128 })
                     : null;
                 if (parsedScript != null)
                 {
@@ -357,186 +357,186 @@ namespace GarbeRa.Services.Impl
                             // Info data Import
                             case "IMPORT":
                                 {
-                                    this.GetLogImportCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogImportCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "IMPORT FOLDER":
                                 {
-                                    this.GetLogImportFolderCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogImportFolderCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "EXTRACT EXCELINFO":
                                 {
-                                    this.GetLogExtractExcelInfoCommand(command, parseScript, excuteScript);
+                                    this.GetLogExtractExcelInfoCommand(command, parseScript, execResponse);
                                     break;
                                 }
                             case "EXTRACT":
                                 {
-                                    this.GetLogExtractCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogExtractCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "JOIN":
                                 {
-                                    this.GetLogJoinCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogJoinCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "COMPILE":
                                 {
-                                    this.GetLogCompileCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogCompileCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "APPEND":
                                 {
-                                    this.GetLogAppendCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogAppendCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "DEFINE":
                                 {
-                                    this.GetLogDefineCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogDefineCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             // Info data Summarize Group
                             case "SORT":
                                 {
-                                    this.GetLogSortCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogSortCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "SUMMARIZE":
                                 {
-                                    this.GetLogSummarizeCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogSummarizeCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "CROSSTAB":
                                 {
-                                    this.GetLogCrossTabCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogCrossTabCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             // Export Output
                             case "EXPORT":
                                 {
-                                    this.GetLogExportCommand(command, parseScript, excuteScript);
+                                    this.GetLogExportCommand(command, parseScript, execResponse);
                                     break;
                                 }
 
                             // Info data graph
                             case "AGE":
                                 {
-                                    this.GetLogAgeCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogAgeCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Info data Cite
                             case "EVALUATE":
                                 {
-                                    this.GetLogEvaluateCommand(command, parseScript, excuteScript);
+                                    this.GetLogEvaluateCommand(command, parseScript, execResponse);
                                     break;
                                 }
                             case "SAMPLE ON":
                                 {
-                                    this.GetLogSampleCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogSampleCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Sum
                             case "GROUPSUM":
                                 {
-                                    this.GetLogGroupSumCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogGroupSumCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Fill
                             case "COMPLEMENT":
                                 {
-                                    this.GetLogComplementCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogComplementCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Sequence
                             case "SEQUENCE":
                                 {
-                                    this.GetLogSequenceCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogSequenceCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Gap
                             case "GAPS":
                                 {
-                                    this.GetLogGapsCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogGapsCommand(command, parseScript, execResult);
                                     break;
                                 }
                             //Document
                             case "DOCUMENT":
                                 {
-                                    this.GetLogDocumentCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogDocumentCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //FolderExport
                             case "FOLDEREXPORT":
                                 {
-                                    this.GetLogFolderExportCommand(command, parseScript, excuteScript);
+                                    this.GetLogFolderExportCommand(command, parseScript, execResponse);
                                     break;
                                 }
 
                             //Benford
                             case "BENFORD":
                                 {
-                                    this.GetLogBenfordCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogBenfordCommand(command, parseScript, execResult);
                                     break;
                                 }
                             //Duplicates
                             case "DUPLICATES":
                                 {
-                                    this.GetLogDuplicatesCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogDuplicatesCommand(command, parseScript, execResult);
                                     break;
                                 }
                             //Verify
                             case "VERIFY":
                                 {
-                                    this.GetLogVerifyCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogVerifyCommand(command, parseScript, execResult);
                                     break;
                                 }
                             //Fuzzydup
                             case "FUZZYDUP":
                                 {
-                                    this.GetLogFuzzydupCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogFuzzydupCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             case "FUZZYJOIN":
                                 {
-                                    this.GetLogFuzzyJoinCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogFuzzyJoinCommand(command, parseScript, execResult);
                                     break;
                                 }
                             //Deviation
                             case "DEVIATION":
                                 {
-                                    this.GetLogDeviationCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogDeviationCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //Template Import
                             case "TEMPLATE IMPORT":
                                 {
-                                    this.GetLogTemplateImportCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogTemplateImportCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             case "KEYWORDEXTRACT":
                                 {
-                                    this.GetLogKeywordExtractCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogKeywordExtractCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "HISTOGRAM":
                                 {
-                                    this.GetLogHistogramCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogHistogramCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "GROUPEXTRACT":
                                 {
-                                    this.GetLogGroupExtractCommand(command, parseScript, excuteScript);
+                                    this.GetLogGroupExtractCommand(command, parseScript, execResponse);
 
                                     break;
                                 }
@@ -544,21 +544,21 @@ namespace GarbeRa.Services.Impl
                             // STRATIFY
                             case "STRATIFY":
                                 {
-                                    this.GetLogStratifyCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogStratifyCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //TextSplit
                             case "TEXTSPLIT":
                                 {
-                                    this.GetLogTextSplitCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogTextSplitCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             //VStack
                             case "VSTACK":
                                 {
-                                    this.GetLogVStackCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogVStackCommand(command, parseScript, execResult);
                                     break;
                                 }
 
@@ -566,18 +566,18 @@ namespace GarbeRa.Services.Impl
                             case "CREATE DATA CHART":
                             case "REFRESH DATA CHART":
                                 {
-                                    this.GetLogCreateDataChartCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogCreateDataChartCommand(command, parseScript, execResult);
                                     break;
                                 }
                             case "DEFINE RELATION CHART":
                                 {
-                                    this.GetLogDefineRelationChartCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogDefineRelationChartCommand(command, parseScript, execResult);
                                     break;
                                 }
 
                             case "CREATE CHART":
                                 {
-                                    this.GetLogCreateChartCommand(command, parseScript, dataBaseExute);
+                                    this.GetLogCreateChartCommand(command, parseScript, execResult);
                                     break;
                                 }
                         }
@@ -596,7 +596,7 @@ namespace GarbeRa.Services.Impl
         /// Nothing is filled in unless the import has a source file. In that case the command is
         /// returned unchanged.
         /// </summary>
-        private LogCommandModel GetLogImportCommand(LogCommandModel command, string parseScript, BaseExecScript dataBaseExute)
+        private LogCommandModel GetLogImportCommand(LogCommandModel command, string parseScript, BaseExecScript execResult)
         {
             var parsedScriptImport = System.Text.Json.JsonSerializer.Deserialize<ParsedScriptImport>(parseScript);
 
@@ -612,9 +612,9 @@ namespace GarbeRa.Services.Impl
 
                     // Target fields come from the schema of the executed result. When there is no
                     // result or no schema, the field list stays empty.
-                    if (dataBaseExute != null && dataBaseExute.ParsedModel?.Table?.Schemas?.Count > 0)
+                    if (execResult != null && execResult.ParsedModel?.Table?.Schemas?.Count > 0)
                     {
-                        foreach (var schema in dataBaseExute.ParsedModel.Table.Schemas)
+                        foreach (var schema in execResult.ParsedModel.Table.Schemas)
                         {
                             command.TargetTableInfo.FieldsTable.Add(new FieldTable()
                             {
@@ -699,7 +699,7 @@ namespace GarbeRa.Services.Impl
                     };
                 }
                 // The record count is null when there is no execution result.
-                command.CountRecordOutput = dataBaseExute?.RowCount;
+                command.CountRecordOutput = execResult?.RowCount;
                 command.Output = OUTPUT_COMMAND_TABLE;
 
             }
