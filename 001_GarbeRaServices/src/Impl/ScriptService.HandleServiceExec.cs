@@ -196,7 +196,7 @@ namespace GarbeRa.Services.Impl
                     {
                         objHandleScriptSuccess = JsonSerializer.Deserialize<AgeExecResModel>(exec);
                         needHandleScriptSuccess = true;
-                        await _ageService.HandleAge((AgeExecResModel)objHandleScriptSuccess);
+                        await _statisticDataService.HandleAge((AgeExecResModel)objHandleScriptSuccess);
                     }
                     break;
                 case "EVALUATE":

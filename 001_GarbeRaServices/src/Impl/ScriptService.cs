@@ -27,7 +27,7 @@ namespace GarbeRa.Services.Impl
         private readonly IKeywordExtractService _keywordExtractService;
         private readonly IDuplicatesService _duplicatesService;
         private readonly ICrossTotalService _crosstabService;
-        private readonly IStatisticDataService _ageService;
+        private readonly IStatisticDataService _statisticDataService;
         private readonly ISortService _sortService;
         private readonly IAppendService _appendService;
         private readonly IEventBusService _eventBusService;

@@ -18,7 +18,7 @@ public class StopScriptService : IStopScriptService, IBaseService
     private readonly ISummaryService _summaryService;
     private readonly IComplementService _complementService;
     private readonly ISortService _sortService;
-    private readonly IStatisticDataService _ageService;
+    private readonly IStatisticDataService _statisticDataService;
     private readonly IAppendService _appendService;
     private readonly IExportService _exportService;
     private readonly IFolderExportService _folderExportService;
@@ -122,10 +122,10 @@ public class StopScriptService : IStopScriptService, IBaseService
                         var parsed8 = JsonSerializer.Deserialize<ParsedScriptCrosstab>(parseModel);
                         _extractService.RemoveFileTemporary(parsed8);
                         break;
-                    // AGE goes to the statistic data service held in _ageService.
+                    // AGE goes to the statistic data service held in _statisticDataService.
                     case "AGE":
                         var parsed9 = JsonSerializer.Deserialize<ParsedScriptAge>(parseModel);
-                        _ageService.RemoveFileTemporary(parsed9);
+                        _statisticDataService.RemoveFileTemporary(parsed9);
                         break;
                     case "COMPLEMENT":
                         var parsed10 = JsonSerializer.Deserialize<ParsedScriptComplement>(parseModel);
