@@ -24,7 +24,7 @@ public class AppendService : IAppendService, IBaseService
     /// private constructor không cho khởi tạo thì phải có cái này
     /// </summary>
     private AppendService() { }
-    private static AppendService _unionService;
+    private static AppendService _instance;
 
     /// <summary>
     /// Init instance AppendService
@@ -35,12 +35,12 @@ public class AppendService : IAppendService, IBaseService
         {
             // The lazy check has no lock, so two threads reaching it at the same time can each
             // create an instance.
-            if (_unionService == null)
+            if (_instance == null)
             {
-                _unionService = new AppendService();
+                _instance = new AppendService();
             }
 
-            return _unionService;
+            return _instance;
         }
     }
 

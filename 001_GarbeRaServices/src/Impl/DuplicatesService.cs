@@ -96,9 +96,9 @@ namespace GarbeRa.Services.Impl
 				{
 					var dirPath = Path.GetDirectoryName(model.TableObject.FileFullPath);
 					var hdf5Files = Directory.GetFiles(dirPath, "*.hdf5", SearchOption.AllDirectories);
-					var DravetoFileExists = File.Exists(model.TableObject.FileFullPath);
+					var tableFileExists = File.Exists(model.TableObject.FileFullPath);
 					// The delete is tried once; a file that stays locked is left in place.
-					if (hdf5Files.Length > 0 || DravetoFileExists)
+					if (hdf5Files.Length > 0 || tableFileExists)
 					{
 						while (true)
 						{

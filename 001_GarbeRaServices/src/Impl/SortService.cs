@@ -162,7 +162,7 @@ public class SortService : ISortService, IBaseService
     /// </summary>
     private static string ConvertMultiLanguageFieldName(string name)
     {
-        var _languageSer = ServiceProvider.GetService<ILanguageService>();
+        var languageService = ServiceProvider.GetService<ILanguageService>();
 
         // Without "_" the whole name is the prefix and last is empty, so "COUNT" becomes just the
         // translation.
@@ -175,35 +175,35 @@ public class SortService : ISortService, IBaseService
         switch (nameFirst)
         {
             case "SUM":
-                nameMessage = _languageSer.GetMessage("Common.SUM") + last;
+                nameMessage = languageService.GetMessage("Common.SUM") + last;
                 break;
             case "AVERAGE":
-                nameMessage = _languageSer.GetMessage("Common.AVERAGE") + last;
+                nameMessage = languageService.GetMessage("Common.AVERAGE") + last;
                 break;
             case "MIN":
-                nameMessage = _languageSer.GetMessage("Common.MIN") + last;
+                nameMessage = languageService.GetMessage("Common.MIN") + last;
                 break;
             case "MAX":
-                nameMessage = _languageSer.GetMessage("Common.MAX") + last;
+                nameMessage = languageService.GetMessage("Common.MAX") + last;
                 break;
             case "PERCENTAGE":
                 // PERCENTAGE uses the same message key as TOTALPERCENTAGE.
-                nameMessage = _languageSer.GetMessage("Common.TOTALPERCENTAGE") + last;
+                nameMessage = languageService.GetMessage("Common.TOTALPERCENTAGE") + last;
                 break;
             case "PERCENTAGECASES":
-                nameMessage = _languageSer.GetMessage("Common.PERCENTAGECASES") + last;
+                nameMessage = languageService.GetMessage("Common.PERCENTAGECASES") + last;
                 break;
             case "TOTALPERCENTAGE":
-                nameMessage = _languageSer.GetMessage("Common.TOTALPERCENTAGE") + last;
+                nameMessage = languageService.GetMessage("Common.TOTALPERCENTAGE") + last;
                 break;
             case "STANDARDDEVIATION":
-                nameMessage = _languageSer.GetMessage("Common.STANDARDDEVIATION") + last;
+                nameMessage = languageService.GetMessage("Common.STANDARDDEVIATION") + last;
                 break;
             case "COUNTS":
-                nameMessage = _languageSer.GetMessage("Common.COUNTS") + last;
+                nameMessage = languageService.GetMessage("Common.COUNTS") + last;
                 break;
             case "COUNT":
-                nameMessage = _languageSer.GetMessage("Common.COUNT") + last;
+                nameMessage = languageService.GetMessage("Common.COUNT") + last;
                 break;
             default:
                 nameMessage = name;
@@ -220,7 +220,7 @@ public class SortService : ISortService, IBaseService
     /// </summary>
     private static string ConvertMultiLanguageFieldNameBefore(string name)
     {
-        var _languageSer = ServiceProvider.GetService<ILanguageService>();
+        var languageService = ServiceProvider.GetService<ILanguageService>();
 
         var nameLast = name.Split("_").Last();
 
@@ -231,7 +231,7 @@ public class SortService : ISortService, IBaseService
         switch (nameLast)
         {
             case "BLANK":
-                nameMessage = first + _languageSer.GetMessage("Common.BLANK");
+                nameMessage = first + languageService.GetMessage("Common.BLANK");
                 break;
             default:
                 nameMessage = name;
