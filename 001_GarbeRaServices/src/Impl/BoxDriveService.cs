@@ -238,7 +238,7 @@ internal class BoxDriveService : IBoxDriveService, IBaseService
                         downloadStreamReadCancelTokenSrc.CancelAfter(TimeSpan.FromMinutes(2));
                     }
 
-                    filesInfo.Progress = (int)100;
+                    filesInfo.Progress = 100;
                     filesInfo.Status = languageService.GetMessageMutiLanguage("Drive.Status_Completed");
                     await (callbackExecute?.Invoke(filesInfo) ?? Task.CompletedTask);
                 }

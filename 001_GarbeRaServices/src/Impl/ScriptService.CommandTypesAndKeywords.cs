@@ -212,7 +212,7 @@ namespace GarbeRa.Services.Impl
             // most recent file and deletes every older copy. In any other folder nothing is
             // skipped and every matching file is deleted. Example: three "Sales.hdf5" copies under
             // 04_table leave one; two "Sales.duckdb" copies elsewhere leave none.
-            foreach (var filePath in files.OrderByDescending(new Func<string, DateTime>(f => new FileInfo(f).LastWriteTime)).Skip(countOfSkip).ToList())
+            foreach (var filePath in files.OrderByDescending(f => new FileInfo(f).LastWriteTime).Skip(countOfSkip).ToList())
             {
                 File.Delete(filePath);
             }
@@ -228,11 +228,7 @@ namespace GarbeRa.Services.Impl
             // Get all .hdf5 files
             var files = Directory.GetFiles(rootFolder, "*.hdf5", SearchOption.AllDirectories);
 
-            foreach (string file in files)
-            {
-                string parentFolder = Path.GetDirectoryName(file);
-                hdf5Files.Add(file);
-            }
+            hdf5Files.AddRange(files);
 
             return hdf5Files;
         }
