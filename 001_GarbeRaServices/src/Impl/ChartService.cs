@@ -56,8 +56,7 @@ namespace GarbeRa.Services.Impl
                 PageChart = model.Page,
                 ParamChart = model.Params
             };
-            var result = await _scriptService.ExecuteChartUIScript(reqModel, callbackExecute);
-            return result;
+            return await _scriptService.ExecuteChartUIScript(reqModel, callbackExecute);
         }
 
         /// <summary>
@@ -1311,8 +1310,7 @@ namespace GarbeRa.Services.Impl
 
             // Returns the script task without awaiting it, so any exception surfaces at the
             // caller's await.
-            var result = _scriptService.ExecuteChartUIScript(reqModel, callbackExecute);
-            return result;
+            return _scriptService.ExecuteChartUIScript(reqModel, callbackExecute);
         }
 
         /// <summary>

@@ -46,8 +46,7 @@ public class KeywordExtractService : IKeywordExtractService, IBaseService
             ProjectPath = AppSettingUtils.LastProjectInfo.Path
         };
 
-        var result = JsonSerializer.Deserialize<BaseExecScript>(await _scriptService.ExecuteScript(reqModel,callbackDelegate));
-        return result;
+        return JsonSerializer.Deserialize<BaseExecScript>(await _scriptService.ExecuteScript(reqModel,callbackDelegate));
     }
 
 

@@ -810,8 +810,7 @@ public sealed class NovaService : INovaService, IBaseService
             if (string.IsNullOrWhiteSpace(response))
                 return null;
 
-            var baseExecScript = JsonSerializer.Deserialize<BaseExecScript>(response);
-            return baseExecScript;
+            return JsonSerializer.Deserialize<BaseExecScript>(response);
         }
         finally
         {

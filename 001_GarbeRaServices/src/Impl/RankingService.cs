@@ -54,8 +54,7 @@ namespace GarbeRa.Services.Impl
                 // lazily from the open reader.
                 var records = new List<RankingModel>(csvReader.GetRecords<RankingModel>());
 
-                var result = records.Where(s=>s.UserId == AppSettingUtils.UserID).FirstOrDefault();
-                return result;
+                return records.Where(s=>s.UserId == AppSettingUtils.UserID).FirstOrDefault();
             }
             catch (Exception)
             {

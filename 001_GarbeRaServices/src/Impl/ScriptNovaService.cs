@@ -647,8 +647,7 @@ namespace GarbeRa.Services.Impl
         {
             try
             {
-                string scriptContent = await File.ReadAllTextAsync(path);
-                return scriptContent;
+                return await File.ReadAllTextAsync(path);
             }
             catch (Exception e)
             {

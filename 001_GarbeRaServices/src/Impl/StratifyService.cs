@@ -53,8 +53,7 @@ internal class StratifyService : IStratifyService, IBaseService
         };
 
         var scriptResp = await _scriptService.ExecuteScript(exe, callbackDelegate, 0, false);
-        var res = JsonSerializer.Deserialize<BaseExecScript>(scriptResp);
-        return res;
+        return JsonSerializer.Deserialize<BaseExecScript>(scriptResp);
     }
 
     public async Task HandleStratify(StratifyExecResModel model)

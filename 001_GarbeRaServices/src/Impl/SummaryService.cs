@@ -51,8 +51,7 @@ public class SummaryService : ISummaryService, IBaseService
         };
 
         var scriptResp = await _scriptService.ExecuteScript(exe, callbackExecute, 0, false);
-        var res = JsonSerializer.Deserialize<BaseExecScript>(scriptResp);
-        return res;
+        return JsonSerializer.Deserialize<BaseExecScript>(scriptResp);
     }
 
     public async Task HandleSummary(SummaryExecResModel model)

@@ -100,8 +100,7 @@ public class TemplateImportService : ITemplateImportService, IBaseService
     public async Task<TemplateImportResModel> GetDataTemplateFile(TemplateFileModel param)
     {
         param.Language = AppSettingUtils.Language;
-        var res = await APIUtils.ExecuteApi<TemplateImportResModel>(param, COMMAND_TYPE_CPP.TEMPLATE_IMPORT);
-        return res;
+        return await APIUtils.ExecuteApi<TemplateImportResModel>(param, COMMAND_TYPE_CPP.TEMPLATE_IMPORT);
     }
 
     public void RemoveFileTemporary(ParsedScriptCrosstab model)
