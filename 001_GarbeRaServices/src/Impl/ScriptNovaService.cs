@@ -25,7 +25,7 @@ namespace GarbeRa.Services.Impl
         private readonly IKeywordExtractService _keywordExtractService = KeywordExtractService.Instance;
         private readonly IDuplicatesService _duplicatesService = DuplicatesService.Instance;
         private readonly ICrossTotalService _crosstabService = CrossTotalService.Instance;
-        private readonly IStatisticDataService _ageService = StatisticDataService.Instance;
+        private readonly IStatisticDataService _statisticDataService = StatisticDataService.Instance;
         private readonly ISortService _sortService = SortService.Instance;
         private readonly IAppendService _appendService = AppendService.Instance;
         private readonly IEventBusService _eventBusService = EventBusService.Instance;
@@ -1055,7 +1055,7 @@ namespace GarbeRa.Services.Impl
                     {
                         objHandleScriptSuccess = JsonSerializer.Deserialize<AgeExecResModel>(exec);
                         needHandleScriptSuccess = true;
-                        await _ageService.HandleAge((AgeExecResModel)objHandleScriptSuccess);
+                        await _statisticDataService.HandleAge((AgeExecResModel)objHandleScriptSuccess);
                     }
                     break;
                 case "EVALUATE":

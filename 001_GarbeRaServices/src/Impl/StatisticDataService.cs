@@ -21,7 +21,7 @@ public class StatisticDataService : IStatisticDataService, IBaseService
 {
     #region Properties
 
-    private static StatisticDataService _ageService;
+    private static StatisticDataService _instance;
 
     private readonly IScriptService _scriptService;
     private readonly IOpenService _openService;
@@ -46,12 +46,12 @@ public class StatisticDataService : IStatisticDataService, IBaseService
     {
         get
         {
-            if (_ageService == null)
+            if (_instance == null)
             {
-                _ageService = new StatisticDataService();
+                _instance = new StatisticDataService();
             }
 
-            return (_ageService);
+            return (_instance);
         }
     }
 

@@ -32,7 +32,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
         private readonly ILogService _logService = ServiceProvider.GetService<ILogService>();
         private readonly ITableService _tableService = ServiceProvider.GetService<ITableService>();
         private readonly ISummaryService summaryService = ServiceProvider.GetService<ISummaryService>();
-        private readonly IStatisticDataService _ageService = ServiceProvider.GetService<IStatisticDataService>();
+        private readonly IStatisticDataService _statisticDataService = ServiceProvider.GetService<IStatisticDataService>();
         private readonly IDuplicatesService _duplicateService = ServiceProvider.GetService<IDuplicatesService>();
         private readonly ICrossTotalService _crossTabTotalService = ServiceProvider.GetService<ICrossTotalService>();
         private readonly IHistogramService _histogramService = ServiceProvider.GetService<IHistogramService>();
@@ -416,11 +416,11 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     bool isStats = _age.ParsedModel?.KeyStatistics?.Count > 0;
                     if (this._age.IsNoSubtotal)
                     {
-                        this.dataTableAgeModel = _ageService.ConvertDataAgeToDataTableNoGroup(_age.DataToPreview, _age.ParsedModel, isStats);
+                        this.dataTableAgeModel = _statisticDataService.ConvertDataAgeToDataTableNoGroup(_age.DataToPreview, _age.ParsedModel, isStats);
                     }
                     else
                     {
-                        this.dataTableAgeModel = _ageService.ConvertDataAgeToDataTable(_age.DataToPreview, _age.ParsedModel,isStats, _age.ParsedModel.IsStatistics);
+                        this.dataTableAgeModel = _statisticDataService.ConvertDataAgeToDataTable(_age.DataToPreview, _age.ParsedModel,isStats, _age.ParsedModel.IsStatistics);
                     }
                     _indexRowAge = dataTableAgeModel.IndexRowAge;
                     _dataTable = dataTableAgeModel.Data;
@@ -1875,7 +1875,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                                 ParsedModel = new ParsedModel { Command = "AGE" },
                                 IsPreview = true
                             };
-                            _ageService.HandleAgeOpenTab(model);
+                            _statisticDataService.HandleAgeOpenTab(model);
 
                         }
                     }
