@@ -454,6 +454,9 @@ namespace GarbeRa.Tests
             var result = await Service<IExtractExcelInformationService>().ExecuteExtractExcelInformation(new ExtractExcelInformationModel { FolderPath = folder, OutputFilePath = "XInfo.hdf5" }, Progress);
             Assert.Equal($"EXTRACT EXCELINFO IN FOLDER \"{folder}\" TO \"XInfo.hdf5\"", Sent("EXTRACT"));
             Assert.NotNull(result.DataToTable);
+            // The form's preview shows each workbook's path relative to the folder in its relative column.
+            var preview = await Service<IScriptService>().GetDataExtractExcelInfo(folder);
+            Assert.Equal(new[] { "book.xlsx", Path.Combine(folder, "book.xlsx") }, new[] { preview[0].PathFileRelative, preview[0].PathFileAbsolute });
         }
 
         [Fact]

@@ -49,12 +49,8 @@ public class ExcelDetailPreviewModel
     [JsonPropertyName("table_name")]
     public string? TableName { get; set; }
 
-    /// <summary>
-    /// Each key is bound to the property of the opposite name, so PathFileRelative receives
-    /// "path_file_absolute" and PathFileAbsolute receives "path_file_relative".
-    /// </summary>
-    [JsonPropertyName("path_file_absolute")]
-    public string PathFileRelative { get; set; } = null!;
     [JsonPropertyName("path_file_relative")]
+    public string PathFileRelative { get; set; } = null!;
+    [JsonPropertyName("path_file_absolute")]
     public string PathFileAbsolute { get; set; } = null!;
 }
