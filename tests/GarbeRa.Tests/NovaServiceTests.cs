@@ -103,6 +103,28 @@ namespace GarbeRa.Tests
             Assert.Null(await nova.GetListModelsAsync());
         }
 
+        /// <summary>A Nova call sent while a request with an API key is underway carries no key of its own.</summary>
+        [Fact]
+        public async Task NovaCallDuringAKeyedRequest_CarriesNoKey()
+        {
+            string url = FreeUrl();
+            using var listener = new HttpListener();
+            listener.Prefixes.Add(url + "/");
+            listener.Start();
+            var keyed = APIUtils.Get<string>(url + "/user/get_group_name", null, "group-key");
+            var keyedRequest = await listener.GetContextAsync();
+            var models = NewProjectNova(url).GetListModelsAsync();
+            var novaRequest = await listener.GetContextAsync();
+            foreach (var answer in new[] { novaRequest, keyedRequest })
+            {
+                answer.Response.OutputStream.Write(new byte[] { (byte)'{', (byte)'}' }, 0, 2);
+                answer.Response.Close();
+            }
+            await Task.WhenAll(keyed, models);
+            Assert.Equal("group-key", keyedRequest.Request.Headers["X-API-KEY"]);
+            Assert.Null(novaRequest.Request.Headers["X-API-KEY"]);
+        }
+
         /// <summary>
         /// A table ticked in the Nova page is posted as get_table_info with its path as the page's
         /// tree lists it (under 04_table, with the platform's separator); the panel answers its info.

@@ -532,10 +532,6 @@ public class APIUtils
                 Timeout = TimeSpan.FromDays(7)
             };
         }
-        // Headers are set on the shared client, so concurrent calls can overwrite each other's
-        // token or key.
-        _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
-
         try
         {
             if (param != null)
@@ -543,16 +539,16 @@ public class APIUtils
                 url = url + GetQueryString(param);
             }
 
+            // The token and key go on this request alone: the client is shared, so calls running
+            // at the same time keep their own headers.
+            var request = new HttpRequestMessage(System.Net.Http.HttpMethod.Get, url);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
             if (apiKey != null)
             {
-                _httpClient.DefaultRequestHeaders.Add("X-API-KEY", apiKey);
+                request.Headers.Add("X-API-KEY", apiKey);
             }
 
-            var GetResponse = await _httpClient.GetAsync(url, cancellationToken);
-            // Clears every default header, the bearer token included, right after the request so
-            // the API key does not persist; the refresh request below is therefore sent with no
-            // Authorization header.
-            _httpClient.DefaultRequestHeaders.Clear();
+            var GetResponse = await _httpClient.SendAsync(request, cancellationToken);
             string responseBodyAfterGet = await GetResponse.Content.ReadAsStringAsync(cancellationToken);
           
             if (GetResponse.IsSuccessStatusCode == false)
