@@ -276,11 +276,15 @@ public sealed class TaskSchedulerService : ITaskSchedulerService, IBaseService
             taskDefinition.Actions.Add(new ExecAction("powershell.exe", action));
         }
 
-        // This overload re-registers with default logon settings rather than repeating the
-        // Password or InteractiveToken choice made in CreateTask.
+        // Re-registered with the logon type CreateTask chose; password logon needs the password
+        // again, which the job's stored data holds.
         taskFolder.RegisterTaskDefinition(
             taskName,
-            taskDefinition);
+            taskDefinition,
+            TaskCreation.CreateOrUpdate,
+            taskDefinition.Principal.UserId,
+            taskDefinition.Principal.LogonType == TaskLogonType.Password ? JsonSerializer.Deserialize<DataTaskSchedulerModel>(taskDefinition.Data).UserPassword : null,
+            taskDefinition.Principal.LogonType);
     }
 
     public void DeleteTask(string taskName)
