@@ -64,6 +64,9 @@ namespace GarbeRa.Tests
             Assert.Equal(new[] { "user", "assistant" }, history.Select(h => h.Role));
             Assert.Equal(reply.Uuid, history[1].MessageUuid);
             Assert.Equal("like", history[1].Reaction.Single().Reaction);
+            var secondPage = await nova.GetChatHistoryAsync(roomId, 2, 1);
+            Assert.Equal("assistant", Assert.Single(secondPage.Items).Role);
+            Assert.Equal(2, secondPage.TotalPages);
             Assert.Contains("nova-standin", (await nova.GetListModelsAsync()).Data.Models.Select(m => m.Id));
             Assert.True(await nova.DeleteRoomAsync(roomId));
             Assert.DoesNotContain(await nova.GetRoomsByUidAsync(), r => r.ChatRoomId == roomId);

@@ -270,8 +270,8 @@ public sealed class NovaService : INovaService, IBaseService
 
         return new PagedResult<NovaHistory>
         {
-            Items = history,
-            TotalPages = pageSize,
+            Items = history.Skip((pageIndex - 1) * pageSize).Take(pageSize).ToList(),
+            TotalPages = (history.Count + pageSize - 1) / pageSize,
             TotalCount = history.Count,
             TablePaths = pathTables
         };
