@@ -118,6 +118,7 @@ namespace GarbeRa.Tests
             Assert.False(row.Status);
             Assert.Equal(error.ErrorCode, row.StatusDetail);
             Assert.False(TableFileExists("late"));
+            Assert.False(AppSettingUtils.IsRunFromScript);
         }
 
         [Fact]

@@ -66,8 +66,8 @@ namespace GarbeRa.Services.Impl
                 callbackExecute,
                 true
             );
-            // Kept so the auto-save-log setting can be restored at the end. A "stop command cpp"
-            // turns it off while the loop runs.
+            // Kept so the auto-save-log setting can be restored at the end, or before a throw. A
+            // "stop command cpp" turns it off while the loop runs.
             var currentSaveLogStatus = AppSettingUtils.IsSaveAutoLogScript;
 
             var executeType = model.ExecuteType;
@@ -1079,6 +1079,9 @@ namespace GarbeRa.Services.Impl
                             continue;
                         }
 
+                        // The throw skips the restore at the end of the method.
+                        AppSettingUtils.IsSaveAutoLogScript = currentSaveLogStatus;
+                        AppSettingUtils.IsRunFromScript = false;
                         // The continue after this only runs if ThrowServiceException returns
                         // without throwing.
                         ThrowServiceException(serviceException, cmd, ScriptService.FileName);
@@ -1154,6 +1157,8 @@ namespace GarbeRa.Services.Impl
                     {
                         // These codes are rethrown here, before the log refresh and the user log
                         // file below.
+                        AppSettingUtils.IsSaveAutoLogScript = currentSaveLogStatus;
+                        AppSettingUtils.IsRunFromScript = false;
                         ThrowServiceException(serviceException, cmd, ScriptService.FileName);
                     }
 
@@ -1190,6 +1195,8 @@ namespace GarbeRa.Services.Impl
                     }
 
                     // Check command with script -> return exception error
+                    AppSettingUtils.IsSaveAutoLogScript = currentSaveLogStatus;
+                    AppSettingUtils.IsRunFromScript = false;
                     ThrowServiceException(serviceException, cmd, ScriptService.FileName);
                     serviceException = null;
                 }
@@ -1247,6 +1254,9 @@ namespace GarbeRa.Services.Impl
                         }
                         else
                         {
+                            // The throw skips the restore at the end of the method.
+                            AppSettingUtils.IsSaveAutoLogScript = currentSaveLogStatus;
+                            AppSettingUtils.IsRunFromScript = false;
                             throw;
                         }
                     }
@@ -1283,6 +1293,8 @@ namespace GarbeRa.Services.Impl
                     };
                     this._handleLogService?.WriteUserLogFile(log.Command, logCommand);
                     this._eventBusService.PostEvent(false, "RefreshTreeNode");
+                    AppSettingUtils.IsSaveAutoLogScript = currentSaveLogStatus;
+                    AppSettingUtils.IsRunFromScript = false;
                     throw new ServiceException(new MIVENORResError { Detail = "999999999999" });
                 }
                 finally
