@@ -275,6 +275,70 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
+        public async Task VStackForm_ReopenedWithAllStackFieldsAndNoFixedField_TicksNoFixedField()
+        {
+            var (_, table) = await NewProjectWithSales();
+
+            OnFormsThread(() =>
+            {
+                var form = new Forms.VStackForm { TableObj = table, DisableButtonEvent = () => { }, CommandOptions = new CommandOptionsVStackModel { IsAllStackField = true } };
+                form.Show();
+                Control(form, "mivenorTableInfo");
+                MIVENORTableInfoButton List(string name) => (MIVENORTableInfoButton)typeof(Forms.VStackForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+                Assert.Empty(List("_tableFixedField").GetSelectedIndex());
+                Assert.Equal(new[] { 0, 1 }, List("_tableStackField").GetSelectedIndex());
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public async Task ExtractForm_SelectAllBoxClicked_TicksEveryFieldAndTellsTheFormOnce()
+        {
+            var (_, table) = await NewProjectWithSales();
+
+            OnFormsThread(() =>
+            {
+                var form = new ExtractForm { TableObj = table, DisableButtonEvent = () => { } };
+                form.Show();
+                var fields = (MIVENORTableInfo)Control(form, "mivenorTableInfo");
+                int told = 0;
+                fields.CbxAllClickEvent += (s, e) => told++;
+
+                var selectAll = (CheckBox)typeof(MIVENORTableInfo).GetField("_cbAll", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fields);
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(selectAll, new object[] { EventArgs.Empty });
+
+                Assert.Equal(1, told);
+                Assert.Equal(new[] { 0, 1 }, fields.SelectedIndex);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public void CustomComboBox_ItemClickedInTheList_TellsTheCommittedChoice()
+        {
+            TestServices.EnsureRegistered();
+
+            OnFormsThread(() =>
+            {
+                var form = new Form();
+                var combo = new MIVENORCustomComboBox { DataSource = new List<GarbeRa.UI.Utils.OptionsCombobox> { new GarbeRa.UI.Utils.OptionsCombobox { Value = "a", Display = "A" }, new GarbeRa.UI.Utils.OptionsCombobox { Value = "b", Display = "B" } } };
+                int committed = 0;
+                combo.ChangeSelectedItemCommittedClick = () => committed++;
+                form.Controls.Add(combo);
+                form.Show();
+
+                // The second item picked in the list with the mouse.
+                var list = (ListBox)typeof(MIVENORCustomComboBox).GetField("listBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(combo);
+                list.SelectedIndex = 1;
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+
+                Assert.Equal(1, committed);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
         public void LicenceCheck_FirstLoginWithoutALicenceServer_IsRefusedWithTheNetworkMessage()
         {
             TestServices.EnsureRegistered();

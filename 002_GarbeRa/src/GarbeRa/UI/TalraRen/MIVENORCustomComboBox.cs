@@ -33,6 +33,7 @@ namespace GarbeRa.UI.TalraRen
             this.Load += MIVENORCustomComboBox_Load;
             pictureBox.Click += MIVENORPictureBox_Click;
             listBox.SelectedIndexChanged += ListBox_SelectedIndexChanged;
+            listBox.Click += ListBox_SelectionChangeCommitted;
         }
 
 

@@ -976,7 +976,7 @@ namespace GarbeRa.UI.TalraRen
                 }
                 SelectFields(selectedFields);
             }
-            else if (CommandVStackOptions.IsAllStackField)
+            else if (CommandVStackOptions.IsAllFixedField)
             {
                 SelectFields(Columnlist);
             }

@@ -748,6 +748,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                     this._cbAll.Location = new Point(FunctionUtils.GetPixel(10, this), FunctionUtils.GetPixel(7, this));
                 }
 
+                this._cbAll.Click -= CbxAll_Click;
                 this._cbAll.Click += CbxAll_Click;
                 this.Controls.Add(_cbAll);
                 // With CheckboxVisible the select-all box is added to the grid but stays hidden.
