@@ -48,8 +48,15 @@ namespace GarbeRa.Services.Impl
                 ProjectPath = AppSettingUtils.LastProjectInfo.Path
             };
             var result = await _scriptService.ExecuteScript(request, callbackDelegate);
-            // The script result is deserialized directly, so an empty result string fails here,
-            // unlike ExecuteVStack.
+            // An empty script result is replaced by a result with an empty Hdf5Path, so the
+            // deserialize below still returns an object.
+            if (result.Equals(String.Empty))
+            {
+                result = JsonSerializer.Serialize(new BaseExecScript()
+                {
+                    Hdf5Path = String.Empty
+                });
+            }
             return JsonSerializer.Deserialize<BaseExecScript>(result);
         }
 
