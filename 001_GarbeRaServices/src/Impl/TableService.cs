@@ -757,13 +757,13 @@ namespace GarbeRa.Services.Impl
                         appContext.SaveChanges();
                     }
                     // restore const
-                    for (var i = 0; i < oldSchemas!.Count; i++)
+                    var templateOldSchemas = oldSchemas!.Where(s => s.TableId == listTable[0].Id).ToList();
+                    for (var i = 0; i < templateOldSchemas.Count; i++)
                     {
-                        // Width and hidden flags are carried over by position from the old rows,
-                        // which assumes the template has at least as many schemas as the rows just
-                        // removed.
-                        defatueSchemas[i].Invisible = oldSchemas[i].Invisible;
-                        defatueSchemas[i].WidthField = oldSchemas[i].WidthField;
+                        // Width and hidden flags are carried over by position from the template
+                        // table's old rows.
+                        defatueSchemas[i].Invisible = templateOldSchemas[i].Invisible;
+                        defatueSchemas[i].WidthField = templateOldSchemas[i].WidthField;
 
                     }
                 }
