@@ -251,6 +251,19 @@ namespace GarbeRa.Tests
             Assert.Equal(new[] { "Name:C", "Amount:F" }, await SalesFields());
         }
 
+        /// <summary>The maintain form's delete of several fields with confirmation off: each DELETE FIELD line ends in its OK, and every field goes.</summary>
+        [Fact]
+        public async Task DeleteFields_SeveralWithoutConfirmation_RemovesThemAll()
+        {
+            await NewProjectWithSales();
+            var table = await Tables.GetTableByPath("Sales");
+            var models = table.Schemas.Where(s => s.DisplayName != "Name").Select(s => new DeleteFieldModel { TargetDeleteField = s, IsConfirm = false, TargetTable = table }).ToList();
+
+            await Tables.DeleteMultipleVituralSchemas(models, table.Id, true, true);
+
+            Assert.Equal(new[] { "Name:C" }, await SalesFields());
+        }
+
         /// <summary>The new-field form's check of a formula naming a field Sales lacks, then of one that does not parse: each is refused with its message and no field is added.</summary>
         [Fact]
         public async Task CreateNewField_WithAFormulaThatDoesNotValidate_GivesItsMessage_AndChangesNothing()

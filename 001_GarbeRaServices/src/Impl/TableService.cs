@@ -1161,7 +1161,7 @@ namespace GarbeRa.Services.Impl
                 $"DELETE FIELD [{model.TargetDeleteField.DisplayName}]",
                 $"{(model.IsConfirm ? "" : " OK")}"
             };
-            return string.Join("\n", deleteFieldQuery);
+            return string.Join("", deleteFieldQuery) + "\n";
         }
 
         private static string CreateDefineTypeFieldQuery(DefineTypeFieldModel model)
