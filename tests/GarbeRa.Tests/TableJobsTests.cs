@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using GarbeRa.Services;
@@ -71,6 +73,50 @@ namespace GarbeRa.Tests
             var added = (await SalesSchemas())[3];
             Assert.True(added.IsComputed);
             Assert.Equal("Amount * 2", added.DefaultValue);
+        }
+
+        /// <summary>
+        /// The new-field form named as another field: Code (not computed) is refused, and reusing the computed
+        /// Double is declined at its prompt; either way the clashing field is left alone, no delete sent to the engine.
+        /// </summary>
+        [Fact]
+        public async Task CreateNewFieldForm_NameRefusedOrReuseDeclined_SendsNoDeleteToTheEngine()
+        {
+            await NewProjectWithSales();
+            await Tables.CreateNewField(new CreateNewFieldModel { PathTable = project.TablePath("Sales.hdf5"), FieldName = "Double", DataType = "F", DecimalDigits = 2, Format = "", InitValue = "[Amount] * 2", Conditions = new List<Computed>(), IndexColumnInsert = 3, IsEditColumn = false, SqlName = "define_field_3" }, null, true);
+            var table = await Tables.GetTableByPath("Sales");
+            var schemas = await SalesSchemas();
+            var messages = new List<string>();
+            var requests = new List<string>();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new GarbeRa.UI.Forms.CreateNewFieldForm { TableParam = table, TempSchemas = schemas, IndexDefineField = schemas.Count };
+                form.Show();
+                FormChecksTests.Until(() => form.Controls.Find("lblTableName", true)[0].Text == "Sales");
+                ((GarbeRa.UI.TalraRen.MIVENORCombobox)form.Controls.Find("mivenorCbxDataType", true)[0]).SelectedIndex = 0;
+                ((GarbeRa.UI.TalraRen.MIVENORTextBoxGroup)form.Controls.Find("txtInitValue", true)[0]).Value = "\"x\"";
+                // APIUtils hands each request to the engine as a data_req_* file in its exchange folder.
+                using (var watcher = new FileSystemWatcher(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MIVENOR_PROCCESS_FILE"), "data_req_*"))
+                {
+                    watcher.Created += (s, e) => { lock (requests) requests.Add(e.Name); };
+                    watcher.EnableRaisingEvents = true;
+                    foreach (var name in new[] { "Code", "Double" })
+                    {
+                        ((GarbeRa.UI.TalraRen.MIVENORTextBoxGroup)form.Controls.Find("mivenorTxtFieldName", true)[0]).Value = name;
+                        using (FormChecksTests.CatchMessageBox(messages.Add))
+                        {
+                            ((System.Windows.Forms.Button)form.Controls.Find("btnConfirm", true)[0]).PerformClick();
+                            FormChecksTests.Until(() => messages.Count == (name == "Code" ? 1 : 2));
+                        }
+                    }
+                }
+                Assert.True(form.Visible);
+                form.Dispose();
+            });
+
+            Assert.Equal(new[] { string.Format(GarbeRa.UI.Properties.Languages._020020_025, "Code"), GarbeRa.UI.Properties.Languages.ResourceManager.GetString("FieldForm.SameFieldTable") }, messages);
+            lock (requests) Assert.Empty(requests);
         }
 
         /// <summary>

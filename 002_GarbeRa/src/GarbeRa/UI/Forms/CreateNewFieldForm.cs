@@ -442,35 +442,6 @@ namespace GarbeRa.UI.Forms
                     return;
                 }
 
-                // A clashing column is deleted from the virtual schemas before the field is saved.
-                // This applies to a new field, and to a rename onto another column's name while
-                // editing. If the delete fails, nothing else happens.
-                if (!IsEditColumn && indexColumnCoincide != -1 &&
-                    fieldIgnore.Contains(mivenorTxtFieldName.Value.Trim()) ||
-                    IsEditColumn && indexColumnCoincide != -1 &&
-                    !ItemUpdate.DisplayName.Equals(mivenorTxtFieldName.Value.Trim()) &&
-                    fieldIgnore.Contains(mivenorTxtFieldName.Value.Trim()))
-                {
-                    var deleteModel = new DeleteFieldModel()
-                        { TargetDeleteField = listColumn[indexColumnCoincide] };
-                    try
-                    {
-                        await service.DeleteVituralSchemas(deleteModel, listColumn[indexColumnCoincide].TableId,
-                            false);
-                    }
-                    catch (ServiceException exception)
-                    {
-                        MessageUtil.ShowErrorMessage(exception.GetMessage());
-                        this.HideLoading();
-                        return;
-                    }
-                    catch
-                    {
-                        this.HideLoading();
-                        return;
-                    }
-                }
-
                 // A clash with a column that is not computed cannot be replaced. Renaming onto
                 // another name is refused here as well.
                 if (!IsEditColumn && indexColumnCoincide != -1 &&
@@ -492,6 +463,35 @@ namespace GarbeRa.UI.Forms
                             string.Format(Languages.ResourceManager.GetString("FieldForm.SameFieldTable")),
                             "GARBERA") !=
                         DialogResult.Yes)
+                    {
+                        this.HideLoading();
+                        return;
+                    }
+                }
+
+                // A clashing column is deleted from the virtual schemas before the field is saved,
+                // only once the checks and the confirm above have passed, so a refused or declined
+                // save deletes nothing. If the delete fails, nothing else happens.
+                if (!IsEditColumn && indexColumnCoincide != -1 &&
+                    fieldIgnore.Contains(mivenorTxtFieldName.Value.Trim()) ||
+                    IsEditColumn && indexColumnCoincide != -1 &&
+                    !ItemUpdate.DisplayName.Equals(mivenorTxtFieldName.Value.Trim()) &&
+                    fieldIgnore.Contains(mivenorTxtFieldName.Value.Trim()))
+                {
+                    var deleteModel = new DeleteFieldModel()
+                        { TargetDeleteField = listColumn[indexColumnCoincide] };
+                    try
+                    {
+                        await service.DeleteVituralSchemas(deleteModel, listColumn[indexColumnCoincide].TableId,
+                            false);
+                    }
+                    catch (ServiceException exception)
+                    {
+                        MessageUtil.ShowErrorMessage(exception.GetMessage());
+                        this.HideLoading();
+                        return;
+                    }
+                    catch
                     {
                         this.HideLoading();
                         return;
