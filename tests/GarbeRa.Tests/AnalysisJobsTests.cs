@@ -181,6 +181,22 @@ namespace GarbeRa.Tests
             await AssertTableInProject("Cross");
         }
 
+        /// <summary>The cross table form opened with a column picked and no saved options loads to its end, with no column field chosen.</summary>
+        [Fact]
+        public async Task CrossTableForm_OpenedWithAPickedColumnAndNoOptions_Loads()
+        {
+            var sales = await NewProjectWithSales();
+
+            FormChecksTests.OnFormsThread(() =>
+            {
+                var form = new GarbeRa.UI.Forms.CrossTotalForm { TableObj = sales, SelectedColumns = new List<int> { 1 }, DisableButtonEvent = () => { } };
+                form.Show();
+                FormChecksTests.Until(() => ((RadioButton)form.Controls.Find("radioFirstRecordButton", true)[0]).Checked);
+                Assert.Equal(-1, ((MIVENORCombobox)form.Controls.Find("mivenorCbxField", true)[0]).SelectedIndex);
+                form.Dispose();
+            });
+        }
+
         /// <summary>Age and Statistics: one form and one service; the intervals go out sorted and without repeats.</summary>
         [Fact]
         public async Task AgeWithStatistics_SendsSortedIntervals_AndRegistersOutputTable()

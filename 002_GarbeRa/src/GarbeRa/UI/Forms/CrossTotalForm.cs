@@ -178,9 +178,9 @@ namespace GarbeRa.UI.Forms
 
                 ckCount.Checked = CommandOptions.Count;
                 // Stored horizontal field names may carry square brackets, so they are stripped
-                // before matching display names. HorizontalField must hold at least one entry. An
-                // unmatched name gives -1 from FindIndex.
-                mivenorCbxField.SelectedIndex = _columnList.FindIndex(a => a.FieldName.Equals(CommandOptions.HorizontalField[0].Replace("[", "").Replace("]", "")));
+                // before matching display names. A missing or empty HorizontalField, like an
+                // unmatched name, gives -1 from FindIndex.
+                mivenorCbxField.SelectedIndex = _columnList.FindIndex(a => a.FieldName.Equals(CommandOptions.HorizontalField?.FirstOrDefault()?.Replace("[", "").Replace("]", "")));
 
                 mivenorOutputType.Type = CommandOptions.ToScreen == true ? OutputType.SCREEN : OutputType.TABLE;
                 mivenorTxtCondition.Value = CommandOptions.FilterCondition;
