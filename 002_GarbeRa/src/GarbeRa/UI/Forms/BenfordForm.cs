@@ -379,10 +379,12 @@ namespace GarbeRa.UI.Forms
             }
             catch (Exception ex)
             {
-                // An inner exception sourced from System.Net.Sockets returns here without hiding
-                // the loading overlay. Any other exception hides it and is rethrown.
+                // An inner exception sourced from System.Net.Sockets hides the loading overlay and
+                // is shown as a message. Any other exception hides it and is rethrown.
                 if (ex.InnerException?.Source == "System.Net.Sockets")
                 {
+                    this.HideLoading();
+                    MessageUtil.ShowErrorMessage(ex.InnerException.Message);
                     return;
                 }
 

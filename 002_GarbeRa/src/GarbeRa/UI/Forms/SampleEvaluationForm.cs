@@ -226,13 +226,15 @@ namespace GarbeRa.UI.Forms
             }
             catch (Exception ex)
             {
-                // Exceptions whose inner source is System.Net.Sockets are swallowed here. All
-                // others are rethrown after hiding the loading overlay.
+                // Exceptions whose inner source is System.Net.Sockets hide the loading overlay and
+                // are shown as a message. All others are rethrown after hiding the overlay.
                 if (ex.InnerException?.Source != "System.Net.Sockets")
                 {
                     this.HideLoading();
                     throw;
                 }
+                this.HideLoading();
+                MessageUtil.ShowErrorMessage(ex.InnerException.Message);
             }
         }
         private void SampleForm_FormClosing(object sender, FormClosingEventArgs e)
