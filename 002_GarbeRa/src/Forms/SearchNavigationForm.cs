@@ -613,8 +613,8 @@ namespace Forms
 
         private void CommandList_MouseDown(object? sender, MouseEventArgs e)
         {
-            int iconSize = Scale(14);
-            int iconSpacing = Scale(6);
+            int iconSize = Scale(16);
+            int iconPaddingRight = Scale(12);
 
             int index = commandList.IndexFromPoint(e.Location);
             if (index < 0) return;
@@ -625,10 +625,10 @@ namespace Forms
             if (!item.IsHistory) return;
 
             Rectangle itemRect = commandList.GetItemRectangle(index);
-            // This hit box for the X is computed here on its own, from 14-pixel scaled values,
-            // rather than being shared with the drawing code.
+            // This hit box for the X is computed here on its own, from the same scaled size and
+            // right padding as the drawing code.
             Rectangle xRect = new Rectangle(
-                itemRect.Right - iconSpacing - iconSize,
+                itemRect.Right - iconPaddingRight - iconSize,
                 itemRect.Y + (itemRect.Height - iconSize) / 2,
                 iconSize,
                 iconSize
