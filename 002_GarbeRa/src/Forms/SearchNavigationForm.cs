@@ -46,6 +46,9 @@ namespace Forms
         [System.Runtime.InteropServices.DllImport("Gdi32.dll", EntryPoint = "CreateRoundRectRgn")]
         private static extern IntPtr CreateRoundRectRgn(int nLeftRect, int nTopRect, int nRightRect, int nBottomRect, int nWidthEllipse, int nHeightEllipse);
 
+        [System.Runtime.InteropServices.DllImport("Gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPWStr)] string? lParam);
 
@@ -714,9 +717,10 @@ namespace Forms
 
                 try
                 {
-                    this.Region = System.Drawing.Region.FromHrgn(
-                        CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
-                    );
+                    // FromHrgn copies the region, so the GDI handle is deleted here.
+                    IntPtr hRgn = CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8);
+                    this.Region = System.Drawing.Region.FromHrgn(hRgn);
+                    DeleteObject(hRgn);
                 }
                 catch (DllNotFoundException)
                 {
@@ -744,9 +748,9 @@ namespace Forms
 
             try
             {
-                this.Region = System.Drawing.Region.FromHrgn(
-                    CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8)
-                );
+                IntPtr hRgn = CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 8, 8);
+                this.Region = System.Drawing.Region.FromHrgn(hRgn);
+                DeleteObject(hRgn);
             }
             catch (DllNotFoundException)
             {
