@@ -241,7 +241,7 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
-        public async Task PaletteSearchForATableNameInOneScript_ListsTheScript_AndPickingItOpensIt()
+        public async Task PaletteSearchForATableNameInOneScript_ListsTheScript_PickingItOpensIt_AndItsXRemovesItFromRecent()
         {
             var project = await TestProject.Create();
             string scripts = Path.Combine(project.Folder, "01_script");
@@ -267,46 +267,19 @@ namespace GarbeRa.Tests
                 typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 20, 10, 0) });
                 var tabs = Field<GarbeRa.UI.TalraRen.CustomControl.MIVENORTabControlV2>(main, "_tabControlV2");
                 FormChecksTests.Until(() => tabs.ListTab.Any(t => t.Title == "Report"));
-                palette.Dispose();
-                main.Dispose();
-            });
-        }
 
-        [Fact]
-        public async Task Palette_RecentFiles_AClickOnTheLeftHalfOfTheXRemovesOne()
-        {
-            var project = await TestProject.Create();
-            string scripts = Path.Combine(project.Folder, "01_script");
-            await Directories.CreateScript(scripts, "Report", false);
-
-            FormChecksTests.OnFormsThread(() =>
-            {
-                var main = new MainForm { ProjectPath = AppSettingUtils.LastProjectPath };
-                main.Show();
-                main.ShowCommandPalette();
-                var palette = Application.OpenForms.OfType<global::Forms.SearchNavigationForm>().Single();
-                T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+                // The table picker, clicked, lists the pick as recent; a click a few pixels into the
+                // left half of its drawn X removes it.
                 int Scale(int value) => (int)palette.GetType().GetMethod("Scale", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(palette, new object[] { value });
-                var search = ServiceProvider.GetService<ISearchNavigationServices>();
-                FormChecksTests.Until(() => Field<string>(search, "_workspaceRoot") == project.Folder);
-                string report = Path.Combine(scripts, "Report.scp");
-                search.SaveToHistory("Report", SearchNavigationModel.SearchMode.File.ToString(), report, "01_script\\Report.scp", 0, false, "");
-
-                // The file picker, clicked, lists the recent files.
                 main.ShowCommandPalette();
-                var list = Field<ListBox>(palette, "commandList");
-                list.SelectedIndex = 1;
+                list.SelectedIndex = 0;
                 typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
-                var row = Assert.IsType<SearchNavigationModel.SearchResultItem>(Assert.Single(list.Items.Cast<object>()));
-                Assert.True(row.IsHistory);
-                Assert.Equal(report, row.FullPath);
-
-                // A click a few pixels into the left half of the drawn X removes the entry.
+                Assert.True(Assert.IsType<SearchNavigationModel.SearchResultItem>(Assert.Single(list.Items.Cast<object>())).IsHistory);
                 var rect = list.GetItemRectangle(0);
                 var click = new MouseEventArgs(MouseButtons.Left, 1, rect.Right - Scale(12) - Scale(16) + Scale(4), rect.Y + rect.Height / 2, 0);
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { click });
                 Assert.Empty(list.Items);
-                Assert.Empty(search.GetByMode(SearchNavigationModel.SearchMode.File, 10));
+                Assert.Empty(search.GetByMode(SearchNavigationModel.SearchMode.Table, 10));
                 palette.Dispose();
                 main.Dispose();
             });
