@@ -45,7 +45,7 @@ namespace GarbeRa.Services
 
         public Task CopyPaste(List<DirModelReq> copies, DirModelReq paste);
 
-        void RenameDuplicateFileInProject(ObjectType typeForder);
+        Task RenameDuplicateFileInProject(ObjectType typeForder);
         Task RefreshNavigation(List<NodeObjectDiff> diffNodes);
         /// <summary>
         /// Returns whether the dropped files were handled for the given folder type.

@@ -159,7 +159,7 @@ namespace GarbeRa.Services.Impl
         /// Renames files in the script, log or table folder whose base names are reported as
         /// duplicates. Other folder types return without doing anything.
         /// </summary>
-        public async void RenameDuplicateFileInProject(ObjectType typeForder)
+        public async Task RenameDuplicateFileInProject(ObjectType typeForder)
         {
             try
             {

@@ -78,8 +78,8 @@ namespace GarbeRa.UI.Forms
                         GetAllPathNodes(pathNodesInProjectBeforeRefresh, node);
                     }
                     projectDirectoryService.RenameDuplicateFileDistinct(ObjectType.SCRIPT);
-                    projectDirectoryService.RenameDuplicateFileInProject(ObjectType.TABLE);
-                    projectDirectoryService.RenameDuplicateFileInProject(ObjectType.Reference);
+                    await projectDirectoryService.RenameDuplicateFileInProject(ObjectType.TABLE);
+                    await projectDirectoryService.RenameDuplicateFileInProject(ObjectType.Reference);
                 }
             }
             // Both the setting and the token are decrypted, and the setting is then decrypted
