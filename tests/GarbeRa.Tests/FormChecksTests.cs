@@ -293,7 +293,7 @@ namespace GarbeRa.Tests
         }
 
         [Fact]
-        public async Task ExtractForm_SelectAllBoxClicked_TicksEveryFieldAndTellsTheFormOnce()
+        public async Task ExtractForm_SelectAllBoxClicked_TicksEveryFieldAndTellsTheFormOnce_AndTheBoxStaysOverItsColumn()
         {
             var (_, table) = await NewProjectWithSales();
 
@@ -310,6 +310,13 @@ namespace GarbeRa.Tests
 
                 Assert.Equal(1, told);
                 Assert.Equal(new[] { 0, 1 }, fields.SelectedIndex);
+
+                // The list moved in from its parent's edge, then its first two columns given widths.
+                fields.Dock = DockStyle.None;
+                fields.Left = 40;
+                fields.ColumnSecondWidth = 100;
+                fields.ColumnFirstWidth = 50;
+                Assert.Equal((50 - selectAll.Width) / 2, selectAll.Left);
                 form.Dispose();
             });
         }

@@ -801,7 +801,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                             var oldLocation = this._cbAll.Location;
                             // In the sort layout the box sits over column 0, to the right of
                             // column 1.
-                            this._cbAll.Location = new Point(Location.X + Columns[1].Width + (Columns[0].Width - this._cbAll.Width) / 2, oldLocation.Y);
+                            this._cbAll.Location = new Point(Columns[1].Width + (Columns[0].Width - this._cbAll.Width) / 2, oldLocation.Y);
                         }
                     }
                     else
@@ -810,7 +810,7 @@ namespace GarbeRa.UI.TalraRen.CustomControl
                         {
                             this.Columns[0].MinimumWidth = FunctionUtils.GetPixel(30, this);
                             var oldLocation = this._cbAll.Location;
-                            this._cbAll.Location = new Point(Location.X + (Columns[0].Width - this._cbAll.Width) / 2, oldLocation.Y);
+                            this._cbAll.Location = new Point((Columns[0].Width - this._cbAll.Width) / 2, oldLocation.Y);
                         }
                     }
                 }
