@@ -93,6 +93,10 @@ namespace GarbeRa.Services.Impl
                         else
                         {
                             table = await GetTableMainProject(model.PathTable);
+                            if (table != null)
+                            {
+                                table.FileFullPath = Path.Combine(tableForderPathProject, table.FileFullPath);
+                            }
                         }
                     }
                     else
