@@ -9,6 +9,7 @@ using GarbeRa.Services.Database.Models;
 using GarbeRa.Services.Exceptions;
 using GarbeRa.Services.Models;
 using GarbeRa.Services.Models.API;
+using GarbeRa.Services.Utils;
 using Xunit;
 
 namespace GarbeRa.Tests
@@ -282,19 +283,55 @@ namespace GarbeRa.Tests
             Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
         }
 
-        /// <summary>The maintain form's delete: the field is checked out of the view, then the save deletes it with a log.</summary>
+        /// <summary>The maintain form's delete: the field is checked out of the view, then the save deletes it with a log; a field after it that the table view hid stays hidden.</summary>
         [Fact]
-        public async Task DeleteField_FromMaintainTable_RemovesItFromTheSchema()
+        public async Task DeleteField_FromMaintainTable_RemovesItFromTheSchema_AndTheFieldsAfterItKeepTheirHiddenFlag()
         {
             await NewProjectWithSales();
             var table = await Tables.GetTableByPath("Sales");
-            var code = table.Schemas.Single(s => s.DisplayName == "Code");
+            var amount = table.Schemas.Single(s => s.DisplayName == "Amount");
+            await Tables.ToggleInvisibleColumnTable(table.FileFullPath, true, new List<int> { 2 });
 
-            await Tables.DeleteVituralSchemas(new DeleteFieldModel { TargetDeleteField = code }, table.Id);
+            await Tables.DeleteVituralSchemas(new DeleteFieldModel { TargetDeleteField = amount }, table.Id);
             Assert.Equal(new[] { "Name:C", "Amount:F", "Code:C" }, await SalesFields());
-            await Tables.DeleteMultipleVituralSchemas(new List<DeleteFieldModel> { new DeleteFieldModel { TargetDeleteField = code, IsConfirm = true, TargetTable = table } }, table.Id, true, true);
+            await Tables.DeleteMultipleVituralSchemas(new List<DeleteFieldModel> { new DeleteFieldModel { TargetDeleteField = amount, IsConfirm = true, TargetTable = table } }, table.Id, true, true);
 
-            Assert.Equal(new[] { "Name:C", "Amount:F" }, await SalesFields());
+            Assert.Equal(new[] { "Name:C", "Code:C" }, await SalesFields());
+            Assert.Equal(new[] { false, true }, (await SalesSchemas()).Select(s => s.Invisible));
+        }
+
+        /// <summary>
+        /// The table view's cell colours, saved per table as its colour menu saves them: colouring the same
+        /// cell of another table, or deleting a same-named field from another table opened from a reference
+        /// project (the engine's result as the script service hands it on), leaves the first table's colour.
+        /// </summary>
+        [Fact]
+        public async Task CellColour_StaysWithItsTable_WhenAnotherTableColoursTheSameCellOrLosesAFieldOfTheSameName()
+        {
+            await NewProjectWithSales();
+            var other = await project.ImportCsv("Other.hdf5", "Name,Code\r\nx,1\r\n",
+                new FieldInfor { FieldName = "Name", FieldNameNew = "Name", FieldType = "C" },
+                new FieldInfor { FieldName = "Code", FieldNameNew = "Code", FieldType = "C" });
+            ColorTable Red(string table) => new ColorTable { NameTable = table, ColumnName = "Name", ColumnIndex = 1, RealIndex = 1, ColorHex = "#FF0000" };
+
+            await Tables.SaveCellColors(new List<ColorTable> { Red("Sales") });
+            await Tables.SaveCellColors(new List<ColorTable> { Red("Other") });
+            Assert.Single(await Tables.GetCellColors("Sales"));
+
+            var kept = other.Schemas.Single(s => s.DisplayName == "Code");
+            kept.Id = 0;
+            AppSettingUtils.IsReferencePrimaryTable = true;
+            try
+            {
+                await Tables.HandleDeleteField(new DefineExecResModel { TargetSchema = other.Schemas.Single(s => s.DisplayName == "Name"), ParsedModel = new ParsedModel { TableObject = new TableObjectExec { Name = "Other", Schemas = new List<Schema> { kept } } } });
+            }
+            finally
+            {
+                AppSettingUtils.IsReferencePrimaryTable = false;
+            }
+
+            Assert.Empty(await Tables.GetCellColors("Other"));
+            Assert.Single(await Tables.GetCellColors("Sales"));
         }
 
         /// <summary>The maintain form's delete of several fields with confirmation off: each DELETE FIELD line ends in its OK, and every field goes.</summary>

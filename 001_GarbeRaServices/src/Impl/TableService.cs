@@ -821,8 +821,7 @@ namespace GarbeRa.Services.Impl
                 //Update plugin colortable
                 if (AppSettingUtils.IsReferencePrimaryTable && models?.TargetSchema is not null)
                 {
-                    // Colour entries are matched only by column name, not by table name.
-                    var colorTableDelete = await appContext.ColorTables.Where(c => c.ColumnName == models.TargetSchema.DisplayName).ToListAsync();
+                    var colorTableDelete = await appContext.ColorTables.Where(c => c.NameTable == models.ParsedModel.TableObject.Name && c.ColumnName == models.TargetSchema.DisplayName).ToListAsync();
                     if (colorTableDelete.Count != 0)
                     {
                         appContext.RemoveRange(colorTableDelete);
@@ -833,11 +832,10 @@ namespace GarbeRa.Services.Impl
                 appContext.Schemas.RemoveRange(oldSchemas);
                 appContext.SaveChanges();
 
-                // Hidden flags are restored by position from the old rows ordered by Index; the
-                // engine's new list must not be longer than the old one.
+                // Hidden flags are restored from the old row of the same field name.
                 for (var i = 0; i < schemas.Count; i++)
                 {
-                    schemas[i].Invisible = oldSchemas[i].Invisible;
+                    schemas[i].Invisible = oldSchemas.FirstOrDefault(o => o.SqlName == schemas[i].SqlName)?.Invisible ?? false;
                 }
 
                 await appContext.Schemas.AddRangeAsync(schemas);
@@ -1591,11 +1589,11 @@ namespace GarbeRa.Services.Impl
             string projectPath = AppSettingUtils.LastProjectPath;
             using (var appContext = await AppDbContext.GetDBContext(projectPath))
             {
-                // Cells are keyed by (row, column) only; any existing colour at the same cell is
-                // replaced, whichever table it belonged to.
-                var cellHashSet = coloringEntries.Select(e => (e.RealIndex, e.ColumnIndex)).ToHashSet();
+                // Cells are keyed by (table, row, column); any existing colour at the same cell of
+                // the same table is replaced.
+                var cellHashSet = coloringEntries.Select(e => (e.NameTable, e.RealIndex, e.ColumnIndex)).ToHashSet();
                 // A tuple Contains can't be translated to SQL: the rows are filtered after they are read.
-                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToList();
+                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<string, long, int>(e.NameTable, e.RealIndex, e.ColumnIndex))).ToList();
                 appContext.ColorTables.RemoveRange(deleteItems);
                 await appContext.ColorTables.AddRangeAsync(coloringEntries);
 
@@ -1608,9 +1606,9 @@ namespace GarbeRa.Services.Impl
             string projectPath = AppSettingUtils.LastProjectPath;
             using (var appContext = await AppDbContext.GetDBContext(projectPath))
             {
-                var cellHashSet = coloringEntries.Select(e => (e.RealIndex, e.ColumnIndex)).ToHashSet();
+                var cellHashSet = coloringEntries.Select(e => (e.NameTable, e.RealIndex, e.ColumnIndex)).ToHashSet();
                 // A tuple Contains can't be translated to SQL: the rows are filtered after they are read.
-                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<long, int>(e.RealIndex, e.ColumnIndex))).ToList();
+                var deleteItems = (await appContext.ColorTables.ToListAsync()).Where(e => cellHashSet.Contains(new ValueTuple<string, long, int>(e.NameTable, e.RealIndex, e.ColumnIndex))).ToList();
                 appContext.ColorTables.RemoveRange(deleteItems);
                 await appContext.SaveChangesAsync();
             }
